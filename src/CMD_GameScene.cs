@@ -285,6 +285,9 @@ public class CMD_GameScene
 	public const ushort SUB_S_CHAT_FAIL				= 501;			//聊天失败
 
 	public const ushort SUB_S_SEND_COMBINE_BIRD_GROUP = 999; //发送组合鱼
+	public const ushort SUB_S_EXCHANGE_FISHSCORE = 178, CMD_S_Magnate_Bridge_Coming = 179, CMD_S_Magnate_Supply_All = 180, CMD_S_Magnate_Add_Score = 181, CMD_S_HAO_JIAO_END = 182; //不处理
+	public enum EmItemType { FOCUS = 3, FREEZE = 4, LUCKY = 5, ENERGY = 6, HAO_JIAO = 14, HONG_BAO = 16, JIANG_QUAN = 18 } //道具ID
+	public enum EmSmallGameType { Mora = SMALL_GAME_TYPE_MORA, Other }
 
 	///客户端命令结构
 	public const ushort SUB_C_BUY_BULLET            =200;      //购买子弹

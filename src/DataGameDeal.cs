@@ -940,7 +940,7 @@ public class DataGameDeal : MonoBehaviour {
                 for (int i = 0; i < UserManager.m_AllUserItem.Count; i++)
                 {
 
-                    UserItem pTableUserUserData = UserManager.m_AllUserItem.Values[i];
+                    UserItem pTableUserUserData = System.Linq.Enumerable.ElementAt(UserManager.m_AllUserItem.Values, i);
 
                     if ((pTableUserUserData.GetTableID() == pMeUserData.wTableID) && (pMeUserData.wTableID != GlobalDef.INVALID_TABLE))
                     {
@@ -2500,7 +2500,7 @@ public class DataGameDeal : MonoBehaviour {
                 //赠给好友
                 UIPublicPanelKeepOut.instance.Hide(true);
                 UIPanelPropSell.instance.Hide(true);
-                DataStorage.UpdateUserPropCount((int)pResult.dwPropID, (int)pResult.dwPropCount);
+                DataStorage.UpdateUserPropCount((int)pResult.dwPropID, (int)pResult.dwPropCount, true);
                 DataStorage.UpdateCanSendYuLeiCount((int)pResult.dwPropID, (int)pResult.dwLargessPropCount);
                 UIPanelPersonPackage.instance.UpdatePropCount((int)pResult.dwPropID, (int)pResult.dwPropCount);
                 UIPanelPackagePropGive.instance.Hide(false);
@@ -2509,7 +2509,7 @@ public class DataGameDeal : MonoBehaviour {
             }
             else if (pResult.dwToUserID == GlobalUnits.s_gUserData.dwUserID)
             {
-                DataStorage.UpdateUserPropCount((int)pResult.dwPropID, (int)pResult.dwToPropCount);
+                DataStorage.UpdateUserPropCount((int)pResult.dwPropID, (int)pResult.dwToPropCount, true);
                 if (GameScene.CheckScene(enScene.Scene_Plaza))
                 {
                     UIPanelPersonPackage.instance.UpdatePropCount((int)pResult.dwPropID, (int)pResult.dwToPropCount);
@@ -2533,7 +2533,7 @@ public class DataGameDeal : MonoBehaviour {
         // server's score.
         if (pResultPacket.dwSalePropCount > 0)
         {
-            DataStorage.UpdateUserPropCount((int)pResultPacket.dwPropID, (int)pResultPacket.dwPropCount);
+            DataStorage.UpdateUserPropCount((int)pResultPacket.dwPropID, (int)pResultPacket.dwPropCount, true);
             GlobalUnits.s_gUserData.lGameGold = pResultPacket.nScore;
             UIPlaza.instance.UpdateGoldAndDiamond();
             UIPanelPersonPackage.instance.UpdatePropCount((int)pResultPacket.dwPropID, (int)pResultPacket.dwPropCount);

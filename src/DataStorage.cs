@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using CMD_GameScene;
-using CMD_Plaza;
-using GlobalDef;
-using GlobalFrame;
+using static CMD_GameScene;
+using static CMD_Plaza;
+using static GlobalDef;
+using static GlobalFrame;
 using RENLADOR;
 
 public class DataStorage
@@ -599,7 +599,7 @@ public class DataStorage
     /// totals in the user data. With bReset the value is overwritten; otherwise nPropCount is added
     /// and may be negative.
     /// </summary>
-    public static void UpdateUserPropCount(int nPropID, int nPropCount, bool bReset)
+    public static void UpdateUserPropCount(int nPropID, int nPropCount, bool bReset = false)
     {
         if (nPropID == 0)//游戏金币
         {
@@ -1009,5 +1009,6 @@ public class DataStorage
         None = 0,
         Y91 = 1,
         WX = 2,
+        GARSAZO = Y91,
     }
 }

@@ -47,6 +47,7 @@ public class GameLogic : MonoBehaviour
 
     //小游戏类型
     public static int s_nSmallGameType = 0;//0:没在玩小游戏，1,2,3等各种小游戏
+    public enum ClientMsgID { CMSG_GET_PICTURE = CMD_GameScene.SUB_C_USER_INFO, CMSG_GET_RELIEFGOLD_CONDITION = 231 }
     //抽奖
     public static bool s_bCanChouJiang = false;//是否可以抽奖
     public static int s_nChouJiangStep = 0; //第几档的抽奖
@@ -375,7 +376,7 @@ public class GameLogic : MonoBehaviour
 
         // The seat object "Player<chairID>" must carry the same ChairId, or the player is silently
         // not registered.
-        if (p.ChairId == chairID)
+        if ((int)p.ChairId == chairID)
         {
 
             p.userData = user;
@@ -1655,7 +1656,7 @@ public class GameLogic : MonoBehaviour
             // Indexes the VIP table by the server's vip_plus_ value and throws if that key is
             // absent. Both values are read once per caught fish although they do not change inside
             // the loop.
-            int getVipPlus = (int)DataStorage.VIPDescribeInfoDty[(int)fishgroup.vip_plus_].nVipPlus;
+            int getVipPlus = (int)DataStorage.VIPDescribeInfoDty[(uint)fishgroup.vip_plus_].nVipPlus;
 
             // Per-fish weight used to pick the coin effect and colour ring: catch gold divided by
             // the VIP multiplier and then by the cannon type, in integer division. For example

@@ -10,7 +10,12 @@ public class GameScene {
         Loading,
         Hall,
         Game,
+        Lobby = Hall,
     }
+    public const int GAME = c_iSceneGameID;
+    public static class EmLoading { public const int LOGIN_LOADING = c_iSceneHallID, GAME_LOADING = c_iSceneGameID; }
+    public static class EmType { public const int ROOM_DZ = c_iSceneHallID; }
+    public static class EmSceneType { public const int Start = c_iSceneHallID; }
     public const int c_iSceneLunchID = 0;//启动场景
     public const int c_iSceneLoginID = 1;//登陆场景
     public const int c_iSceneLoadingID = 2;//加载场景

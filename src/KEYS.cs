@@ -32,4 +32,6 @@ public class KEYS
     }
 
     #endregion
+
+    public enum PropID { PROP_GOBACK = (int)CMD_GameScene.EmItemType.FOCUS }   //第一个技能道具，buff预制件从0编号
 }

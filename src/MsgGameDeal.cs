@@ -225,7 +225,7 @@ public class MsgGameDeal : MonoBehaviour
                     }
                     return true;
                 }
-            case CMD_GameScene.SUB_S_AUTOFIRE:
+            case CMD_GameScene.SUB_S_AUTO_FIRE:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_AutoFire)))
                     {
@@ -277,7 +277,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_CatchBirdGroup((CMD_GameScene.CMD_S_Catch_Bird_Group)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Catch_Bird_Group), false));
                     return true;
                 }
-            case CMD_GameScene.SUB_S_CHANGE_ENERGY_CANNON:
+            case CMD_GameScene.SUB_S_ENERGY_CONNON:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Change_Energy_Connon)))
                     {
@@ -289,10 +289,6 @@ public class MsgGameDeal : MonoBehaviour
                 }
             // The following cases are acknowledged with no handling. The speed-up result is
             // applied under SUB_S_FAST_SUCCESS.
-            case CMD_GameScene.SUB_S_FAST:
-                {
-                    return true;
-                }
             case CMD_GameScene.CMD_S_Magnate_Bridge_Coming:
                 {
                   
@@ -339,7 +335,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_FreezeFish((CMD_GameScene.CMD_S_Freeze_Fish)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Freeze_Fish), true), msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.SUB_S_LOCKING_FISH:
+            case CMD_GameScene.SUB_S_LCOKING_BIRD:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Locking_Fish)))
                     {
@@ -379,7 +375,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_CallBoss((CMD_GameScene.CMD_S_Call_Boss)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Call_Boss), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.SUB_S_PROP_FAIL:
+            case CMD_GameScene.SUB_S_ITEM_FAILED:
 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Item_FAILED)))
                     {
@@ -507,13 +503,13 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_DropYuLei((CMD_GameScene.CMD_S_Drop_YuLei)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Drop_YuLei), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_YULEI_RESULT_END:
+            case CMD_GameScene.SUB_S_USE_YULEI_RESULT:
                 {
                     // No size check; converted with the false flag.
                     GameLogic.instance.Sub_UseYuLeiResult((CMD_GameScene.CMD_S_Yu_Lei_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Yu_Lei_Result), false));
                     return true;
                 }
-            case CMD_GameScene.SUB_S_SCENE_COMMING:
+            case CMD_GameScene.SUB_S_SCENE_COMING:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Scene_Coming)))
                     {
@@ -523,7 +519,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_SceneComming((CMD_GameScene.CMD_S_Scene_Coming)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Scene_Coming), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.SUB_S_USE_HAO_JIAO:
+            case CMD_GameScene.SUB_S_USE_HAOJIAO:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Use_Hao_Jiao)))
                     {
@@ -548,7 +544,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_YuLeiApplySucces((CMD_GameScene.CMD_S_YuLei_Succes)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_YuLei_Succes), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_STATUSFREE_FREEZE_BIRD:
+            case CMD_GameScene.SUB_S_STATUSFREE_FREEZE_BIRD:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_StatusFree_Freeze_Bird)))
                     {
@@ -568,7 +564,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_CannclePochan((CMD_GameScene.CMD_S_Canncle_Pochan)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Canncle_Pochan), true));
                     return true;
                 }
-            case CMD_GameScene.SUB_S_HAO_JIAO_FAILED:
+            case CMD_GameScene.SUB_S_HAOJIAO_FAILED:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Hao_Jiao_FAILED)))
                     {
@@ -578,7 +574,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_HaoJiaoFailed((CMD_GameScene.CMD_S_Hao_Jiao_FAILED)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Hao_Jiao_FAILED), true));
                     return true;
                 }
-            case CMD_GameScene.SUB_S_FAST_SUCCESS:
+            case CMD_GameScene.SUB_S_FAST:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Fast)))
                     {
@@ -588,14 +584,14 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_Fast((CMD_GameScene.CMD_S_Fast)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Fast), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.SUB_S_CREATE_FISH_GROUP:
+            case CMD_GameScene.SUB_S_SEND_COMBINE_BIRD_GROUP:
                 {
                     Debug.Log(TAG + "游戏消息：组合线路鱼阵:wSubCmdID:" + wSubCmdID);
                     // Logged on every arrival. Converted with the false flag and no size check.
                     GameLogic.instance.Sub_CreateGroupFish((CMD_GameScene.CMD_S_Send_Combine_Bird_Group)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Send_Combine_Bird_Group), false), msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_VIP_PLUS_CHANGE:
+            case CMD_GameScene.SUB_S_CHANGE_VIP_PLUS:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Vip_Plus)))
                     {
@@ -605,7 +601,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_ChangeVipPlus((CMD_GameScene.CMD_S_Vip_Plus)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Vip_Plus), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_NEEDCHANGE_ROOM:
+            case CMD_GameScene.SUB_S_CHANGE_ROOM:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Need_Change_Room)))
                     {
@@ -615,7 +611,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_ChangeRoom((CMD_GameScene.CMD_S_Need_Change_Room)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Need_Change_Room), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_DROP_RED_STAR:
+            case CMD_GameScene.SUB_S_DROP_RED_STAR:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Drop_Red_Star)))
                     {
@@ -625,7 +621,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_DropRedStar((CMD_GameScene.CMD_S_Drop_Red_Star)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Drop_Red_Star), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_SIT_DOWN:
+            case CMD_GameScene.SUB_S_SIT_DOWN:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Sit_Down)))
                     {
@@ -635,13 +631,13 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_PlayerSitDown((CMD_GameScene.CMD_S_Sit_Down)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Sit_Down), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_SMALL_GAME_ALREADY_OPEN:
+            case CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT:
                 {
                     // Carries no payload, so the buffer is not read.
                     GameLogic.instance.Sub_SmallGameSupport();
                     return true;
                 }
-            case CMD_GameScene.CMD_S_SMALL_GAME_TRIGGER:
+            case CMD_GameScene.SUB_S_SMALL_GAME:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Small_Game_Trigger)))
                     {
@@ -652,7 +648,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_SendSmallGame((CMD_GameScene.CMD_S_Small_Game_Trigger)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Small_Game_Trigger), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_SMALL_GAME_OPEN_RESULT:
+            case CMD_GameScene.SUB_S_SMALL_GAME_OPEN_RESULT:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Small_Game_Open_Result)))
                     {
@@ -662,7 +658,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_SmallGameOpenResult((CMD_GameScene.CMD_S_Small_Game_Open_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Small_Game_Open_Result), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_MORA_START:
+            case CMD_GameScene.SUB_S_MORA_START:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Mora_Start)))
                     {
@@ -672,7 +668,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_MoraStart((CMD_GameScene.CMD_S_Mora_Start)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Start), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_MORA_INNING:
+            case CMD_GameScene.SUB_S_MORA_INNING:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Mora_Inning)))
                     {
@@ -682,7 +678,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_MoraInning((CMD_GameScene.CMD_S_Mora_Inning)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Inning), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_MORA_INNING_RESULT:
+            case CMD_GameScene.SUB_S_MORA_INNING_RESULT:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Mora_Inning_Result)))
                     {
@@ -692,7 +688,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_MoraInningResult((CMD_GameScene.CMD_S_Mora_Inning_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Inning_Result), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_MORA_END:
+            case CMD_GameScene.SUB_S_MORA_END:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Mora_End)))
                     {
@@ -702,13 +698,13 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_MoraEnd((CMD_GameScene.CMD_S_Mora_End)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_End), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_SHARE_REWARD_RESULT_END:
+            case CMD_GameScene.SUB_S_GETSHAREREWARD_RESULT:
                 {
                     // No size check before conversion.
                     GameLogic.instance.Sub_GetShareRewardResult((CMD_GameScene.CMD_S_ShareRewardResult)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_ShareRewardResult),true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GAME_CHAT:
+            case CMD_GameScene.SUB_S_CHAT:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Chat)))
                     {
@@ -719,7 +715,7 @@ public class MsgGameDeal : MonoBehaviour
                     return true;
                 }
 
-            case CMD_GameScene.CMD_S_DROP_FESTIVAL_FRAGMENT_END:
+            case CMD_GameScene.SUB_S_DROP_FESTIVAL_FRAGMENT:
                 {
                     // Unlike the other cases, any size mismatch drops this message, even one
                     // longer than the struct.
@@ -731,7 +727,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_DropFestivalFragment((CMD_GameScene.CMD_S_Drop_Festival_Fragment)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Drop_Festival_Fragment), true));
                     return true;
                 }
-            case CMD_GameScene.CMD_S_LUCKY_POOL_START:
+            case CMD_GameScene.SUB_S_LUCKY_POOL_START:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Lucky_Pool_Start)))
                     {
@@ -741,7 +737,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_LuckyPoolStart((CMD_GameScene.CMD_S_Lucky_Pool_Start)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Lucky_Pool_Start), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_LUCKY_POOL_END:
+            case CMD_GameScene.SUB_S_LUCKY_POOL_END:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Lucky_Pool_End)))
                     {
@@ -751,7 +747,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_LuckyPoolEnd((CMD_GameScene.CMD_S_Lucky_Pool_End)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Lucky_Pool_End), true),msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GOLDEN_PARAM:
+            case CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM:
                 {
                     if (wDataSize != DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Golden_Param)))
                     {
@@ -764,22 +760,22 @@ public class MsgGameDeal : MonoBehaviour
             // The raffle config arrives as a start marker, then list entries, then an end marker.
             // Only the list entries carry a payload, and they are converted with the false flag
             // and no size check.
-            case CMD_GameScene.CMD_S_GOLDEN_RAFFLE_CONFIG_START:
+            case CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START:
                 {
                     GameLogic.instance.Sub_GoldenRaffleConfigStart(msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GOLDEN_RAFFLE_CONFIG_LIST:
+            case CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST:
                 {
                     GameLogic.instance.Sub_GoldenRaffleConfigList((CMD_GameScene.CMD_S_Golden_Raffle_Step)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Golden_Raffle_Step), false), msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GOLDEN_RAFFLE_CONFIG_END:
+            case CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END:
                 {
                     GameLogic.instance.Sub_GoldenRaffleConfigEnd( msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GOLDEN_POOL_ADD:
+            case CMD_GameScene.SUB_S_GOLDEN_POOL_ADD:
                 {
                     if(wDataSize!=DataConvert.GetStructSize(typeof(CMD_GameScene.CMD_S_Golden_Pool_Add)))
                     {
@@ -789,7 +785,7 @@ public class MsgGameDeal : MonoBehaviour
                     GameLogic.instance.Sub_GoldenPoolAdd((CMD_GameScene.CMD_S_Golden_Pool_Add)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Golden_Pool_Add), true), msgDelayTime);
                     return true;
                 }
-            case CMD_GameScene.CMD_S_GOLDEN_RAFFLE_RESULT:
+            case CMD_GameScene.SUB_S_GOLDEN_POOL_RAFFLE_RESULT:
                 {
                     // No size check; converted with the false flag.
                     GameLogic.instance.Sub_GoldenRaffleResult((CMD_GameScene.CMD_S_Golden_Raffle_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Golden_Raffle_Result), false), msgDelayTime);
@@ -817,8 +813,8 @@ public class MsgGameDeal : MonoBehaviour
     {
         switch (cbGameStatus)
         {
-            case CMD_GameScene.SUB_S_FREE:
-            case CMD_GameScene.SUB_S_STATUS:
+            case CMD_GameScene.GS_FREE:
+            case CMD_GameScene.GS_PLAYING:
                 {
                     CMD_GameScene.CMD_S_StatusFree StatusFree = (CMD_GameScene.CMD_S_StatusFree)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_StatusFree), false);
                     GameLogic.instance.Sub_GameScene(StatusFree);

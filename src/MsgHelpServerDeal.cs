@@ -46,7 +46,7 @@ public class MsgHelpServerDeal : MonoBehaviour
         m_socketHelpServer.m_bLoginType = TCPSocket.LoginType.Login_Quick;
         ITCPSocketSink iTCPSocketSink = new HelpServerFrame (ref m_socketHelpServer);
         m_socketHelpServer.SetTCPSocketSink(ref iTCPSocketSink);
-        m_socketHelpServer.Connect("helpserver.example", 9018);
+        m_socketHelpServer.Connect(Constant.s_sIP, Constant.c_uHelpServerPort);
     }
 
     //用于获取最新版本号

@@ -613,7 +613,7 @@ public class PlayerCtr : MonoBehaviour
         }
     }
 
-    public void UpdatePlayerGold(long gold, bool isReset)
+    public void UpdatePlayerGold(long gold, bool isReset = false)
     {
         if (isReset)
         {
@@ -1160,7 +1160,7 @@ public class PlayerCtr : MonoBehaviour
         }
     }
 
-    public void UpdateUIInfo(bool isEnter, Transform playerUI, string name)
+    public void UpdateUIInfo(bool isEnter, Transform playerUI, string name = null)
     {
         bool bSelf = (int)ChairId == GameLogic.s_iSelfChairID;
         if (bSelf)

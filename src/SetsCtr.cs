@@ -18,6 +18,7 @@ public class SetsCtr : MonoBehaviour
         Debug.Log(TAG + "Awake");
 
         SetBaseGameSet();
+        SetAppVersionType();
     }
 
     void Start()

@@ -51,7 +51,7 @@ public class UICommonPanelKeepOut : UIPanelBase {                        //公�
     /// </summary>
     public void Show(string sText, float fExistTime, bool bEnableTiming = true) {                                 //固定时间不管服务器消息退出
 
-        if (GameScene.CheckScene(GameScene.EnScene.Game))
+        if (GameScene.CheckScene((int)GameScene.EnScene.Game))
         {
             UIPanelActivity.instance.Hide(false);
         }
@@ -165,7 +165,7 @@ public class UICommonPanelKeepOut : UIPanelBase {                        //公�
         Debug.Log("UICommonPanelKeepOut-> ClickTipErrorSure 关闭大厅socket");
         GlobalUnits.Instance().CloseRoomLoginSocket();
         GlobalUnits.Instance().CloseUserLoginSocket();
-        SceneManager.LoadSceneAsync(GameScene.EnScene.Lobby);
+        SceneManager.LoadSceneAsync((int)GameScene.EnScene.Lobby);
     }
 
     private void StartImgAni() {

@@ -331,12 +331,12 @@ public class UICtr : MonoBehaviour
 
     private IEnumerator ClickTipErrorSure()
     {
-        if (!GameScene.CheckScene(GameScene.EnScene.Lobby))
+        if (!GameScene.CheckScene((int)GameScene.EnScene.Lobby))
         {
             // Waits to the end of the frame before loading the lobby, and never reloads if the
             // lobby is already the current scene.
             yield return new WaitForEndOfFrame();
-            SceneManager.LoadSceneAsync(GameScene.EnScene.Lobby);
+            SceneManager.LoadSceneAsync((int)GameScene.EnScene.Lobby);
         }
     }
     #endregion

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using GlobalDef;
+using static GlobalDef;
 
 /// <summary>
 /// Spawns reward pickups at a screen position and flies them to a player's seat, crediting that

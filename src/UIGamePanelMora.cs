@@ -85,7 +85,7 @@ public class UIGamePanelMora : UIPanelBase
 
     private float m_fLastClickCD = 0.2f;    //最后一次点击的CD
 
-    private CMD_GameScene.CMD_S_Mora_Start m_MoraStart = null;  //服务器传来的开始数据包
+    private CMD_GameScene.CMD_S_Mora_Start m_MoraStart;  //服务器传来的开始数据包
 
     private float m_fLastClickTime = 0;     //猜拳最后一次出拳按钮点击时间
 
@@ -101,7 +101,7 @@ public class UIGamePanelMora : UIPanelBase
     private int m_nInningTime = 0;          //本局剩余倒计时时间
     private bool m_bInningTiming = false;   //是否本局有在倒计时
 
-    CMD_GameScene.CMD_S_Mora_Inning_Result m_MoraInningResult = null;
+    CMD_GameScene.CMD_S_Mora_Inning_Result m_MoraInningResult;
 
     private Sequence m_seqShowGold = null;
     private Sequence m_seqPunchBtnShow = null;

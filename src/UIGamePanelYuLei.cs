@@ -387,7 +387,7 @@ public class UIGamePanelYuLei : MonoBehaviour
     /// <summary>
     /// 更新鱼雷数量
     /// </summary>
-    public void UpdateYuLeiCount(int nYuLeiType, int nCount, bool bReset)
+    public void UpdateYuLeiCount(int nYuLeiType, int nCount, bool bReset = false)
     {
         for (int i = 0; i < m_liYuLeiItem.Count; i++)
         {

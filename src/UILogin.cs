@@ -164,7 +164,7 @@ public class UILogin : MonoBehaviour
         }
 
 
-        if (Constant.s_enAppVersionType == Constant.EnAppVersionType.Formal)
+        if (Constant.s_enAppVersionType == Constant.EnAppVersionType.Official)
         {
             BuglyAgent.ConfigDebugMode(false);
         }
@@ -332,7 +332,7 @@ public class UILogin : MonoBehaviour
 
     private void BuglyAgentcatch()
     {
-        if (Constant.s_enAppVersionType == Constant.EnAppVersionType.Formal)
+        if (Constant.s_enAppVersionType == Constant.EnAppVersionType.Official)
         {
             BuglyAgent.EnableExceptionHandler();
         }

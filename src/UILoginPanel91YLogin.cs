@@ -337,7 +337,7 @@ public class UILoginPanel91YLogin : UIPanelBase
     {
         List<SavedAccount> lis = new List<SavedAccount>(m_dtySavedAccounts.Values);
         string sData = JsonMapper.ToJson(lis);
-        LocalCacheCtr.instance.SaveToPrefs<string>(LocalCacheCtr.EmPrefsKey.Accounts, sData);
+        LocalCacheCtr.instance.SaveToPrefs(LocalCacheCtr.EmPrefsKey.Accounts, sData);
     }
 
     private void DestroySavedObj(string sItemID)

@@ -52,7 +52,7 @@ public class UIPanelBase : MonoBehaviour {
     }
 
     //设置自己界面的入口和自己要展示的Content
-    protected UIPanelBase SetSelfAndContent(Transform trSelf, Transform trContent, EmShowType emShowType,Ease ease = Ease.Linear)
+    protected UIPanelBase SetSelfAndContent(Transform trSelf, Transform trContent, EmShowType emShowType = EmShowType.Shadow,Ease ease = Ease.Linear)
     {
         _trSelf = trSelf;
         _trContent = trContent;

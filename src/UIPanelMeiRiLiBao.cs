@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CMD_Plaza;
+using static CMD_Plaza;
 using DG.Tweening;
 using Protocol;
 using UnityEngine;

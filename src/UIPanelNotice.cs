@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CMD_Plaza;
+using static CMD_Plaza;
 using DG.Tweening;
 using Protocol;
 using UnityEngine;

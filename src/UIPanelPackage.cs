@@ -1,4 +1,4 @@
-using CMD_Plaza;
+using static CMD_Plaza;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

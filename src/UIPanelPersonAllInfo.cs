@@ -4,7 +4,7 @@ using DG.Tweening;
 using System;
 using RENLADOR;
 using UnityEngine.Events;
-using GlobalDef;
+using static GlobalDef;
 
 public class UIPanelPersonAllInfo: UIPanelBase
 {

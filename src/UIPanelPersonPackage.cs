@@ -117,7 +117,7 @@ public class UIPanelPersonPackage : UIPanelBase {
         }
     }
 
-    public void UpdatePropCount(int nPropID, int nPropCount, bool bReset) {
+    public void UpdatePropCount(int nPropID, int nPropCount, bool bReset = true) {
         // Only slot counts are skipped while the bag is hidden; the detail panel below opens
         // either way.
         if (ShowState) {                            // 正在显示才更新item
@@ -128,9 +128,9 @@ public class UIPanelPersonPackage : UIPanelBase {
 
         if (DataStorage.PropItemDty.ContainsKey(nPropID)) {
             if (DataStorage.UserPropItemDty.ContainsKey(nPropID)) {
-                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[nPropID], DataStorage.UserPropItemDty[nPropID]);
+                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[nPropID], DataStorage.UserPropItemDty[nPropID], true);
             } else {
-                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[nPropID]);
+                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[nPropID], default, false);
             }
         }
     }
@@ -138,9 +138,9 @@ public class UIPanelPersonPackage : UIPanelBase {
     void PropItemOnClickCallBack(int iItemID, int iPropID) {
         if (DataStorage.PropItemDty.ContainsKey(iPropID)) {
             if (DataStorage.UserPropItemDty.ContainsKey(iPropID)) {
-                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[iPropID], DataStorage.UserPropItemDty[iPropID]);
+                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[iPropID], DataStorage.UserPropItemDty[iPropID], true);
             } else {
-                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[iPropID]);
+                UIPanelPackagePropInfo.instance.Show(DataStorage.PropItemDty[iPropID], default, false);
             }
 
             if (m_dtyUIPropItem.ContainsKey(iPropID)) {

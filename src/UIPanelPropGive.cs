@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GlobalDef;
+using static GlobalDef;
 using System;
 
 /// <summary>

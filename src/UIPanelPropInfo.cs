@@ -1,5 +1,5 @@
 using UnityEngine;
-using GlobalDef;
+using static GlobalDef;
 using UnityEngine.UI;
 
 /// <summary>

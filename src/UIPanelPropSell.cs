@@ -1,5 +1,5 @@
 using PtData;
-using GlobalDef;
+using static GlobalDef;
 using UnityEngine;
 using UnityEngine.UI;
 

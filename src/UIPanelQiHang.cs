@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GlobalDef;
+using static GlobalDef;
 using System;
 
 /// <summary>

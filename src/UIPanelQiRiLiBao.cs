@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GlobalDef;
+using static GlobalDef;
 
 /// <summary>
 /// Lobby popup for the new-player login gift: a row of seven day buttons, the selected day's

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using GlobalDef;
+using static GlobalDef;
 
 /// <summary>
 /// Variant that lists every configured day and shows how many days remain until the next ID 18

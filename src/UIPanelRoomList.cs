@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using GlobalDef;
+using static GlobalDef;
 using RENLADOR;
 using UnityEngine.EventSystems;
 using DG.Tweening;

@@ -672,7 +672,7 @@ public class UIPanelShangCheng : UIPanelBase
             UIPublicPanelKeepOut.instance.Show();
             // Alipay is the default when the choice is neither Ali nor WX.
             m_emPayType = WebInterface.EmPayType.ALI;
-            if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.Ali)
+            if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
             {
                 m_emPayType = WebInterface.EmPayType.ALI;
             }
@@ -689,7 +689,7 @@ public class UIPanelShangCheng : UIPanelBase
                 m_sCurOrder = orderInfo.OrderNum;
                 switch (emPaySelect)
                 {
-                    case UIPublicPanelOrderPay.EmPaySelect.Ali:
+                    case UIPublicPanelOrderPay.EmPaySelect.ALi:
                         {
                             // The result handler is set before the order request so that the SDK
                             // reply is caught.

@@ -206,7 +206,7 @@ public class UIPanelTeHui : UIPanelBase
 				return;
 			}
 			m_emPayType = WebInterface.EmPayType.ALI;
-			if (UIPublicPanelOrderPay.EmPaySelect.Ali == emPaySelect)
+			if (UIPublicPanelOrderPay.EmPaySelect.ALi == emPaySelect)
 			{
 				m_emPayType = WebInterface.EmPayType.ALI;
 			}
@@ -219,7 +219,7 @@ public class UIPanelTeHui : UIPanelBase
 			WebInterface.instance.RequestPay((int)GlobalUnits.s_gUserData.dwUserID, (int)m_emPayType, m_nPrice, 688, 4, "YOUR_PAY_KEY", delegate(RequestPayResult orderInfo) 
 			{
 				m_sCurOrder = orderInfo.OrderNum;
-				if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.Ali)
+				if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
 				{
 					SDKFunction.instance.AcAliPayResult = PayResult;
 					//  请求支付宝支付

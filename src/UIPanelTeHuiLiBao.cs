@@ -481,7 +481,7 @@ public class UIPanelTeHuiLiBao : UIPanelBase
 
                 // Any choice other than WX pays by Alipay.
                 m_emPayType = WebInterface.EmPayType.ALI;
-                if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.AliPay)
+                if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
                 {
                     m_emPayType = WebInterface.EmPayType.ALI;
                 }
@@ -505,7 +505,7 @@ public class UIPanelTeHuiLiBao : UIPanelBase
                         
                         // Each branch sets the matching SDK result handler before it requests the
                         // order.
-                        if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.AliPay)
+                        if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
                         {
                             //ali pay
                             SDKFunction.instance.AcAliPayResult = PayResult;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
 using UnityEngine.UI;
-using CMD_Plaza;
+using static CMD_Plaza;
 using DG.Tweening;
 using LitJson;
 

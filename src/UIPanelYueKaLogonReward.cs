@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
-using GlobalDef;
+using static GlobalDef;
 using RENLADOR;
 
 /// <summary>

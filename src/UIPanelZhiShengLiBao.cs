@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
-using GlobalDef;
+using static GlobalDef;
 using RENLADOR;
 
 /// <summary>
@@ -272,7 +272,7 @@ public class UIPanelZhiShengLiBao : UIPanelBase {
                 return;
             }
             m_emPayType = WebInterface.EmPayType.ALI;
-            if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ZhiFuBao)
+            if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
             {
                 m_emPayType = WebInterface.EmPayType.ALI;
             }
@@ -286,7 +286,7 @@ public class UIPanelZhiShengLiBao : UIPanelBase {
             {
                 m_sCurOrder = orderInfo.OrderNum;
                 Debug.Log("m_nPrice::" + m_nPrice);
-                if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ZhiFuBao)
+                if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.ALi)
                 {
                     SDKFunction.instance.AcAliPayResult = PayResult;
                     WebInterface.instance.RequestALiOrder(orderInfo.OrderNum, m_nPrice, (sResult) =>

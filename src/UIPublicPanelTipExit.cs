@@ -215,7 +215,7 @@ public class UIPublicPanelTipExit : UIPanelBase
     /// <summary>
     /// 显示提示面板，可自定义按钮
     /// </summary>
-    public void ShowWithBtns(string sText, EnBtnType enBtnTrue, EnBtnType enBtnFalse, Action AcSureCallBack, Action AcCancelCallBack, bool bCanHide = false, bool bHasHideAni = false)
+    public void ShowWithBtns(string sText, EnBtnType enBtnTrue, EnBtnType enBtnFalse, Action AcSureCallBack, Action AcCancelCallBack = null, bool bCanHide = false, bool bHasHideAni = false)
     {
         PublicShow();
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using LitJson;
 using DG.Tweening;
 
-public class Util : MonoBehaviour
+public static class Util
 {
     const string TAG = "Util-> ";
 	static List<int> s_liYuLeiLevel = new List<int>();
@@ -313,7 +313,7 @@ public class Util : MonoBehaviour
         return liRewards;
     }
 
-    public static T AddAnyComponent<T>(GameObject obj) where T : Component
+    public static T AddAnyComponent<T>(this GameObject obj) where T : Component
     {
         // An existing component is reused, so calling this again never adds a duplicate.
         T targetCom = obj.GetComponent<T>() as T;
@@ -335,7 +335,7 @@ public class Util : MonoBehaviour
 	}
 
 	//添加一个自定义的获取字段的组件
-	public static ChildList AddChildListComponent(GameObject obj)
+	public static ChildList AddChildListComponent(this GameObject obj)
 	{
 		ChildList targetCom = obj.GetComponent<ChildList> ();
 		
