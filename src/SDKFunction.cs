@@ -38,6 +38,7 @@ public class SDKFunction : MonoBehaviour
         if (instance != null)
             return;
         instance = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     private void Answer(Action<SDKCBResult> acResult, string sResult, string sMsg)
@@ -93,7 +94,7 @@ public class SDKFunction : MonoBehaviour
     public string IOS_Get_Version() { return Application.version; }
     public void AN_QueryUpdate() { Debug.Log(TAG + "AN_QueryUpdate: no update service"); }
 
-    public static string s_sClipboard = string.Empty;
+    public static string s_sClipboard = string.Empty;//没有系统剪贴板，复制的文本留在这里
     public void CopyTextToClipboard(string sText) { s_sClipboard = sText; }
     #endregion
 

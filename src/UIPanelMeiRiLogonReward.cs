@@ -4,6 +4,7 @@ using DG.Tweening;
 using Protocol;
 using UnityEngine;
 using UnityEngine.UI;
+using static CMD_Plaza;
 
 public class UIPanelMeiRiLogonReward : UIPanelBase
 {

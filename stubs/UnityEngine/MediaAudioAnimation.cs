@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public void Play() { isPlaying = clip != null; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { isPlaying = false; }
 	}
 
@@ -41,10 +40,12 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public AnimationClip clip { get; internal set; }
-		public string name { get; internal set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
+
+		// As Unity's TrackedReference: a missing state tests false.
+		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 
 	// Only states added with AddClip (by the scene table or a test) exist; the indexer gives null for any other name,
@@ -58,10 +59,13 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			m_States[newName] = new AnimationState { clip = clip, name = newName };
+			m_States[newName] = new AnimationState { clip = clip };
 		}
 
 		public bool IsPlaying(string name) { return m_Playing == name; }
+
+		// The default clip: here the first one added.
+		public bool Play() { foreach (string n in m_States.Keys) return Play(n); return false; }
 
 		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
 		{
