@@ -515,6 +515,12 @@ public static class Util
         return lNum.ToString();
     }
 
+    //描述里的整数
+    public static string GetIntegerStringOnDescription(Int64 lNum)
+    {
+        return NumToStrWithComma4(lNum);
+    }
+
     //数值，隔3位，加逗号
     public static string NumToStrWithComma3(Int64 lNum)
     {
