@@ -15,6 +15,6 @@ public class SelfRotate : MonoBehaviour
 
     void Update()
     {
-        transform.Rotate(Vector3.forward, -m_fRotateSpeed * Time.deltaTime);
+        transform.Rotate(new Vector3(0, 0, 1), -m_fRotateSpeed * Time.deltaTime);
     }
 }
