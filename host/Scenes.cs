@@ -1,8 +1,9 @@
 // The scene table of the start: which of the game's own components each scene and each prefab
 // loaded by name holds (root objects and components only; the engine stand-in makes the rest blank).
+// Each scene's part is in Scenes.<Scene>.cs.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Build(int scene)
 	{
@@ -11,19 +12,15 @@ public static class Scenes
 			case 0: // Lunch
 				new GameObject("UILunch").AddComponent<UILunch>();
 				break;
-			case 1: // Login
-				break;
-			case 2: // Loading
-				break;
-			case 3: // Hall
-				break;
-			case 4: // Game
-				break;
+			case 1: BuildLogin(); break;
+			case 2: BuildLoading(); break;
+			case 3: BuildHall(); break;
+			case 4: BuildGame(); break;
 		}
 	}
 
 	public static GameObject Prefab(string path)
 	{
-		return null;
+		return PrefabLogin(path) ?? PrefabLoading(path) ?? PrefabHall(path) ?? PrefabGame(path);
 	}
 }

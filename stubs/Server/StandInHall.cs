@@ -34,7 +34,7 @@ public partial class StandInServers
     {
         if (Command.wMainCmdID == (ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON && Command.wSubCmdID == SUB_GP_PHONE_LOGON_ACCOUNTS)
             HallLogon(session, pData);
-        else
+        else if (!OnHallRequest(session, Command, pData) && !OnHallShopRequest(session, Command, pData))
             LogUnknown("hall", Command, pData);
     }
 

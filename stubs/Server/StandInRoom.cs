@@ -10,7 +10,7 @@ public partial class StandInServers
     {
         if (Command.wMainCmdID == (ushort)CMD_GR_IPC_MAIN.IPC_MAIN_LOGON && Command.wSubCmdID == (ushort)CMD_GR_LOGON_SUB.SUB_GR_LOGON_USERID)
             RoomLogon(session, pData);
-        else
+        else if (!OnGameRequest(session, Command, pData) && !OnGamePlayRequest(session, Command, pData))
             LogUnknown("room", Command, pData);
     }
 
