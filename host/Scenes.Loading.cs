@@ -4,6 +4,7 @@ public static partial class Scenes
 {
 	static void BuildLoading()
 	{
+		new GameObject("UILoad").AddComponent<UILoad>();
 	}
 
 	static GameObject PrefabLoading(string path)

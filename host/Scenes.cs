@@ -21,6 +21,6 @@ public static partial class Scenes
 
 	public static GameObject Prefab(string path)
 	{
-		return PrefabLogin(path) ?? PrefabLoading(path) ?? PrefabHall(path) ?? PrefabGame(path);
+		return PrefabLogin(path) ?? PrefabLoading(path) ?? PrefabHall(path) ?? PrefabHallShop(path) ?? PrefabGame(path) ?? PrefabGamePlay(path);
 	}
 }

@@ -180,6 +180,7 @@ public class DataGameDeal : MonoBehaviour {
                     else if (GameScene.CheckScene(enScene.Scene_Plaza))
                     {
                         Debug.Log(TAG + "当前场景：大厅，尝试重连");
+                        MsgHallDeal.instance.StartReconnect();
                     }
                 }
                 else if (socketEventData.nResultCode == DataGameCache.SocketEventData.RESULT_CODE_CONNECT_SUCC)
@@ -2826,7 +2827,7 @@ public class DataGameDeal : MonoBehaviour {
             }
             else if (UIPanelPackagePropGive.instance.GetShowState())
             {
-                UIPanelPackageGiveGiftSureTip.instance.SetSureContent(sz_nickname).Show();
+                UIPanelPackageGiveGiftSureTip.instance.SetSureContent(sz_nickname, pResult.FriendInfo.dwUserID).Show();
             }
         }
     }

@@ -1901,6 +1901,7 @@ public class GameLogic : MonoBehaviour
                 {
                     // Stored 0-based, one less than the server's unlock_cannon_type_.
                     s_nSelfCannontype = (int)free.role_objects[i].unlock_cannon_type_ - 1;
+                    s_dtyPlayers[chairId].UpdateUnlockCannontype(s_nSelfCannontype);
 
                     s_dtyPlayers[chairId].SetMaxCannontype((int)free.room_up_cannon_);
                     s_dtyPlayers[chairId].SetMinCannontype((int)free.room_down_cannon_);

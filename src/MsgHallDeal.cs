@@ -258,6 +258,8 @@ public class MsgHallDeal : MonoBehaviour
             SendGetVipExperienceList();
             SendGetVipPlusConfig();
             SendGetPhoneGunlockConfig();
+            SendGetUserFishParam();
+            SendGetQianDaoConfig();
 
             SendGetMailList();
 

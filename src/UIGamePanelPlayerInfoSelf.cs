@@ -21,6 +21,8 @@ public class UIGamePanelPlayerInfoSelf : UIGamePanelPlayerInfoBase
             AudioCtr.instance.PlayKeySound();
             GameLogic.instance.ClientAutoFire();
         });
+        transform.FindChild("ButtonVipPlus").GetComponent<Button>().onClick.AddListener(() => UIGamePanelVipPlus.instance.Show());
+        transform.FindChild("ButtonChat").GetComponent<Button>().onClick.AddListener(() => UIGamePanelChat.instance.Show(Util.IsPlayerLeft(GameLogic.s_iSelfChairID)));
     }
 
     public override void SetAutoFireState(bool bAutoFire)

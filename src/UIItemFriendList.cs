@@ -106,7 +106,7 @@ public class UIItemFriendList : MonoBehaviour
             if (DataStorage.FishParamResult.nVipOrder > 0)
             {
                 // Passes the face id string and the clamped name saved by Set.
-                UIPanelFriendSendGift.instance.Set(GameID, m_sHeadIcon, m_sNickName).Show();
+                UIPanelFriendSendGift.instance.Set(DataStorage.FriendListDty[GameID].dwUserID, m_sHeadIcon, m_sNickName).Show();
             }
             else
             {

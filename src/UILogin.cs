@@ -493,13 +493,10 @@ public class UILogin : MonoBehaviour
     {
         DataGameDeal.s_bPause = true;
 
-        // Only target scene 3 is recorded as the loading target. Game logic is paused and the
-        // frame finishes before the async load begins, and the overlay is hidden only after the
-        // load completes.
-        if (nTargetScene == 3)
-        {
-            GameScene.s_iLoadingTargetSceneID = 3;
-        }
+        // Login leads to the hall, directly (3) or through the loading scene (2), so the hall is
+        // the loading target either way. Game logic is paused and the frame finishes before the
+        // async load begins, and the overlay is hidden only after the load completes.
+        GameScene.s_iLoadingTargetSceneID = 3;
 
         yield return new WaitForEndOfFrame();
 

@@ -71,8 +71,9 @@ public class UIPanelPackageGiveGiftSureTip : UIPanelBase
         this.m_sPropName = sPropName;
     }
 
-    public UIPanelPackageGiveGiftSureTip SetSureContent(string sName)
+    public UIPanelPackageGiveGiftSureTip SetSureContent(string sName, uint uToUserID)
     {
+        m_uToUserID = uToUserID;    //赠送对象: 查到的玩家的用户ID(输入的是游戏ID)
         // XXX, YYY and ZZZ are replaced one after another, so a prop name that itself contains ZZZ
         // would be replaced in the next step.
         string sSureContent = "确定将<color=#e12600><size=24>XXX</size></color>个<color=#e12600><size=24>【YYY】</size></color>赠送给玩家<color=#0063b6><size=24>ZZZ</size></color>?".Replace("XXX", m_nCount.ToString());

@@ -1,9 +1,197 @@
 // Stand-in hall server: the requests of the hall's rooms, sign-in, VIP, ranking, profile, notices and activities, answered as the game's handlers read them.
+using System;
+using System.Collections.Generic;
+
 public partial class StandInServers
 {
+    //cannon value of each lock level (level = index + 1); unlocking level n costs 10·(n-1) diamonds and gives 1000·(n-1) gold
+    static readonly int[] s_nGunValues = { 1, 10, 30, 100, 200, 500, 1000 };
+    const int c_nVipLevels = 10;
+
+    //what the hall server keeps of a user between requests
+    class HallUser
+    {
+        public long lGold = c_lGold, lDiamond = c_lDiamond;
+        public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag;
+        public uint dwDayLX = 1, dwDayLJ = 1, dwLJFlag;
+    }
+
+    readonly Dictionary<uint, HallUser> m_HallUsers = new Dictionary<uint, HallUser>();
+
+    HallUser HallUserOf(StandInSession session)
+    {
+        lock (m_HallUsers)
+        {
+            HallUser user;
+            if (!m_HallUsers.TryGetValue(session.UserID, out user))
+                m_HallUsers[session.UserID] = user = new HallUser();
+            return user;
+        }
+    }
+
     //true when the request was answered here
     bool OnHallRequest(StandInSession session, GlobalDef.CMD_Command Command, byte[] pData)
     {
-        return false;
+        const ushort LOGON = (ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, USER = GlobalDef.MDM_GP_USER, PROP = GlobalDef.MDM_GP_PROP_SERVICE;
+        HallUser user = HallUserOf(session);
+        int nMain = Command.wMainCmdID, nSub = Command.wSubCmdID;
+        if (nMain == PROP && nSub == GlobalDef.SUB_GP_PROP_INFO)
+        {
+            //the prop catalogue: its start and end (no props on this server)
+            session.SendStruct(PROP, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_START, new GlobalDef.tagPropInfo());
+            session.Send(PROP, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_END);
+        }
+        else if (nMain == LOGON && nSub == (ushort)GlobalDef.enSubCmdRet.SUB_GP_LOAD_VIP2_EXPERIENCE_LIST)
+        {
+            CMD_Plaza.CMD_GP_Vip2_Experience_List list = new CMD_Plaza.CMD_GP_Vip2_Experience_List { nExperience = new int[32] };
+            list.nCount = c_nVipLevels;
+            for (int i = 0; i < c_nVipLevels; i++)
+                list.nExperience[i] = 100 * i * i;
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_LOAD_VIP2_EXPERIENCE_LIST, list);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_VIP_CONFIG)
+        {
+            session.Send(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_VIP_START_CONFIG);
+            for (uint i = 1; i <= c_nVipLevels; i++)
+            {
+                GlobalDef.tagVIPDescribeInfo vip = new GlobalDef.tagVIPDescribeInfo();
+                vip.nVipLevel = i;
+                vip.nVipPlus = 5 * i;
+                vip.nReliefGold = 1000 * i;
+                vip.nAwardOneTimeGold = 10000 * i;
+                vip.nAwardOneTimeDiamond = 10 * i;
+                vip.nTeQuanCount = 1;
+                vip.szTeQuanDescribe = Gbk("救济金" + vip.nReliefGold, GlobalDef.DESCRIBE_LEN * 10);
+                vip.szSendYuLeiDescribe = Gbk("", GlobalDef.DESCRIBE_LEN * 5);
+                session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_VIP_1_CONFIG, vip);
+            }
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_GUNLOCK_CONFIG)
+        {
+            CMD_Plaza.CMD_GP_PhoneGetGunlockConfig cfg = new CMD_Plaza.CMD_GP_PhoneGetGunlockConfig { LockInfo = new GlobalDef.tagLockInfo[30] };
+            cfg.nCount = s_nGunValues.Length;
+            for (int i = 0; i < s_nGunValues.Length; i++)
+                cfg.LockInfo[i] = new GlobalDef.tagLockInfo { lLockLevel = i + 1, lLockCost = 10 * i, lLockAward = 1000 * i, lGunValue = s_nGunValues[i] };
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GUNLOCK_CONFIG, cfg);
+        }
+        else if (nMain == USER && nSub == GlobalDef.SUB_GP_GET_USER_FISH_PARAM)
+        {
+            SendFishParam(session, user);
+            CMD_Plaza.CMD_GP_VipMonthRewardConfig month = new CMD_Plaza.CMD_GP_VipMonthRewardConfig { PropItem = new GlobalDef.tagPropItemInfo[8] };
+            month.wVipMonthLevel = 1;
+            month.wCount = 1;
+            month.PropItem[0] = new GlobalDef.tagPropItemInfo { dwPropID = (uint)GlobalDef.enPropId.yu_bi, dwCount = 5000 };
+            session.SendStruct(LOGON, GlobalDef.SUB_GP_VIP_MONTH_REWARD_CONFIG, month);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_REQ_QIANDAO_CONFIG)
+        {
+            //7 consecutive days and cumulative chests at 3, 7 and 15 days
+            CMD_Plaza.CMD_GP_PhoneGetQianDaoLXConfig lx = new CMD_Plaza.CMD_GP_PhoneGetQianDaoLXConfig { QianDaoItem = new GlobalDef.tagQianDaoItem[10] };
+            lx.dwCount = 7;
+            for (uint i = 0; i < 10; i++)
+                lx.QianDaoItem[i] = new GlobalDef.tagQianDaoItem { dwDay = i + 1, szRewardList = Gbk(i < 7 ? SignInReward(i + 1) : "", GlobalDef.DESCRIBE_LEN) };
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_CONFIG_RESULT, lx);
+            CMD_Plaza.CMD_GP_PhoneGetQianDaoLJConfig lj = new CMD_Plaza.CMD_GP_PhoneGetQianDaoLJConfig { QianDaoItem = new GlobalDef.tagQianDaoItem[10] };
+            uint[] days = { 3, 7, 15 };
+            lj.dwCount = (uint)days.Length;
+            for (int i = 0; i < 10; i++)
+                lj.QianDaoItem[i] = new GlobalDef.tagQianDaoItem { dwDay = i < days.Length ? days[i] : 0, szRewardList = Gbk(i < days.Length ? SignInReward(days[i]) : "", GlobalDef.DESCRIBE_LEN) };
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GET_QIANDAO_LJ_CONFIG_RESULT, lj);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_REQ_QIANDAOLX)
+        {
+            //today's consecutive day: its reward, one more cumulative day
+            CMD_Plaza.CMD_GP_PhoneGetQianDaoLX res = new CMD_Plaza.CMD_GP_PhoneGetQianDaoLX();
+            res.dwDay = user.dwDayLX;
+            res.dwDayLJ = user.dwDayLJ;
+            res.dwLJReward = user.dwLJFlag;
+            res.szReward = Gbk(SignInReward(user.dwDayLX), 256);
+            Grant(user, user.dwDayLX);
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_RESULT, res);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_QIANDAOLJ)
+        {
+            CMD_Plaza.CMD_GP_PhoneReqQianDaoLJ req = ReadStruct<CMD_Plaza.CMD_GP_PhoneReqQianDaoLJ>(pData);
+            CMD_Plaza.CMD_GP_PhoneGetQianDaoLJ res = new CMD_Plaza.CMD_GP_PhoneGetQianDaoLJ();
+            res.dwDay = user.dwLJFlag = req.dwDay;
+            res.szReward = Gbk(SignInReward(req.dwDay), 256);
+            Grant(user, req.dwDay);
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_GET_QIANDAO_LJ_RESULT, res);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_YUEKA_LOGON_REWARD)
+        {
+            user.lGold += 5000;     //the month card's daily gold of its reward config
+            CMD_Plaza.CMD_GP_GetVipMonthRewardResult res = new CMD_Plaza.CMD_GP_GetVipMonthRewardResult { szDescribe = Gbk("", GlobalDef.DESCRIBE_LEN) };
+            session.SendStruct(LOGON, GlobalDef.SUB_GP_VIP_MONTH_REWARD_GET, res);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_QUICK_UNLOCK)
+        {
+            //unlock the lowest level whose cannon reaches the room's minimum
+            CMD_Plaza.CMD_GP_PhoneReqUnlock req = ReadStruct<CMD_Plaza.CMD_GP_PhoneReqUnlock>(pData);
+            int nRoom = Math.Max(0, Math.Min(s_nRoomPao.Length - 1, req.wServerID - 1));
+            int nLevel = Array.FindIndex(s_nGunValues, v => v >= s_nRoomPao[nRoom]) + 1;
+            CMD_Plaza.CMD_GP_PhoneGetReqUnlock res = new CMD_Plaza.CMD_GP_PhoneGetReqUnlock();
+            if (nLevel > user.nLockLevel)
+            {
+                res.lLockAward = 1000 * (nLevel - 1) - 1000 * (user.nLockLevel - 1);
+                user.lDiamond -= 10 * (nLevel - 1) - 10 * (user.nLockLevel - 1);
+                user.lGold += res.lLockAward;
+                user.nLockLevel = nLevel;
+            }
+            res.lLockLevel = user.nLockLevel;
+            res.lAfterGold = user.lGold;
+            res.lAfterDiamond = user.lDiamond;
+            session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_QUICK_UNLOCK, res);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_GET_FRESHER_GUIDE)
+        {
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_FRESHER_GUIDE_RESULT, new CMD_Plaza.CMD_GP_GetFresherGuideResult { nFishGuideNew = 1, nFishGuide1 = 1, nFishGuide2 = 1, nFishGuide3 = 1 });
+        }
+        else if (nMain == GlobalDef.MDM_GP_SYSTEM && nSub == CMD_Plaza.SUB_GP_FESTIVAL_ACTIVITIES_CONFIG)
+        {
+            //the festival asked for, closed
+            CMD_Plaza.CMD_GP_FestivalConfig req = ReadStruct<CMD_Plaza.CMD_GP_FestivalConfig>(pData);
+            CMD_Plaza.CMD_GP_FestivalConfigResult res = new CMD_Plaza.CMD_GP_FestivalConfigResult { szName = Gbk("", GlobalDef.NAME_LEN) };
+            res.wFestivalActivitiesID = req.wFestivalActivitiesID;
+            res.wType = (ushort)GlobalDef.enFestivalCfgType.enFtvCfgType_RedBao;
+            res.cbStatus = (byte)(1 - (int)GlobalDef.enFestivalStatus.enFtvStatus_Enable);
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_FESTIVAL_CONFIG_RESULT, res);
+        }
+        else if (nMain == GlobalDef.MDM_GP_IPSERVER && nSub == CMD_Plaza.SUB_GP_SERVER_UPDATE_USER_GOLD)
+        {
+            //the user's gold and diamonds, as the bank's result carries them
+            CMD_Plaza.CMD_GP_BankStorageGetResul res = new CMD_Plaza.CMD_GP_BankStorageGetResul { szDescribe = Gbk("", GlobalDef.DESCRIBE_LEN) };
+            res.iScore = user.lGold;
+            res.lDiamond = user.lDiamond;
+            session.SendStruct((ushort)GlobalDef.enMainCmdBank.MDM_GP_BANK, (ushort)GlobalDef.enBankCmdRet.SUB_GP_USER_INSURE_SUCCESS, res);
+        }
+        else
+            return false;
+        return true;
+    }
+
+    static string SignInReward(uint dwDay)
+    {
+        return "0|" + (1000 * dwDay) + ",1|" + dwDay;
+    }
+
+    static void Grant(HallUser user, uint dwDay)
+    {
+        user.lGold += 1000 * dwDay;
+        user.lDiamond += dwDay;
+    }
+
+    void SendFishParam(StandInSession session, HallUser user)
+    {
+        CMD_Plaza.CMD_GP_Fish_Param_Result res = new CMD_Plaza.CMD_GP_Fish_Param_Result();
+        res.dwUserID = session.UserID;
+        res.nGameLevel = 1;
+        res.nUpValue = 1000;
+        res.nLockLevel = user.nLockLevel;
+        res.nBulletValue = s_nGunValues[user.nLockLevel - 1];
+        res.nVipMonth = 1;
+        res.nVipOneTimeRewardType = user.nVipRewardFlags;
+        res.Viptime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();
+        session.SendStruct((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, GlobalDef.SUB_GP_FISH_PARAM_RESULT, res);
     }
 }

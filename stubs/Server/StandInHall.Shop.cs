@@ -1,9 +1,489 @@
 // Stand-in hall server: the requests of the hall's shop, packs, package, friends, mail and red packets, answered as the game's handlers read them.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using LitJson;
+
 public partial class StandInServers
 {
+    //the prop table: id, diamond price, gold price, minimum buy count, sale price, name, unit
+    static readonly object[][] s_Props =
+    {
+        new object[] { 3u, 2, 20000, 5, 1000, "锁定", "个" },
+        new object[] { 4u, 2, 20000, 5, 1000, "冰冻", "个" },
+        new object[] { 11u, 100, 1000000, 1, 50000, "炸弹鱼雷", "个" },
+        new object[] { 12u, 200, 2000000, 1, 100000, "激光鱼雷", "个" },
+    };
+    const uint c_uStartPropCount = 10;       //every prop a user has at first
+
+    //what the server keeps of each user: gold, diamonds, props, mails
+    class ShopUser
+    {
+        public long lGold = c_lGold, lDiamond = c_lDiamond, lVouchers;
+        public Dictionary<uint, uint> Props = new Dictionary<uint, uint>();
+        public List<GlobalDef.tagMailInfo> Mails = new List<GlobalDef.tagMailInfo>();
+    }
+    readonly Dictionary<uint, ShopUser> m_ShopUsers = new Dictionary<uint, ShopUser>();
+
+    ShopUser ShopUserOf(uint dwUserID)
+    {
+        lock (m_ShopUsers)
+        {
+            ShopUser user;
+            if (!m_ShopUsers.TryGetValue(dwUserID, out user))
+            {
+                m_ShopUsers[dwUserID] = user = new ShopUser();
+                foreach (object[] p in s_Props)
+                    user.Props[(uint)p[0]] = c_uStartPropCount;
+                //a welcome mail with gold and a prop attached
+                GlobalDef.tagMailInfo mail = new GlobalDef.tagMailInfo();
+                mail.dwID = 1;
+                mail.wType = (ushort)CMD_Plaza.enMailType.mt_common;
+                mail.iSendTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                mail.wItemCount = 3;
+                mail.PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT];
+                mail.PropItem[0].dwPropID = (uint)GlobalDef.enPropId.yu_bi;
+                mail.PropItem[0].dwCount = 1000;
+                mail.PropItem[1].dwPropID = 3;
+                mail.PropItem[1].dwCount = 2;
+                mail.PropItem[2].dwPropID = (uint)GlobalDef.EmPropOrder.QianNengSaoDang;    //话费券
+                mail.PropItem[2].dwCount = 20;
+                byte[] text = new byte[GlobalDef.MAIL_TITLE_LEN + GlobalDef.MAIL_CONTANT_LEN];
+                Array.Copy(Gbk("系统邮件", GlobalDef.MAIL_TITLE_LEN), text, GlobalDef.MAIL_TITLE_LEN);
+                Array.Copy(Gbk("欢迎来到大厅", GlobalDef.MAIL_CONTANT_LEN), 0, text, GlobalDef.MAIL_TITLE_LEN, GlobalDef.MAIL_CONTANT_LEN);
+                mail.szMailTitleContant = text;
+                user.Mails.Add(mail);
+                mail.dwID = 2;      //and a notice without attachments
+                mail.wItemCount = 0;
+                mail.PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT];
+                user.Mails.Add(mail);
+            }
+            return user;
+        }
+    }
+
+    //another player by game id: a user who logged on here, else a stand-in player of that id
+    GlobalDef.tagFriendInfo PlayerOf(uint dwGameID)
+    {
+        GlobalDef.tagFriendInfo info = new GlobalDef.tagFriendInfo();
+        info.dwGameID = dwGameID;
+        info.dwUserID = 20000000 + dwGameID;
+        string sName = "玩家" + dwGameID;
+        lock (m_Accounts)
+            foreach (KeyValuePair<uint, string> a in m_Accounts)
+                if (GameIDOf(a.Key) == dwGameID)
+                {
+                    info.dwUserID = a.Key;
+                    sName = a.Value;
+                }
+        info.wFaceID = (ushort)(dwGameID % 5);
+        info.szNickname = Gbk(sName, GlobalDef.NAME_LEN);
+        return info;
+    }
+
+    static GlobalDef.tagUserPropItem UserPropOf(ShopUser user, uint dwPropID)
+    {
+        GlobalDef.tagUserPropItem item = new GlobalDef.tagUserPropItem();
+        item.dwPropID = dwPropID;
+        uint n;
+        item.dwPropCount = user.Props.TryGetValue(dwPropID, out n) ? n : 0;
+        item.szOverDate = new byte[GlobalDef.NAME_LEN];
+        item.szDefaultPara = new byte[GlobalDef.NAME_LEN];
+        return item;
+    }
+
+    static object[] PropOf(uint dwPropID)
+    {
+        foreach (object[] p in s_Props)
+            if ((uint)p[0] == dwPropID)
+                return p;
+        return null;
+    }
+
+    static byte[] Join(params byte[][] parts)
+    {
+        List<byte> all = new List<byte>();
+        foreach (byte[] p in parts)
+            all.AddRange(p);
+        return all.ToArray();
+    }
+
+    static void SendUserProps(StandInSession session, ShopUser user)
+    {
+        const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_PROP;
+        session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_USER_PROP_INFO, DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_UserPropInfo()));
+        List<byte> items = new List<byte>();
+        foreach (uint dwPropID in user.Props.Keys)
+        {
+            CMD_Plaza.CMD_GP_GetUserPropItem item = new CMD_Plaza.CMD_GP_GetUserPropItem();
+            item.UserPropItem = UserPropOf(user, dwPropID);
+            items.AddRange(DataConvert.StructToBytes(item));
+        }
+        session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_GET_USER_PROP_ITEM, items.ToArray());
+        session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_GET_USER_PROP_END);
+    }
+
     //true when the request was answered here
     bool OnHallShopRequest(StandInSession session, GlobalDef.CMD_Command Command, byte[] pData)
     {
+        switch (Command.wMainCmdID)
+        {
+            case GlobalDef.MDM_GP_PROP_SERVICE: return OnPropRequest(session, Command.wSubCmdID, pData);
+            case (ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND: return OnFriendRequest(session, Command.wSubCmdID, pData);
+            case (ushort)GlobalDef.enSubCmdFish.MDM_GP_MAIL: return OnMailRequest(session, Command.wSubCmdID, pData);
+        }
         return false;
+    }
+
+    bool OnPropRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
+    {
+        const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_PROP;
+        ShopUser user = ShopUserOf(session.UserID);
+        lock (user)
+        switch (wSubCmdID)
+        {
+            case GlobalDef.SUB_GP_PROP_INFO:   //the prop table
+            {
+                session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_START, DataConvert.StructToBytes(new GlobalDef.tagPropInfo()));
+                List<byte> items = new List<byte>();
+                for (int i = 0; i < s_Props.Length; i++)
+                {
+                    object[] p = s_Props[i];
+                    GlobalDef.tagPropItem item = new GlobalDef.tagPropItem();
+                    item.dwPropID = (uint)p[0];
+                    item.dwSortID = (uint)i;
+                    item.cbCanBuySys = item.cbCanBuySysByGold = item.cbCanSaleSys = item.cbCanLargess = 1;
+                    item.nBuySysDiamond = (int)p[1];
+                    item.nBuySysByGold = (int)p[2];
+                    item.nBuySysCountMin = (int)p[3];
+                    item.nSaleSysMoney = (int)p[4];
+                    item.szOverDate = new byte[GlobalDef.NAME_LEN];
+                    item.szDefaultPara = new byte[GlobalDef.NAME_LEN];
+                    item.szName = Gbk((string)p[5], GlobalDef.NAME_LEN);
+                    item.szUnitName = Gbk((string)p[6], GlobalDef.NAME_LEN);
+                    item.szDescribe = Gbk((string)p[5], GlobalDef.MAIL_CONTANT_LEN);
+                    items.AddRange(DataConvert.StructToBytes(item));
+                }
+                session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_ITEM_INFO, items.ToArray());
+                session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_END);
+                //then the user's props, which the game asks for only with the table, and today's torpedo gift allowance
+                SendUserProps(session, user);
+                CMD_Plaza.CMD_GP_Fish_Send_Yulei_Result allow = new CMD_Plaza.CMD_GP_Fish_Send_Yulei_Result { nCanSendYuLeiCount = new uint[5], szDescribe = Gbk("", GlobalDef.DESCRIBE_LEN) };
+                for (int i = 0; i < allow.nCanSendYuLeiCount.Length; i++)
+                    allow.nCanSendYuLeiCount[i] = 5;
+                session.SendStruct((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_FISH_SEND_YULEI_RESULT, allow);
+                return true;
+            }
+            case GlobalDef.SUB_GP_PROP_QUERY:  //the user's props
+                SendUserProps(session, user);
+                return true;
+            case GlobalDef.SUB_GP_USER_PROP_BUY_SYS:           //buy with diamonds
+            case GlobalDef.SUB_GP_USER_PROP_BUY_SYS_BY_GOLD:   //buy with gold
+            {
+                bool bGold = wSubCmdID == GlobalDef.SUB_GP_USER_PROP_BUY_SYS_BY_GOLD;
+                int nHead = DataConvert.GetStructSize(typeof(CMD_Plaza.CMD_GP_UserPropBuySys));
+                CMD_Plaza.CMD_GP_UserPropBuySys req = ReadStruct<CMD_Plaza.CMD_GP_UserPropBuySys>(pData);
+                int nItem = DataConvert.GetStructSize(typeof(GlobalDef.tagPropBuySys));
+                List<byte> got = new List<byte>();
+                uint nGot = 0;
+                for (int i = 0; i < req.dwBuyTypeCount && nHead + (i + 1) * nItem <= pData.Length; i++)
+                {
+                    GlobalDef.tagPropBuySys buy = ReadStruct<GlobalDef.tagPropBuySys>(DataConvert.CutOutByteArray(pData, nHead + i * nItem, nItem));
+                    long lHas = bGold ? user.lGold : user.lDiamond;
+                    if (PropOf(buy.dwPropID) == null || buy.nCostDiamond < 0 || buy.nCostDiamond > lHas)
+                        continue;
+                    if (bGold) user.lGold -= buy.nCostDiamond; else user.lDiamond -= buy.nCostDiamond;
+                    uint n;
+                    user.Props.TryGetValue(buy.dwPropID, out n);
+                    user.Props[buy.dwPropID] = n + buy.dwBuyCount;
+                    GlobalDef.tagPropBuySysGet one = new GlobalDef.tagPropBuySysGet();
+                    one.dwBuyCount = buy.dwBuyCount;
+                    one.UserPropItem = UserPropOf(user, buy.dwPropID);
+                    got.AddRange(DataConvert.StructToBytes(one));
+                    nGot++;
+                }
+                Log("hall: user " + session.UserID + " bought " + nGot + " prop(s) with " + (bGold ? "gold" : "diamonds"));
+                byte[] head = bGold
+                    ? DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_UserPropBuySysByGoldGet { dwBuyTypeCount = nGot, nGold = user.lGold })
+                    : DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_UserPropBuySysGet { dwBuyTypeCount = nGot, nDiamond = user.lDiamond });
+                session.Send(MDM, wSubCmdID, Join(head, got.ToArray()));
+                return true;
+            }
+            case GlobalDef.SUB_GP_USER_PROP_SALE_SYS:  //sell to the system
+            {
+                CMD_Plaza.CMD_GP_UserPropSaleSys req = ReadStruct<CMD_Plaza.CMD_GP_UserPropSaleSys>(pData);
+                object[] p = PropOf(req.dwPropID);
+                uint n;
+                user.Props.TryGetValue(req.dwPropID, out n);
+                CMD_Plaza.CMD_GP_UserPropSaleSysGet res = new CMD_Plaza.CMD_GP_UserPropSaleSysGet();
+                res.dwPropID = req.dwPropID;
+                if (p != null && req.dwPropCount > 0 && req.dwPropCount <= n)
+                {
+                    user.Props[req.dwPropID] = n -= req.dwPropCount;
+                    res.dwSalePropCount = req.dwPropCount;
+                    res.nSaleMoney = (long)(int)p[4] * req.dwPropCount;
+                    user.lGold += res.nSaleMoney;
+                }
+                res.dwPropCount = n;
+                res.nScore = user.lGold;
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_USER_PROP_LARGESS:   //give to another user
+            {
+                CMD_Plaza.CMD_GP_UserPropLargess req = ReadStruct<CMD_Plaza.CMD_GP_UserPropLargess>(pData);
+                uint n;
+                user.Props.TryGetValue(req.dwPropID, out n);
+                CMD_Plaza.CMD_GP_UserPropLargessGet res = new CMD_Plaza.CMD_GP_UserPropLargessGet();
+                res.dwUserID = session.UserID;
+                res.dwPropID = req.dwPropID;
+                res.dwToUserID = req.dwToUserID;
+                if (PropOf(req.dwPropID) != null && req.dwLargessPropCount > 0 && req.dwLargessPropCount <= n && req.dwToUserID != session.UserID)
+                {
+                    user.Props[req.dwPropID] = n -= req.dwLargessPropCount;
+                    res.dwLargessPropCount = req.dwLargessPropCount;
+                    ShopUser to = ShopUserOf(req.dwToUserID);
+                    lock (to)
+                    {
+                        uint m;
+                        to.Props.TryGetValue(req.dwPropID, out m);
+                        to.Props[req.dwPropID] = res.dwToPropCount = m + req.dwLargessPropCount;
+                    }
+                }
+                res.dwPropCount = n;
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    bool OnFriendRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
+    {
+        const ushort MDM = (ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND;
+        uint dwGameID = GameIDOf(session.UserID);
+        switch (wSubCmdID)
+        {
+            case GlobalDef.SUB_GP_FRIEND_LIST:     //two friends, the game ids after the user's own
+            {
+                CMD_Plaza.CMD_GP_FriendList res = new CMD_Plaza.CMD_GP_FriendList();
+                res.FriendInfo = new GlobalDef.tagFriendInfo[50];
+                for (int i = 0; i < res.FriendInfo.Length; i++)
+                    res.FriendInfo[i].szNickname = new byte[GlobalDef.NAME_LEN];
+                res.dwFriendCount = 2;
+                res.FriendInfo[0] = PlayerOf(dwGameID + 1);
+                res.FriendInfo[1] = PlayerOf(dwGameID + 2);
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_ADD:      //the application is sent
+            {
+                CMD_Plaza.CMD_PS_FriendAddResult res = new CMD_Plaza.CMD_PS_FriendAddResult();
+                res.ProvingInfo.szNickname = new byte[GlobalDef.NAME_LEN];
+                res.ProvingInfo.szProvingString = new byte[GlobalDef.PASS_LEN];
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_SEARCH_RESULT:    //the player of the game id asked for
+            {
+                CMD_Plaza.CMD_GP_FriendSearch req = ReadStruct<CMD_Plaza.CMD_GP_FriendSearch>(pData);
+                CMD_Plaza.CMD_GP_FriendSearchResult res = new CMD_Plaza.CMD_GP_FriendSearchResult();
+                res.FriendInfo = PlayerOf(req.dwGameID);
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_RAND:     //three recommended players
+            {
+                CMD_Plaza.CMD_GP_RandFriendList res = new CMD_Plaza.CMD_GP_RandFriendList();
+                res.FriendInfo = new GlobalDef.tagFriendInfo[10];
+                for (int i = 0; i < res.FriendInfo.Length; i++)
+                    res.FriendInfo[i] = i < 3 ? PlayerOf(dwGameID + 10 + (uint)i) : new GlobalDef.tagFriendInfo { szNickname = new byte[GlobalDef.NAME_LEN] };
+                res.wCount = 3;
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_PROVING_LIST:     //one application, from the game id before the user's own
+            {
+                CMD_Plaza.CMD_GP_FriendProvingList res = new CMD_Plaza.CMD_GP_FriendProvingList();
+                res.ProvingInfo = new GlobalDef.tagProvingInfo[30];
+                for (int i = 0; i < res.ProvingInfo.Length; i++)
+                {
+                    res.ProvingInfo[i].szNickname = new byte[GlobalDef.NAME_LEN];
+                    res.ProvingInfo[i].szProvingString = new byte[GlobalDef.PASS_LEN];
+                }
+                GlobalDef.tagFriendInfo from = PlayerOf(dwGameID - 1);
+                res.dwCount = 1;
+                res.ProvingInfo[0].dwUserID = from.dwUserID;
+                res.ProvingInfo[0].dwAddUserID = session.UserID;
+                res.ProvingInfo[0].dwGameID = from.dwGameID;
+                res.ProvingInfo[0].szNickname = from.szNickname;
+                res.ProvingInfo[0].szProvingString = Gbk("交个朋友吧", GlobalDef.PASS_LEN);
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_PROVING:  //the answer to an application: a new friend when agreed
+            {
+                CMD_Plaza.CMD_GP_FriendProving req = ReadStruct<CMD_Plaza.CMD_GP_FriendProving>(pData);
+                CMD_Plaza.CMD_PS_FriendProvingResult res = new CMD_Plaza.CMD_PS_FriendProvingResult();
+                res.wType = req.wType;
+                res.FriendInfo = PlayerOf(req.dwFriendID - 20000000);
+                res.FriendInfo.dwUserID = req.dwFriendID;
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_PROVING_CONTENT: //the application texts
+            {
+                CMD_Plaza.CMD_GP_ProvingContentList res = new CMD_Plaza.CMD_GP_ProvingContentList();
+                res.szContent = new byte[GlobalDef.PASS_LEN * 10];
+                string[] texts = { "交个朋友吧", "一起捕鱼", "我是你的老朋友" };
+                for (int i = 0; i < texts.Length; i++)
+                    Array.Copy(Gbk(texts[i], GlobalDef.PASS_LEN), 0, res.szContent, i * GlobalDef.PASS_LEN, GlobalDef.PASS_LEN);
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    bool OnMailRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
+    {
+        const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_MAIL;
+        ShopUser user = ShopUserOf(session.UserID);
+        lock (user)
+        switch (wSubCmdID)
+        {
+            case GlobalDef.SUB_GP_USER_MAIL_LIST:
+            {
+                CMD_Plaza.CMD_GP_UserMailList res = new CMD_Plaza.CMD_GP_UserMailList();
+                res.MailInfo = new GlobalDef.tagMailInfo[10];
+                for (int i = 0; i < res.MailInfo.Length; i++)
+                    res.MailInfo[i] = i < user.Mails.Count ? user.Mails[i]
+                        : new GlobalDef.tagMailInfo { PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT], szMailTitleContant = new byte[GlobalDef.MAIL_TITLE_LEN + GlobalDef.MAIL_CONTANT_LEN] };
+                res.dwMailCount = (uint)Math.Min(user.Mails.Count, 10);
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_USER_MAIL_SEND_RESULT:   //a gift mail: the sender's answer
+            {
+                CMD_Plaza.CMD_GP_UserMailSend req = ReadStruct<CMD_Plaza.CMD_GP_UserMailSend>(pData);
+                CMD_Plaza.CMD_GP_SendUserMailSendResult res = new CMD_Plaza.CMD_GP_SendUserMailSendResult();
+                res.dwRecvUserID = req.dwRecvUserID;
+                res.wType = req.wType;
+                res.PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT];
+                for (int i = 0; i < req.wItemCount && i < GlobalDef.MAIL_PROP_COUNT; i++)
+                {
+                    GlobalDef.tagPropItemInfo item = req.PropItem[i];
+                    uint n;
+                    if (req.wType == (ushort)CMD_Plaza.enMailType.mt_torpedo && (!user.Props.TryGetValue(item.dwPropID, out n) || n < item.dwCount))
+                        continue;
+                    if (req.wType == (ushort)CMD_Plaza.enMailType.mt_torpedo)
+                        user.Props[item.dwPropID] -= item.dwCount;
+                    res.PropItem[res.wItemCount++] = item;
+                }
+                session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_USER_MAIL_READ_RESULT:
+            case GlobalDef.SUB_GP_USER_MAIL_GET_PROP_RESULT:
+            {
+                CMD_Plaza.CMD_GP_UserMailRead req = ReadStruct<CMD_Plaza.CMD_GP_UserMailRead>(pData);
+                int i = user.Mails.FindIndex(m => m.dwID == req.dwID);
+                if (i < 0)
+                    return true;
+                GlobalDef.tagMailInfo mail = user.Mails[i];
+                if (wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_GET_PROP_RESULT && (mail.wReadGetFlag & 0x02) == 0)
+                    for (int j = 0; j < mail.wItemCount; j++)
+                    {
+                        GlobalDef.tagPropItemInfo item = mail.PropItem[j];
+                        if (item.dwPropID == (uint)GlobalDef.enPropId.yu_bi) user.lGold += item.dwCount;
+                        else if (item.dwPropID == (uint)GlobalDef.EmPropOrder.QianNengSaoDang) user.lVouchers += item.dwCount;
+                        else if (item.dwPropID == (uint)GlobalDef.enPropId.yun_zuan) user.lDiamond += item.dwCount;
+                        else { uint n; user.Props.TryGetValue(item.dwPropID, out n); user.Props[item.dwPropID] = n + item.dwCount; }
+                    }
+                mail.wReadGetFlag |= (ushort)(wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_READ_RESULT ? 0x01 : 0x03);
+                user.Mails[i] = mail;
+                session.SendStruct(MDM, wSubCmdID, new CMD_Plaza.CMD_GP_UserMailReadResult { dwID = mail.dwID, wReadGetFlag = mail.wReadGetFlag });
+                return true;
+            }
+            case GlobalDef.SUB_GP_USER_MAIL_DELETE_RESULT:
+            case GlobalDef.SUB_GP_USER_MAIL_DELETE_ALL_RESULT:     //the deleted mails, then for all the end of it
+            {
+                List<CMD_Plaza.CMD_GP_UserMailRead> gone = new List<CMD_Plaza.CMD_GP_UserMailRead>();
+                CMD_Plaza.CMD_GP_UserMailRead req = ReadStruct<CMD_Plaza.CMD_GP_UserMailRead>(pData);
+                foreach (GlobalDef.tagMailInfo m in user.Mails)
+                    if (wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_DELETE_ALL_RESULT || m.dwID == req.dwID)
+                        gone.Add(new CMD_Plaza.CMD_GP_UserMailRead { dwID = m.dwID, wType = m.wType });
+                user.Mails.RemoveAll(m => gone.Exists(g => g.dwID == m.dwID));
+                CMD_Plaza.CMD_GP_UserMailDeleteResult res = new CMD_Plaza.CMD_GP_UserMailDeleteResult();
+                res.wItemCount = (ushort)gone.Count;
+                res.UserMailRead = gone.ToArray();
+                session.SendStruct(MDM, GlobalDef.SUB_GP_USER_MAIL_DELETE_RESULT, res);
+                if (wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_DELETE_ALL_RESULT)
+                    session.Send(MDM, wSubCmdID);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    //the shop's gold and diamond packs (getpayitem): id, price in yuan, count
+    static readonly int[][] s_PayPacks = { new[] { 6, 60000 }, new[] { 30, 300000 }, new[] { 98, 1000000 } };
+    static readonly int[][] s_DiamondPacks = { new[] { 6, 60 }, new[] { 30, 300 }, new[] { 98, 980 } };
+    //the voucher prizes (getsceneconfigjson, scene 6): id, name, voucher price, prop, count
+    static readonly object[][] s_Vouchers = { new object[] { 1, "5万鱼币", 5, 0, 50000 }, new object[] { 2, "锁定x10", 10, 3, 10 } };
+    volatile bool m_bPhoneBound;    //a phone was bound here (the form of these calls is sealed: the server cannot tell whose)
+
+    //the JSON (or XML) answer of a web call of the shop, packs, payment, vouchers, phone binding and real-name check; null when not one of them
+    string OnHallShopWeb(string sAction, NameValueCollection form)
+    {
+        const int OK = (int)GlobalDef.EnWebReturnValue.WebResultSuccess;
+        switch (sAction)
+        {
+            case "getpayitem":          //商城充值项, as ReadXML reads them
+            {
+                bool bGold = form["subpaytype"] == ((int)WebInterface.EmSCGoodsType.GOLD).ToString();
+                System.Text.StringBuilder xml = new System.Text.StringBuilder("<items>");
+                int[][] packs = bGold ? s_PayPacks : s_DiamondPacks;
+                for (int i = 0; i < packs.Length; i++)
+                    xml.Append("<item id=\"" + (bGold ? "gold" : "diamond") + (i + 1) + "\" amount=\"" + packs[i][0] + "\" getjb=\"" + packs[i][1] + "\" senddiamond=\"0\"/>");
+                return xml.Append("</items>").ToString();
+            }
+            case "payrequest":          //支付下单: money is never taken here, so every order is unpaid
+                Log("web: payment of " + form["Rmb"] + " yuan by user " + form["UserID"] + " (sub pay type " + form["subpaytype"] + ") answered unpaid");
+                return JsonMapper.ToJson(new RequestPayResult { Result = 0, OrderNum = "", Message = "支付未完成：本服务器不收款" });
+            case "isuserfirstpaynew":   //已支付项: none
+                return JsonMapper.ToJson(new WebPayList { Data = new List<WebPayListItem>() });
+            case "isusereverydaypay":
+                return JsonMapper.ToJson(new WebMeiRiLiBaoPayList { Data = new List<WebMeiRiLiBaoPayListItem>() });
+            case "isrealname":          //not verified yet, not forced
+                return JsonMapper.ToJson(new IsRealName { Result = OK, Message = "" });
+            case "certification":       //实名认证
+                return JsonMapper.ToJson(new ShiMingRenZhengResult { Result = OK, Message = "" });
+            case "sendmessage":         //验证码
+                return JsonMapper.ToJson(new GetYZMResult { Result = OK, Message = "验证码已发送", Seconds = 60 });
+            case "phonebind":
+                m_bPhoneBound = true;
+                return JsonMapper.ToJson(new BangDingShouJiResult { Result = OK, Message = "" });
+            case "getsceneconfigjson":  //话费券奖品
+            {
+                JsonData list = new JsonData();
+                list.SetJsonType(JsonType.Array);
+                foreach (object[] v in s_Vouchers)
+                {
+                    JsonData one = new JsonData();
+                    one["ID"] = (int)v[0]; one["Name"] = (string)v[1]; one["RedPrice"] = (int)v[2];
+                    one["PropID"] = (int)v[3]; one["PropCount"] = (int)v[4]; one["VIP"] = 0;
+                    list.Add(one);
+                }
+                JsonData ret = new JsonData();
+                ret["Result"] = OK; ret["Message"] = ""; ret["SceneList"] = list;
+                return ret.ToJson();
+            }
+            case "voucherexchange":     //兑换: a bound phone first (100)
+                return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = m_bPhoneBound ? OK : 100, Message = m_bPhoneBound ? "兑换成功" : "请先绑定手机" });
+            case "voucherrecordlist":   //领奖记录: none
+                return "{\"Result\":" + OK + ",\"Message\":\"\",\"RecordCount\":0,\"Data\":[]}";
+        }
+        return null;
     }
 }

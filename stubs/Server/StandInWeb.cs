@@ -2,19 +2,56 @@
 // http_proxy of the game's HTTP calls: a minimal HTTP/1.1 server, one request per connection.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Web;
+using LitJson;
 
 public partial class StandInServers
 {
-    //the JSON answer of one web call
+    //the JSON answer of one web call: the action and fields from the query and the form, the reply in the game's result classes
     string OnWebRequest(StandInWebRequest request)
     {
         Log("web: " + request.Method + " " + request.Url + (request.Body.Length > 0 ? " body " + request.Body : ""));
-        return "{}";
+        int nQuery = request.Url.IndexOf('?');
+        NameValueCollection form = HttpUtility.ParseQueryString(nQuery < 0 ? "" : request.Url.Substring(nQuery + 1));
+        if (request.Body.Contains("="))
+            form.Add(HttpUtility.ParseQueryString(request.Body));
+        string sAction = form["action"] ?? "";
+        switch (sAction)
+        {
+            case "login":       //用户中心登录: the account and the MD5 password it was sent, for the hall logon
+                {
+                    UserCenterLoginResult ret = new UserCenterLoginResult();
+                    ret.Result = (int)GlobalDef.EnWebReturnValue.WebResultSuccess;
+                    ret.Accounts = form["accounts"];
+                    ret.Password = form["password"];
+                    ret.Message = "";
+                    return JsonMapper.ToJson(ret);
+                }
+            case "Registerpt":  //普通注册
+                {
+                    RequestNormalRegister ret = new RequestNormalRegister();
+                    ret.Result = (int)GlobalDef.EnWebReturnValue.WebResultSuccess;
+                    ret.Message = "帐号 " + form["accounts"] + " 注册成功！";
+                    return JsonMapper.ToJson(ret);
+                }
+            case "sceneonoffconfig":    //场景开关: every switch off
+                {
+                    SceneOnOffConfigResult ret = new SceneOnOffConfigResult();
+                    ret.Result = (int)GlobalDef.EnWebReturnValue.WebResultSuccess;
+                    ret.Message = "";
+                    foreach (EnSceneOnOffID id in Enum.GetValues(typeof(EnSceneOnOffID)))
+                        ret.Data.Add(new SceneOnOffItem { SceneID = (int)id, Status = 0 });
+                    return JsonMapper.ToJson(ret);
+                }
+        }
+        Log("web: unknown action '" + sAction + "'");
+        return "{\"Result\":0,\"Message\":\"unknown action " + sAction + "\"}";
     }
 }
 

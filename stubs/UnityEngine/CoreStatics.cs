@@ -41,8 +41,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		// As in the editor: the folder beside Resources/ named Assets.
-		public static string dataPath { get { return Path.Combine(Path.GetDirectoryName(Engine.ResourcesRoot.TrimEnd('/')), "Assets"); } }
+		// As on Android, the app package (here the folder Resources/Package), whose assets/ hold the bundles.
+		public static string dataPath { get { return Path.Combine(Engine.ResourcesRoot, "Package"); } }
 		public static string persistentDataPath { get { string p = Engine.PersistentDataPath; Directory.CreateDirectory(p); return p; } }
 		public static string version { get { return "1.0.0"; } }
 		public static string bundleIdentifier { get { return "com.example.game"; } }

@@ -261,9 +261,10 @@ namespace UnityEngine
 
 		static string FindResources()
 		{
-			for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-				if (Directory.Exists(Path.Combine(d.FullName, "Resources")) && File.Exists(Path.Combine(d.FullName, "Game.csproj")))
-					return Path.Combine(d.FullName, "Resources");
+			foreach (string sStart in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				for (DirectoryInfo d = new DirectoryInfo(sStart); d != null; d = d.Parent)
+					if (Directory.Exists(Path.Combine(d.FullName, "Resources")) && File.Exists(Path.Combine(d.FullName, "Game.csproj")))
+						return Path.Combine(d.FullName, "Resources");
 			return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
 		}
 	}

@@ -49,10 +49,39 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	// No physics world: a ray hits nothing.
+	// No physics world: a ray hits the nearest enabled BoxCollider of an active object, as an axis-aligned box (rotation ignored).
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+		{
+			hitInfo = default(RaycastHit);
+			float best = float.MaxValue;
+			foreach (GameObject root in Core.Roots.ToArray()) Hit(root, ray, ref hitInfo, ref best);
+			return hitInfo.collider != null;
+		}
+
+		static void Hit(GameObject go, Ray ray, ref RaycastHit hit, ref float best)
+		{
+			if (!go.Live) return;
+			foreach (Component c in go.m_Components)
+			{
+				BoxCollider box = c as BoxCollider;
+				if (box == null || c.m_Destroyed || !box.enabled) continue;
+				Vector3 s = go.m_Transform.LossyScale(), p = go.m_Transform.position;
+				float near = 0f, far = float.MaxValue;
+				for (int i = 0; i < 3 && near <= far; i++)
+				{
+					float half = Mathf.Abs(At(box.size, i) * At(s, i)) * 0.5f, mid = At(p, i) + At(box.center, i) * At(s, i), o = At(ray.origin, i), d = At(ray.direction, i);
+					if (Mathf.Abs(d) < 1e-9f) { if (o < mid - half || o > mid + half) far = -1f; continue; }
+					float t1 = (mid - half - o) / d, t2 = (mid + half - o) / d;
+					near = Mathf.Max(near, Mathf.Min(t1, t2)); far = Mathf.Min(far, Mathf.Max(t1, t2));
+				}
+				if (near <= far && near < best) { best = near; hit = new RaycastHit { collider = box }; }
+			}
+			foreach (Transform t in go.m_Transform.m_Children.ToArray()) Hit(t.m_GameObject, ray, ref hit, ref best);
+		}
+
+		static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 	}
 
 	public class Collider : Component

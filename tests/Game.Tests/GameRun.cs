@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 
@@ -21,11 +24,18 @@ public static class GameRun
 		}
 	}
 
-	/// <summary>The start from scene 0, with the servers up.</summary>
-	public static void Start()
+	/// <summary>The start from scene 0, with the servers up and AssetsLoadCtr's tables and flags as a new
+	/// process has them (the last run's OnApplicationQuit nulled some tables).</summary>
+	public static void Start([CallerFilePath] string sThisFile = "")
 	{
 		StandInServers servers = Servers;
+		if (Engine.ResourcesRoot == null || !Directory.Exists(Engine.ResourcesRoot))
+			Engine.ResourcesRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sThisFile), "../../Resources"));
 		Program.Start();
+		foreach (FieldInfo f in typeof(AssetsLoadCtr).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+			else if (f.FieldType.IsGenericType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
+		UIPublicMain.s_bExist = false;
 	}
 
 	/// <summary>Runs frames (letting the network threads work between them) until the condition holds.</summary>

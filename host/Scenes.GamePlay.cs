@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Under UICtr, before its panels wake: the template row each list panel of the bet, skin, VIP-plus, unlock and
+	// raffle jobs clones (the first child of its list); beside it the test builds' auto-play panel.
+	static void BuildGamePlay(GameObject ui)
+	{
+		foreach (string path in new[] { "PanelCannonModel/PanelContent/ScrollViewCannonModel/Viewport/Content/Item", "PanelUnlockInfo/PanelContent/ScrollViewUnlockInfo/Viewport/Content/Item",
+			"PanelVipPlus/PanelContent/PanelVipPlusList/Item", "PanelChoujiang/PanelContent/PanelScrollViewList/ScrollView/Viewport/Content/Item" })
+			ui.transform.Find(path);	// made as the scene holds it (blank, UI)
+		new GameObject("GameAutoTest").AddComponent<GameAutoTest>();
+	}
+
+	static GameObject PrefabGamePlay(string path)
+	{
+		return null;
+	}
+}

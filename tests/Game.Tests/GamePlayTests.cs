@@ -1,0 +1,101 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class GamePlayTests
+{
+	// Login, then enter the first room of the hall's list as the hall does, until my seat is up in the game scene (4).
+	static PlayerCtr ToRoom(string sAccount)
+	{
+		GameRun.Start();
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
+		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall scene");
+		RoomConnectCtr.instance.Connect(GlobalUnits.Instance().GetSeverListManager().GetGameServer().Values[0].GetItemInfo());
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 4 && GameLogic.s_dtyPlayers.ContainsKey(GameLogic.s_iSelfChairID) && FishGameCfg.LockInfoDty.Count > 0, 1500), "seat");
+		Engine.Frames(30);
+		return GameLogic.s_dtyPlayers[GameLogic.s_iSelfChairID];
+	}
+
+	// A message the room server pushes (its own rules decide when), to every client
+	static void Push(ushort wSubCmdID, object data)
+	{
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, wSubCmdID, DataConvert.StructToBytes(data));
+	}
+
+	static string Seat { get { return "GameLogic/players/Player" + GameLogic.s_iSelfChairID + "/PanelHasPlayer/"; } }
+
+	// J6-J8: the bet up and down (202, 106 back), the gun skin (205, 123 back), the VIP-plus list opened from the seat
+	[Fact]
+	public void BetSkinAndVipPlus()
+	{
+		PlayerCtr me = ToRoom("play1");
+		ushort uType = me.GetCannonType();
+		Engine.Click(Seat + "PanelLevel/ButtonUp");
+		Assert.True(GameRun.Until(() => me.GetCannonType() == uType + 1, 100), "bet up");
+		Engine.Frames(40);
+		Engine.Click(Seat + "PanelLevel/ButtonDown");
+		Assert.True(GameRun.Until(() => me.GetCannonType() == uType, 100), "bet down");
+		Engine.Frames(40);
+		Assert.Equal(uType, me.GetCannonType());
+
+		const string sRow = "UICtr/PanelCannonModel/PanelContent/ScrollViewCannonModel/Viewport/Content/Item(Clone)/";
+		Engine.Click(Seat + "ButtonWeapon");
+		Assert.True(UIGamePanelCannonModel.instance.ShowState, "skin list");
+		Engine.Click(sRow + "ButtonItem");
+		Assert.True(GameRun.Until(() => Engine.Find(sRow + "ImageSelect").activeSelf, 100), "skin");
+		Assert.Equal(0, me.GetCannonModel());
+
+		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonVipPlus");
+		Assert.True(UIGamePanelVipPlus.instance.ShowState, "VIP-plus list");
+	}
+
+	// The test builds' auto-play panel: with "stop fire above a level" on, auto fire (220, 108 back) is switched off again
+	[Fact]
+	public void AutoTestStopsAutoFire()
+	{
+		PlayerCtr me = ToRoom("play7");
+		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonAutoFire");
+		Assert.True(GameRun.Until(() => me.m_bAutoFire, 100), "auto fire on");
+		Engine.Click("GameAutoTest/m_btnShow");
+		Engine.Click("GameAutoTest/m_tgEnableAuto");
+		Engine.Click("GameAutoTest/m_tgEnableStopFireLevel1");
+		Engine.Type("GameAutoTest/m_inputAutoStopFireLevel", "1");
+		Assert.True(GameRun.Until(() => !me.m_bAutoFire, 300), "auto fire stopped");
+	}
+
+	// J12-J15: a mission's reward, the level-up reward, the crit period, bankruptcy relief claimed (215, 143 back)
+	[Fact]
+	public void MissionLevelUpCritAndRelief()
+	{
+		PlayerCtr me = ToRoom("play4");
+		long lGold = me.GetGoldTotal();
+		Push(CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { mission_reward_ = 500 });
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 500, 100), "mission reward");
+
+		Push(CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { level_ = 2, focus_count_ = 1, daimond_count_ = 5, user_level_ = 2 });
+		Assert.True(GameRun.Until(() => UIGamePanelLevelUp.instance.ShowState, 100), "level up");
+		Assert.Equal(2, DataStorage.FishParamResult.nGameLevel);
+
+		Push(CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { hold_time_ = 5 });
+		Assert.True(GameRun.Until(() => UIGamePanelBaoJi.instance.ShowState, 100), "crit");
+		Push(CMD_GameScene.SUB_S_LUCKY_POOL_END, new CMD_GameScene.CMD_S_Lucky_Pool_End { total_gold_ = 800 });
+		Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelBaoJiEnd/TextGold").GetComponent<UnityEngine.UI.Text>().text == "800" && Engine.Find("UICtr/PanelBaoJiEnd").activeSelf, 100), "crit end");
+
+		Push(CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { relief_gold_ = 2000, last_time_ = 1 });
+		Assert.True(GameRun.Until(() => UIGamePanelReliefGold.instance.ShowState && me.GetGoldTotal() == 0, 100), "bankrupt");
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000, 300), "relief");
+	}
+
+	// J23: chat opened from the seat, a phrase sent (600) and shown at the seat (500 back)
+	[Fact]
+	public void ChatPhrase()
+	{
+		ToRoom("play6");
+		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonChat");
+		Assert.True(UIGamePanelChat.instance.ShowState, "chat");
+		Engine.Click("UICtr/PanelChat/PanelContent/PanelChatContent/ScrollViewPhrases/Viewport/Content/Item(Clone)");
+		Engine.Frames(30);
+		Console.WriteLine(Engine.Tree("UICtr/PanelChatShow"));
+	}
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GameTests
+{
+	const string c_sSeat = "GameLogic/players/Player0/";	// chair 0, the seat the stand-in room gives, at the bottom in the reversed view
+
+	/// <summary>From the start: hall logon with an account of its own (its own gold), then a room of the list entered
+	/// as the hall enters it (island 3), through the loading scene until the game scene runs.</summary>
+	public static void EnterRoom(string sAccount)
+	{
+		GameRun.Start();
+		// AssetsLoadCtr's tables and flags as a new process has them (the last run's OnApplicationQuit nulled some)
+		foreach (FieldInfo f in typeof(AssetsLoadCtr).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+			else if (f.FieldType.IsGenericType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
+		UIPublicMain.s_bExist = false;
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && UILogin.instance != null, 300));
+		Engine.Frames(10);
+		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3, 600));
+		Assert.True(GlobalUnits.Instance().GetSeverListManager().GetGameServer().Count > 0);
+		DataStorage.RoomInIslandID = 3;
+		RoomConnectCtr.instance.Connect(GlobalUnits.Instance().GetSeverListManager().GetGameServer().Values[0].GetItemInfo());
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 4 && GameLogic.instance != null, 900));
+	}
+
+	static string Text(string path)
+	{
+		GameObject go = Engine.Find(path);
+		return go == null ? null : go.GetComponent<Text>().text;
+	}
+
+	static PlayerCtr Seat()
+	{
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyPlayers.ContainsKey(0), 300));
+		return GameLogic.s_dtyPlayers[0];
+	}
+
+	[Fact]
+	public void SittingAtATableShowsTheOwnSeatWithGoldAndDiamonds()
+	{
+		EnterRoom("g10sit");
+		Assert.True(GameRun.Until(() => Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold") == "1000000", 300));
+		Assert.Equal("100", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextDiamond"));
+		Assert.Equal("g10sit", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextName"));
+		Assert.True(Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon").activeInHierarchy);
+		Assert.Equal(KEYS.ChairID.Chair0, Seat().ChairId);
+		Assert.Equal(0, GameLogic.s_iSelfChairID);
+		Assert.False(Engine.Find("GameLogic/players/Player1/PanelHasPlayer").activeSelf);	// nobody else at the table
+	}
+
+	[Fact]
+	public void FishAppearFromTheServerAndSwimAlongTheirPathToItsEnd()
+	{
+		EnterRoom("g10fish");
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300));
+		int nFish = 0;
+		foreach (int id in GameLogic.s_dtyFishClones.Keys) nFish = id;
+		Transform fish = GameLogic.s_dtyFishClones[nFish].transform;
+		Engine.Frames(3);
+		Vector3 from = fish.position;
+		Engine.Frames(5);
+		Assert.True(fish.position.x < from.x);	// the path runs right to left in the reversed view
+		Assert.InRange(fish.position.y, 0f, 72f);
+		Assert.True(GameRun.Until(() => !GameLogic.s_dtyFishClones.ContainsKey(nFish), 120));	// gone at the path's end
+	}
+
+	[Fact]
+	public void AimingAndFiringShootsABulletAndTheFireReplyTakesItsCost()
+	{
+		EnterRoom("g10fire");
+		PlayerCtr seat = Seat();
+		Assert.True(GameRun.Until(() => seat.goldTotal == 1000000, 300));
+		Transform bullets = Engine.Find(c_sSeat + "bulletParent").transform;
+		Engine.Mouse(new Vector3(640, 378, 0), true);
+		Engine.Frame();
+		Engine.Mouse(new Vector3(640, 378, 0), false);
+		Assert.Equal(1, bullets.childCount);
+		Assert.Equal(1, GameLogic.s_iCurBulletCount);
+		Vector3 from = bullets.GetChild(0).position;
+		Engine.Frames(2);
+		Assert.NotEqual(from, bullets.GetChild(0).position);
+		// the reply 109: gun value 1 × VIP plus rate 5 (VIP plus level 1)
+		Assert.True(GameRun.Until(() => seat.goldTotal != 1000000, 300));
+		Assert.Equal(999995, seat.goldTotal);
+		Assert.Equal("999995", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+	}
+
+	[Fact]
+	public void ABulletThatCatchesAFishIsPaidAndTheSeatsGoldFollowsTheServer()
+	{
+		EnterRoom("g10catch");
+		PlayerCtr seat = Seat();
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300));
+		long lLast = seat.goldTotal;
+		Engine.Mouse(new Vector3(640, 378, 0), true);	// aimed at the middle of the screen, where the fish pass
+		bool bPaid = GameRun.Until(() => { bool bUp = seat.goldTotal > lLast; lLast = seat.goldTotal; return bUp; }, 600);
+		Engine.Mouse(new Vector3(640, 378, 0), false);
+		Assert.True(bPaid);
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == seat.goldTotal, 300));
+		Assert.Equal(seat.goldTotal.ToString(), Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+	}
+
+	[Fact]
+	public void ADroppedRoomConnectionReconnectsAndTheTableComesBack()
+	{
+		EnterRoom("g10reconnect");
+		PlayerCtr seat = Seat();
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300));
+		GameRun.Servers.Room.DropAll();
+		// the next send (the time check, every 3 s) finds the link down
+		Assert.True(GameRun.Until(() => MsgGameDeal.instance.ReConnectState, 300));
+		Assert.Equal(0, GameLogic.s_dtyPlayers.Count);
+		Assert.True(GameRun.Until(() => !MsgGameDeal.instance.ReConnectState && GameLogic.s_dtyPlayers.ContainsKey(0) && GameLogic.s_dtyFishClones.Count > 0, 600));
+		Assert.Equal(4, Application.loadedLevel);
+		Assert.Equal(1, GameRun.Servers.Room.Connections);
+		Assert.Equal("1000000", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+	}
+}

@@ -1,0 +1,178 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class HallShopTests
+{
+	const string Plaza = "UIPlaza/", Package = Plaza + "PanelPersonalPackage/", Friend = Plaza + "PanelFriend/", Mail = Plaza + "PanelMail/";
+
+	// Login with an account, then into the hall (scene 3) as the game goes there, with its prop table.
+	static void ToHall(string sAccount)
+	{
+		GameRun.Start();
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
+		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall");
+		Engine.Frames(30);
+	}
+
+	static void WaitProps()
+	{
+		Assert.True(GameRun.Until(() => DataStorage.PropItemDty.ContainsKey(3) && DataStorage.UserPropItemDty.Count > 0, 300), "props");
+	}
+
+	// The small tip shows a message a moment after it is added.
+	static bool SmallTipShows(string sText)
+	{
+		return GameRun.Until(() => Engine.Tree("UIPublicMain/CanvasPublic/PanelSmallTip").Contains(sText), 300);
+	}
+
+	[Fact]
+	public void ShopBuysAPropWithGoldAndAMoneyPackComesBackUnpaid()
+	{
+		ToHall("shop1");
+		WaitProps();
+		long lGold = GlobalUnits.s_gUserData.lGameGold;
+		int nHas = DataStorage.GetUserPropCount(3);
+		GlobalDef.tagPropItem prop = DataStorage.PropItemDty[3];
+		UIPanelSCPropBuy.instance.Show(true, prop);     // as the shop's prop tab opens it
+		Engine.Click(Plaza + "PanelShangCheng/PanelSCPropBuy/PanelContent/ButtonBuy");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == lGold - (long)prop.nBuySysByGold * prop.nBuySysCountMin, 300), "gold paid");
+		Assert.Equal(nHas + prop.nBuySysCountMin, DataStorage.GetUserPropCount(3));
+
+		UIPanelTeHui.instance.Show();    // the 3-yuan offer, paid with money
+		Engine.Click(Plaza + "PanelTeHui/PanelContent/ButtonPay");
+		Engine.Click("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay");
+		Assert.True(GameRun.Until(() => UIPublicPanelTip.instance.ShowState, 300), "unpaid answer");
+		Assert.Equal(lGold - (long)prop.nBuySysByGold * prop.nBuySysCountMin, GlobalUnits.s_gUserData.lGameGold);
+	}
+
+	[Fact]
+	public void PackageSellsTheMinimumCountAndGivesByGameID()
+	{
+		ToHall("pack1");
+		WaitProps();
+		UIPanelPersonPackage.instance.Show();
+		GlobalDef.tagPropItem prop = DataStorage.PropItemDty[3];
+		int nHas = DataStorage.GetUserPropCount(3);
+		long lGold = GlobalUnits.s_gUserData.lGameGold;
+		Engine.Click(Package + "PanelPackage/PanelContent/PanelPropInfo/PanelBtns/ButtonSell");
+		Engine.Click(Package + "PanelPropSell/PanelContent/ButtonSell");
+		Engine.Click(Package + "PanelPackageSellSureTip/PanelContent/ButtonSure");
+		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == nHas - prop.nBuySysCountMin, 300), "sold");
+		Assert.Equal(lGold + (long)prop.nSaleSysMoney * prop.nBuySysCountMin, GlobalUnits.s_gUserData.lGameGold);
+
+		// Giving needs VIP: no VIP data is answered yet, so the button offers VIP; the panel is then opened as the button does for a VIP.
+		Engine.Click(Package + "PanelPackage/PanelContent/PanelPropInfo/PanelBtns/ButtonGive");
+		Assert.True(UIPublicPanelTipMore.instance.ShowState);
+		UIPanelPackagePropGive.instance.Show(DataStorage.PropItemDty[11], DataStorage.UserPropItemDty[11]);
+		nHas = DataStorage.GetUserPropCount(11);
+		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");    // no id typed
+		Assert.True(SmallTipShows("请输入正确的受赠者ID号"), "请输入正确的受赠者ID号");
+		Engine.Type(Package + "PanelPropGive/PanelContent/InputFieldID", "123456");
+		Engine.Frames(60);
+		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");
+		Assert.True(GameRun.Until(() => UIPanelPackageGiveGiftSureTip.instance.ShowState, 300), "player found");
+		Engine.Click(Package + "PanelPackageSendGiftSureTip/PanelContent/ButtonSure");
+		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(11) == nHas - 1, 300), "given");
+		Assert.True(SmallTipShows("赠送成功"), "赠送成功");
+	}
+
+	[Fact]
+	public void FriendsListAddBySearchAndSendFreeGold()
+	{
+		ToHall("friend1");
+		UIPanelFriend.instance.Show();
+		string sList = Friend + "PanelFriend/PanelContent/PanelFriendList/";
+		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 2 && DataStorage.FriendApplyDty.Count == 1, 300), "friends and applications");
+		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/PanelSend/ButtonSend");
+		Assert.True(SmallTipShows("免费成功给好友赠送了1000鱼币"), "free gold");
+
+		Engine.Click(sList + "ButtonAddFriend");
+		Engine.Type(Friend + "PanelAddFriend/PanelContent/InputFieldID", "654321");
+		Engine.Click(Friend + "PanelAddFriend/PanelContent/ButtonSearch");
+		Assert.True(GameRun.Until(() => UIPanelAddFriendConform.instance.ShowState, 300), "player found");
+		Engine.Click(Friend + "PanelAddConform/PanelContent/ButtonSure");
+		Assert.True(SmallTipShows("添加好友发送成功"), "application sent");
+	}
+
+	[Fact]
+	public void MailIsReadTakenAndDeleted()
+	{
+		ToHall("mail1");
+		Engine.Click(Plaza + "m_goBtnMail");
+		string sRow = Mail + "PanelMail/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonItem";
+		Assert.Equal(2, DataStorage.MailListDty.Count);
+		Engine.Click(sRow);
+		uint uMail = UIPanelMailTip.instance.MailID;
+		Assert.True(GameRun.Until(() => (DataStorage.MailListDty[uMail].wReadGetFlag & 1) != 0, 300), "read");
+		long lGold = GlobalUnits.s_gUserData.lGameGold;
+		Engine.Click(Mail + "PanelMailTip/PanelContent/ButtonGet");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == lGold + 1000, 300), "attachment taken");
+		Engine.Click(Mail + "PanelMailTip/PanelContent/ButtonDelete");
+		Assert.True(GameRun.Until(() => DataStorage.MailListDty.Count == 1, 300), "one deleted");
+		Engine.Click(Mail + "PanelMail/PanelContent/ButtonDeleteAll");
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTip/PanelContent/PanelBtns/ButtonSure");
+		Assert.True(GameRun.Until(() => DataStorage.MailListDty.Count == 0, 300), "all deleted");
+	}
+
+	// The mail's attachment, taken as a person does: gold, a prop and vouchers.
+	static void TakeMailAttachment()
+	{
+		Engine.Click(Plaza + "m_goBtnMail");
+		Engine.Click(Mail + "PanelMail/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonItem");
+		Engine.Click(Mail + "PanelMailTip/PanelContent/ButtonGet");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lRedPackage > 0, 300), "vouchers");
+		Engine.Click(Mail + "PanelMailTip/PanelContent/ButtonExit");
+		Engine.Click(Mail + "PanelMail/PanelContent/ButtonExit");
+	}
+
+	[Fact]
+	public void VouchersNeedABoundPhoneThenExchangeWithRecordsAndRules()
+	{
+		ToHall("voucher1");
+		TakeMailAttachment();
+		long lVouchers = GlobalUnits.s_gUserData.lRedPackage;
+		const string Ex = Plaza + "PanelHuaFeiDuiHuanParent/", Sure = "UIPublicMain/CanvasPublic/PanelTipMore/PanelContent/PanelBtns/ButtonSure";
+		Engine.Click(Plaza + "PanelMain/PanelPersonInfo/PanelHongBao/ButtonDuiHuan");
+		string sRow = Ex + "PanelHuaFeiDuiHuan/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonLingQu";
+		Assert.True(GameRun.Until(() => Engine.Find(sRow) != null, 300), "prizes");
+		Engine.Click(sRow);
+		Engine.Click(Sure);
+		Assert.True(GameRun.Until(() => UIPanelShouJiBangDing.instance.ShowState, 300), "phone binding first");
+
+		const string Phone = Plaza + "PanelBangDingShouJi/PanelContent/";
+		Engine.Type(Phone + "InputFieldShouJiHao", "13800138000");
+		Engine.Click(Phone + "ButtonGetYZM");
+		Engine.Type(Phone + "InputFieldYanZhengMa", "1234");
+		Engine.Click(Phone + "ButtonSure");
+		Assert.True(GameRun.Until(() => DataStorage.AlreadyBangDingShouJi, 300), "phone bound");
+
+		Engine.Frames(40);
+		Engine.Click(sRow);
+		Engine.Click(Sure);
+		Assert.True(SmallTipShows("领奖成功"), "prize");
+		Assert.True(GlobalUnits.s_gUserData.lRedPackage < lVouchers);
+
+		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonDuiHuanJiLu");
+		Assert.True(GameRun.Until(() => Engine.Find(Ex + "PanelLingJiangJiLu/PanelContent/PanelNoJiLu").activeInHierarchy, 300), "no records");
+		Engine.Click(Ex + "PanelLingJiangJiLu/PanelContent/ButtonExit");
+		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonXiangQing");
+		Assert.True(UIPanelDuiHuanDescribe.instance.ShowState);
+	}
+
+	[Fact]
+	public void RealNameCheckWantsNameAndIDCard()
+	{
+		ToHall("realname1");
+		const string Form = "UIPublicMain/CanvasPublic/PanelShiMingRenZheng/PanelContent/";
+		Engine.Click(Plaza + "PanelMain/PanelPersonInfo/PanelInfo/ButtonHead");
+		Engine.Click(Plaza + "PanelPersonalInfo/PanelPersonalInfo/PanelContent/PanelPerson/ButtonShiMing");
+		Engine.Click(Form + "ButtonSure");
+		Assert.True(SmallTipShows("请输入真实姓名以及身份证号码"), "empty refused");
+		Engine.Type(Form + "InputFieldName", "张三");
+		Engine.Type(Form + "InputFieldIDCard", "110101199001011234");
+		Engine.Click(Form + "ButtonSure");
+		Assert.True(GameRun.Until(() => DataStorage.AlreadyShiMingRenZheng, 300), "verified");
+	}
+}

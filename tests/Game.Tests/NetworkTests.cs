@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests
+{
+	internal static void Start()
+	{
+		// As a new process: the last run quits (closing its sockets), then the game's statics start over.
+		Engine.Command("quit");
+		foreach (Type t in typeof(DataGameDeal).Assembly.GetTypes())
+		{
+			if ((t.Namespace != null && t.Namespace != "RENLADOR") || t.ContainsGenericParameters || t.Name.Contains('<'))
+				continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer != null)	// a reflection Invoke of a type initializer does nothing on .NET 10: call it
+			{
+				DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+				cctor.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+				cctor.GetILGenerator().Emit(OpCodes.Ret);
+				cctor.Invoke(null, null);
+			}
+		}
+		GameRun.Start();
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null));
+	}
+
+	static void LogInToHall(string sAccount)
+	{
+		Start();
+		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "secret");
+		Assert.True(GameRun.Until(() => GameScene.s_iCurSceneID == (int)GameSceneStateType.Plaza && !DataGameDeal.s_bPause, 3000));
+		Engine.Frames(10);	// the hall's own first requests go out
+	}
+
+	[Fact]
+	public void HelpServerNewsOpensTheUpdateNotice()
+	{
+		string saved = Engine.PersistentDataPath;
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "net-news-" + Guid.NewGuid().ToString("N"));	// a new install
+		try
+		{
+			Start();
+			Assert.True(GameRun.Until(() => UILoginPanelUpdateNotice.instance.ShowState, 600));
+			ClientVersionData cache = LocalCacheCtr.instance.ReadClientVersion();
+			Assert.Equal((int)GameRun.Servers.HelpVersion, cache.LocalVersion);
+			Assert.Contains("原版本 0", cache.DataList[0].News);
+		}
+		finally
+		{
+			Engine.PersistentDataPath = saved;
+		}
+	}
+
+	[Fact]
+	public void UserLoginStoresTheUserAndServerList()
+	{
+		Start();
+		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, "tester1", "secret");
+		Assert.True(GameRun.Until(() => Application.loadedLevel >= 2, 1500));
+		Assert.Equal("tester1", GlobalUnits.s_gUserData.szAccounts);
+		Assert.Equal(StandInServers.UserIDOf("tester1"), GlobalUnits.s_gUserData.dwUserID);
+		Assert.Equal(4, GlobalUnits.Instance().GetSeverListManager().GetGameServer().Count);
+	}
+
+	// A refused link and a refused logon both end on the login screen with the reason shown.
+	[Fact]
+	public void FailedLoginsShowTheReason()
+	{
+		string saved = Engine.PersistentDataPath;
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "net-fail-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			Start();
+			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, "", "secret");
+			Assert.True(GameRun.Until(() => TipText() == "帐号不能为空！"));
+			Engine.Click("UIPublicMain/CanvasPublic/PanelTip/PanelContent/PanelBtns/ButtonSure");
+			Engine.Click("UILogin/PanelIPsetToggleGroup/m_toggleGroup/Toggle2");	// 127.0.0.2: no server there
+			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, "tester4", "secret");
+			Assert.True(GameRun.Until(() => TipText() == "连接服务器失败，请检查网络或者稍后再试！"));
+			Assert.Equal(1, Application.loadedLevel);
+		}
+		finally
+		{
+			Engine.PersistentDataPath = saved;
+		}
+	}
+
+	static string TipText()
+	{
+		GameObject tip = Engine.Find("UIPublicMain/CanvasPublic/PanelTip/PanelContent/Text");
+		return tip != null && tip.activeInHierarchy ? tip.GetComponent<UnityEngine.UI.Text>().text : null;
+	}
+
+	[Fact]
+	public void DroppedHallLinkLogsInAgain()
+	{
+		LogInToHall("tester2");
+		TCPSocket before = GlobalUnits.userLogin;
+		DataStorage.DateTimeShareNextDay = System.DateTime.MinValue;
+		GameRun.Servers.Hall.DropAll();
+		Assert.True(GameRun.Until(() => GlobalUnits.userLogin != before && GlobalUnits.userLogin.IsConnected()
+			&& DataStorage.DateTimeShareNextDay > System.DateTime.Today));
+		Assert.True(MsgHallDeal.instance.CanSend);
+		Assert.False(MsgHallDeal.ReconnectState);
+		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void HallFloodPastTheCapClosesTheLink()
+	{
+		LogInToHall("tester3");
+		CMD_Plaza.CMD_CS_ServerOnLineCount count = new CMD_Plaza.CMD_CS_ServerOnLineCount();
+		count.wKindID = CMD_Plaza.GAME_KIND_ID;
+		byte[] data = DataConvert.StructToBytes(count);
+		for (int i = 0; i < 1100; i++)
+			GameRun.Servers.Hall.SendAll((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_SERVER_LIST, (ushort)GlobalDef.enMainCmdListRet.SUB_GP_LIST_UPDATE_ONLINE, data);
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && GameRun.Servers.Hall.Connections == 0));
+		Assert.Null(GlobalUnits.userLogin);
+	}
+}
