@@ -13,7 +13,32 @@ public partial class StandInServers
     {
         public long lGold = c_lGold, lDiamond = c_lDiamond;
         public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag;
-        public uint dwDayLX = 1, dwDayLJ = 1, dwLJFlag;
+        //today is the 3rd consecutive sign-in day, 2 days signed before; a guest's first logon registers it
+        public uint dwDayLX = 3, dwDayLJ = 2, dwLJFlag;
+        public bool bLXGot, bMonthGot, bRegistered;
+    }
+
+    //the logon reply's per-user parts: sign-in state, month-card flag, first logon (a guest never seen) and seven-day gift
+    void LogonState(StandInSession session, bool bGuest, ref CMD_Plaza.CMD_GP_PhoneLogonSuccess ok, out CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao qd, ref CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first)
+    {
+        HallUser user = HallUserOf(session);
+        qd = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao();
+        qd.nDayLXFlag = user.bLXGot ? 0 : user.dwDayLX;
+        qd.nDayLXSum = user.bLXGot ? user.dwDayLX : user.dwDayLX - 1;
+        qd.nDayLJSum = user.dwDayLJ;
+        qd.nDayLJFlag = user.dwLJFlag;
+        ok.bGetVipMonthRewardFlag = (byte)(user.bMonthGot ? 0 : 1);
+        first.nFirstLogon = (uint)(bGuest && !user.bRegistered ? 1 : 0);
+        first.nFresherQiRiFlag = (uint)user.nQiRiFlag;
+        user.bRegistered = true;
+        ok.lGameGold = user.lGold;
+    }
+
+    //after the logon reply: the first logon's 起航 reward
+    void SendQiHang(StandInSession session, uint nFirstLogon)
+    {
+        if (nFirstLogon == 1)
+            session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("0|8888,1|8", 256) });
     }
 
     readonly Dictionary<uint, HallUser> m_HallUsers = new Dictionary<uint, HallUser>();
@@ -98,15 +123,43 @@ public partial class StandInServers
                 lj.QianDaoItem[i] = new GlobalDef.tagQianDaoItem { dwDay = i < days.Length ? days[i] : 0, szRewardList = Gbk(i < days.Length ? SignInReward(days[i]) : "", GlobalDef.DESCRIBE_LEN) };
             session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GET_QIANDAO_LJ_CONFIG_RESULT, lj);
         }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_GET_FRESHER_QIRI_CONFIG)
+        {
+            //seven days of gold and diamonds, the 7th with a prop 18
+            CMD_Plaza.CMD_GP_FresherQiRiLiBaoConfig cfg = new CMD_Plaza.CMD_GP_FresherQiRiLiBaoConfig { wCount = 7, RewardList = new GlobalDef.tagPropItemInfo[60] };
+            for (uint d = 1; d <= 7; d++)
+            {
+                cfg.RewardList[(d - 1) * 4] = new GlobalDef.tagPropItemInfo { dwPropID = (uint)GlobalDef.enPropId.yu_bi, dwCount = 2000 * d };
+                cfg.RewardList[(d - 1) * 4 + 1] = new GlobalDef.tagPropItemInfo { dwPropID = d == 7 ? 18u : (uint)GlobalDef.enPropId.yun_zuan, dwCount = d };
+            }
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIRI_CONFIG_RESULT, cfg);
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_GET_FRESHER_QIRI)
+        {
+            //the day asked for, once (day 1 is the registration day of every user here)
+            CMD_Plaza.CMD_GP_GetFresherQiRi req = ReadStruct<CMD_Plaza.CMD_GP_GetFresherQiRi>(pData);
+            CMD_Plaza.CMD_GP_GetFresherQiRi_Result res = new CMD_Plaza.CMD_GP_GetFresherQiRi_Result { nDay = req.nDay };
+            int nBit = req.nDay >= 1 && req.nDay <= 7 ? 1 << (req.nDay - 1) : 0;
+            res.nResult = nBit == 0 || (user.nQiRiFlag & nBit) != 0 ? 1 : 0;
+            if (res.nResult == 0)
+            {
+                user.nQiRiFlag |= nBit;
+                user.lGold += 2000 * req.nDay;
+                user.lDiamond += req.nDay;
+            }
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIRI_REWARD_RESULT, res);
+        }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_REQ_QIANDAOLX)
         {
             //today's consecutive day: its reward, one more cumulative day
             CMD_Plaza.CMD_GP_PhoneGetQianDaoLX res = new CMD_Plaza.CMD_GP_PhoneGetQianDaoLX();
             res.dwDay = user.dwDayLX;
-            res.dwDayLJ = user.dwDayLJ;
             res.dwLJReward = user.dwLJFlag;
-            res.szReward = Gbk(SignInReward(user.dwDayLX), 256);
-            Grant(user, user.dwDayLX);
+            res.szReward = Gbk(user.bLXGot ? "" : SignInReward(user.dwDayLX), 256);
+            if (!user.bLXGot)
+                Grant(user, user.dwDayLX);
+            res.dwDayLJ = user.bLXGot ? user.dwDayLJ : ++user.dwDayLJ;
+            user.bLXGot = true;
             session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_RESULT, res);
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_QIANDAOLJ)
@@ -120,8 +173,16 @@ public partial class StandInServers
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_YUEKA_LOGON_REWARD)
         {
-            user.lGold += 5000;     //the month card's daily gold of its reward config
-            CMD_Plaza.CMD_GP_GetVipMonthRewardResult res = new CMD_Plaza.CMD_GP_GetVipMonthRewardResult { szDescribe = Gbk("", GlobalDef.DESCRIBE_LEN) };
+            //the month card's daily gold of its reward config, once a day
+            CMD_Plaza.CMD_GP_GetVipMonthRewardResult res = new CMD_Plaza.CMD_GP_GetVipMonthRewardResult { szDescribe = Gbk(user.bMonthGot ? "今日月卡奖励已领取" : "", GlobalDef.DESCRIBE_LEN) };
+            if (user.bMonthGot)
+            {
+                res.lCode = 1;
+                res.wLength = (ushort)Gbk("今日月卡奖励已领取").Length;
+            }
+            else
+                user.lGold += 5000;
+            user.bMonthGot = true;
             session.SendStruct(LOGON, GlobalDef.SUB_GP_VIP_MONTH_REWARD_GET, res);
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_QUICK_UNLOCK)

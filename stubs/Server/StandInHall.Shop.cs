@@ -479,6 +479,26 @@ public partial class StandInServers
                 ret["Result"] = OK; ret["Message"] = ""; ret["SceneList"] = list;
                 return ret.ToJson();
             }
+            case "preferentialgiftpack":    //特惠礼包: two packs, none bought
+            case "upgradesgiftpack":        //直升礼包: one pack
+            {
+                JsonData packs = new JsonData();
+                packs.SetJsonType(JsonType.Array);
+                for (int i = 1; i <= 2; i++)
+                {
+                    JsonData reward = new JsonData();
+                    reward.SetJsonType(JsonType.Array);
+                    JsonData prop = new JsonData();
+                    prop["PropID"] = 3; prop["PropCount"] = 10 * i;
+                    reward.Add(prop);
+                    JsonData pack = new JsonData();
+                    pack["CommodityID"] = 100 + i; pack["Rmb"] = 6 * i; pack["OriginalPrice"] = 12 * i; pack["IsReceive"] = 0; pack["Reward"] = reward;
+                    packs.Add(pack);
+                }
+                JsonData ret = new JsonData();
+                ret["Result"] = OK; ret["Message"] = ""; ret["Data"] = sAction == "upgradesgiftpack" ? packs[0] : packs;
+                return ret.ToJson();
+            }
             case "voucherexchange":     //兑换: a bound phone first (100)
                 return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = m_bPhoneBound ? OK : 100, Message = m_bPhoneBound ? "兑换成功" : "请先绑定手机" });
             case "voucherrecordlist":   //领奖记录: none

@@ -71,20 +71,23 @@ public partial class StandInServers
         ok.dwGameID = GameIDOf(dwUserID);
         ok.cbGender = 1;
         ok.wFaceID = (ushort)(dwUserID % 5);
-        ok.lGameGold = c_lGold;
         ok.dwChannelId = req.uChannelID;
+        CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao qd;
+        CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon();
+        LogonState(session, req.cbLogonType == 1, ref ok, out qd, ref first);
         CSendPacketHelper sender = new CSendPacketHelper(DataConvert.StructToBytes(ok), (ushort)GlobalDef.SOCKET_PACKET);
         AddTag(sender, Gbk(sAccount), (ushort)GlobalField.enTagUserData.DTP_GP_ACCOUNTS);
         AddTag(sender, Gbk(sAccount), (ushort)GlobalField.enTagUserData.DTP_GP_NICKNAME);
-        AddTag(sender, DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao()), (ushort)GlobalDef.enTagDesc1400.DTP_QIANDAO_1400);
-        CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon();
+        AddTag(sender, DataConvert.StructToBytes(qd), (ushort)GlobalDef.enTagDesc1400.DTP_QIANDAO_1400);
         first.nRegisterDate = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         AddTag(sender, DataConvert.StructToBytes(first), (ushort)GlobalDef.enTagDesc1400.DTP_FIRSTLOGON_1402);
         CMD_Plaza.CMD_GP_PhoneLogonSuccessAddAccountType type = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddAccountType();
         type.cbAccountType = (byte)(req.cbLogonType == 1 ? 2 : 1);     //quick logon: guest account
+        type.cbHasQiRiLiBao = 1;
         AddTag(sender, DataConvert.StructToBytes(type), (ushort)GlobalDef.enTagDesc1400.DTP_ACCOUNTTYPE_1403);
         session.Send(MDM_GP_LOGON, (ushort)GlobalDef.enMainCmdRet.SUB_GP_PHONE_LOGON_SUCCESS, sender.GetDataBuffer());
 
+        SendQiHang(session, first.nFirstLogon);
         SendServerList(session, wKindID);
         session.Send(MDM_GP_LOGON, (ushort)GlobalDef.enMainCmdRet.SUB_GP_PHONE_LOGON_FINISH);
     }

@@ -49,6 +49,12 @@ public partial class StandInServers
                         ret.Data.Add(new SceneOnOffItem { SceneID = (int)id, Status = 0 });
                     return JsonMapper.ToJson(ret);
                 }
+            case "isuserfirstpaynew":   //已支付的档位: none, payment answers unpaid
+                {
+                    WebPayList ret = new WebPayList();
+                    ret.Data = new List<WebPayListItem>();
+                    return JsonMapper.ToJson(ret);
+                }
         }
         Log("web: unknown action '" + sAction + "'");
         return "{\"Result\":0,\"Message\":\"unknown action " + sAction + "\"}";

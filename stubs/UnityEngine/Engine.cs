@@ -117,7 +117,8 @@ namespace UnityEngine
 					case "frames":
 						int n;
 						if (!int.TryParse(rest, out n) || n < 0) return "error: usage: frames N";
-						Frames(n);
+						// Typed frames pass in real time (a frame's time step), so network replies arrive between them.
+						for (int i = 0; i < n && !Core.QuitRequested; i++) { Frame(); System.Threading.Thread.Sleep((int)(Time.Step * 1000)); }
 						return "";
 					case "click": Click(Token(ref rest)); return "";
 					case "type": string path = Token(ref rest); Type(path, rest); return "";

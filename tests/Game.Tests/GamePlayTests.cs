@@ -87,7 +87,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000, 300), "relief");
 	}
 
-	// J23: chat opened from the seat, a phrase sent (600) and shown at the seat (500 back)
+	// J23: chat opened from the seat, a phrase sent (600, 500 back)
 	[Fact]
 	public void ChatPhrase()
 	{
@@ -95,7 +95,25 @@ public class GamePlayTests
 		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonChat");
 		Assert.True(UIGamePanelChat.instance.ShowState, "chat");
 		Engine.Click("UICtr/PanelChat/PanelContent/PanelChatContent/ScrollViewPhrases/Viewport/Content/Item(Clone)");
-		Engine.Frames(30);
-		Console.WriteLine(Engine.Tree("UICtr/PanelChatShow"));
+		Assert.True(GameRun.Until(() => !UIGamePanelChat.instance.ShowState, 100), "phrase sent");
+	}
+
+	// J22: the raffle: the pool and its steps pushed, the button, the draw confirmed, a card picked (230, 176 back: the prize)
+	[Fact]
+	public void Raffle()
+	{
+		ToRoom("play5");
+		Push(CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param { fish_count_ = 100, golden_pool_ = 5000 });
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
+		Push(CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, new CMD_GameScene.CMD_S_Golden_Raffle_Step { name_ = new byte[32], step_type_ = 1, fish_count_ = 50, golden_pool_ = 1000, reward_count_ = 3, prop_item_ = new GlobalDef.tagPropItemInfo[9] });
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END);
+		Assert.True(GameRun.Until(() => GameLogic.s_bCanChouJiang, 100), "raffle ready");
+		Engine.Click("UICtr/PanelChouJiangBtn/ButtonChouJiang");
+		Engine.Click("UICtr/PanelChoujiang/PanelContent/ButtonChouJiang");
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTipMore/PanelContent/PanelBtns/ButtonSure");
+		Assert.True(UIGamePanelChouJiangShow.instance.ShowState, "cards");
+		Engine.Frames(100);
+		Engine.Click("UICtr/PanelChoujiangShow/PanelContent/PanelKaPaiList/PanelKaPai(Clone)/Button");
+		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GoldenParam.golden_pool_ == 0, 100), "prize, the pool spent");
 	}
 }

@@ -24,7 +24,8 @@ public class HallShopTests
 	// The small tip shows a message a moment after it is added.
 	static bool SmallTipShows(string sText)
 	{
-		return GameRun.Until(() => Engine.Tree("UIPublicMain/CanvasPublic/PanelSmallTip").Contains(sText), 300);
+		const string Tip = "UIPublicMain/CanvasPublic/PanelSmallTip";
+		return GameRun.Until(() => Engine.Find(Tip) != null && Engine.Find(Tip).activeInHierarchy && Engine.Tree(Tip).Contains(sText), 300);
 	}
 
 	[Fact]
@@ -174,5 +175,28 @@ public class HallShopTests
 		Engine.Type(Form + "InputFieldIDCard", "110101199001011234");
 		Engine.Click(Form + "ButtonSure");
 		Assert.True(GameRun.Until(() => DataStorage.AlreadyShiMingRenZheng, 300), "verified");
+	}
+
+	[Fact]
+	public void MoneyPacksReachPaymentAndComeBackUnpaid()
+	{
+		ToHall("packs1");
+		long lGold = GlobalUnits.s_gUserData.lGameGold;
+		UIPanelBase[] packs = { UIPanelTeHui.instance, UIPanelMeiRiLiBao.instance, UIPanelZhiShengLiBao.instance, UIPanelTeHuiLiBao.instance, UIPanelYueKaGuiZu.instance };
+		foreach (UIPanelBase pack in packs)
+		{
+			string sName = pack.GetType().Name.Substring("UIPanel".Length);
+			UIPublicPanelTip.instance.Hide(false);
+			if (pack == UIPanelZhiShengLiBao.instance)
+				UIPlaza.instance.GetZhiShengLiBaoInfoAndShow();     // as the profile's upgrade-pack button does
+			else
+				pack.Show();
+			Engine.Frames(90);     // the daily pack shows its wait for a second
+			Engine.Click(Plaza + "Panel" + sName + "/PanelContent/ButtonPay");
+			Engine.Click("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay");
+			Assert.True(GameRun.Until(() => UIPublicPanelTip.instance.ShowState, 300), sName + " unpaid");
+			pack.Hide(false);
+		}
+		Assert.Equal(lGold, GlobalUnits.s_gUserData.lGameGold);
 	}
 }

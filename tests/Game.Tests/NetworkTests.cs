@@ -65,7 +65,10 @@ public class NetworkTests
 		Assert.True(GameRun.Until(() => Application.loadedLevel >= 2, 1500));
 		Assert.Equal("tester1", GlobalUnits.s_gUserData.szAccounts);
 		Assert.Equal(StandInServers.UserIDOf("tester1"), GlobalUnits.s_gUserData.dwUserID);
-		Assert.Equal(4, GlobalUnits.Instance().GetSeverListManager().GetGameServer().Count);
+		Assert.Equal(DataStorage.EmLogonType.Y91, DataStorage.LogonType);
+		RENLADOR.ArrangeDictionary<ushort, ListServer> rooms = GlobalUnits.Instance().GetSeverListManager().GetGameServer();
+		Assert.Equal(4, rooms.Count);
+		Assert.Equal(GameRun.Servers.RoomPort, rooms.GetValue(0).GetItemInfo().wServerPort);
 	}
 
 	// A refused link and a refused logon both end on the login screen with the reason shown.
@@ -102,10 +105,11 @@ public class NetworkTests
 	{
 		LogInToHall("tester2");
 		TCPSocket before = GlobalUnits.userLogin;
-		DataStorage.DateTimeShareNextDay = System.DateTime.MinValue;
+		DataStorage.DateTimeShareNextDay = DateTime.MinValue;
 		GameRun.Servers.Hall.DropAll();
-		Assert.True(GameRun.Until(() => GlobalUnits.userLogin != before && GlobalUnits.userLogin.IsConnected()
-			&& DataStorage.DateTimeShareNextDay > System.DateTime.Today));
+		bool reported = false;
+		Assert.True(GameRun.Until(() => (reported |= MsgHallDeal.ReconnectState) && GlobalUnits.userLogin != before
+			&& GlobalUnits.userLogin.IsConnected() && DataStorage.DateTimeShareNextDay > DateTime.Today));
 		Assert.True(MsgHallDeal.instance.CanSend);
 		Assert.False(MsgHallDeal.ReconnectState);
 		Assert.Equal(3, Application.loadedLevel);
