@@ -37,7 +37,16 @@ public static partial class Scenes
 		GameObject rooms = new GameObject("RoomList3D");
 		rooms.transform.position = new Vector3(0f, 0f, 100f);
 		rooms.AddComponent<RoomList3D>();
-		new GameObject("UIPlaza").AddComponent<UIPlaza>();
+		// UIPlaza's scene children its panels bind to when they wake: the function bars' buttons (named <button>_<enum value>)
+		// and each ranking tab's row template (the first child of its list)
+		GameObject plaza = new GameObject("UIPlaza");
+		foreach (UIPanelFunction.EmFuncBtns1 e in System.Enum.GetValues(typeof(UIPanelFunction.EmFuncBtns1)))
+			plaza.transform.Find("PanelMain/PanelFuncBtns1/" + e + "_" + (int)e + "/Button");
+		foreach (UIPanelFunction.EmFuncBtns2 e in System.Enum.GetValues(typeof(UIPanelFunction.EmFuncBtns2)))
+			plaza.transform.Find("PanelMain/PanelFuncBtns2/" + e + "_" + (int)e + "/Button");
+		for (int i = 0; i <= (int)CMD_Plaza.enTopType.enTop_Max; i++)
+			plaza.transform.Find("PanelRankingList/PanelContent/PanelScrollViewList/ScrollView_" + i + "/Viewport/Content/Item");
+		plaza.AddComponent<UIPlaza>();
 	}
 
 	static GameObject PrefabHall(string path)

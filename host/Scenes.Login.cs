@@ -11,7 +11,9 @@ public static partial class Scenes
 	static void BuildLogin()
 	{
 		new GameObject("EventSystem").AddComponent<EventSystem>();
-		new GameObject("UIPublicMain").AddComponent<UIPublicMain>();
+		GameObject publicMain = new GameObject("UIPublicMain");
+		publicMain.transform.Find("CanvasPublic/PanelGetItem/PanelContent/PanelRewardList/Item");	// the reward pop-up's row template
+		publicMain.AddComponent<UIPublicMain>();
 		GameObject login = new GameObject("UILogin");
 		login.AddComponent<UILoginPanel91YLogin>();
 		login.AddComponent<UILogin>();

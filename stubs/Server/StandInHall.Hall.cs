@@ -16,6 +16,8 @@ public partial class StandInServers
         //today is the 3rd consecutive sign-in day, 2 days signed before; a guest's first logon registers it
         public uint dwDayLX = 3, dwDayLJ = 2, dwLJFlag;
         public bool bLXGot, bMonthGot, bRegistered;
+        public int[] nGuide = { 1, 1, 1, 1 };   //the new-player guide steps, all done
+        public int nVipOrder = 2, nVipExp = 250;  //VIP 2 (the experience list's level 3 needs 400)
     }
 
     //the logon reply's per-user parts: sign-in state, month-card flag, first logon (a guest never seen) and seven-day gift
@@ -34,11 +36,15 @@ public partial class StandInServers
         ok.lGameGold = user.lGold;
     }
 
-    //after the logon reply: the first logon's 起航 reward
+    //after the logon reply: the first logon's 起航 reward, granted with the registration
     void SendQiHang(StandInSession session, uint nFirstLogon)
     {
-        if (nFirstLogon == 1)
-            session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("0|8888,1|8", 256) });
+        HallUser user = HallUserOf(session);
+        if (nFirstLogon != 1)
+            return;
+        user.lGold += 8888;
+        user.lDiamond += 8;
+        session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("0|8888,1|8", 256) });
     }
 
     readonly Dictionary<uint, HallUser> m_HallUsers = new Dictionary<uint, HallUser>();
@@ -149,6 +155,44 @@ public partial class StandInServers
             }
             session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIRI_REWARD_RESULT, res);
         }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_VIP_REWARD)
+        {
+            //a reached level's one-time gift (its VIP config's gold and diamonds), once
+            CMD_Plaza.CMD_GP_GetVipReward req = ReadStruct<CMD_Plaza.CMD_GP_GetVipReward>(pData);
+            CMD_Plaza.CMD_GP_GetVipReward_Result res = new CMD_Plaza.CMD_GP_GetVipReward_Result { dwVipLevel = req.dwVipLevel };
+            int nFlag = req.dwVipLevel < GlobalDef.g_dwVipOneTimeReward.Length ? GlobalDef.g_dwVipOneTimeReward[req.dwVipLevel] : 0;
+            if (nFlag != 0 && req.dwVipLevel <= user.nVipOrder && (user.nVipRewardFlags & nFlag) == 0)
+            {
+                user.nVipRewardFlags |= nFlag;
+                user.lGold += res.lRewardGold = 10000 * req.dwVipLevel;
+                user.lDiamond += res.lRewardDiamond = 10 * req.dwVipLevel;
+            }
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_VIP_REWARD_RESULT, res);
+        }
+        else if (nMain == GlobalDef.MDM_GF_TOP_INFO && nSub == CMD_Plaza.SUB_GP_TOP_INFO)
+        {
+            //the users this server knows, by gold (gold tab), VIP (exp tab) or diamonds (others), a page of up to 20 from the start asked
+            CMD_Plaza.CMD_GP_GetTopInfoList req = ReadStruct<CMD_Plaza.CMD_GP_GetTopInfoList>(pData);
+            List<KeyValuePair<uint, HallUser>> users;
+            lock (m_HallUsers)
+                users = new List<KeyValuePair<uint, HallUser>>(m_HallUsers);
+            Func<HallUser, long> score = u => req.wType == (ushort)CMD_Plaza.enTopType.enTop_Gold ? u.lGold : req.wType == (ushort)CMD_Plaza.enTopType.enTop_Exp ? u.nVipExp : u.lDiamond;
+            users.Sort((a, b) => score(b.Value).CompareTo(score(a.Value)));
+            CMD_Plaza.CMD_GP_TopInfoList res = new CMD_Plaza.CMD_GP_TopInfoList { wType = req.wType, wStartIndex = req.wStartIndex, TopInfo = new CMD_Plaza.tagTopInfo[20] };
+            for (int i = 0; i < 20; i++)
+            {
+                res.TopInfo[i] = new CMD_Plaza.tagTopInfo { szNickname = Gbk("", GlobalDef.NAME_LEN) };
+                if (req.wStartIndex + i >= users.Count)
+                    continue;
+                KeyValuePair<uint, HallUser> u = users[req.wStartIndex + i];
+                string sName;
+                lock (m_Accounts)
+                    m_Accounts.TryGetValue(u.Key, out sName);
+                res.TopInfo[i] = new CMD_Plaza.tagTopInfo { wFaceID = (ushort)(u.Key % 5), wVipOrder = (ushort)u.Value.nVipOrder, nGameLevel = 1, nScore = score(u.Value), szNickname = Gbk(sName ?? "", GlobalDef.NAME_LEN) };
+                res.wCount++;
+            }
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_TOP_GET_RESULT, res);
+        }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_REQ_QIANDAOLX)
         {
             //today's consecutive day: its reward, one more cumulative day
@@ -206,7 +250,13 @@ public partial class StandInServers
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_GET_FRESHER_GUIDE)
         {
-            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_FRESHER_GUIDE_RESULT, new CMD_Plaza.CMD_GP_GetFresherGuideResult { nFishGuideNew = 1, nFishGuide1 = 1, nFishGuide2 = 1, nFishGuide3 = 1 });
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_FRESHER_GUIDE_RESULT, new CMD_Plaza.CMD_GP_GetFresherGuideResult { nFishGuideNew = user.nGuide[0], nFishGuide1 = user.nGuide[1], nFishGuide2 = user.nGuide[2], nFishGuide3 = user.nGuide[3] });
+        }
+        else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_SET_FRESHER_GUIDE)
+        {
+            CMD_Plaza.CMD_GP_ModifyFresherGuide req = ReadStruct<CMD_Plaza.CMD_GP_ModifyFresherGuide>(pData);
+            user.nGuide = new[] { req.nFishGuideNew, req.nFishGuide1, req.nFishGuide2, req.nFishGuide3 };
+            session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_MODIFY_FRESHER_GUIDE_RESULT, new CMD_Plaza.CMD_GP_ModifyFresherGuideResult());
         }
         else if (nMain == GlobalDef.MDM_GP_SYSTEM && nSub == CMD_Plaza.SUB_GP_FESTIVAL_ACTIVITIES_CONFIG)
         {
@@ -251,6 +301,8 @@ public partial class StandInServers
         res.nLockLevel = user.nLockLevel;
         res.nBulletValue = s_nGunValues[user.nLockLevel - 1];
         res.nVipMonth = 1;
+        res.nVipOrder = user.nVipOrder;
+        res.nVip2Experience = user.nVipExp;
         res.nVipOneTimeRewardType = user.nVipRewardFlags;
         res.Viptime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();
         session.SendStruct((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, GlobalDef.SUB_GP_FISH_PARAM_RESULT, res);

@@ -326,9 +326,9 @@ public partial class StandInServers
                 CMD_Plaza.CMD_GP_FriendProving req = ReadStruct<CMD_Plaza.CMD_GP_FriendProving>(pData);
                 CMD_Plaza.CMD_PS_FriendProvingResult res = new CMD_Plaza.CMD_PS_FriendProvingResult();
                 res.wType = req.wType;
-                res.FriendInfo = PlayerOf(req.dwFriendID - 20000000);
-                res.FriendInfo.dwUserID = req.dwFriendID;
-                session.SendStruct(MDM, wSubCmdID, res);
+                res.FriendInfo = PlayerOf(dwGameID - 1);    //the one application there is
+                if (req.wAllFlag != 0 || req.dwFriendID == res.FriendInfo.dwUserID)
+                    session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
             case GlobalDef.SUB_GP_PROVING_CONTENT: //the application texts
@@ -491,6 +491,9 @@ public partial class StandInServers
                     JsonData prop = new JsonData();
                     prop["PropID"] = 3; prop["PropCount"] = 10 * i;
                     reward.Add(prop);
+                    JsonData cannon = new JsonData();    //the upgrade pack's second reward: the cannon level (prop -1)
+                    cannon["PropID"] = -1; cannon["PropCount"] = 100 * i;
+                    reward.Add(cannon);
                     JsonData pack = new JsonData();
                     pack["CommodityID"] = 100 + i; pack["Rmb"] = 6 * i; pack["OriginalPrice"] = 12 * i; pack["IsReceive"] = 0; pack["Reward"] = reward;
                     packs.Add(pack);

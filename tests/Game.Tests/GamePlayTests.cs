@@ -116,4 +116,19 @@ public class GamePlayTests
 		Engine.Click("UICtr/PanelChoujiangShow/PanelContent/PanelKaPaiList/PanelKaPai(Clone)/Button");
 		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GoldenParam.golden_pool_ == 0, 100), "prize, the pool spent");
 	}
+
+	// J25: the menu's items: the fish catalogue, the online reward, the settings (leaving is the table's job)
+	[Fact]
+	public void MenuItems()
+	{
+		ToRoom("play8");
+		const string sMenu = "UICtr/PanelMenu/ImageButtom/PanelList/";
+		Engine.Click("UICtr/PanelMenu/ButtonShow");
+		Engine.Click(sMenu + "ButtonFishs");
+		Assert.True(UIGamePanelYuZhong.instance.ShowState, "fish catalogue");
+		Engine.Click(sMenu + "ButtonPay");
+		Assert.True(UIGamePanelOnline.instance.ShowState, "online reward");
+		Engine.Click(sMenu + "ButtonSet");
+		Assert.True(UIPublicPanelGameSet.instance.ShowState, "settings");
+	}
 }

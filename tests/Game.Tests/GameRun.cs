@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
@@ -24,18 +25,30 @@ public static class GameRun
 		}
 	}
 
-	/// <summary>The start from scene 0, with the servers up and AssetsLoadCtr's tables and flags as a new
-	/// process has them (the last run's OnApplicationQuit nulled some tables).</summary>
+	/// <summary>The start from scene 0 with the servers up, as a new process: the last run quits (closing its
+	/// sockets), then the game's own statics start over.</summary>
 	public static void Start([CallerFilePath] string sThisFile = "")
 	{
 		StandInServers servers = Servers;
 		if (Engine.ResourcesRoot == null || !Directory.Exists(Engine.ResourcesRoot))
 			Engine.ResourcesRoot = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sThisFile), "../../Resources"));
+		Engine.Command("quit");
+		foreach (Type t in typeof(DataGameDeal).Assembly.GetTypes())
+		{
+			if ((t.Namespace != null && t.Namespace != "RENLADOR") || t.ContainsGenericParameters || t.Name.Contains('<'))
+				continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer != null)	// a reflection Invoke of a type initializer does nothing on .NET 10: call it
+			{
+				DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+				cctor.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+				cctor.GetILGenerator().Emit(OpCodes.Ret);
+				cctor.Invoke(null, null);
+			}
+		}
 		Program.Start();
-		foreach (FieldInfo f in typeof(AssetsLoadCtr).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (f.FieldType == typeof(bool)) f.SetValue(null, false);
-			else if (f.FieldType.IsGenericType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
-		UIPublicMain.s_bExist = false;
 	}
 
 	/// <summary>Runs frames (letting the network threads work between them) until the condition holds.</summary>

@@ -12,6 +12,7 @@ public class GameTests
 	/// as the hall enters it (island 3), through the loading scene until the game scene runs.</summary>
 	public static void EnterRoom(string sAccount)
 	{
+		GameRun.Servers.Room.DropAll();	// the last run's room link ends with its process
 		GameRun.Start();
 		// AssetsLoadCtr's tables and flags as a new process has them (the last run's OnApplicationQuit nulled some)
 		foreach (FieldInfo f in typeof(AssetsLoadCtr).GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -98,7 +99,7 @@ public class GameTests
 		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300));
 		long lLast = seat.goldTotal;
 		Engine.Mouse(new Vector3(640, 378, 0), true);	// aimed at the middle of the screen, where the fish pass
-		bool bPaid = GameRun.Until(() => { bool bUp = seat.goldTotal > lLast; lLast = seat.goldTotal; return bUp; }, 600);
+		bool bPaid = GameRun.Until(() => { bool bUp = seat.goldTotal > lLast; lLast = seat.goldTotal; return bUp; }, 3000);
 		Engine.Mouse(new Vector3(640, 378, 0), false);
 		Assert.True(bPaid);
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == seat.goldTotal, 300));

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -9,25 +8,8 @@ public class NetworkTests
 {
 	internal static void Start()
 	{
-		// As a new process: the last run quits (closing its sockets), then the game's statics start over.
-		Engine.Command("quit");
-		foreach (Type t in typeof(DataGameDeal).Assembly.GetTypes())
-		{
-			if ((t.Namespace != null && t.Namespace != "RENLADOR") || t.ContainsGenericParameters || t.Name.Contains('<'))
-				continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null)	// a reflection Invoke of a type initializer does nothing on .NET 10: call it
-			{
-				DynamicMethod cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
-				cctor.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
-				cctor.GetILGenerator().Emit(OpCodes.Ret);
-				cctor.Invoke(null, null);
-			}
-		}
 		GameRun.Start();
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null));
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && Engine.Find("UILogin/Panel91YLogin") != null));	// input open
 	}
 
 	static void LogInToHall(string sAccount)
