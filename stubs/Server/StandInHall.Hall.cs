@@ -18,6 +18,7 @@ public partial class StandInServers
         public bool bLXGot, bMonthGot, bRegistered;
         public int[] nGuide = { 1, 1, 1, 1 };   //the new-player guide steps, all done
         public int nVipOrder = 2, nVipExp = 250;  //VIP 2 (the experience list's level 3 needs 400)
+        public long lVipMonthEnd = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();   //a month card of 30 days
     }
 
     //the logon reply's per-user parts: sign-in state, month-card flag, first logon (a guest never seen) and seven-day gift
@@ -51,13 +52,30 @@ public partial class StandInServers
 
     HallUser HallUserOf(StandInSession session)
     {
+        return HallUserOf(session.UserID);
+    }
+
+    HallUser HallUserOf(uint dwUserID)
+    {
         lock (m_HallUsers)
         {
             HallUser user;
-            if (!m_HallUsers.TryGetValue(session.UserID, out user))
-                m_HallUsers[session.UserID] = user = new HallUser();
+            if (!m_HallUsers.TryGetValue(dwUserID, out user))
+                m_HallUsers[dwUserID] = user = new HallUser();
             return user;
         }
+    }
+
+    //the web calls of these jobs: the user's VIP and month card, as the fish parameters carry them
+    string OnHallWeb(string sAction, System.Collections.Specialized.NameValueCollection form)
+    {
+        uint dwUserID;
+        if (sAction != "getuservip" || !uint.TryParse(form["userid"], out dwUserID))
+            return null;
+        HallUser user = HallUserOf(dwUserID);
+        UserVipResult ret = new UserVipResult { VipMonth = "1", VipOrder = user.nVipOrder.ToString(), Vip2 = "0", Vip2Experience = user.nVipExp.ToString() };
+        ret.VipTime = DateTimeOffset.FromUnixTimeSeconds(user.lVipMonthEnd).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        return LitJson.JsonMapper.ToJson(ret);
     }
 
     //true when the request was answered here
@@ -66,13 +84,8 @@ public partial class StandInServers
         const ushort LOGON = (ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, USER = GlobalDef.MDM_GP_USER, PROP = GlobalDef.MDM_GP_PROP_SERVICE;
         HallUser user = HallUserOf(session);
         int nMain = Command.wMainCmdID, nSub = Command.wSubCmdID;
-        if (nMain == PROP && nSub == GlobalDef.SUB_GP_PROP_INFO)
-        {
-            //the prop catalogue: its start and end (no props on this server)
-            session.SendStruct(PROP, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_START, new GlobalDef.tagPropInfo());
-            session.Send(PROP, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_END);
-        }
-        else if (nMain == LOGON && nSub == (ushort)GlobalDef.enSubCmdRet.SUB_GP_LOAD_VIP2_EXPERIENCE_LIST)
+        //the prop catalogue is the shop's (StandInHall.Shop.cs)
+        if (nMain == LOGON && nSub == (ushort)GlobalDef.enSubCmdRet.SUB_GP_LOAD_VIP2_EXPERIENCE_LIST)
         {
             CMD_Plaza.CMD_GP_Vip2_Experience_List list = new CMD_Plaza.CMD_GP_Vip2_Experience_List { nExperience = new int[32] };
             list.nCount = c_nVipLevels;
@@ -304,7 +317,7 @@ public partial class StandInServers
         res.nVipOrder = user.nVipOrder;
         res.nVip2Experience = user.nVipExp;
         res.nVipOneTimeRewardType = user.nVipRewardFlags;
-        res.Viptime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();
+        res.Viptime = user.lVipMonthEnd;
         session.SendStruct((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, GlobalDef.SUB_GP_FISH_PARAM_RESULT, res);
     }
 }

@@ -56,6 +56,9 @@ public partial class StandInServers
                     return JsonMapper.ToJson(ret);
                 }
         }
+        string sShop = OnHallShopWeb(sAction, form) ?? OnHallWeb(sAction, form);
+        if (sShop != null)
+            return sShop;
         Log("web: unknown action '" + sAction + "'");
         return "{\"Result\":0,\"Message\":\"unknown action " + sAction + "\"}";
     }

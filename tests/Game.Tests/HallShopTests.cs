@@ -4,12 +4,9 @@ using Xunit;
 
 public class HallShopTests
 {
-	// Joins other parts must make first (see the report of issue 9): then drop the Skip.
-	const string NeedsPropTable = "waits for the prop table: StandInHall.Hall.cs answers SUB_GP_PROP_INFO (empty) before StandInHall.Shop.cs can";
-	const string NeedsWebHook = "waits for StandInWeb.OnWebRequest to return OnHallShopWeb(sAction, form) when not null, before 'unknown action'";
 	const string Plaza = "UIPlaza/", Package = Plaza + "PanelPersonalPackage/", Friend = Plaza + "PanelFriend/", Mail = Plaza + "PanelMail/";
 
-	// Login with an account, then into the hall (scene 3) as the game goes there, with its prop table.
+	// Login with an account, then into the hall (scene 3) as the game goes there.
 	static void ToHall(string sAccount)
 	{
 		GameRun.Start();
@@ -31,7 +28,7 @@ public class HallShopTests
 		return GameRun.Until(() => Engine.Find(Tip) != null && Engine.Find(Tip).activeInHierarchy && Engine.Tree(Tip).Contains(sText), 300);
 	}
 
-	[Fact(Skip = NeedsPropTable)]
+	[Fact]
 	public void ShopBuysAPropWithGold()
 	{
 		ToHall("shop1");
@@ -45,7 +42,7 @@ public class HallShopTests
 		Assert.Equal(nHas + prop.nBuySysCountMin, DataStorage.GetUserPropCount(3));
 	}
 
-	[Fact(Skip = NeedsPropTable)]
+	[Fact]
 	public void PackageSellsTheMinimumCountAndGivesByGameID()
 	{
 		ToHall("pack1");
@@ -137,7 +134,7 @@ public class HallShopTests
 		Engine.Click(Mail + "PanelMail/PanelContent/ButtonExit");
 	}
 
-	[Fact(Skip = NeedsWebHook)]
+	[Fact]
 	public void VouchersNeedABoundPhoneThenExchangeWithRecordsAndRules()
 	{
 		ToHall("voucher1");
@@ -171,7 +168,7 @@ public class HallShopTests
 		Assert.True(UIPanelDuiHuanDescribe.instance.ShowState);
 	}
 
-	[Fact(Skip = NeedsWebHook)]
+	[Fact]
 	public void RealNameCheckWantsNameAndIDCard()
 	{
 		ToHall("realname1");
@@ -186,7 +183,7 @@ public class HallShopTests
 		Assert.True(GameRun.Until(() => DataStorage.AlreadyShiMingRenZheng, 300), "verified");
 	}
 
-	[Fact(Skip = NeedsWebHook)]
+	[Fact]
 	public void MoneyPacksReachPaymentAndComeBackUnpaid()
 	{
 		ToHall("packs1");

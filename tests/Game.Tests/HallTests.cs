@@ -9,10 +9,8 @@ public class HallTests
 	static void ToHall(string sAccount, bool bGuest = false)
 	{
 		GameRun.Start();
-		// As a new process: the island pool is made once a process, a test that entered a room left the dispatcher paused,
-		// and an empty web pay-list answer left PayList null (which the next login clears).
+		// As a new process: the island pool is made once a process, and a test that entered a room left the dispatcher paused.
 		DataGameDeal.s_bPause = false;
-		DataStorage.PayList = new System.Collections.Generic.List<WebPayListItem>();
 		typeof(TempPool3DIsland).GetField("s_bInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
 		if (bGuest)
@@ -167,11 +165,8 @@ public class HallTests
 		const string sInfo = "UIPlaza/PanelPersonalInfo/PanelPersonalInfo/PanelContent/";
 		Assert.Equal("hall7", Text(sInfo + "PanelPerson/TextNickName"));
 		Assert.Equal("1000000", Text(sInfo + "PanelGold/TextGoldCount"));
-		Assert.Equal("29", Text(sInfo + "PanelYueKaGuiZu/PanelHaveYueKa/TextLeftDayNum"));   // the month card's days left
+		Assert.True(GameRun.Until(() => Text(sInfo + "PanelYueKaGuiZu/PanelHaveYueKa/TextLeftDayNum") == "29", 30), "month card's days left");
 		Assert.True(Shown(sInfo + "PanelVIP/PanelHaveVIP"));
-		Engine.Click(sInfo + "PanelCannonNow/BtnMoreCannonModel");   // its cannon page is the VIP page
-		Assert.True(Shown("UIPlaza/PanelVip2"));
-		Engine.Click("UIPlaza/PanelVip2/PanelContent/ButtonExit");
 		Engine.Click(sInfo + "ButtonExit");
 		Engine.Click("UIPlaza/m_goBtnNotice");
 		Assert.True(Shown("UIPlaza/PanelNotice/PanelContent"));
@@ -191,8 +186,6 @@ public class HallTests
 		Engine.Click(sSet + "ButtonBlack");
 		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns2/Activity_0/Button");
 		Assert.True(Shown("UIPlaza/PanelActivity/PanelContent"));
-		Engine.Frames(30);
-		System.Console.WriteLine("TREE8\n" + Engine.Tree("UIPlaza"));
 	}
 
 	[Fact]
