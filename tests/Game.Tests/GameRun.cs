@@ -54,7 +54,9 @@ public static class GameRun
 	/// <summary>Runs frames (letting the network threads work between them) until the condition holds.</summary>
 	public static bool Until(Func<bool> condition, int maxFrames = 900)
 	{
-		for (int i = 0; i < maxFrames; i++)
+		// At least maxFrames frames, and (for replies on a loaded machine) at least maxFrames × 10 ms.
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		for (int i = 0; i < maxFrames || watch.ElapsedMilliseconds < maxFrames * 10L; i++)
 		{
 			if (condition())
 				return true;
