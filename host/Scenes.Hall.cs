@@ -46,6 +46,7 @@ public static partial class Scenes
 			plaza.transform.Find("PanelMain/PanelFuncBtns2/" + e + "_" + (int)e + "/Button");
 		for (int i = 0; i <= (int)CMD_Plaza.enTopType.enTop_Max; i++)
 			plaza.transform.Find("PanelRankingList/PanelContent/PanelScrollViewList/ScrollView_" + i + "/Viewport/Content/Item");
+		BuildHallShop(plaza);
 		plaza.AddComponent<UIPlaza>();
 	}
 

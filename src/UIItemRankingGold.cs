@@ -29,8 +29,11 @@ public class UIItemRankingGold : MonoBehaviour
         m_imgHead = transform.FindChild("ImageHead").GetComponent<Image>();
         m_imgVip = transform.FindChild("ImageVip").GetComponent<Image>();
         m_txName = transform.FindChild("TextName").GetComponent<Text>();
-        m_CLGoldCount = Util.AddChildListComponent(transform.FindChild("PanelGoldCount").gameObject);
+        m_CLGoldCount = Util.AddChildListComponent(transform.FindChild(CountPanelName).gameObject);
     }
+
+    //数量所在的节点
+    protected virtual string CountPanelName { get { return "PanelGoldCount"; } }
 
     public void Set(int nRankId, CMD_Plaza.tagTopInfo TopInfo)
     {

@@ -310,6 +310,7 @@ public class UIPlaza : MonoBehaviour {
         Util.AddAnyComponent<UIPanelQuickUnlock>(gameObject);
         //特惠礼包
         Util.AddAnyComponent<UIPanelTeHui>(gameObject);
+        Util.AddAnyComponent<UIPanelShouChong>(gameObject);
         //每日礼包
         Util.AddAnyComponent<UIPanelMeiRiLiBao>(gameObject);
         //微信特权

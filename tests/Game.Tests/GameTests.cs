@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,11 +12,6 @@ public class GameTests
 	{
 		GameRun.Servers.Room.DropAll();	// the last run's room link ends with its process
 		GameRun.Start();
-		// AssetsLoadCtr's tables and flags as a new process has them (the last run's OnApplicationQuit nulled some)
-		foreach (FieldInfo f in typeof(AssetsLoadCtr).GetFields(BindingFlags.Public | BindingFlags.Static))
-			if (f.FieldType == typeof(bool)) f.SetValue(null, false);
-			else if (f.FieldType.IsGenericType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
-		UIPublicMain.s_bExist = false;
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && UILogin.instance != null, 300));
 		Engine.Frames(10);
 		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");

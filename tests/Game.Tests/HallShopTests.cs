@@ -1,10 +1,12 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class HallShopTests
 {
-	const string Plaza = "UIPlaza/", Package = Plaza + "PanelPersonalPackage/", Friend = Plaza + "PanelFriend/", Mail = Plaza + "PanelMail/";
+	const string Plaza = "UIPlaza/", Package = Plaza + "PanelPersonalPackage/", Friend = Plaza + "PanelFriend/", Mail = Plaza + "PanelMail/",
+		Funcs = Plaza + "PanelMain/PanelFuncBtns", Shop = Plaza + "PanelShangCheng/PanelShangCheng/PanelContent/";
 
 	// Login with an account, then into the hall (scene 3) as the game goes there.
 	static void ToHall(string sAccount)
@@ -21,11 +23,37 @@ public class HallShopTests
 		Assert.True(GameRun.Until(() => DataStorage.PropItemDty.ContainsKey(3) && DataStorage.UserPropItemDty.Count > 0, 300), "props");
 	}
 
+	// The object at the path is on screen, showing the text.
+	static bool Shows(string sPath, string sText = "")
+	{
+		return GameRun.Until(() => Engine.Find(sPath) != null && Engine.Find(sPath).activeInHierarchy && Engine.Tree(sPath).Contains(sText), 300);
+	}
+
 	// The small tip shows a message a moment after it is added.
 	static bool SmallTipShows(string sText)
 	{
-		const string Tip = "UIPublicMain/CanvasPublic/PanelSmallTip";
-		return GameRun.Until(() => Engine.Find(Tip) != null && Engine.Find(Tip).activeInHierarchy && Engine.Tree(Tip).Contains(sText), 300);
+		return Shows("UIPublicMain/CanvasPublic/PanelSmallTip", sText);
+	}
+
+	// A pay button, then the order panel's: the payment stand-in answers unpaid, and the payer's tip says so.
+	static void PaysUnpaid(string sPayButton)
+	{
+		const string Tip = "UIPublicMain/CanvasPublic/PanelTip/PanelContent/";
+		Assert.True(Shows(sPayButton), sPayButton);
+		Engine.Click(sPayButton);
+		Assert.True(Shows("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay"), "order " + sPayButton);
+		Engine.Click("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay");
+		Assert.True(Shows(Tip + "Text", "支付未完成"), "unpaid " + sPayButton);
+		Engine.Click(Tip + "PanelBtns/ButtonSure");
+	}
+
+	// The shop, opened by its button: the discount packs come first, the gold tab when they close.
+	static void OpenShop()
+	{
+		Engine.Click(Funcs + "2/ShangCheng_1/Button");
+		Assert.True(Shows(Plaza + "PanelTeHuiLiBao/PanelContent/ButtonExit"), "discount packs");
+		Engine.Click(Plaza + "PanelTeHuiLiBao/PanelContent/ButtonExit");
+		Assert.True(UIPanelShangCheng.instance.ShowState);
 	}
 
 	[Fact]
@@ -33,13 +61,20 @@ public class HallShopTests
 	{
 		ToHall("shop1");
 		WaitProps();
+		OpenShop();
+		string sRow = "/Viewport/Content/Item(Clone)/ButtonBuy";
+		PaysUnpaid(Shop + "PanelScrollViewList/ScrollView_1" + sRow);     // gold
+		Engine.Click(Shop + "PanelBtnList/Button_0/ButtonItem");
+		PaysUnpaid(Shop + "PanelScrollViewList/ScrollView_0" + sRow);     // diamonds
+
 		long lGold = GlobalUnits.s_gUserData.lGameGold;
-		int nHas = DataStorage.GetUserPropCount(3);
-		GlobalDef.tagPropItem prop = DataStorage.PropItemDty[3];
-		UIPanelSCPropBuy.instance.Show(true, prop);     // as the shop's prop tab opens it
+		GlobalDef.tagPropItem prop = DataStorage.PropItemDty.Values[0];     // the first row: gold rows come first
+		int nHas = DataStorage.GetUserPropCount((int)prop.dwPropID);
+		Engine.Click(Shop + "PanelBtnList/Button_2/ButtonItem");
+		Engine.Click(Shop + "PanelScrollViewList/ScrollView_2" + sRow);
 		Engine.Click(Plaza + "PanelShangCheng/PanelSCPropBuy/PanelContent/ButtonBuy");
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == lGold - (long)prop.nBuySysByGold * prop.nBuySysCountMin, 300), "gold paid");
-		Assert.Equal(nHas + prop.nBuySysCountMin, DataStorage.GetUserPropCount(3));
+		Assert.Equal(nHas + prop.nBuySysCountMin, DataStorage.GetUserPropCount((int)prop.dwPropID));
 	}
 
 	[Fact]
@@ -47,7 +82,7 @@ public class HallShopTests
 	{
 		ToHall("pack1");
 		WaitProps();
-		UIPanelPersonPackage.instance.Show();
+		Engine.Click(Funcs + "2/Package_4/Button");
 		GlobalDef.tagPropItem prop = DataStorage.PropItemDty[3];
 		int nHas = DataStorage.GetUserPropCount(3);
 		long lGold = GlobalUnits.s_gUserData.lGameGold;
@@ -57,11 +92,16 @@ public class HallShopTests
 		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == nHas - prop.nBuySysCountMin, 300), "sold");
 		Assert.Equal(lGold + (long)prop.nSaleSysMoney * prop.nBuySysCountMin, GlobalUnits.s_gUserData.lGameGold);
 
-		// Giving needs VIP: no VIP data is answered yet, so the button offers VIP; the panel is then opened as the button does for a VIP.
-		Engine.Click(Package + "PanelPackage/PanelContent/PanelPropInfo/PanelBtns/ButtonGive");
-		Assert.True(UIPublicPanelTipMore.instance.ShowState);
-		UIPanelPackagePropGive.instance.Show(DataStorage.PropItemDty[11], DataStorage.UserPropItemDty[11]);
+		// Giving is for VIPs, of a torpedo (only those have a daily allowance): its slot, the k-th of the table's rows
+		Assert.True(GameRun.Until(() => DataStorage.FishParamResult.nVipOrder > 0, 300), "VIP");
+		int k = 1;	// the row template comes first
+		foreach (GlobalDef.tagPropItem p in DataStorage.PropItemDty.Values)
+			if (p.dwPropID == 11) break;
+			else if (p.dwPropID != (uint)GlobalDef.EmPropOrder.RedPacket) k++;
+		Engine.Find(Package + "PanelPackage/PanelContent/ScrollViewProp/Viewport/Content").transform.GetChild(k).Find("ButtonProp").GetComponent<Button>().onClick.Invoke();
 		nHas = DataStorage.GetUserPropCount(11);
+		Engine.Click(Package + "PanelPackage/PanelContent/PanelPropInfo/PanelBtns/ButtonGive");
+		Assert.True(UIPanelPackagePropGive.instance.ShowState);
 		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");    // no id typed
 		Assert.True(SmallTipShows("请输入正确的受赠者ID号"), "请输入正确的受赠者ID号");
 		Engine.Type(Package + "PanelPropGive/PanelContent/InputFieldID", "123456");
@@ -77,7 +117,7 @@ public class HallShopTests
 	public void FriendsListApplicationsAddBySearchAndFreeGold()
 	{
 		ToHall("friend1");
-		UIPanelFriend.instance.Show();
+		Engine.Click(Funcs + "2/Friend_3/Button");
 		string sList = Friend + "PanelFriend/PanelContent/PanelFriendList/";
 		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 2 && DataStorage.FriendApplyDty.Count == 1, 300), "friends and applications");
 		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/PanelSend/ButtonSend");
@@ -109,7 +149,7 @@ public class HallShopTests
 		ToHall("mail1");
 		Engine.Click(Plaza + "m_goBtnMail");
 		string sRow = Mail + "PanelMail/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonItem";
-		Assert.Equal(2, DataStorage.MailListDty.Count);
+		Assert.True(GameRun.Until(() => DataStorage.MailListDty.Count == 2 && Engine.Find(sRow) != null, 300), "mails");
 		Engine.Click(sRow);
 		uint uMail = UIPanelMailTip.instance.MailID;
 		Assert.True(GameRun.Until(() => (DataStorage.MailListDty[uMail].wReadGetFlag & 1) != 0, 300), "read");
@@ -127,6 +167,7 @@ public class HallShopTests
 	static void TakeMailAttachment()
 	{
 		Engine.Click(Plaza + "m_goBtnMail");
+		Assert.True(Shows(Mail + "PanelMail/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonItem"), "mails");
 		Engine.Click(Mail + "PanelMail/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonItem");
 		Engine.Click(Mail + "PanelMailTip/PanelContent/ButtonGet");
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lRedPackage > 0, 300), "vouchers");

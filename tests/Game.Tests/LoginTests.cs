@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,17 +9,9 @@ public class LoginTests
 {
 	const string Panel91Y = "UILogin/Panel91YLogin/PanelContent/";
 
-	// From scene 0 to the login screen, as a new process: the statics a run leaves behind are reset first.
+	// From scene 0 to the login screen, as a new process.
 	static void OpenLogin()
 	{
-		Engine.Command("quit");
-		foreach (Type t in new[] { typeof(AssetsLoadCtr), typeof(DataStorage) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Static))
-				if (f.GetValue(null) == null && f.FieldType.IsGenericType)	//tables dropped at quit or by a failed reply
-					f.SetValue(null, Activator.CreateInstance(f.FieldType));
-		typeof(UILogin).GetField("s_bFirstOpen", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-		AssetsLoadCtr.s_bExist = UIPublicMain.s_bExist = DataGameDeal.s_bPause = false;
-		AssetsLoadCtr.s_bLoginAssetLoaded = AssetsLoadCtr.s_bGameAssetLoaded = false;
 		GameRun.Start();
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && Engine.Find("UILogin/Panel91YLogin") != null, 300));
 	}
@@ -183,7 +174,13 @@ public class LoginTests
 	[Fact]
 	public void TermsCustomerServiceAndExitPrompt()
 	{
+		GameRun.Servers.HelpVersion = (uint)System.Environment.TickCount + 1;	//news: the notice opens and holds off the exit prompt
 		OpenLogin();
+		Assert.True(GameRun.Until(() => Live("UILogin/PanelUpdateNotice") != null));
+		Engine.Key("Escape");
+		Assert.Null(Live("UIPublicMain/CanvasPublic/PanelTipExit"));
+		Engine.Click("UILogin/PanelUpdateNotice/PanelContent/ButtonExit");
+		Assert.True(GameRun.Until(() => Live("UILogin/PanelUpdateNotice") == null, 30));
 		Engine.Click("UILogin/PanelService/ButtonCheck");
 		Engine.Click("UILogin/LoginBtns/Btn91YLogin");
 		Assert.True(Toast("请确认服务条款！"));
@@ -222,5 +219,77 @@ public class LoginTests
 		Engine.Click(set + "ButtonEffectOff");
 		Assert.False(AudioCtr.instance.bgmAudio.mute || AudioCtr.instance.effectAudio.mute);
 		Assert.Equal(0, LocalCacheCtr.instance.ReadIntFromPrefs(LocalCacheCtr.EmPrefsKey.IsEffectMute, 1));
+	}
+
+	// Logs an account in (a guest by its device id) and runs until the hall (scene 3) is up.
+	static void ToHall(string account, bool guest = false)
+	{
+		GameRun.Start();
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300));
+		if (guest)
+			LoginConnectCtr.instance.UserQuickLogin(account);
+		else
+			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, account, "pwd");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500));
+	}
+
+	const string Public = "UIPublicMain/CanvasPublic/";
+
+	[Fact]
+	public void HallRollsTheServersSystemMessage()
+	{
+		ToHall("roll01");
+		Func<uint, string, byte[]> msg = (game, text) => DataConvert.StructToBytes(new CMD_Plaza.CMD_CS_AllServerMessage
+			{ dwGameID = game, cbPop = 1, szSystemMessage = DataConvert.GetFixLengByteGroup(DataConvert.StringToByte(text), 1024) });
+		const ushort sub = (ushort)GlobalDef.enMainCmdSystemRet.SUB_GP_SYSTEM_MESSAGE;
+		GameRun.Servers.Hall.SendAll(GlobalDef.MDM_GP_SYSTEM, sub, msg(1, "别的游戏"));
+		GameRun.Servers.Hall.SendAll(GlobalDef.MDM_GP_SYSTEM, sub, msg(688, "【玩家】渔场大奖"));	//another fishing game's
+		GameRun.Servers.Hall.SendAll(GlobalDef.MDM_GP_SYSTEM, sub, msg(688, "欢迎来到快乐捕鱼大师"));
+		const string item = Public + "PanelRollMessage/ImageTextArea/ItemText(Clone)";
+		Assert.True(GameRun.Until(() => Live(item) != null, 300));
+		Assert.Equal("欢迎来到快乐渔夫", Text(item));	//the first kept: the other two were dropped
+		Assert.True(GameRun.Until(() => Live(Public + "PanelRollMessage") == null, 600));	//rolled out of the area, then hidden
+	}
+
+	[Fact]
+	public void FirstLogonStartsTheGuideAndItsRewardShowsTheItemsGot()
+	{
+		ToHall("guest-login9", true);
+		const string model = Public + "PanelXSYD/PanelXSYDItemModel1(Clone)/";
+		Assert.True(GameRun.Until(() => Live(model + "ButtonClick") != null, 300));
+		Assert.NotNull(Live(model + "ImageBox"));
+		Assert.NotNull(Live(model + "PanelFinger"));
+		Assert.Equal(1, DataStorage.FresherGuideResult.nFishGuideNew & (int)UIPublicPanelXSYD.EnGuideType1.QiHang);
+		Assert.NotNull(Live("UIPlaza/PanelQiHang"));
+		Engine.Click(model + "ButtonClick");	//the highlighted button takes the first-logon reward
+		const string rows = Public + "PanelGetItem/PanelContent/PanelRewardList/";
+		Assert.True(GameRun.Until(() => Live(rows + "Item(Clone)/PanelContent") != null, 300));
+		GameRun.Until(() => false, 30);
+		Transform[] counts = Array.ConvertAll(Engine.Find(rows).GetComponentsInChildren<ChildList>(), c => c.transform);
+		Assert.Equal(new[] { 4, 1 }, Array.ConvertAll(counts, c => c.GetComponentsInChildren<Image>().Length));	//8888 gold, 8 diamonds
+		Assert.Null(Live(model + "ButtonClick"));
+		Assert.True(GameRun.Until(() => Live(Public + "PanelGetItem") == null, 400));	//it hides by itself
+	}
+
+	[Fact]
+	public void PayChoiceOfWeChatComesBackUnpaid()
+	{
+		ToHall("pay01");
+		long gold = GlobalUnits.s_gUserData.lGameGold;
+		const string pay = Public + "PanelOrderPay/PanelContent/", choice = pay + "PanelPaySelect/";
+		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/TeHui_3/Button");
+		Engine.Click("UIPlaza/PanelTeHui/PanelContent/ButtonPay");
+		Assert.NotNull(Live(choice + "ItemALi/ImageSelect"));
+		Engine.Click(choice + "ItemWX");
+		Assert.NotNull(Live(choice + "ItemWX/ImageSelect"));
+		Assert.Null(Live(choice + "ItemALi/ImageSelect"));
+		Engine.Click(pay + "ButtonPay");
+		Assert.True(GameRun.Until(() => Live(Public + "PanelTip") != null, 300));
+		Assert.Equal("支付未完成：本服务器不收款", Text(Public + "PanelTip/PanelContent/Text"));
+		Assert.True(GameRun.Until(() => Live(Public + "PanelKeepOut") == null, 30));
+		Assert.Equal(gold, GlobalUnits.s_gUserData.lGameGold);
+		Engine.Click(Public + "PanelTip/PanelContent/PanelBtns/ButtonSure");
+		Engine.Click(pay + "ButtonExit");	//given up: the choice closes
+		Assert.True(GameRun.Until(() => Live(Public + "PanelOrderPay") == null, 30));
 	}
 }
