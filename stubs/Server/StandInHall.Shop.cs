@@ -11,8 +11,14 @@ public partial class StandInServers
     {
         new object[] { 3u, 2, 20000, 5, 1000, "锁定", "个" },
         new object[] { 4u, 2, 20000, 5, 1000, "冰冻", "个" },
+        new object[] { 5u, 2, 20000, 5, 1000, "狂暴", "个" },
+        new object[] { 6u, 2, 20000, 5, 1000, "急速", "个" },
+        new object[] { 9u, 20, 200000, 1, 10000, "青铜鱼雷", "个" },
+        new object[] { 10u, 50, 500000, 1, 25000, "白银鱼雷", "个" },
         new object[] { 11u, 100, 1000000, 1, 50000, "炸弹鱼雷", "个" },
         new object[] { 12u, 200, 2000000, 1, 100000, "激光鱼雷", "个" },
+        new object[] { 13u, 500, 5000000, 1, 250000, "黄金鱼雷", "个" },
+        new object[] { 15u, 10, 100000, 1, 5000, "迷你鱼雷", "个" },
     };
     const uint c_uStartPropCount = 10;       //every prop a user has at first
 
@@ -108,18 +114,34 @@ public partial class StandInServers
         return all.ToArray();
     }
 
+    //records in as many packets as the packet size needs
+    static void SendRecords(StandInSession session, ushort wMainCmdID, ushort wSubCmdID, List<byte[]> records)
+    {
+        List<byte> packet = new List<byte>();
+        foreach (byte[] r in records)
+        {
+            if (packet.Count + r.Length > GlobalDef.SOCKET_PACKET)
+            {
+                session.Send(wMainCmdID, wSubCmdID, packet.ToArray());
+                packet.Clear();
+            }
+            packet.AddRange(r);
+        }
+        session.Send(wMainCmdID, wSubCmdID, packet.ToArray());
+    }
+
     static void SendUserProps(StandInSession session, ShopUser user)
     {
         const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_PROP;
         session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_USER_PROP_INFO, DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_UserPropInfo()));
-        List<byte> items = new List<byte>();
+        List<byte[]> items = new List<byte[]>();
         foreach (uint dwPropID in user.Props.Keys)
         {
             CMD_Plaza.CMD_GP_GetUserPropItem item = new CMD_Plaza.CMD_GP_GetUserPropItem();
             item.UserPropItem = UserPropOf(user, dwPropID);
-            items.AddRange(DataConvert.StructToBytes(item));
+            items.Add(DataConvert.StructToBytes(item));
         }
-        session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_GET_USER_PROP_ITEM, items.ToArray());
+        SendRecords(session, MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_GET_USER_PROP_ITEM, items);
         session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_GET_USER_PROP_END);
     }
 
@@ -145,7 +167,7 @@ public partial class StandInServers
             case GlobalDef.SUB_GP_PROP_INFO:   //the prop table
             {
                 session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_START, DataConvert.StructToBytes(new GlobalDef.tagPropInfo()));
-                List<byte> items = new List<byte>();
+                List<byte[]> items = new List<byte[]>();
                 for (int i = 0; i < s_Props.Length; i++)
                 {
                     object[] p = s_Props[i];
@@ -162,9 +184,9 @@ public partial class StandInServers
                     item.szName = Gbk((string)p[5], GlobalDef.NAME_LEN);
                     item.szUnitName = Gbk((string)p[6], GlobalDef.NAME_LEN);
                     item.szDescribe = Gbk((string)p[5], GlobalDef.MAIL_CONTANT_LEN);
-                    items.AddRange(DataConvert.StructToBytes(item));
+                    items.Add(DataConvert.StructToBytes(item));
                 }
-                session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_ITEM_INFO, items.ToArray());
+                SendRecords(session, MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_ITEM_INFO, items);
                 session.Send(MDM, (ushort)GlobalDef.enSubCmdFish.SUB_GP_PROP_INFO_END);
                 //then the user's props, which the game asks for only with the table, and today's torpedo gift allowance
                 SendUserProps(session, user);

@@ -86,7 +86,7 @@ public partial class StandInServers
         free.role_objects[0].catch_gold_ = (uint)user.lGold;
         free.role_objects[0].diamond_ = (uint)user.lDiamond;
         free.role_objects[0].cannon_type_ = table.CannonType;
-        free.role_objects[0].unlock_cannon_type_ = (ushort)s_nGunValues.Length;
+        free.role_objects[0].unlock_cannon_type_ = (ushort)HallUserOf(session).nLockLevel;    //the user's lock level, as the hall keeps it
         free.role_objects[0].vip_plus_ = table.VipPlus;
         free.scene_name = new byte[32];
         free.scene_bigbird = new byte[128];
@@ -102,6 +102,7 @@ public partial class StandInServers
         free.info_size_ = s_nGunValues.Length;
         locks.CopyTo(free.pBuffer);
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_SCENE, free);
+        SendRaffleConfig(session);
 
         //fish now and then while the link lasts
         lock (table)
@@ -227,6 +228,32 @@ public partial class StandInServers
                 {
                     best = fish;
                     fBest = fAlong;
+                }
+            }
+            if (best != null)
+                table.Fish.Remove(best);
+        }
+        return best;
+    }
+
+    //the swimming fish nearest (x, y), taken out of the water
+    SwimFish FishNear(GameTable table, float x, float y)
+    {
+        SwimFish best = null;
+        float fBest = float.MaxValue;
+        lock (table)
+        {
+            foreach (SwimFish fish in table.Fish)
+            {
+                int nIndex = (int)((DateTime.UtcNow - fish.Start).TotalSeconds / c_fPointTime);
+                if (nIndex >= fish.Points.Count - 2)
+                    continue;
+                UnityEngine.Vector3 p = fish.Points[nIndex].v3Point;
+                float fDist = (p.x - x) * (p.x - x) + (p.y - y) * (p.y - y);
+                if (fDist < fBest)
+                {
+                    best = fish;
+                    fBest = fDist;
                 }
             }
             if (best != null)

@@ -80,6 +80,7 @@ public partial class StandInServers
                     rsp.diamond_cost_ = (uint)(10 * (hall.nLockLevel - 1));
                     rsp.reward_gold_ = (uint)(1000 * (hall.nLockLevel - 1));
                     rsp.cannon_type_ = (ushort)hall.nLockLevel++;
+                    TableOf(session).CannonType = rsp.cannon_type_;    //the client bets the level unlocked
                     lock (user)
                     {
                         user.lDiamond -= rsp.diamond_cost_;
@@ -144,7 +145,7 @@ public partial class StandInServers
                 }
             case CMD_GameScene.SUB_C_YULEI:
                 {
-                    //the torpedo flies to the point asked, then pays its count's gold (no fish known here at that point)
+                    //the torpedo flies to the point asked; its blast takes the swimming fish nearest that point and pays its count's gold
                     CMD_GameScene.CMD_C_Use_Yu_Lei req = ReadStruct<CMD_GameScene.CMD_C_Use_Yu_Lei>(pData);
                     CMD_GameScene.CMD_S_Use_Yu_Lei use = new CMD_GameScene.CMD_S_Use_Yu_Lei();
                     use.chair_id_ = wChair;
@@ -159,7 +160,17 @@ public partial class StandInServers
                     result.yulei_type_ = req.yulei_type_;
                     result.yulei_count_ = req.yulei_count_;
                     result.bird_id_ = new uint[CMD_GameScene.MAX_BIRD_CATCH];
+                    SwimFish hit = FishNear(TableOf(session), req.hit_pt_.x / 10f, req.hit_pt_.y / 10f);    //screen pixels (1280×738) to the fish paths' units
+                    if (hit != null)
+                    {
+                        result.remove_bird_count_ = 1;
+                        result.bird_id_[0] = hit.Id;
+                    }
+                    ShopUser user = ShopUserOf(session.UserID);
+                    lock (user)
+                        user.lGold += result.catch_gold_;
                     SendGame(session, CMD_GameScene.SUB_S_USE_YULEI_RESULT, result);
+                    SendUserScore(session, user);
                     return true;
                 }
             case CMD_GameScene.SUB_C_APPLY_RELIEFGOLD:
@@ -267,6 +278,23 @@ public partial class StandInServers
                 }
         }
         return false;
+    }
+
+    //on entering: the seat's golden-pool count and the raffle steps (the raffle button and the exit prompt read them)
+    static void SendRaffleConfig(StandInSession session)
+    {
+        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param());
+        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
+        string[] names = { "青铜", "白银" };
+        for (uint i = 1; i <= names.Length; i++)
+        {
+            CMD_GameScene.CMD_S_Golden_Raffle_Step step = new CMD_GameScene.CMD_S_Golden_Raffle_Step { name_ = Gbk(names[i - 1], 32), step_type_ = i, fish_count_ = 50 * i, golden_pool_ = 10000 * i, reward_count_ = 1 };
+            step.prop_item_ = new GlobalDef.tagPropItemInfo[9];
+            step.prop_item_[0].dwPropID = c_uRaffleProp;
+            step.prop_item_[0].dwCount = c_uRafflePropCount * i;
+            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, step);
+        }
+        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END);
     }
 
     static void SendMoraInning(StandInSession session, PlaySeat seat, uint uInning)

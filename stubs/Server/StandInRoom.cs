@@ -55,7 +55,7 @@ public partial class StandInServers
         head.cbGender = 1;
         head.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
         head.lGameLevel = 1;
-        head.lGunLockLevel = 1;
+        head.lGunLockLevel = HallUserOf(session).nLockLevel;
         head.lMaxGetReliefGoldTimes = ok.lMaxGetReliefGoldTimes;
         head.UserScoreInfo.lGameGold = c_lGold;
         head.UserScoreInfo.lScore = c_lGold;

@@ -10,7 +10,7 @@ public class GamePlayTests
 		GameRun.Start();
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
 		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall scene");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null && DataStorage.PropItemDty.Count > 0, 1500), "hall scene, its prop table in");
 		RoomConnectCtr.instance.Connect(GlobalUnits.Instance().GetSeverListManager().GetGameServer().Values[0].GetItemInfo());
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 4 && GameLogic.s_dtyPlayers.ContainsKey(GameLogic.s_iSelfChairID) && FishGameCfg.LockInfoDty.Count > 0, 1500), "seat");
 		Engine.Frames(30);
@@ -23,21 +23,36 @@ public class GamePlayTests
 		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, wSubCmdID, DataConvert.StructToBytes(data));
 	}
 
+	// A click on a row of a list whose rows share one name (a path cannot tell them apart)
+	static void Press(Transform row, string sButton)
+	{
+		GameObject go = row.Find(sButton).gameObject;
+		go.GetComponent<CustomEventTrigger>().OnPointerClick(null);	// the row's handler is the one or the other
+		go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Engine.Frame();
+	}
+
 	static string Seat { get { return "GameLogic/players/Player" + GameLogic.s_iSelfChairID + "/PanelHasPlayer/"; } }
 
-	// J6-J8: the bet up and down (202, 106 back), the gun skin (205, 123 back), the VIP-plus list opened from the seat
+	// J6-J9: the next cannon level unlocked from the tab (213, 136 back: diamonds paid, the level's bet taken), the bet down
+	// and up (202, 106 back), the gun skin (205, 123 back), the VIP-plus list opened from the seat; unlocking on until the
+	// diamonds are too few, then the unlock list offers the shop
 	[Fact]
 	public void BetSkinAndVipPlus()
 	{
 		PlayerCtr me = ToRoom("play1");
-		ushort uType = me.GetCannonType();
-		Engine.Click(Seat + "PanelLevel/ButtonUp");
-		Assert.True(GameRun.Until(() => me.GetCannonType() == uType + 1, 100), "bet up");
-		Engine.Frames(40);
+		const string sTab = "UICtr/PanelUnlockParent/popupParent/HideParent/";
+		Assert.Equal(0, me.m_nNowUnlockCannonType);	// the hall's lock level 1
+		Assert.True(Engine.Find("UICtr/PanelUnlockParent").activeSelf, "unlock tab");
+		Engine.Click(sTab + "PanelPresent/ButtonUnlockAlready");
+		Assert.True(GameRun.Until(() => me.m_nNowUnlockCannonType == 1 && me.GetCannonType() == 1, 100), "unlocked");
 		Engine.Click(Seat + "PanelLevel/ButtonDown");
-		Assert.True(GameRun.Until(() => me.GetCannonType() == uType, 100), "bet down");
+		Assert.True(GameRun.Until(() => me.GetCannonType() == 0, 100), "bet down");
 		Engine.Frames(40);
-		Assert.Equal(uType, me.GetCannonType());
+		Engine.Click(Seat + "PanelLevel/ButtonUp");
+		Assert.True(GameRun.Until(() => me.GetCannonType() == 1, 100), "bet up");
+		Engine.Frames(40);
+		Assert.Equal(1, me.GetCannonType());
 
 		const string sRow = "UICtr/PanelCannonModel/PanelContent/ScrollViewCannonModel/Viewport/Content/Item(Clone)/";
 		Engine.Click(Seat + "ButtonWeapon");
@@ -48,6 +63,53 @@ public class GamePlayTests
 
 		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonVipPlus");
 		Assert.True(UIGamePanelVipPlus.instance.ShowState, "VIP-plus list");
+
+		// levels 3-6 cost 10, 20, 30, 40 of the 100 diamonds (the tab's button takes a click every 2 s)
+		for (int nLevel = 2; nLevel <= 5; nLevel++)
+		{
+			Engine.Frames(130);
+			Engine.Click(sTab + "PanelPresent/ButtonUnlockAlready");
+			Assert.True(GameRun.Until(() => me.m_nNowUnlockCannonType == nLevel, 100), "unlocked " + nLevel);
+		}
+		Assert.True(GameRun.Until(() => Engine.Find(sTab + "PanelDiamond").activeSelf, 100), "too few diamonds");
+		Engine.Click(sTab + "PanelDiamond/ButtonChek");
+		Transform rows = Engine.Find("UICtr/PanelUnlockInfo/PanelContent/ScrollViewUnlockInfo/Viewport/Content").transform;
+		Press(rows.GetChild(2), "PanelLock/Buttonunlock");	// the 2nd row (level 7): the next to unlock
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTipMore/PanelContent/PanelBtns/ButtonHuoDe");
+		Assert.True(UIPanelShangCheng.instance.ShowState, "shop");
+		Assert.Equal(0, me.m_lDiamond);
+	}
+
+	// J16-J19: the prop panel's buttons for the props of the hall's table (3-6), each used: lock (209, 129 back), freeze
+	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the prop
+	[Fact]
+	public void Props()
+	{
+		PlayerCtr me = ToRoom("play2");
+		Transform list = Engine.Find("UICtr/PanelProps/PanelPropList").transform;
+		Assert.Equal(5, list.childCount);	// the template row, then props 3, 4, 5, 6
+		for (int i = 1; i <= 4; i++)
+			Press(list.GetChild(i), "ButtonItem");
+		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == 9 && DataStorage.GetUserPropCount(4) == 9 && DataStorage.GetUserPropCount(5) == 9 && DataStorage.GetUserPropCount(6) == 9, 100), "used");
+		Assert.True(me.IsPowerBullet(), "power bullet");
+	}
+
+	// J20: the torpedo list (each type in the hall's table), a type picked (218, 151 back), aimed and fired (216; 145 and
+	// 147 back): the fish nearest the blast taken, the torpedo's gold paid, one torpedo used
+	[Fact]
+	public void Torpedo()
+	{
+		PlayerCtr me = ToRoom("play3");
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300), "fish");
+		Engine.Click("UICtr/PanelYuLei/ButtonShowYuLeiList");
+		Press(Engine.Find("UICtr/PanelYuLei/PanelYuLeiList").transform.GetChild(4), "ButtonItem");	// after the arrow, the template, the rate row and type 15: type 9
+		Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelYuLeiUse/ItemYuLeiUse(Clone)/PanelSelf") != null, 100), "aiming");
+		long lGold = me.GetGoldTotal();
+		int nFish = GameLogic.s_dtyFishClones.Count;
+		Engine.Mouse(new Vector3(640, 378, 0), false);
+		Engine.Click("UICtr/PanelYuLeiUse/ItemYuLeiUse(Clone)/PanelSelf/ButtonFire");
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 10000 && DataStorage.GetUserPropCount(9) == 9, 300), "paid");
+		Assert.True(UIGamePanelShowGetGold.instance.ShowState, "the gold shown");
 	}
 
 	// The test builds' auto-play panel: with "stop fire above a level" on, auto fire (220, 108 back) is switched off again

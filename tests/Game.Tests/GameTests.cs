@@ -38,10 +38,12 @@ public class GameTests
 	public void SittingAtATableShowsTheOwnSeatWithGoldAndDiamonds()
 	{
 		EnterRoom("g10sit");
-		Assert.True(GameRun.Until(() => Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold") == "1000000", 300));
+		// the scene's seat record (the hall's gold refresh may set the gold before it): the cannon, gold and diamonds
+		Assert.True(GameRun.Until(() => Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon") != null, 300));
+		Assert.True(Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon").activeInHierarchy);
+		Assert.Equal("1000000", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
 		Assert.Equal("100", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextDiamond"));
 		Assert.Equal("g10sit", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextName"));
-		Assert.True(Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon").activeInHierarchy);
 		Assert.Equal(KEYS.ChairID.Chair0, Seat().ChairId);
 		Assert.Equal(0, GameLogic.s_iSelfChairID);
 		Assert.False(Engine.Find("GameLogic/players/Player1/PanelHasPlayer").activeSelf);	// nobody else at the table
@@ -68,7 +70,7 @@ public class GameTests
 	{
 		EnterRoom("g10fire");
 		PlayerCtr seat = Seat();
-		Assert.True(GameRun.Until(() => seat.goldTotal == 1000000, 300));
+		Assert.True(GameRun.Until(() => seat.goldTotal == 1000000 && FishGameCfg.LockInfoDty.Count > 0, 300));
 		Transform bullets = Engine.Find(c_sSeat + "bulletParent").transform;
 		Engine.Mouse(new Vector3(640, 378, 0), true);
 		Engine.Frame();
@@ -113,5 +115,17 @@ public class GameTests
 		Assert.Equal(4, Application.loadedLevel);
 		Assert.Equal(1, GameRun.Servers.Room.Connections);
 		Assert.Equal("1000000", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+		// leaving: the menu's return opens the exit prompt (the raffle steps the server sent on entering), Escape closes
+		// and reopens it, its exit button goes back to the hall
+		Engine.Click("UICtr/PanelMenu/ButtonShow");
+		Engine.Click("UICtr/PanelMenu/ImageButtom/PanelList/ButtonReturn");
+		Assert.True(UIGamePanelTuichuTrue.instance.ShowState);
+		Assert.Equal(2, DataStorage.GoldenRaffleStepList.Count);
+		Engine.Key("Escape");
+		Assert.True(GameRun.Until(() => !UIGamePanelTuichuTrue.instance.ShowState, 100));
+		Engine.Key("Escape");
+		Assert.True(UIGamePanelTuichuTrue.instance.ShowState);
+		Engine.Click("UICtr/PanelTuichuTrue/PanelContent/PanelBtns/ButtonTuichu");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null && GameRun.Servers.Room.Connections == 0, 600));
 	}
 }

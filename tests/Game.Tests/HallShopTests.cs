@@ -47,9 +47,10 @@ public class HallShopTests
 		Engine.Click(Tip + "PanelBtns/ButtonSure");
 	}
 
-	// The shop, opened by its button: the discount packs come first, the gold tab when they close.
+	// The shop, opened by its button: the discount packs (once the web has offered them) come first, the gold tab when they close.
 	static void OpenShop()
 	{
+		Assert.True(Shows(Funcs + "1/TeHuiLiBao_5/Button"), "discount packs offered");
 		Engine.Click(Funcs + "2/ShangCheng_1/Button");
 		Assert.True(Shows(Plaza + "PanelTeHuiLiBao/PanelContent/ButtonExit"), "discount packs");
 		Engine.Click(Plaza + "PanelTeHuiLiBao/PanelContent/ButtonExit");
@@ -57,7 +58,7 @@ public class HallShopTests
 	}
 
 	[Fact]
-	public void ShopBuysAPropWithGold()
+	public void ShopSellsGoldAndDiamondsUnpaidAndAPropForGold()
 	{
 		ToHall("shop1");
 		WaitProps();
@@ -203,7 +204,7 @@ public class HallShopTests
 		Assert.True(GlobalUnits.s_gUserData.lRedPackage < lVouchers);
 
 		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonDuiHuanJiLu");
-		Assert.True(GameRun.Until(() => Engine.Find(Ex + "PanelLingJiangJiLu/PanelContent/PanelNoJiLu").activeInHierarchy, 300), "no records");
+		Assert.True(Shows(Ex + "PanelLingJiangJiLu/PanelContent/PanelNoJiLu"), "no records");
 		Engine.Click(Ex + "PanelLingJiangJiLu/PanelContent/ButtonExit");
 		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonXiangQing");
 		Assert.True(UIPanelDuiHuanDescribe.instance.ShowState);
@@ -229,21 +230,27 @@ public class HallShopTests
 	{
 		ToHall("packs1");
 		long lGold = GlobalUnits.s_gUserData.lGameGold;
-		UIPanelBase[] packs = { UIPanelTeHui.instance, UIPanelMeiRiLiBao.instance, UIPanelZhiShengLiBao.instance, UIPanelTeHuiLiBao.instance, UIPanelYueKaGuiZu.instance };
-		foreach (UIPanelBase pack in packs)
+		// the function bar's packs (its buttons shown as the web answers), then the daily pack as the hall's pop-ups and
+		// the upgrade pack as the profile's button open them
+		foreach ((string sButton, string sName) in new[] { ("TeHui_3", "TeHui"), ("TeHuiLiBao_5", "TeHuiLiBao"), ("YueKa_1", "YueKaGuiZu"), (null, "MeiRiLiBao"), (null, "ZhiShengLiBao") })
 		{
-			string sName = pack.GetType().Name.Substring("UIPanel".Length);
-			UIPublicPanelTip.instance.Hide(false);
-			if (pack == UIPanelZhiShengLiBao.instance)
-				UIPlaza.instance.GetZhiShengLiBaoInfoAndShow();     // as the profile's upgrade-pack button does
+			if (sButton != null)
+			{
+				Assert.True(Shows(Funcs + "1/" + sButton + "/Button"), sButton);
+				Engine.Click(Funcs + "1/" + sButton + "/Button");
+			}
+			else if (sName == "MeiRiLiBao")
+				UIPanelMeiRiLiBao.instance.Show();
 			else
-				pack.Show();
-			Engine.Frames(90);     // the daily pack shows its wait for a second
-			Engine.Click(Plaza + "Panel" + sName + "/PanelContent/ButtonPay");
-			Engine.Click("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay");
-			Assert.True(GameRun.Until(() => UIPublicPanelTip.instance.ShowState, 300), sName + " unpaid");
-			pack.Hide(false);
+				UIPlaza.instance.GetZhiShengLiBaoInfoAndShow();
+			PaysUnpaid(Plaza + "Panel" + sName + "/PanelContent/ButtonPay");
+			Engine.Click(Plaza + "Panel" + sName + "/PanelContent/ButtonExit");
 		}
+		// the first-charge pack reaches the order panel, whose choice it leaves unanswered
+		Engine.Click(Funcs + "1/ShouChong_2/Button");
+		Assert.True(Shows(Plaza + "PanelShouChong/PanelContent/ButtonPay"), "first charge");
+		Engine.Click(Plaza + "PanelShouChong/PanelContent/ButtonPay");
+		Assert.True(Shows("UIPublicMain/CanvasPublic/PanelOrderPay", "首充礼包"), "first charge's order");
 		Assert.Equal(lGold, GlobalUnits.s_gUserData.lGameGold);
 	}
 
