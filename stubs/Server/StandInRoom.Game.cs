@@ -155,6 +155,45 @@ public partial class StandInServers
         catch (Exception) { }
     }
 
+    //another user of the room sits down at chair 1 of every table the room keeps (user come, its status, 156), or leaves it (free, then gone)
+    public void SeatOtherUser(uint dwUserID, bool bSit)
+    {
+        const ushort MDM_GR_USER = (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER;
+        const ushort SUB_GR_USER_STATUS = (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS;
+        List<StandInSession> sessions;
+        lock (m_Tables)
+            sessions = new List<StandInSession>(m_Tables.Keys);
+        ShopUser user = ShopUserOf(dwUserID);
+        foreach (StandInSession session in sessions)
+        {
+            if (session.Closed)
+                continue;
+            CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus();
+            status.dwUserID = dwUserID;
+            if (bSit)
+            {
+                SendUserCome(session, dwUserID, "玩家" + GameIDOf(dwUserID), HallUserOf(dwUserID).nLockLevel, 3);
+                status.wTableID = session.TableID;
+                status.wChairID = 1;
+                status.cbUserStatus = PACKET_NDESC_4.US_PLAYING;
+                session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
+                CMD_GameScene.CMD_S_Sit_Down sit = new CMD_GameScene.CMD_S_Sit_Down();
+                sit.chair_id_ = status.wChairID;
+                sit.user_gold_ = (uint)user.lGold;
+                sit.diamond_ = (uint)user.lDiamond;
+                sit.vip_plus_ = 1;
+                session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SIT_DOWN, sit);
+                continue;
+            }
+            status.wTableID = CMD_Game.INVALID_TABLE;
+            status.wChairID = CMD_Game.INVALID_CHAIR;
+            status.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
+            session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
+            status.cbUserStatus = (byte)GlobalDef.enUserStatus.US_NULL;
+            session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
+        }
+    }
+
     //the bullet as fired (109) and its cost taken; the fish on its line (or the one locked) caught (113)
     void Fire(StandInSession session, CMD_GameScene.CMD_C_Fire fire)
     {

@@ -45,24 +45,7 @@ public partial class StandInServers
         ok.lMaxGetReliefGoldTimes = 3;
         session.SendStruct(MDM_GR_LOGON, (ushort)GlobalFrame.enLogonRet.SUB_GR_LOGON_SUCCESS, ok);
 
-        //用户进入: the user not yet seated, then its nickname
-        GlobalDef.TagUserInfoHead head = new GlobalDef.TagUserInfoHead();
-        head.dwUserID = req.dwUserID;
-        head.dwGameID = GameIDOf(req.dwUserID);
-        head.wFaceID = (ushort)(req.dwUserID % 5);
-        head.wTableID = CMD_Game.INVALID_TABLE;
-        head.wChairID = CMD_Game.INVALID_CHAIR;
-        head.cbGender = 1;
-        head.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
-        head.lGameLevel = 1;
-        head.lGunLockLevel = HallUserOf(session).nLockLevel;
-        head.lMaxGetReliefGoldTimes = ok.lMaxGetReliefGoldTimes;
-        head.UserScoreInfo.lGameGold = c_lGold;
-        head.UserScoreInfo.lScore = c_lGold;
-        head.UserScoreInfo.nDiamond = c_lDiamond;
-        CSendPacketHelper sender = new CSendPacketHelper(DataConvert.StructToBytes(head), (ushort)GlobalDef.SOCKET_PACKET);
-        AddTag(sender, Gbk(sNickName), (ushort)GlobalField.enTagUserData.DTP_GR_NICK_NAME);
-        session.Send(MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_COME, sender.GetDataBuffer());
+        SendUserCome(session, req.dwUserID, sNickName, HallUserOf(session).nLockLevel, ok.lMaxGetReliefGoldTimes);
 
         //用户状态: seated at chair 0 of its table
         CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus();
@@ -73,5 +56,27 @@ public partial class StandInServers
         session.SendStruct(MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS, status);
 
         session.Send(MDM_GR_LOGON, (ushort)GlobalFrame.enLogonRet.SUB_GR_LOGON_FINISH);
+    }
+
+    //用户进入: the user (the logon's own, or another at its table) not yet seated, then its nickname
+    void SendUserCome(StandInSession session, uint dwUserID, string sNickName, int nLockLevel, int nMaxReliefTimes)
+    {
+        GlobalDef.TagUserInfoHead head = new GlobalDef.TagUserInfoHead();
+        head.dwUserID = dwUserID;
+        head.dwGameID = GameIDOf(dwUserID);
+        head.wFaceID = (ushort)(dwUserID % 5);
+        head.wTableID = CMD_Game.INVALID_TABLE;
+        head.wChairID = CMD_Game.INVALID_CHAIR;
+        head.cbGender = 1;
+        head.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
+        head.lGameLevel = 1;
+        head.lGunLockLevel = nLockLevel;
+        head.lMaxGetReliefGoldTimes = nMaxReliefTimes;
+        head.UserScoreInfo.lGameGold = c_lGold;
+        head.UserScoreInfo.lScore = c_lGold;
+        head.UserScoreInfo.nDiamond = c_lDiamond;
+        CSendPacketHelper sender = new CSendPacketHelper(DataConvert.StructToBytes(head), (ushort)GlobalDef.SOCKET_PACKET);
+        AddTag(sender, Gbk(sNickName), (ushort)GlobalField.enTagUserData.DTP_GR_NICK_NAME);
+        session.Send((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_COME, sender.GetDataBuffer());
     }
 }

@@ -11,6 +11,13 @@ public static class GameRun
 {
 	static StandInServers s_Servers;
 
+	/// <summary>A new install: the game's saved files start empty in every test run.</summary>
+	[ModuleInitializer]
+	internal static void NewInstall()
+	{
+		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	}
+
 	public static StandInServers Servers
 	{
 		get

@@ -47,6 +47,23 @@ public class GameTests
 		Assert.Equal(KEYS.ChairID.Chair0, Seat().ChairId);
 		Assert.Equal(0, GameLogic.s_iSelfChairID);
 		Assert.False(Engine.Find("GameLogic/players/Player1/PanelHasPlayer").activeSelf);	// nobody else at the table
+		// another user sits down at chair 1: its seat shows its name and gold; its head opens its card, whose add-friend
+		// goes to the hall (301 back: the tip); then it leaves and its seat hides
+		const string sOther = "GameLogic/players/Player1/PanelHasPlayer/PanelPlayerInfoOther/";
+		GameRun.Servers.SeatOtherUser(9001, true);
+		Assert.True(GameRun.Until(() => Engine.Find("GameLogic/players/Player1/PanelHasPlayer").activeSelf, 300), "other seated");
+		Assert.Equal("玩家109001", Text(sOther + "TextName"));
+		Assert.Equal("1000000", Text(sOther + "TextGold"));
+		Engine.Frames(400);	// its card, shown on sitting, closes by itself
+		Assert.False(Engine.Find(sOther + "PanelPersonInfoBox").activeSelf);
+		Engine.Click(sOther + "ButtonHead");
+		Assert.True(GameRun.Until(() => Engine.Find(sOther + "PanelPersonInfoBox").activeSelf, 100), "card");
+		Assert.Equal("ID:109001", Text(sOther + "PanelPersonInfoBox/TextID"));
+		Engine.Click(sOther + "PanelPersonInfoBox/ButtonAddFriend");
+		Assert.True(GameRun.Until(() => Engine.Tree().Contains("添加好友发送成功"), 300), "friend asked");
+		GameRun.Servers.SeatOtherUser(9001, false);
+		Assert.True(GameRun.Until(() => !Engine.Find("GameLogic/players/Player1/PanelHasPlayer").activeSelf, 300), "other left");
+		Assert.False(GameLogic.s_dtyPlayers.ContainsKey(1));
 	}
 
 	[Fact]
