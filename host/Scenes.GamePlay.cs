@@ -12,8 +12,15 @@ public static partial class Scenes
 		new GameObject("GameAutoTest").AddComponent<GameAutoTest>();
 	}
 
+	// The game's sprite folder: one prefab per sprite, its SpriteRenderer's sprite named "<prefix>_<key>" (AssetsLoadCtr
+	// files it by the prefix): the mora game's small-game icon (125_, key the small-game type).
 	static GameObject PrefabGamePlay(string path)
 	{
-		return null;
+		if (path != "SpritePrefab/SpritesGame")
+			return null;
+		GameObject go = new GameObject("SpritesGame");
+		string sIcon = AssetsLoadCtr.c_sSPSmallGameIcon + CMD_GameScene.SMALL_GAME_TYPE_MORA;
+		GameNode(go, sIcon).AddComponent<SpriteRenderer>().sprite = new Sprite { name = sIcon };
+		return go;
 	}
 }

@@ -96,11 +96,11 @@ public partial class StandInServers
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_VIP_CONFIG)
         {
             session.Send(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_VIP_START_CONFIG);
-            for (uint i = 1; i <= c_nVipLevels; i++)
+            for (uint i = 0; i <= c_nVipLevels; i++)    //level 0: no VIP, VIP plus rate 1
             {
                 GlobalDef.tagVIPDescribeInfo vip = new GlobalDef.tagVIPDescribeInfo();
                 vip.nVipLevel = i;
-                vip.nVipPlus = 5 * i;
+                vip.nVipPlus = i == 0 ? 1 : 5 * i;
                 vip.nReliefGold = 1000 * i;
                 vip.nAwardOneTimeGold = 10000 * i;
                 vip.nAwardOneTimeDiamond = 10 * i;

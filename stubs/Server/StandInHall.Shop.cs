@@ -25,7 +25,10 @@ public partial class StandInServers
     //what the server keeps of each user: gold, diamonds, props, mails
     class ShopUser
     {
-        public long lGold = c_lGold, lDiamond = c_lDiamond, lVouchers;
+        public HallUser Hall;     //gold and diamonds are the user's one record, kept with the hall's
+        public long lGold { get { return Hall.lGold; } set { Hall.lGold = value; } }
+        public long lDiamond { get { return Hall.lDiamond; } set { Hall.lDiamond = value; } }
+        public long lVouchers;
         public Dictionary<uint, uint> Props = new Dictionary<uint, uint>();
         public List<GlobalDef.tagMailInfo> Mails = new List<GlobalDef.tagMailInfo>();
     }
@@ -38,7 +41,7 @@ public partial class StandInServers
             ShopUser user;
             if (!m_ShopUsers.TryGetValue(dwUserID, out user))
             {
-                m_ShopUsers[dwUserID] = user = new ShopUser();
+                m_ShopUsers[dwUserID] = user = new ShopUser { Hall = HallUserOf(dwUserID) };
                 foreach (object[] p in s_Props)
                     user.Props[(uint)p[0]] = c_uStartPropCount;
                 //a welcome mail with gold and a prop attached

@@ -103,6 +103,7 @@ public partial class StandInServers
         locks.CopyTo(free.pBuffer);
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_SCENE, free);
         SendRaffleConfig(session);
+        session.Send(MDM_GF_GAME, CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT);    //which small games the client plays (223 back)
 
         //fish now and then while the link lasts
         lock (table)
@@ -153,6 +154,15 @@ public partial class StandInServers
         bird.bird_price_ = (uint)BirdPrice(fish.Type);
         try { session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_PATH_BIRD, bird); }
         catch (Exception) { }
+    }
+
+    //a user's gold as the servers keep it (the hall's record and the room's), for a user whose gold has run low
+    public void SetUserGold(uint dwUserID, long lGold)
+    {
+        HallUserOf(dwUserID).lGold = lGold;
+        ShopUser user = ShopUserOf(dwUserID);
+        lock (user)
+            user.lGold = lGold;
     }
 
     //another user of the room sits down at chair 1 of every table the room keeps (user come, its status, 156), or leaves it (free, then gone)

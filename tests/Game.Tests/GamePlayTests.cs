@@ -179,6 +179,30 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GoldenParam.golden_pool_ == 0, 100), "prize, the pool spent");
 	}
 
+	// J21: the mora game, offered on entering (223 → 161: the small-game button), opened (224; 162, 163, 164 back), a punch
+	// each inning (225; 165, then 164 or at the last 166 back), its gold paid at the end
+	[Fact]
+	public void Mora()
+	{
+		PlayerCtr me = ToRoom("play9");
+		// the engine stand-in's Resources.LoadAll<GameObject> gives no prefabs: the icon of the start's SpritePrefab/SpritesGame
+		// filed as AssetsLoadCtr files it, then the server's ask of which small games the client plays (160) again
+		SpriteRenderer icon = Resources.Load<GameObject>("SpritePrefab/SpritesGame").transform.GetChild(0).GetComponent<SpriteRenderer>();
+		AssetsLoadCtr.s_dtySmallGameIconSp[icon.sprite.name.Substring(AssetsLoadCtr.c_sSPSmallGameIcon.Length)] = icon.sprite;
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT);
+		Assert.True(GameRun.Until(() => UIGamePanelBtns.instance.BtnSmallGameShowState, 300), "small-game button");
+		long lGold = me.GetGoldTotal();
+		Engine.Click("UICtr/PanelBtns/PanelSmallGame/ButtonSmallGame");
+		Assert.True(GameRun.Until(() => UIGamePanelMora.instance.ShowState && !UIGamePanelBtns.instance.BtnSmallGameShowState, 100), "mora");
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.Frames(300);
+			Engine.Click("UICtr/PanelMora/PanelContent/PanelPunchBtns/ButtonQuan");
+		}
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 4000, 1000), "mora gold");	// innings 1 and 3 won
+		Assert.True(GameRun.Until(() => !UIGamePanelMora.instance.ShowState, 300), "mora closed");
+	}
+
 	// J25: the menu's items: the fish catalogue, the online reward, the settings (leaving is the table's job)
 	[Fact]
 	public void MenuItems()

@@ -83,11 +83,12 @@ public class GameTests
 	}
 
 	[Fact]
-	public void AimingAndFiringShootsABulletAndTheFireReplyTakesItsCost()
+	public void AimingAndFiringShootsABulletAndTheFireReplyTakesItsCostUntilTheGoldIsSpent()
 	{
+		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("g10fire"), 10);	// a user with 2 shots' gold left
 		EnterRoom("g10fire");
 		PlayerCtr seat = Seat();
-		Assert.True(GameRun.Until(() => seat.goldTotal == 1000000 && FishGameCfg.LockInfoDty.Count > 0, 300));
+		Assert.True(GameRun.Until(() => seat.goldTotal == 10 && FishGameCfg.LockInfoDty.Count > 0, 300));
 		Transform bullets = Engine.Find(c_sSeat + "bulletParent").transform;
 		Engine.Mouse(new Vector3(640, 378, 0), true);
 		Engine.Frame();
@@ -98,9 +99,19 @@ public class GameTests
 		Engine.Frames(2);
 		Assert.NotEqual(from, bullets.GetChild(0).position);
 		// the reply 109: gun value 1 × VIP plus rate 5 (VIP plus level 1)
-		Assert.True(GameRun.Until(() => seat.goldTotal != 1000000, 300));
-		Assert.Equal(999995, seat.goldTotal);
-		Assert.Equal("999995", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+		Assert.True(GameRun.Until(() => seat.goldTotal != 10, 300));
+		Assert.Equal(5, seat.goldTotal);
+		Assert.Equal("5", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+		// auto fire (220, 108 back) shoots on until the gold is below the lowest gun value, then switches itself off
+		Engine.Click(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/ButtonAutoFire");
+		Assert.True(GameRun.Until(() => seat.m_bAutoFire, 100), "auto fire on");
+		Assert.True(GameRun.Until(() => !seat.m_bAutoFire, 300), "auto fire off");
+		Assert.Equal(0, seat.goldTotal);
+		int nBullets = bullets.childCount;
+		Engine.Mouse(new Vector3(640, 378, 0), true);
+		Engine.Frames(30);
+		Engine.Mouse(new Vector3(640, 378, 0), false);
+		Assert.True(bullets.childCount <= nBullets, "no bullet without gold");
 	}
 
 	[Fact]

@@ -9,16 +9,14 @@ public class HallTests
 	static void ToHall(string sAccount, bool bGuest = false)
 	{
 		GameRun.Start();
-		// As a new process: the island pool is made once a process, and a test that entered a room left the dispatcher paused.
-		DataGameDeal.s_bPause = false;
-		typeof(TempPool3DIsland).GetField("s_bInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
 		if (bGuest)
 			LoginConnectCtr.instance.UserQuickLogin(sAccount);
 		else
 			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall scene");
-		Assert.True(GameRun.Until(() => Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum") != "0", 300), "diamonds");
+		// shown by UIPanelPersonInfo.Start, then (a returning player) by the hall's gold and diamond reply
+		Assert.True(GameRun.Until(() => !string.IsNullOrEmpty(Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum")) && (bGuest || Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum") != "0"), 300), "diamonds");
 		Engine.Frames(30);
 	}
 
