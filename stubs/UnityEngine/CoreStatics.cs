@@ -135,6 +135,13 @@ namespace UnityEngine
 					if (Array.IndexOf(s_Extensions, Path.GetExtension(f).ToLowerInvariant()) >= 0)
 						list.Add((T)(Object)ReadText(f));
 			}
+			else if (typeof(T) == typeof(GameObject))
+			{
+				// A folder of prefabs: the start's table describes it as one object whose children are its prefabs.
+				GameObject folder = Prefab(path);
+				if (folder != null)
+					foreach (Transform child in folder.transform) list.Add((T)(Object)child.gameObject);
+			}
 			else if (!typeof(T).IsAssignableFrom(typeof(TextAsset)) && typeof(T) != typeof(GameObject) && !typeof(Component).IsAssignableFrom(typeof(T)))
 			{
 				T blank = Load(path, typeof(T)) as T;

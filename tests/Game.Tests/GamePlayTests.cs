@@ -185,11 +185,6 @@ public class GamePlayTests
 	public void Mora()
 	{
 		PlayerCtr me = ToRoom("play9");
-		// the engine stand-in's Resources.LoadAll<GameObject> gives no prefabs: the icon of the start's SpritePrefab/SpritesGame
-		// filed as AssetsLoadCtr files it, then the server's ask of which small games the client plays (160) again
-		SpriteRenderer icon = Resources.Load<GameObject>("SpritePrefab/SpritesGame").transform.GetChild(0).GetComponent<SpriteRenderer>();
-		AssetsLoadCtr.s_dtySmallGameIconSp[icon.sprite.name.Substring(AssetsLoadCtr.c_sSPSmallGameIcon.Length)] = icon.sprite;
-		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT);
 		Assert.True(GameRun.Until(() => UIGamePanelBtns.instance.BtnSmallGameShowState, 300), "small-game button");
 		long lGold = me.GetGoldTotal();
 		Engine.Click("UICtr/PanelBtns/PanelSmallGame/ButtonSmallGame");

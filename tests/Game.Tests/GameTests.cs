@@ -85,10 +85,10 @@ public class GameTests
 	[Fact]
 	public void AimingAndFiringShootsABulletAndTheFireReplyTakesItsCostUntilTheGoldIsSpent()
 	{
-		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("g10fire"), 10);	// a user with 2 shots' gold left
+		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("g10fire"), 7);	// a user with little gold left
 		EnterRoom("g10fire");
 		PlayerCtr seat = Seat();
-		Assert.True(GameRun.Until(() => seat.goldTotal == 10 && FishGameCfg.LockInfoDty.Count > 0, 300));
+		Assert.True(GameRun.Until(() => seat.goldTotal == 7 && FishGameCfg.LockInfoDty.Count > 0, 300));
 		Transform bullets = Engine.Find(c_sSeat + "bulletParent").transform;
 		Engine.Mouse(new Vector3(640, 378, 0), true);
 		Engine.Frame();
@@ -99,13 +99,15 @@ public class GameTests
 		Engine.Frames(2);
 		Assert.NotEqual(from, bullets.GetChild(0).position);
 		// the reply 109: gun value 1 × VIP plus rate 5 (VIP plus level 1)
-		Assert.True(GameRun.Until(() => seat.goldTotal != 10, 300));
-		Assert.Equal(5, seat.goldTotal);
-		Assert.Equal("5", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
-		// auto fire (220, 108 back) shoots on until the gold is below the lowest gun value, then switches itself off
+		Assert.True(GameRun.Until(() => seat.goldTotal != 7, 300));
+		Assert.Equal(2, seat.goldTotal);
+		Assert.Equal("2", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+		// auto fire (220, 108 back): the gold below the cost drops the VIP plus to level 0 (222, rate 1) and fires on,
+		// until the gold is below the lowest gun value: then auto fire switches itself off
 		Engine.Click(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/ButtonAutoFire");
 		Assert.True(GameRun.Until(() => seat.m_bAutoFire, 100), "auto fire on");
 		Assert.True(GameRun.Until(() => !seat.m_bAutoFire, 300), "auto fire off");
+		Assert.Equal(0, seat.GetCannonLevel());
 		Assert.Equal(0, seat.goldTotal);
 		int nBullets = bullets.childCount;
 		Engine.Mouse(new Vector3(640, 378, 0), true);
