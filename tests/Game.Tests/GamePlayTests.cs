@@ -126,14 +126,22 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !me.m_bAutoFire, 300), "auto fire stopped");
 	}
 
-	// J12-J15: a mission's reward, the level-up reward, the crit period, bankruptcy relief claimed (215, 143 back)
+	// J12-J15: a mission shown (its fish, count and time), its reward (the item gone), the level-up reward, the crit period,
+	// bankruptcy relief claimed (215, 143 back)
 	[Fact]
 	public void MissionLevelUpCritAndRelief()
 	{
 		PlayerCtr me = ToRoom("play4");
 		long lGold = me.GetGoldTotal();
+		Push(CMD_GameScene.SUB_S_SEND_MISSION, new CMD_GameScene.CMD_S_Send_Mission { mission_bird_type_ = 1, mission_bird_count_ = 3, mission_time_ = 60, mission_reward_ = 500 });
+		Transform missions = Engine.Find("UICtr/PanelMission").transform;
+		Assert.True(GameRun.Until(() => missions.childCount == 1, 100), "mission");
+		Transform item = missions.GetChild(0);
+		Assert.Equal("x3", item.Find("TextCount").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("60s", item.Find("TextTime").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(AssetsLoadCtr.c_sSPFishType + 1, item.Find("ImageFish").GetComponent<UnityEngine.UI.Image>().sprite.name);
 		Push(CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { mission_reward_ = 500 });
-		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 500, 100), "mission reward");
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 500 && !item.gameObject.activeInHierarchy, 100), "mission reward");
 
 		Push(CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { level_ = 2, focus_count_ = 1, daimond_count_ = 5, user_level_ = 2 });
 		Assert.True(GameRun.Until(() => UIGamePanelLevelUp.instance.ShowState, 100), "level up");
@@ -149,15 +157,26 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000, 300), "relief");
 	}
 
-	// J23: chat opened from the seat, a phrase sent (600, 500 back)
+	// J23: chat opened from the seat, an emoticon sent (600, 500 back: shown at the seat), then a phrase; the seat's
+	// anchors placed as the scene has them beside the seat (the code shows nothing at an anchor left at zero)
 	[Fact]
-	public void ChatPhrase()
+	public void ChatEmoticonAndPhrase()
 	{
 		ToRoom("play6");
+		Engine.Find(Seat + "PosChatEmoticon").transform.position = new Vector3(10f, 20f, 0f);
+		Engine.Find(Seat + "PosChatPhrase").transform.position = new Vector3(10f, 20f, 0f);
+		const string sChat = "UICtr/PanelChat/PanelContent/PanelChatContent/", sShow = "UICtr/PanelChatShow/";
 		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonChat");
 		Assert.True(UIGamePanelChat.instance.ShowState, "chat");
-		Engine.Click("UICtr/PanelChat/PanelContent/PanelChatContent/ScrollViewPhrases/Viewport/Content/Item(Clone)");
-		Assert.True(GameRun.Until(() => !UIGamePanelChat.instance.ShowState, 100), "phrase sent");
+		Engine.Click(sChat + "ScrollViewEmoticons/Viewport/Content/Item(Clone)");	// emoticon 1 (2 wants VIP 1 and has no sprite)
+		Assert.True(GameRun.Until(() => Engine.Find(sShow + "PanelChatEmoticon(Clone)") != null && !UIGamePanelChat.instance.ShowState, 100), "emoticon shown");
+		Assert.Equal(AssetsLoadCtr.c_sSPChatEmoticon + 1, Engine.Find(sShow + "PanelChatEmoticon(Clone)/ImageEmoticon").GetComponent<UnityEngine.UI.Image>().sprite.name);
+
+		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonChat");
+		Engine.Click(sChat + "ScrollViewPhrases/Viewport/Content/Item(Clone)");
+		Assert.True(GameRun.Until(() => Engine.Find(sShow + "PanelChatPhrases(Clone)") != null, 100), "phrase shown");
+		Assert.Equal("你好！", Engine.Find(sShow + "PanelChatPhrases(Clone)/TextPhrases").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.True(GameRun.Until(() => Engine.Find(sShow + "PanelChatEmoticon(Clone)") == null, 10), "the seat's emoticon replaced");
 	}
 
 	// J22: the raffle: the pool and its steps pushed, the button, the draw confirmed, a card picked (230, 176 back: the prize)
