@@ -24,6 +24,7 @@ public static class Program
 	public static void Start()
 	{
 		Constant.s_enAppVersionType = Constant.EnAppVersionType.LocalTest;
+		Constant.s_nQudaoVersion = 0;	// no channel SDK on this machine: the 91Y and WeChat logins show
 		Engine.Start(Scenes.Build, Scenes.Prefab);
 	}
 }

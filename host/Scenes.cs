@@ -22,7 +22,7 @@ public static class Scenes
 
 	public static GameObject Prefab(string path)
 	{
-		return PrefabLogin(path) ?? PrefabLoading(path) ?? PrefabHall(path) ?? PrefabHallShop(path) ?? PrefabGame(path) ?? PrefabGamePlay(path);
+		return PrefabLogin(path) ?? PrefabGame(path) ?? PrefabGamePlay(path);
 	}
 
 	// The LocalTest server choice (UILogin finds it by name before it would load the prefab): the
@@ -95,11 +95,6 @@ public static class Scenes
 		new GameObject("UILoad").AddComponent<UILoad>();
 	}
 
-	static GameObject PrefabLoading(string path)
-	{
-		return null;
-	}
-
 	static void BuildHall()
 	{
 		new GameObject("EventSystem").AddComponent<EventSystem>();
@@ -147,21 +142,11 @@ public static class Scenes
 		plaza.AddComponent<UIPlaza>();
 	}
 
-	static GameObject PrefabHall(string path)
-	{
-		return null;
-	}
-
 	// UIPlaza's shop children its panels bind to when they wake: each shop tab's row template (the first child of its list)
 	static void BuildHallShop(GameObject plaza)
 	{
 		foreach (UIPanelShangCheng.EmShangChengType e in System.Enum.GetValues(typeof(UIPanelShangCheng.EmShangChengType)))
 			plaza.transform.Find("PanelShangCheng/PanelShangCheng/PanelContent/PanelScrollViewList/ScrollView_" + (int)e + "/Viewport/Content/Item");
-	}
-
-	static GameObject PrefabHallShop(string path)
-	{
-		return null;
 	}
 
 	static void BuildGame()

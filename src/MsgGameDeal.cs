@@ -288,7 +288,7 @@ public class MsgGameDeal : MonoBehaviour
                     return true;
                 }
             // The following cases are acknowledged with no handling. The speed-up result is
-            // applied under SUB_S_FAST_SUCCESS.
+            // applied under SUB_S_FAST.
             case CMD_GameScene.CMD_S_Magnate_Bridge_Coming:
                 {
                   

@@ -186,7 +186,6 @@ public class SetsCtr : MonoBehaviour
                 Constant.WebUrl = s + "://webtest.game.example/do_prop.aspx?";
                 Constant.ActivitysUrl = "https://webtest.game.example/center.aspx?";
                 Constant.s_bCanBuyLeiByGold = true;
-                Constant.s_nQudaoVersion = 0;   //本地测试包不接渠道SDK：91Y与微信登录
                 break;
             case Constant.EnAppVersionType.OutTest://外网测试
                 Constant.s_sIP = "203.0.113.30";

@@ -476,8 +476,6 @@ public partial class StandInServers
             case "payrequest":          //支付下单: money is never taken here, so every order is unpaid
                 Log("web: payment of " + form["Rmb"] + " yuan by user " + form["UserID"] + " (sub pay type " + form["subpaytype"] + ") answered unpaid");
                 return JsonMapper.ToJson(new RequestPayResult { Result = 0, OrderNum = "", Message = "支付未完成：本服务器不收款" });
-            case "isuserfirstpaynew":   //已支付项: none
-                return JsonMapper.ToJson(new WebPayList { Data = new List<WebPayListItem>() });
             case "isusereverydaypay":
                 return JsonMapper.ToJson(new WebMeiRiLiBaoPayList { Data = new List<WebMeiRiLiBaoPayListItem>() });
             case "isrealname":          //not verified yet, not forced

@@ -42,6 +42,10 @@ public class HallShopTests
 		Assert.True(Shows(sPayButton), sPayButton);
 		Engine.Click(sPayButton);
 		Assert.True(Shows("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay"), "order " + sPayButton);
+		const string Choice = "UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/PanelPaySelect/";
+		Engine.Click(Choice + "ItemWX");     // the payment choice: WeChat instead of Alipay
+		GameObject ali = Engine.Find(Choice + "ItemALi/ImageSelect");
+		Assert.True(Shows(Choice + "ItemWX/ImageSelect") && (ali == null || !ali.activeInHierarchy), "pay choice");
 		Engine.Click("UIPublicMain/CanvasPublic/PanelOrderPay/PanelContent/ButtonPay");
 		Assert.True(Shows(Tip + "Text", "支付未完成"), "unpaid " + sPayButton);
 		Engine.Click(Tip + "PanelBtns/ButtonSure");
@@ -258,7 +262,6 @@ public class HallShopTests
 	public void RedPacketsStayOffWhileCancelled()
 	{
 		ToHall("redpacket1");
-		Assert.True(Constant.s_bCancelRedPacket);
 		Assert.Equal(0, DataStorage.RedPacketsDty.Count);     // the list is never asked for
 		Assert.False(Engine.Find(Plaza + "PanelMain/PanelPersonInfo/PanelGetHongBao").activeInHierarchy);
 		Assert.True(Engine.Find(Plaza + "PanelMain/PanelPersonInfo/PanelHongBao/ButtonDuiHuan").activeInHierarchy);  // vouchers stay

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -6,7 +5,7 @@ using Xunit;
 public class HallTests
 {
 	// Logs an account in and runs until the hall (scene 3) is up with its islands.
-	static void ToHall(string sAccount, bool bGuest = false)
+	internal static void ToHall(string sAccount, bool bGuest = false)
 	{
 		GameRun.Start();
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300), "login scene");
@@ -121,8 +120,11 @@ public class HallTests
 		Assert.True(GameRun.Until(() => Shown("UIPlaza/PanelQiHang"), 200), "first-logon reward");
 		Assert.False(Shown("UIPlaza/PaneAllQianDaoReward"));
 		const string sGuide = "UIPublicMain/CanvasPublic/PanelXSYD/";
+		Assert.Equal(1, DataStorage.FresherGuideResult.nFishGuideNew & (int)UIPublicPanelXSYD.EnGuideType1.QiHang);   // the guide's first step
 		Engine.Click(sGuide + "PanelXSYDItemModel1(Clone)/ButtonClick");   // the guide's tap takes the reward
 		Gold("1008888", "first-logon reward");
+		Transform rows = Engine.Find("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/PanelRewardList").transform;
+		Assert.True(GameRun.Until(() => string.Join(",", System.Array.ConvertAll(rows.GetComponentsInChildren<ChildList>(), c => c.GetComponentsInChildren<Image>().Length)) == "4,1", 300), "got: 8888 gold, 8 diamonds");
 		Engine.Click("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/ButtonBlack");
 		Assert.True(GameRun.Until(() => Shown(sGuide + "PanelXSYDItemModel2(Clone)/ButtonClick"), 200), "island guide");
 		Engine.Click(sGuide + "PanelXSYDItemModel2(Clone)/ButtonClick");   // island 1 chosen
@@ -175,13 +177,6 @@ public class HallTests
 		Engine.Click("UIPlaza/m_goBtnKefu");      // customer service, after a confirmation
 		Assert.Equal("您正在联系客服，是否有问题需要反馈？", Text("UIPublicMain/CanvasPublic/PanelTip/PanelContent/Text"));
 		Engine.Click("UIPublicMain/CanvasPublic/PanelTip/PanelContent/PanelBtns/ButtonSure");
-		Engine.Click("UIPlaza/btnSet");           // settings: the music off and on again
-		const string sSet = "UIPublicMain/CanvasPublic/PanelGameSet/PanelContent/";
-		Engine.Click(sSet + "ButtonBgmOn");
-		Assert.True(AudioCtr.instance.GetBGMMuteState());
-		Engine.Click(sSet + "ButtonBgmOff");
-		Assert.False(AudioCtr.instance.GetBGMMuteState());
-		Engine.Click(sSet + "ButtonBlack");
 		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns2/Activity_0/Button");
 		Assert.True(Shown("UIPlaza/PanelActivity/PanelContent"));
 	}

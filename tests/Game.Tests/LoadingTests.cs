@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -19,7 +18,6 @@ public class LoadingTests
 	// After login: the loading scene with the hall as its target, as MsgHallDeal starts it.
 	static void LoadHall()
 	{
-		GameScene.s_iLoadingTargetSceneID = 3;
 		UILogin.instance.StartCoroutine(UILogin.instance.LoadScene(2));
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 2, 60));
 	}

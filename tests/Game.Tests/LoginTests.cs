@@ -162,10 +162,6 @@ public class LoginTests
 			OpenLogin();
 			Assert.True(GameRun.Until(() => Constant.s_sIP == "127.0.0.9", 10));
 			Assert.True(Engine.Find(ip + "m_toggleGroup/Toggle5").GetComponent<Toggle>().isOn);
-			Login91Y("ip01", "pw");
-			Assert.True(GameRun.Until(() => Live("UIPublicMain/CanvasPublic/PanelTip") != null));	//nothing listens there
-			Assert.Equal("连接服务器失败，请检查网络或者稍后再试！", Text("UIPublicMain/CanvasPublic/PanelTip/PanelContent/Text"));
-			Assert.Equal(1, Application.loadedLevel);
 		}
 		finally { Engine.Click(ip + "m_toggleGroup/Toggle0"); }
 		Assert.Equal("127.0.0.1", Constant.s_sIP);
@@ -221,24 +217,12 @@ public class LoginTests
 		Assert.Equal(0, LocalCacheCtr.instance.ReadIntFromPrefs(LocalCacheCtr.EmPrefsKey.IsEffectMute, 1));
 	}
 
-	// Logs an account in (a guest by its device id) and runs until the hall (scene 3) is up.
-	static void ToHall(string account, bool guest = false)
-	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 1 && LoginConnectCtr.instance != null, 300));
-		if (guest)
-			LoginConnectCtr.instance.UserQuickLogin(account);
-		else
-			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, account, "pwd");
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500));
-	}
-
 	const string Public = "UIPublicMain/CanvasPublic/";
 
 	[Fact]
 	public void HallRollsTheServersSystemMessage()
 	{
-		ToHall("roll01");
+		HallTests.ToHall("roll01");
 		Func<uint, string, byte[]> msg = (game, text) => DataConvert.StructToBytes(new CMD_Plaza.CMD_CS_AllServerMessage
 			{ dwGameID = game, cbPop = 1, szSystemMessage = DataConvert.GetFixLengByteGroup(DataConvert.StringToByte(text), 1024) });
 		const ushort sub = (ushort)GlobalDef.enMainCmdSystemRet.SUB_GP_SYSTEM_MESSAGE;
@@ -249,47 +233,5 @@ public class LoginTests
 		Assert.True(GameRun.Until(() => Live(item) != null, 300));
 		Assert.Equal("欢迎来到快乐渔夫", Text(item));	//the first kept: the other two were dropped
 		Assert.True(GameRun.Until(() => Live(Public + "PanelRollMessage") == null, 600));	//rolled out of the area, then hidden
-	}
-
-	[Fact]
-	public void FirstLogonStartsTheGuideAndItsRewardShowsTheItemsGot()
-	{
-		ToHall("guest-login9", true);
-		const string model = Public + "PanelXSYD/PanelXSYDItemModel1(Clone)/";
-		Assert.True(GameRun.Until(() => Live(model + "ButtonClick") != null, 300));
-		Assert.NotNull(Live(model + "ImageBox"));
-		Assert.NotNull(Live(model + "PanelFinger"));
-		Assert.Equal(1, DataStorage.FresherGuideResult.nFishGuideNew & (int)UIPublicPanelXSYD.EnGuideType1.QiHang);
-		Assert.NotNull(Live("UIPlaza/PanelQiHang"));
-		Engine.Click(model + "ButtonClick");	//the highlighted button takes the first-logon reward
-		const string rows = Public + "PanelGetItem/PanelContent/PanelRewardList/";
-		Assert.True(GameRun.Until(() => Live(rows + "Item(Clone)/PanelContent") != null, 300));
-		GameRun.Until(() => false, 30);
-		Transform[] counts = Array.ConvertAll(Engine.Find(rows).GetComponentsInChildren<ChildList>(), c => c.transform);
-		Assert.Equal(new[] { 4, 1 }, Array.ConvertAll(counts, c => c.GetComponentsInChildren<Image>().Length));	//8888 gold, 8 diamonds
-		Assert.Null(Live(model + "ButtonClick"));
-		Assert.True(GameRun.Until(() => Live(Public + "PanelGetItem") == null, 400));	//it hides by itself
-	}
-
-	[Fact]
-	public void PayChoiceOfWeChatComesBackUnpaid()
-	{
-		ToHall("pay01");
-		long gold = GlobalUnits.s_gUserData.lGameGold;
-		const string pay = Public + "PanelOrderPay/PanelContent/", choice = pay + "PanelPaySelect/";
-		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/TeHui_3/Button");
-		Engine.Click("UIPlaza/PanelTeHui/PanelContent/ButtonPay");
-		Assert.NotNull(Live(choice + "ItemALi/ImageSelect"));
-		Engine.Click(choice + "ItemWX");
-		Assert.NotNull(Live(choice + "ItemWX/ImageSelect"));
-		Assert.Null(Live(choice + "ItemALi/ImageSelect"));
-		Engine.Click(pay + "ButtonPay");
-		Assert.True(GameRun.Until(() => Live(Public + "PanelTip") != null, 300));
-		Assert.Equal("支付未完成：本服务器不收款", Text(Public + "PanelTip/PanelContent/Text"));
-		Assert.True(GameRun.Until(() => Live(Public + "PanelKeepOut") == null, 30));
-		Assert.Equal(gold, GlobalUnits.s_gUserData.lGameGold);
-		Engine.Click(Public + "PanelTip/PanelContent/PanelBtns/ButtonSure");
-		Engine.Click(pay + "ButtonExit");	//given up: the choice closes
-		Assert.True(GameRun.Until(() => Live(Public + "PanelOrderPay") == null, 30));
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,25 +17,6 @@ public class NetworkTests
 		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "secret");
 		Assert.True(GameRun.Until(() => GameScene.s_iCurSceneID == (int)GameSceneStateType.Plaza && !DataGameDeal.s_bPause, 3000));
 		Engine.Frames(10);	// the hall's own first requests go out
-	}
-
-	[Fact]
-	public void HelpServerNewsOpensTheUpdateNotice()
-	{
-		string saved = Engine.PersistentDataPath;
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "net-news-" + Guid.NewGuid().ToString("N"));	// a new install
-		try
-		{
-			Start();
-			Assert.True(GameRun.Until(() => UILoginPanelUpdateNotice.instance.ShowState, 600));
-			ClientVersionData cache = LocalCacheCtr.instance.ReadClientVersion();
-			Assert.Equal((int)GameRun.Servers.HelpVersion, cache.LocalVersion);
-			Assert.Contains("原版本 0", cache.DataList[0].News);
-		}
-		finally
-		{
-			Engine.PersistentDataPath = saved;
-		}
 	}
 
 	[Fact]

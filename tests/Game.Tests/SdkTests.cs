@@ -23,7 +23,6 @@ public class SdkTests
 
 			NetworkTests.Start();	// the next run reads it back from the file
 			Assert.Equal("player1;player2", LocalCacheCtr.instance.ReadPrefs(LocalCacheCtr.EmPrefsKey.Accounts));
-			Assert.True(LocalCacheCtr.instance.IsKeyExistPrefs(LocalCacheCtr.EmPrefsKey.Accounts));
 		}
 		finally
 		{
