@@ -56,8 +56,6 @@ public class TimeUtil
     //秒数转 时:分:秒
     public static string SecondToStrTime(int nSecond)
     {
-        if (nSecond < 0)
-            nSecond = 0;
         return string.Format("{0:D2}:{1:D2}:{2:D2}", nSecond / 3600, nSecond / 60 % 60, nSecond % 60);
     }
 

@@ -28,10 +28,6 @@ public class UIGamePanelZhaohuan : MonoBehaviour
     public void UpdateCount(int nCount, bool bReset)
     {
         m_nCount = bReset ? nCount : m_nCount + nCount;
-        if (m_nCount < 0)
-        {
-            m_nCount = 0;
-        }
         m_txCount.text = m_nCount.ToString();
     }
 }

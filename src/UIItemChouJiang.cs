@@ -21,10 +21,6 @@ public class UIItemChouJiang : MonoBehaviour
     public void Set(int nIndex, CMD_GameScene.CMD_S_Golden_Raffle_Step step)
     {
         CheckInit();
-        if (step.prop_item_ == null || nIndex < 0 || nIndex >= step.prop_item_.Length)
-        {
-            return;
-        }
         GlobalDef.tagPropItemInfo prop = step.prop_item_[nIndex];
         Util.MatchingSpriteFromDty(m_imgIcon, prop.dwPropID.ToString(), AssetsLoadCtr.s_dtyPropIconSp);
         m_txCount.text = "x" + prop.dwCount;
