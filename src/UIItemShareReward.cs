@@ -27,6 +27,11 @@ public class UIItemShareReward : MonoBehaviour
     {
         CheckInit();
         Util.MatchingSpriteFromDty(m_imgIcon, nPropID.ToString(), AssetsLoadCtr.s_dtyPropIconSp);
-        m_txCount.text = "x" + nCount;
+        m_txCount.text = CountText(nPropID, nCount);
+    }
+
+    protected virtual string CountText(int nPropID, int nCount)
+    {
+        return "x" + nCount;
     }
 }
