@@ -1,5 +1,6 @@
 // The start: runs the engine stand-in from scene 0, then follows the commands on standard input
-// (frames N, click PATH, type PATH TEXT, key NAME, tree [PATH], quit), or runs N frames when given N.
+// (frames N, click PATH, type PATH TEXT, key NAME, button LABEL, tree [PATH], quit), or runs N frames when given N.
+// Given PathCreator or OneScenePath it runs the path tools' scene instead.
 using System;
 using UnityEngine;
 
@@ -7,7 +8,8 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Start();
+		if (args.Length == 0 || !StartTool(args[0]))
+			Start();
 		int frames;
 		if (args.Length > 0 && int.TryParse(args[0], out frames) && Console.IsInputRedirected == false)
 		{
@@ -26,5 +28,14 @@ public static class Program
 		Constant.s_enAppVersionType = Constant.EnAppVersionType.LocalTest;
 		Constant.s_nQudaoVersion = 0;	// no channel SDK on this machine: the 91Y and WeChat logins show
 		Engine.Start(Scenes.Build, Scenes.Prefab);
+	}
+
+	/// <summary>The path tools' scene when sTool names one of them; OneScenePath starts with its m_bStart ticked.</summary>
+	public static bool StartTool(string sTool)
+	{
+		if (sTool != "PathCreator" && sTool != "OneScenePath")
+			return false;
+		Engine.Start(scene => Scenes.BuildPathTool(sTool == "OneScenePath"), null);
+		return true;
 	}
 }

@@ -274,4 +274,56 @@ public static class Scenes
 			GameNode(go, sName).AddComponent<SpriteRenderer>().sprite = new Sprite { name = sName };
 		return go;
 	}
+
+	// The path tools' scene (the start's PathCreator or OneScenePath argument). The containers a path author lays out: one
+	// per path file the loading scene reads (the package's path_ bundles), a PathManager whose children are the file's
+	// points. PathCreator's fish model, its group and fish-array fish (one per container) and its special route (the first
+	// container's points); OneScenePath's routes (one per container, written as the scene paths LoadPath reads: 4_).
+	// Every fish moves at the speed PathCreator gives its small batch.
+	public static void BuildPathTool(bool bStartOneScenePath)
+	{
+		GameObject paths = new GameObject("Paths");
+		GameObject creator = new GameObject("PathCreator");
+		GameObject model = GameNode(creator, "fishmodel");
+		PathFish<RE_getroute>(model, null);
+		GameObject special = GameNode(creator, "pathSpParent");
+		special.AddComponent<SWS.PathManager>();
+		GameObject scene = new GameObject("OneScenePath");
+		string sAssets = System.IO.Path.Combine(Application.dataPath, "assets");
+		System.Collections.Generic.List<string> files = new System.Collections.Generic.List<string>();
+		foreach (string sBundle in System.IO.Directory.GetDirectories(sAssets, "path_*"))
+			files.AddRange(System.IO.Directory.GetFiles(sBundle));
+		files.Sort();
+		foreach (string sFile in files)
+		{
+			GameObject container = GameNode(paths, System.IO.Path.GetFileNameWithoutExtension(sFile));
+			System.Collections.Generic.List<PathPointItem> points = ReadTextAsset.ReadPath(System.IO.File.ReadAllText(sFile));
+			for (int i = 0; i < points.Count; i++)
+				GameNode(container, "Waypoint" + i).transform.position = points[i].v3Point;
+			SWS.PathManager path = container.AddComponent<SWS.PathManager>();
+			PathFish<RE_getroute>(GameNode(GameNode(creator, "pathGroupFishParent"), container.name), path);
+			PathFish<RE_getroute>(GameNode(GameNode(creator, "pathFishArrayParent"), container.name), path);
+			GetRouteByPoint route = PathFish<GetRouteByPoint>(GameNode(GameNode(scene, "m_trFishFather"), container.name), path);
+			route.fathername = "scene";
+			route.addname = "4";
+		}
+		foreach (Transform point in paths.transform.GetChild(0))
+			GameNode(special, point.name).transform.position = point.position;
+		PathCreator tool = creator.AddComponent<PathCreator>();
+		tool.fishmodel = model;
+		tool.pathSpParent = special.transform;
+		tool.pathGroupFishParent = GameNode(creator, "pathGroupFishParent").transform;
+		tool.pathFishArrayParent = GameNode(creator, "pathFishArrayParent").transform;
+		OneScenePath scenePath = scene.AddComponent<OneScenePath>();
+		scenePath.m_trFishFather = GameNode(scene, "m_trFishFather").transform;
+		scenePath.m_bStart = bStartOneScenePath;
+	}
+
+	static T PathFish<T>(GameObject fish, SWS.PathManager path) where T : RE_getroute
+	{
+		SWS.splineMove move = fish.AddComponent<SWS.splineMove>();
+		move.pathContainer = path;
+		move.speed = 20f;
+		return fish.AddComponent<T>();
+	}
 }

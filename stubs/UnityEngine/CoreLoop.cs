@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit }
+	internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnGUI }
 
 	internal static partial class Core
 	{

@@ -1,6 +1,6 @@
 // The driver of the engine stand-in (no Unity counterpart): the start (host/) and tests start it with the scene and
 // prefab tables, run frames, and act as the screen and touch panel through commands: frames N, click PATH,
-// type PATH TEXT, key NAME, tree [PATH], quit.
+// type PATH TEXT, key NAME, button LABEL, tree [PATH], quit.
 using System;
 using System.IO;
 using System.Text;
@@ -69,6 +69,7 @@ namespace UnityEngine
 			Core.RunInvokes();
 			Core.RunCoroutines(false);
 			Core.Broadcast(Msg.LateUpdate);
+			GUI.Pass();
 			Core.RunCoroutines(true);
 			Core.RunDestroys(false);
 			Core.RunSceneLoad();
@@ -123,10 +124,11 @@ namespace UnityEngine
 					case "click": Click(Token(ref rest)); return "";
 					case "type": string path = Token(ref rest); Type(path, rest); return "";
 					case "key": Key(rest); return "";
+					case "button": Button(Token(ref rest)); return "";
 					case "tree": return Tree(rest.Length > 0 ? Token(ref rest) : null);
 					case "quit": if (Core.Running) Shutdown(); return "";
 				}
-				return "error: unknown command '" + cmd + "' (frames N, click PATH, type PATH TEXT, key NAME, tree [PATH], quit)";
+				return "error: unknown command '" + cmd + "' (frames N, click PATH, type PATH TEXT, key NAME, button LABEL, tree [PATH], quit)";
 			}
 			catch (ArgumentException e) { return "error: " + e.Message; }
 		}
@@ -230,6 +232,15 @@ namespace UnityEngine
 			Frame();
 		}
 
+		// Presses the OnGUI button (GUI.Button) of that label during one frame.
+		public static void Button(string label)
+		{
+			GUI.s_Pressed = label;
+			GUI.s_PressSeen = false;
+			Frame();
+			if (!GUI.s_PressSeen) throw new ArgumentException("no GUI button '" + label + "'");
+		}
+
 		// The mouse (button 0) as the next frame sees it.
 		public static void Mouse(Vector3 position, bool buttonDown)
 		{
@@ -237,11 +248,16 @@ namespace UnityEngine
 			Input.s_MouseNext = buttonDown;
 		}
 
-		// The active objects under PATH (or all roots), indented, with the text of a Text or InputField and a Toggle's state.
+		// The active objects under PATH (or all roots, then the last OnGUI pass's controls), indented, with the text of a Text
+		// or InputField and a Toggle's state.
 		public static string Tree(string path = null)
 		{
 			StringBuilder sb = new StringBuilder();
-			if (string.IsNullOrEmpty(path)) { foreach (GameObject root in Core.Roots.ToArray()) if (root.Live) Write(sb, root, 0); }
+			if (string.IsNullOrEmpty(path))
+			{
+				foreach (GameObject root in Core.Roots.ToArray()) if (root.Live) Write(sb, root, 0);
+				if (GUI.s_Shown.Count > 0) sb.Append("OnGUI ").Append(string.Join(" ", GUI.s_Shown)).Append('\n');
+			}
 			else Write(sb, Active(path), 0);
 			return sb.ToString().TrimEnd('\n');
 		}

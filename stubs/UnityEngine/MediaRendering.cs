@@ -224,11 +224,31 @@ namespace UnityEngine
 		public static bool visible { get; set; } = true;
 	}
 
-	// Immediate-mode GUI draws nothing, so no button is ever pressed.
+	// Immediate-mode GUI draws nothing: each frame's OnGUI pass keeps what it showed (a button as [label], a label's text)
+	// for `tree`, and a button answers true in the pass of the frame that the `button LABEL` command presses it in.
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
+		internal static readonly List<string> s_Shown = new List<string>();
+		internal static string s_Pressed;
+		internal static bool s_PressSeen;
+
+		public static bool Button(Rect position, string text)
+		{
+			s_Shown.Add("[" + text + "]");
+			if (text != s_Pressed) return false;
+			s_PressSeen = true;
+			return true;
+		}
+
+		public static void Label(Rect position, string text) { s_Shown.Add("\"" + text + "\""); }
+
+		// The frame's OnGUI pass, after LateUpdate as in the engine.
+		internal static void Pass()
+		{
+			s_Shown.Clear();
+			Core.Broadcast(Msg.OnGUI);
+			s_Pressed = null;
+		}
 	}
 
 	// Java bridge of Android builds: the game calls it only on Android, so here every call does nothing and gives default.

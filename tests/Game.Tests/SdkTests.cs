@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SWS;
 using UnityEngine;
 using Xunit;
 
@@ -36,37 +35,45 @@ public class SdkTests
 		string saved = Environment.CurrentDirectory;
 		string dir = Path.Combine(Path.GetTempPath(), "sdk-path-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		Environment.CurrentDirectory = dir;
+		Environment.CurrentDirectory = dir;	// the tools write under the current folder
 		try
 		{
-			Engine.Start(null, null);	// the tool's own scene: a path, a fish on it, the exporter
-			GameObject path = new GameObject("route7");
-			path.AddComponent<PathManager>();
-			Vector3[] points = { new Vector3(0, 72, 0), new Vector3(10, 62, 0), new Vector3(10, 52, 5) };
-			for (int i = 0; i < points.Length; i++)
-				new GameObject("wp" + i).transform.SetParent(path.transform);
-			for (int i = 0; i < points.Length; i++)
-				path.transform.GetChild(i).position = points[i];
-			GameObject father = new GameObject("Fish");
-			GameObject fish = new GameObject("fish");
-			fish.transform.SetParent(father.transform);
-			fish.AddComponent<splineMove>().pathContainer = path.GetComponent<PathManager>();
-			fish.AddComponent<GetRouteByPoint>();
-			OneScenePath tool = new GameObject("Tool").AddComponent<OneScenePath>();
-			tool.m_trFishFather = father.transform;
-			tool.m_bStart = true;
-			string client = Path.Combine(dir, "Path/Client/4_route7.txt");
-			Assert.True(GameRun.Until(() => File.Exists(client), 600));
-			Assert.True(File.Exists(Path.Combine(dir, "Path/Server/path/scene/route7.dat")));
+			string[] inputs = Directory.GetFiles(Path.Combine(Application.dataPath, "assets/path_fish"));
+			Program.StartTool("PathCreator");
+			Assert.Equal("", Engine.Command("button 开始"));
+			Assert.True(GameRun.Until(() => Engine.Tree().Contains("当前完成总数：" + inputs.Length), 3000));
+			Program.StartTool("OneScenePath");	// its routes start at once, m_bStart ticked
+			Assert.True(GameRun.Until(() => Directory.Exists("Path/Client") && Directory.GetFiles("Path/Client", "4_*").Length == inputs.Length, 3000));
 
-			List<PathPointItem> read = ReadTextAsset.ReadPath(File.ReadAllText(client));
-			Assert.True(read.Count > points.Length);
-			Assert.Equal(points[0], read[0].v3Point);
-			Assert.Equal(points[2], read[read.Count - 1].v3Point);
+			foreach (string input in inputs)
+			{
+				string name = Path.GetFileNameWithoutExtension(input);
+				List<PathPointItem> path = ReadTextAsset.ReadPath(File.ReadAllText(input));
+				foreach (string written in new[] { "Path/Client/0_" + name + ".txt", "Path/Server/path/small/" + name + ".dat", "Path/Client/4_" + name + ".txt", "Path/Server/path/scene/" + name + ".dat" })
+				{
+					List<PathPointItem> read = ReadTextAsset.ReadPath(File.ReadAllText(written));
+					Assert.True(read.Count > path.Count);
+					foreach (PathPointItem point in read)
+						Assert.True(OnPath(point.v3Point, path), written + ": " + point.v3Point + " is off the path");
+				}
+			}
 		}
 		finally
 		{
 			Environment.CurrentDirectory = saved;
 		}
+	}
+
+	// Within the files' rounding (a tenth of a path unit) of a segment of the path.
+	static bool OnPath(Vector3 point, List<PathPointItem> path)
+	{
+		for (int i = 1; i < path.Count; i++)
+		{
+			Vector3 a = path[i - 1].v3Point, ab = path[i].v3Point - a, ap = point - a;
+			float t = Mathf.Clamp01((ap.x * ab.x + ap.y * ab.y + ap.z * ab.z) / ab.sqrMagnitude);
+			if (Vector3.Distance(point, a + ab * t) < 0.02f)
+				return true;
+		}
+		return false;
 	}
 }
