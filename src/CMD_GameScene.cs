@@ -285,9 +285,30 @@ public class CMD_GameScene
 	public const ushort SUB_S_CHAT_FAIL				= 501;			//聊天失败
 
 	public const ushort SUB_S_SEND_COMBINE_BIRD_GROUP = 999; //发送组合鱼
-	public const ushort SUB_S_EXCHANGE_FISHSCORE = 178, CMD_S_Magnate_Bridge_Coming = 179, CMD_S_Magnate_Supply_All = 180, CMD_S_Magnate_Add_Score = 181, CMD_S_HAO_JIAO_END = 182; //不处理
-	public enum EmItemType { FOCUS = 3, FREEZE = 4, LUCKY = 5, ENERGY = 6, HAO_JIAO = 14, HONG_BAO = 16, JIANG_QUAN = 18 } //道具ID
-	public enum EmSmallGameType { Mora = SMALL_GAME_TYPE_MORA, Other }
+	public const ushort SUB_S_EXCHANGE_FISHSCORE = 178; //兑换鱼分(不处理)
+	public const ushort CMD_S_Magnate_Bridge_Coming = 179; //大亨桥来临(不处理)
+	public const ushort CMD_S_Magnate_Supply_All = 180; //大亨全体补给(不处理)
+	public const ushort CMD_S_Magnate_Add_Score = 181; //大亨加分(不处理)
+	public const ushort CMD_S_HAO_JIAO_END = 182; //号角结束(不处理)
+
+	//道具ID
+	public enum EmItemType
+	{
+		FOCUS = 3,			//聚焦
+		FREEZE = 4,			//冰冻
+		LUCKY = 5,			//幸运
+		ENERGY = 6,			//能量
+		HAO_JIAO = 14,		//号角
+		HONG_BAO = 16,		//红包
+		JIANG_QUAN = 18,	//奖券
+	}
+
+	//小游戏类型
+	public enum EmSmallGameType
+	{
+		Mora = SMALL_GAME_TYPE_MORA,	//猜拳游戏
+		Other,							//其他
+	}
 
 	///客户端命令结构
 	public const ushort SUB_C_BUY_BULLET            =200;      //购买子弹

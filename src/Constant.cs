@@ -30,7 +30,10 @@ public class Constant
 	public const int c_nQuDaoAli = 99;
 	public static string s_sGameKey = c_sAPP_KEY;		//网页接口签名用的应用key
 	public const float c_fRoomCanInRateB = 0.8f;		//快速进房：在线人数低于容量的这个比例优先
-	public static class EmSceneType { public const int Game = GameScene.c_iSceneGameID; }
+	public static class EmSceneType
+	{
+		public const int Game = GameScene.c_iSceneGameID;		//游戏场景
+	}
 
 	//大厅域名
 	public const string c_strHongkongIP = "login-ios.example";

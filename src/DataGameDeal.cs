@@ -176,6 +176,7 @@ public class DataGameDeal : MonoBehaviour {
                     Debug.Log("大厅socket连接中断");
                     if (GameScene.CheckScene(enScene.Scene_Room))
                     {
+                        MsgHallDeal.instance.StartReconnect();
                     }
                     else if (GameScene.CheckScene(enScene.Scene_Plaza))
                     {

@@ -47,7 +47,12 @@ public class GameLogic : MonoBehaviour
 
     //小游戏类型
     public static int s_nSmallGameType = 0;//0:没在玩小游戏，1,2,3等各种小游戏
-    public enum ClientMsgID { CMSG_GET_PICTURE = CMD_GameScene.SUB_C_USER_INFO, CMSG_GET_RELIEFGOLD_CONDITION = 231 }
+    //客户端消息
+    public enum ClientMsgID
+    {
+        CMSG_GET_PICTURE = CMD_GameScene.SUB_C_USER_INFO,//获取玩家信息
+        CMSG_GET_RELIEFGOLD_CONDITION = 231,//获取救济金条件
+    }
     //抽奖
     public static bool s_bCanChouJiang = false;//是否可以抽奖
     public static int s_nChouJiangStep = 0; //第几档的抽奖

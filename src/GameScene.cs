@@ -10,12 +10,23 @@ public class GameScene {
         Loading,
         Hall,
         Game,
-        Lobby = Hall,
+        Lobby = Hall,//大厅
     }
-    public const int GAME = c_iSceneGameID;
-    public static class EmLoading { public const int LOGIN_LOADING = c_iSceneHallID, GAME_LOADING = c_iSceneGameID; }
-    public static class EmType { public const int ROOM_DZ = c_iSceneHallID; }
-    public static class EmSceneType { public const int Start = c_iSceneHallID; }
+    public const int GAME = c_iSceneGameID;//游戏场景
+    //加载目标
+    public static class EmLoading
+    {
+        public const int LOGIN_LOADING = c_iSceneHallID;//登陆后加载大厅
+        public const int GAME_LOADING = c_iSceneGameID;//进房加载游戏
+    }
+    public static class EmType
+    {
+        public const int ROOM_DZ = c_iSceneHallID;//大厅(房间列表)
+    }
+    public static class EmSceneType
+    {
+        public const int Start = c_iSceneHallID;//大厅
+    }
     public const int c_iSceneLunchID = 0;//启动场景
     public const int c_iSceneLoginID = 1;//登陆场景
     public const int c_iSceneLoadingID = 2;//加载场景

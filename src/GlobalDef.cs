@@ -70,7 +70,15 @@ using System.Runtime.InteropServices;
           public const System.UInt16 DTP_FRESHER = 1402;                   //新手礼包
 
           public const System.UInt16 DTP_ACCOUNTTYPE = 1403;               //账号类型
-          public enum enTagUserData { DTP_GP_ACCOUNTS = DTP_USER_ACCOUNTS, DTP_GP_NICKNAME = DTP_USER_NICKNAME, DTP_GR_NICK_NAME = DTP_USER_NICKNAME, DTP_GR_UNDER_WRITE = DTP_UNDER_WRITE, DTP_UD_GROUP_NAME = DTP_USER_GROUP_NAME }
+          //用户数据描述(大厅与房间)
+          public enum enTagUserData
+          {
+               DTP_GP_ACCOUNTS = DTP_USER_ACCOUNTS,      //用户帐号
+               DTP_GP_NICKNAME = DTP_USER_NICKNAME,      //用户昵称
+               DTP_GR_NICK_NAME = DTP_USER_NICKNAME,     //用户昵称(房间)
+               DTP_GR_UNDER_WRITE = DTP_UNDER_WRITE,     //个性签名(房间)
+               DTP_UD_GROUP_NAME = DTP_USER_GROUP_NAME,  //所属部门
+          }
 
           /// <summary>
           /// Header written before each tagged field: wDataSize bytes of payload follow, described
@@ -110,15 +118,91 @@ using System.Runtime.InteropServices;
           public const ushort MDM_GF_BANK = 103; //银行命令
           public const ushort MDM_GF_VIDEO = 104; //视频命令
           #endregion
-          public enum enMainCmdLogon { MDM_GP_LOGON = 1, MDM_GP_SERVER_LIST = 2, MDM_GP_SYSTEM = GlobalDef.MDM_GP_SYSTEM, MDM_GP_USER = GlobalDef.MDM_GP_USER }
-          public enum enMainCmdRoom { MDM_GR_LOGON = 1, MDM_GR_USER = 2, MDM_GR_INFO = 3, MDM_GR_STATUS = 4, MDM_GR_SYSTEM = 5, MDM_GR_VIP = 6, MDM_CS_SERVER_INFO = 7, MDM_CS_CONFIG = 8, MDM_GL_SOCKET_CLOSE = 9, MDM_GF_GAME = GlobalFrame.MDM_GF_GAME, MDM_GF_FRAME = GlobalFrame.MDM_GF_FRAME, MDM_GF_VIDEO = GlobalFrame.MDM_GF_VIDEO }
-          public enum enMainCmdGF { MDM_GF_GAME = GlobalFrame.MDM_GF_GAME, MDM_GF_FRAME = GlobalFrame.MDM_GF_FRAME, MDM_GF_VIDEO = GlobalFrame.MDM_GF_VIDEO }
-          public enum enSubCmdGF { SUB_GF_GAME_STATUS = SUB_GF_OPTION, SUB_GF_SCENE = GlobalFrame.SUB_GF_SCENE, SUB_GF_RESET_CACHE = 102, SUB_GF_USER_CHAT = GlobalFrame.SUB_GF_USER_CHAT, SUB_GF_MESSAGE = GlobalFrame.SUB_GF_MESSAGE }
-          public enum enLogonRet { SUB_GR_LOGON_SUCCESS = 100, SUB_GR_LOGON_ERROR = 101, SUB_GR_LOGON_FINISH = 102 }
-          public enum enRecvUserState { SUB_GR_USER_COME = 100, SUB_GR_USER_STATUS = 101, SUB_GR_USER_SCORE = 102, SUB_GR_USER_RIGHT = 103, SUB_GR_MEMBER_ORDER = 104, SUB_GR_SORT_RESULT = 105, SUB_GR_USER_CHAT = 106, SUB_GR_USER_WISPER = 107, SUB_GR_USER_GIFT = 108, SUB_GR_LAMP = 109, SUB_GAME_NOTIFY = 110, SUB_GR_GET_ONE_LINE_REWARD = 111, SUB_GR_USER_FORCELOGOUT = 112 }
-          public enum enInfoRet { SUB_GR_SERVER_INFO = 100, SUB_GR_COLUMN_INFO = 101, SUB_GR_CONFIG_SERVER = 102, SUB_GR_CONFIG_COLUMN = 103, SUB_GR_CONFIG_FINISH = 104, SUB_GR_ONLINE_REWARD = 105 }
-          public enum enStatusRet { SUB_GR_TABLE_INFO = 100, SUB_GR_TABLE_STATUS = 101 }
-          public enum enInfoServerInfo { SUB_CS_S_SERVER_INFO = 100 }
+          //大厅主命令码
+          public enum enMainCmdLogon
+          {
+               MDM_GP_LOGON = 1,                         //大厅登录
+               MDM_GP_SERVER_LIST = 2,                   //列表信息
+               MDM_GP_SYSTEM = GlobalDef.MDM_GP_SYSTEM,  //系统命令
+               MDM_GP_USER = GlobalDef.MDM_GP_USER,      //用户信息
+          }
+          //房间主命令码
+          public enum enMainCmdRoom
+          {
+               MDM_GR_LOGON = 1,                         //房间登录
+               MDM_GR_USER = 2,                          //用户信息
+               MDM_GR_INFO = 3,                          //配置信息
+               MDM_GR_STATUS = 4,                        //状态信息
+               MDM_GR_SYSTEM = 5,                        //系统信息
+               MDM_GR_VIP = 6,                           //VIP信息
+               MDM_CS_SERVER_INFO = 7,                   //房间信息
+               MDM_CS_CONFIG = 8,                        //配置信息
+               MDM_GL_SOCKET_CLOSE = 9,                  //关闭连接
+               MDM_GF_GAME = GlobalFrame.MDM_GF_GAME,    //游戏命令码
+               MDM_GF_FRAME = GlobalFrame.MDM_GF_FRAME,  //框架命令码
+               MDM_GF_VIDEO = GlobalFrame.MDM_GF_VIDEO,  //视频命令
+          }
+          //框架主命令码
+          public enum enMainCmdGF
+          {
+               MDM_GF_GAME = GlobalFrame.MDM_GF_GAME,    //游戏命令码
+               MDM_GF_FRAME = GlobalFrame.MDM_GF_FRAME,  //框架命令码
+               MDM_GF_VIDEO = GlobalFrame.MDM_GF_VIDEO,  //视频命令
+          }
+          //框架子命令码
+          public enum enSubCmdGF
+          {
+               SUB_GF_GAME_STATUS = SUB_GF_OPTION,               //游戏状态
+               SUB_GF_SCENE = GlobalFrame.SUB_GF_SCENE,          //游戏场景
+               SUB_GF_RESET_CACHE = 102,                         //重置数据缓冲区
+               SUB_GF_USER_CHAT = GlobalFrame.SUB_GF_USER_CHAT,  //用户聊天
+               SUB_GF_MESSAGE = GlobalFrame.SUB_GF_MESSAGE,      //系统消息
+          }
+          //房间登录回复
+          public enum enLogonRet
+          {
+               SUB_GR_LOGON_SUCCESS = 100,  //登录成功
+               SUB_GR_LOGON_ERROR = 101,    //登录失败
+               SUB_GR_LOGON_FINISH = 102,   //登录完成
+          }
+          //房间用户消息
+          public enum enRecvUserState
+          {
+               SUB_GR_USER_COME = 100,            //用户进入
+               SUB_GR_USER_STATUS = 101,          //用户状态
+               SUB_GR_USER_SCORE = 102,           //用户分数
+               SUB_GR_USER_RIGHT = 103,           //用户权限
+               SUB_GR_MEMBER_ORDER = 104,         //会员等级
+               SUB_GR_SORT_RESULT = 105,          //排序结果
+               SUB_GR_USER_CHAT = 106,            //聊天消息
+               SUB_GR_USER_WISPER = 107,          //私语消息
+               SUB_GR_USER_GIFT = 108,            //礼物消息
+               SUB_GR_LAMP = 109,                 //喇叭消息
+               SUB_GAME_NOTIFY = 110,             //游戏通知
+               SUB_GR_GET_ONE_LINE_REWARD = 111,  //在线奖励
+               SUB_GR_USER_FORCELOGOUT = 112,     //强制下线
+          }
+          //房间配置信息
+          public enum enInfoRet
+          {
+               SUB_GR_SERVER_INFO = 100,    //房间配置
+               SUB_GR_COLUMN_INFO = 101,    //列表配置
+               SUB_GR_CONFIG_SERVER = 102,  //服务配置
+               SUB_GR_CONFIG_COLUMN = 103,  //列表配置
+               SUB_GR_CONFIG_FINISH = 104,  //配置完成
+               SUB_GR_ONLINE_REWARD = 105,  //在线奖励
+          }
+          //桌子状态信息
+          public enum enStatusRet
+          {
+               SUB_GR_TABLE_INFO = 100,    //桌子信息
+               SUB_GR_TABLE_STATUS = 101,  //桌子状态
+          }
+          //房间信息
+          public enum enInfoServerInfo
+          {
+               SUB_CS_S_SERVER_INFO = 100,  //房间信息
+          }
 
         #region 框架命令
 

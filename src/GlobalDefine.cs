@@ -85,71 +85,130 @@ public class GlobalDef
     #endregion
 
     #region 回复码
-    public enum enMainCmdRet { SUB_GP_PHONE_LOGON_SUCCESS = 100, SUB_GP_PHONE_LOGON_ERROR = 101, SUB_GP_PHONE_LOGON_FINISH = 102 }
+    public enum enMainCmdRet
+    {
+        SUB_GP_PHONE_LOGON_SUCCESS = 100,                   //手机登录成功
+        SUB_GP_PHONE_LOGON_ERROR = 101,                     //手机登录失败
+        SUB_GP_PHONE_LOGON_FINISH = 102,                    //手机登录完成
+    }
     public enum enSubCmdRet
     {
-        SUB_GP_PHONE_LOGON_TOKEN_ERR = 103,
-        SUB_GP_PHONE_LOGON_GET_QIANDAO_CONFIG_RESULT = 300,
-        SUB_GP_PHONE_LOGON_GET_QIANDAO_RESULT = 301,
-        SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_CONFIG_RESULT = 302,
-        SUB_GP_PHONE_LOGON_GET_QIANDAO_LJ_CONFIG_RESULT = 303,
-        SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_RESULT = 304,
-        SUB_GP_PHONE_GET_QIANDAO_LJ_RESULT = 305,
-        SUB_GP_PHONE_LOGON_VIP_START_CONFIG = 306,
-        SUB_GP_PHONE_LOGON_VIP_1_CONFIG = 307,
-        SUB_GP_PHONE_LOGON_GUNLOCK_CONFIG = 308,
-        SUB_GP_LOAD_VIP2_EXPERIENCE_LIST = 309,
-        SUB_GP_PHONE_LOGON_QUICK_UNLOCK = 310,
-        SUB_GP_PHONE_GET_DIAMOND_GOLD_EXCHANGE_LIST = 311,
-        SUB_GP_PHONE_GET_DIAMOND_GOLD_EXCHANGE = 312,
-        SUB_GP_FISH_SEND_YULEI_RESULT = 313,
+        SUB_GP_PHONE_LOGON_TOKEN_ERR = 103,                 //登录令牌错误
+        SUB_GP_PHONE_LOGON_GET_QIANDAO_CONFIG_RESULT = 300, //签到配置
+        SUB_GP_PHONE_LOGON_GET_QIANDAO_RESULT = 301,        //签到结果
+        SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_CONFIG_RESULT = 302,//连续签到配置
+        SUB_GP_PHONE_LOGON_GET_QIANDAO_LJ_CONFIG_RESULT = 303,//累计签到配置
+        SUB_GP_PHONE_LOGON_GET_QIANDAO_LX_RESULT = 304,     //连续签到奖励结果
+        SUB_GP_PHONE_GET_QIANDAO_LJ_RESULT = 305,           //累计签到奖励结果
+        SUB_GP_PHONE_LOGON_VIP_START_CONFIG = 306,          //VIP配置开始
+        SUB_GP_PHONE_LOGON_VIP_1_CONFIG = 307,              //VIP配置项
+        SUB_GP_PHONE_LOGON_GUNLOCK_CONFIG = 308,            //解锁炮配置
+        SUB_GP_LOAD_VIP2_EXPERIENCE_LIST = 309,             //VIP经验列表
+        SUB_GP_PHONE_LOGON_QUICK_UNLOCK = 310,              //快速解锁
+        SUB_GP_PHONE_GET_DIAMOND_GOLD_EXCHANGE_LIST = 311,  //钻石兑换金币列表
+        SUB_GP_PHONE_GET_DIAMOND_GOLD_EXCHANGE = 312,       //钻石兑换金币
+        SUB_GP_FISH_SEND_YULEI_RESULT = 313,                //赠送鱼雷结果
     }
     public enum enMainCmdListRet
     {
-        SUB_GP_LIST_TYPE = 100, SUB_GP_LIST_KIND = 101, SUB_GP_LIST_NODE = 102, SUB_GP_LIST_SERVER = 103, SUB_GP_LIST_FINISH = 104,
-        SUB_GP_LIST_CONFIG_COLUMN = 105, SUB_GP_LIST_CONFIG_SERVER = 106, SUB_GP_LOAD_PRIVATE_NUMBER_RESULT = 107,
-        SUB_GP_LIST_UPDATE_ONLINE = 108, SUB_GP_LIST_UPDATE_KINDVER = 109,
+        SUB_GP_LIST_TYPE = 100,                             //类型列表
+        SUB_GP_LIST_KIND = 101,                             //种类列表
+        SUB_GP_LIST_NODE = 102,                             //节点列表
+        SUB_GP_LIST_SERVER = 103,                           //房间列表
+        SUB_GP_LIST_FINISH = 104,                           //列表发送完成
+        SUB_GP_LIST_CONFIG_COLUMN = 105,                    //列表配置
+        SUB_GP_LIST_CONFIG_SERVER = 106,                    //房间配置
+        SUB_GP_LOAD_PRIVATE_NUMBER_RESULT = 107,            //私人号码
+        SUB_GP_LIST_UPDATE_ONLINE = 108,                    //更新在线人数
+        SUB_GP_LIST_UPDATE_KINDVER = 109,                   //更新种类版本
     }
-    public enum enMainCmdSystemRet { SUB_GP_VERSION = 100, SUB_GP_CUSTOM_FACE_DELETE = 101, SUB_GP_SYSTEM_MESSAGE = 102 }
+    public enum enMainCmdSystemRet
+    {
+        SUB_GP_VERSION = 100,                               //版本信息
+        SUB_GP_CUSTOM_FACE_DELETE = 101,                    //删除头像
+        SUB_GP_SYSTEM_MESSAGE = 102,                        //系统消息
+    }
     public enum enMainCmdUserRet
     {
-        SUB_GP_USER_FACE_INFO = 200, SUB_GP_USER_INDIVIDUAL = 201, SUB_GP_USER_INDIVIDUAL_RESULT = 202,
-        SUB_GP_USER_MEMBER_CHECK_RESULT = 203, SUB_GR_USER_RETURN_INFO_RESULT = 204, SUB_GP_USER_RANKING_LIST_CHANGE_RESULT = 205,
-        SUB_GP_USER_DAY_SIGN_RESULT = 206, SUB_GP_USER_SCORE_SEAL_RESULT = 207, SUB_GP_USER_EVERY_DAY_LOGON_REWARD_RESULT = 208,
-        SUB_GP_USER_CONFIG_VIP_RESULT = 209, SUB_GP_FESTIVAL_CONFIG_RESULT = 210, SUB_GP_TOP_GET_RESULT = 211,
-        SUB_GP_GET_VIP_REWARD_RESULT = 212, SUB_GP_LOAD_FISH_GAME_LEVEL_RESULT = 213, SUB_GP_GET_QIHANG_RESULT = 214,
-        SUB_GP_GET_QIRI_CONFIG_RESULT = 215, SUB_GP_GET_QIRI_REWARD_RESULT = 216, SUB_GP_GET_FRESHER_GUIDE_RESULT = 217,
-        SUB_GP_MODIFY_FRESHER_GUIDE_RESULT = 218,
+        SUB_GP_USER_FACE_INFO = 200,                        //头像信息
+        SUB_GP_USER_INDIVIDUAL = 201,                       //个人资料
+        SUB_GP_USER_INDIVIDUAL_RESULT = 202,                //修改资料结果
+        SUB_GP_USER_MEMBER_CHECK_RESULT = 203,              //会员检查结果
+        SUB_GR_USER_RETURN_INFO_RESULT = 204,               //用户信息返回
+        SUB_GP_USER_RANKING_LIST_CHANGE_RESULT = 205,       //排行榜变更
+        SUB_GP_USER_DAY_SIGN_RESULT = 206,                  //每日签到结果
+        SUB_GP_USER_SCORE_SEAL_RESULT = 207,                //分数封存结果
+        SUB_GP_USER_EVERY_DAY_LOGON_REWARD_RESULT = 208,    //每日登录奖励结果
+        SUB_GP_USER_CONFIG_VIP_RESULT = 209,                //VIP配置
+        SUB_GP_FESTIVAL_CONFIG_RESULT = 210,                //节日配置
+        SUB_GP_TOP_GET_RESULT = 211,                        //排行榜
+        SUB_GP_GET_VIP_REWARD_RESULT = 212,                 //VIP奖励领取结果
+        SUB_GP_LOAD_FISH_GAME_LEVEL_RESULT = 213,           //捕鱼等级配置
+        SUB_GP_GET_QIHANG_RESULT = 214,                     //启航奖励结果
+        SUB_GP_GET_QIRI_CONFIG_RESULT = 215,                //七日礼包配置
+        SUB_GP_GET_QIRI_REWARD_RESULT = 216,                //七日礼包领取结果
+        SUB_GP_GET_FRESHER_GUIDE_RESULT = 217,              //新手引导进度
+        SUB_GP_MODIFY_FRESHER_GUIDE_RESULT = 218,           //修改新手引导结果
     }
-    public enum enSubCmdRet1 { SUB_GP_USER_CHECKIN = 219 }
-    public enum enProtectCmdRet { SUB_GP_PROTECT_ACCOUNTS_ERROR = 100 }
-    public enum enProtectCmdResult { SUB_GP_PROTECT_QUESTIONISTS_RESULT = 101, SUB_GP_PROTECT_CANCEL_RESULT = 102, SUB_GP_PROTECT_ANSWER_SINGLE_RESULT = 103 }
-    public enum enMainCmdBank { MDM_GP_BANK = 6 }
-    public enum enBankCmdRet { SUB_GP_USER_INSURE_SUCCESS = 100, SUB_GP_USER_INSURE_FAILURE = 101 }
-    public enum enMainCmdFriend { MDM_GP_FRIEND = 11 }
+    public enum enSubCmdRet1 { SUB_GP_USER_CHECKIN = 219 }  //用户签到
+    public enum enProtectCmdRet { SUB_GP_PROTECT_ACCOUNTS_ERROR = 100 }//密保帐号错误
+    public enum enProtectCmdResult
+    {
+        SUB_GP_PROTECT_QUESTIONISTS_RESULT = 101,           //密保问题
+        SUB_GP_PROTECT_CANCEL_RESULT = 102,                 //取消密保结果
+        SUB_GP_PROTECT_ANSWER_SINGLE_RESULT = 103,          //密保答案结果
+    }
+    public enum enMainCmdBank { MDM_GP_BANK = 6 }           //银行命令
+    public enum enBankCmdRet
+    {
+        SUB_GP_USER_INSURE_SUCCESS = 100,                   //银行操作成功
+        SUB_GP_USER_INSURE_FAILURE = 101,                   //银行操作失败
+    }
+    public enum enMainCmdFriend { MDM_GP_FRIEND = 11 }      //好友命令
     /// <summary>
     /// Prop replies under MDM_GP_PROP; the prop requests under MDM_GP_PROP_SERVICE use the same numbers.
     /// </summary>
     public enum enSubCmdFish
     {
-        MDM_GP_PROP = 7, MDM_GP_MAIL = 12,
-        SUB_GP_PROP_INFO_START = 100, SUB_GP_PROP_TYPE_INFO = 101, SUB_GP_PROP_ITEM_INFO = 102, SUB_GP_PROP_INFO_END = 103,
-        SUB_GP_USER_PROP_INFO = 104, SUB_GP_GET_USER_PROP_ITEM = 105, SUB_GP_GET_USER_PROP_END = 106,
-        SUB_GP_USER_PROP_LARGESS = 107, SUB_GP_USER_PROP_SALE_SYS = 108, SUB_GP_USER_PROP_USE = 109, SUB_GP_USER_PROP_COST = 110,
-        SUB_GP_USER_PROP_BUY_SYS = 111, SUB_GP_USER_PROP_BUY_SYS_BY_GOLD = 112, SUB_GP_USER_PROP_ADD = 113, SUB_GP_PROP_ERROR = 114,
+        MDM_GP_PROP = 7,                                    //道具命令
+        MDM_GP_MAIL = 12,                                   //邮件命令
+        SUB_GP_PROP_INFO_START = 100,                       //道具配置开始
+        SUB_GP_PROP_TYPE_INFO = 101,                        //道具类型
+        SUB_GP_PROP_ITEM_INFO = 102,                        //道具配置项
+        SUB_GP_PROP_INFO_END = 103,                         //道具配置结束
+        SUB_GP_USER_PROP_INFO = 104,                        //玩家道具开始
+        SUB_GP_GET_USER_PROP_ITEM = 105,                    //玩家道具项
+        SUB_GP_GET_USER_PROP_END = 106,                     //玩家道具结束
+        SUB_GP_USER_PROP_LARGESS = 107,                     //赠送道具
+        SUB_GP_USER_PROP_SALE_SYS = 108,                    //卖出道具
+        SUB_GP_USER_PROP_USE = 109,                         //使用道具
+        SUB_GP_USER_PROP_COST = 110,                        //消耗道具
+        SUB_GP_USER_PROP_BUY_SYS = 111,                     //钻石购买道具
+        SUB_GP_USER_PROP_BUY_SYS_BY_GOLD = 112,             //金币购买道具
+        SUB_GP_USER_PROP_ADD = 113,                         //增加道具
+        SUB_GP_PROP_ERROR = 114,                            //道具错误
     }
-    public enum enMessageRet { SUB_GR_MESSAGE = 100 }
+    public enum enMessageRet { SUB_GR_MESSAGE = 100 }       //系统消息
     [Flags]
     public enum enMessageType
     {
-        MessageType_ClientClose = 0x0100, MessageType_Close = 0x0200, MessageType_AffiliationClientClose = 0x0400,
-        MessageType_ForceOut = 0x0800, MessageType_HallClientClose = 0x1000,
+        MessageType_ClientClose = 0x0100,                   //关闭客户端
+        MessageType_Close = 0x0200,                         //关闭房间
+        MessageType_AffiliationClientClose = 0x0400,        //关闭附属客户端
+        MessageType_ForceOut = 0x0800,                      //强制离开
+        MessageType_HallClientClose = 0x1000,               //关闭大厅客户端
     }
     public enum enTagDesc1400
     {
-        DTP_QIANDAO_1400 = GlobalField.DTP_DAY_LJ_FLAG, DTP_FIRSTLOGON_1402 = GlobalField.DTP_FRESHER, DTP_ACCOUNTTYPE_1403 = GlobalField.DTP_ACCOUNTTYPE,
+        DTP_QIANDAO_1400 = GlobalField.DTP_DAY_LJ_FLAG,     //连续登陆奖励标记
+        DTP_FIRSTLOGON_1402 = GlobalField.DTP_FRESHER,      //新手礼包
+        DTP_ACCOUNTTYPE_1403 = GlobalField.DTP_ACCOUNTTYPE, //账号类型
     }
-    public enum enUserStatus { US_NULL = 0, US_FREE = 1 }
+    public enum enUserStatus
+    {
+        US_NULL = 0,                                        //没有状态
+        US_FREE = 1,                                        //站立状态
+    }
     #endregion
 
     #region 其他枚举
@@ -162,23 +221,44 @@ public class GlobalDef
         public const int UIHall = GameScene.c_iSceneHallID;
         public const int UIRoom = GameScene.c_iSceneGameID;
     }
-    public enum enPropId { yu_bi = 0, yun_zuan = 1 }
+    public enum enPropId
+    {
+        yu_bi = 0,                                          //鱼币
+        yun_zuan = 1,                                       //云钻
+    }
     public enum EmPropTypeID
     {
-        PROP_MISSILE_GUANGQU = (int)CMD_GameScene.EmItemType.FOCUS, PROP_MISSILE_BINGDONG = (int)CMD_GameScene.EmItemType.FREEZE,
-        PROP_MISSILE_MAOBEN = (int)CMD_GameScene.EmItemType.LUCKY, PROP_MISSILE_TIEMA = (int)CMD_GameScene.EmItemType.ENERGY,
-        PROP_MISSILE_FANGYU = 7, PROP_MISSILE_XIAOER = 8, PROP_MISSILE_YINGGUANG = 9, PROP_MISSILE_ZHADAN = 10,
-        PROP_MISSILE_TIANLEI = 11, PROP_MISSILE_DENGLONG = 12, PROP_MISSILE_JINSHA = 13, PROP_MISSILE_YUMANGZHONG = 15,
+        PROP_MISSILE_GUANGQU = (int)CMD_GameScene.EmItemType.FOCUS,//聚焦
+        PROP_MISSILE_BINGDONG = (int)CMD_GameScene.EmItemType.FREEZE,//冰冻
+        PROP_MISSILE_MAOBEN = (int)CMD_GameScene.EmItemType.LUCKY,//幸运
+        PROP_MISSILE_TIEMA = (int)CMD_GameScene.EmItemType.ENERGY,//能量
+        PROP_MISSILE_FANGYU = 7,                            //防御
+        PROP_MISSILE_XIAOER = 8,                            //小二
+        PROP_MISSILE_YINGGUANG = 9,                         //荧光
+        PROP_MISSILE_ZHADAN = 10,                           //炸弹
+        PROP_MISSILE_TIANLEI = 11,                          //天雷
+        PROP_MISSILE_DENGLONG = 12,                         //灯笼
+        PROP_MISSILE_JINSHA = 13,                           //金鲨
+        PROP_MISSILE_YUMANGZHONG = 15,                      //鱼芒种
     }
-    public enum EmPropOrder { HengZhangDaPao = (int)CMD_GameScene.EmItemType.FOCUS, RedPacket = (int)CMD_GameScene.EmItemType.HONG_BAO, QianNengSaoDang = (int)CMD_GameScene.EmItemType.JIANG_QUAN }
+    public enum EmPropOrder
+    {
+        HengZhangDaPao = (int)CMD_GameScene.EmItemType.FOCUS,//横扫大炮
+        RedPacket = (int)CMD_GameScene.EmItemType.HONG_BAO, //红包
+        QianNengSaoDang = (int)CMD_GameScene.EmItemType.JIANG_QUAN,//潜能扫荡
+    }
     public enum PROPSTATUS { }
-    public enum EnPacketsType { Free = 0 }
-    public enum EnWebReturnValue { WebResultSuccess = 10000 }
-    public enum EPUBLIC_OR_IAP { E_IAP = 2 }
-    public enum lBaoLevel { B5 = 1 }   //高级场
-    public enum enFestivalType { enFtv_SpringDay = 1, enFtv_YuanXiao = 2 }
-    public enum enFestivalStatus { enFtvStatus_Enable = 1 }
-    public enum enFestivalCfgType { enFtvCfgType_RedBao = 1 }
+    public enum EnPacketsType { Free = 0 }                  //免费
+    public enum EnWebReturnValue { WebResultSuccess = 10000 }//网页请求成功
+    public enum EPUBLIC_OR_IAP { E_IAP = 2 }                //苹果内购
+    public enum lBaoLevel { B5 = 1 }                        //高级场
+    public enum enFestivalType
+    {
+        enFtv_SpringDay = 1,                                //春节
+        enFtv_YuanXiao = 2,                                 //元宵
+    }
+    public enum enFestivalStatus { enFtvStatus_Enable = 1 } //开启
+    public enum enFestivalCfgType { enFtvCfgType_RedBao = 1 }//红包
     #endregion
 
     /// <summary>

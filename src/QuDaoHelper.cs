@@ -17,24 +17,24 @@ public class QuDaoHelper
 
     public void QuDaoLogin()
     {
-        Debug.Log(TAG + "QuDaoLogin: no channel SDK");
+        Debug.Log(TAG + "QuDaoLogin:没有渠道SDK");
         UIPublicPanelKeepOut.instance.Hide(true);
         UIPublicSmallTip.instance.AddMsg("当前平台不支持渠道登录！");
     }
 
     public void LogoutSdk()
     {
-        Debug.Log(TAG + "LogoutSdk: no channel SDK");
+        Debug.Log(TAG + "LogoutSdk:没有渠道SDK");
     }
 
     public void QuDaoSDKExit()
     {
-        Debug.Log(TAG + "QuDaoSDKExit: no channel SDK");
+        Debug.Log(TAG + "QuDaoSDKExit:没有渠道SDK");
     }
 
     public void PayWithQudao(int nSubPayType, int nPayType, string sOrder, int nPrice, int nCount, string sUserID, string sPayName)
     {
-        Debug.Log(TAG + "PayWithQudao: no channel SDK, order " + sOrder);
+        Debug.Log(TAG + "PayWithQudao:没有渠道SDK，订单:" + sOrder);
         if (SDKFunction.instance == null || SDKFunction.instance.AcQuDaoPayResult == null)
             return;
         SDKCBResult sdkCBResult = new SDKCBResult();

@@ -92,7 +92,7 @@ public class SDKFunction : MonoBehaviour
     #region 设备
     public string IOS_Get_OSVersion() { return SDKConstant.s_sOSVersion; }
     public string IOS_Get_Version() { return Application.version; }
-    public void AN_QueryUpdate() { Debug.Log(TAG + "AN_QueryUpdate: no update service"); }
+    public void AN_QueryUpdate() { Debug.Log(TAG + "AN_QueryUpdate:没有更新服务"); }
 
     public static string s_sClipboard = string.Empty;//没有系统剪贴板，复制的文本留在这里
     public void CopyTextToClipboard(string sText) { s_sClipboard = sText; }
@@ -100,7 +100,7 @@ public class SDKFunction : MonoBehaviour
 
     #region 七鱼客服
     public void QiYuKeFu_SetUserInfo(int nUserID, string sData) { Debug.Log(TAG + "QiYuKeFu_SetUserInfo:" + nUserID + "," + sData); }
-    public void QiYuKeFu_Open(string sTitle, string sSourceTitle, string sSourceDesc, string sCustom = "") { Debug.Log(TAG + "QiYuKeFu_Open: no customer service"); }
+    public void QiYuKeFu_Open(string sTitle, string sSourceTitle, string sSourceDesc, string sCustom = "") { Debug.Log(TAG + "QiYuKeFu_Open:没有七鱼客服"); }
     public void QiYuKeFu_LogOut() { }
     #endregion
 }

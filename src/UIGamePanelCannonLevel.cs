@@ -168,9 +168,9 @@ public class UIGamePanelCannonLevel : UIPanelBase
             goItem.transform.localPosition = v3Pos;
             goItem.SetActive(true);
             m_liItemVip.Add(goItem);
-            UIGameItemCannonLevel cp = goItem.GetComponent<UIGameItemCannonLevel>();
+            UIItemCannonLevel cp = goItem.GetComponent<UIItemCannonLevel>();
             // Rows at or below the current level are marked unlocked.
-            cp.Set(i, stVips.nExperience[i].ToString(), i <= nCurVip, ItemClickCallBack);
+            cp.Set(i, stVips.nExperience[i].ToString(), i <= nCurVip, nItemID => ItemClickCallBack((uint)nItemID));
         }
     }
 

@@ -118,6 +118,7 @@ public class UILoginPanel91YLogin : UIPanelBase
         m_goItem.SetActive(false);
 
         HideAccountList();
+        m_btnRegister.gameObject.SetActive(false);
 
         Hide(false);
 

@@ -12,7 +12,11 @@ public class UIPanelFriend : UIPanelBase
     private const string TAG = "UIPanelFriend-> ";
     public static UIPanelFriend instance;
 
-    private enum EmPage { FriendList = 0, FriendApply = 1 }
+    private enum EmPage
+    {
+        FriendList = 0,     //好友列表
+        FriendApply = 1,    //好友申请
+    }
 
     private Transform m_trSelfPanel;
     private Button m_btnExit;

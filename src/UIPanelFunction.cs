@@ -161,6 +161,7 @@ public class UIPanelFunction : MonoBehaviour
             case EmFuncBtns1.Share:
                 {
                     DataeyeStatistic.Record("大厅-主界面-免费鱼币");
+                    UIPanelShareReward.instance.Show();
                 }
                 break;
             default:

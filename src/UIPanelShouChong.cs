@@ -104,11 +104,35 @@ public class UIPanelShouChong : UIPanelBase
 
     private void PayShouChong()
     {
-        // The payment selection callback is empty, so choosing a method here triggers nothing
-        // further from this panel.
+        // The chosen method places the order, and the SDK's answer comes back to PayResult.
         UIPublicPanelOrderPay.instance.Set(UIPublicPanelOrderPay.EmItemType.Other, "首充礼包", DataStorage.ShouChongPrice, delegate (UIPublicPanelOrderPay.EmPaySelect emPaySelect)
         {
+            if (emPaySelect == UIPublicPanelOrderPay.EmPaySelect.GiveUp)
+            {
+                return;
+            }
+            bool bWX = emPaySelect == UIPublicPanelOrderPay.EmPaySelect.WX;
+            UIPublicPanelKeepOut.instance.Show();
+            WebInterface.instance.RequestPay((int)GlobalUnits.s_gUserData.dwUserID, (int)(bWX ? WebInterface.EmPayType.WX : WebInterface.EmPayType.ALI), DataStorage.ShouChongPrice, 688, (int)WebInterface.EmSubPayType.CZXG, "YOUR_PAY_SIGN_KEY", delegate (RequestPayResult orderInfo)
+            {
+                if (bWX)
+                {
+                    SDKFunction.instance.AcWXPayResult = PayResult;
+                    WebInterface.instance.RequestWXOrder(orderInfo.OrderNum, DataStorage.ShouChongPrice, PayFail);
+                }
+                else
+                {
+                    SDKFunction.instance.AcAliPayResult = PayResult;
+                    WebInterface.instance.RequestALiOrder(orderInfo.OrderNum, DataStorage.ShouChongPrice, PayFail);
+                }
+            }, PayFail);
         }).Show();
+    }
+
+    private void PayFail(string sFail)
+    {
+        UIPublicPanelKeepOut.instance.Hide(true);
+        UIPublicPanelTip.instance.Show(sFail, null, false);
     }
 
     /// <summary>

@@ -32,7 +32,6 @@ namespace UnityEngine
 		}
 
 		public static bool Quit { get { return Core.QuitRequested; } }
-		public static int LoadedScene { get { return Application.loadedLevel; } }
 
 		// Resets all engine state (a run still going is shut down first), then builds scene 0.
 		public static void Start(Action<int> buildScene, Func<string, GameObject> buildPrefab)

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public bool mute { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 
@@ -48,21 +47,14 @@ namespace UnityEngine
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 
-	// Only states added with AddClip (by the scene table or a test) exist; the indexer gives null for any other name,
-	// as Unity does. Nothing advances in time: the last state asked for is the one playing.
+	// No scene file holds clips, so no state exists: the indexer gives null for any name, as Unity does for a missing
+	// one. Nothing advances in time: the last state asked for is the one playing.
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 		string m_Playing;
 
 		public AnimationState this[string name] { get { AnimationState s; return m_States.TryGetValue(name, out s) ? s : null; } }
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			m_States[newName] = new AnimationState { clip = clip };
-		}
-
-		public bool IsPlaying(string name) { return m_Playing == name; }
 
 		// The default clip: here the first one added.
 		public bool Play() { foreach (string n in m_States.Keys) return Play(n); return false; }
@@ -100,7 +92,6 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
-		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
 		public void SetTrigger(string name) { m_Triggers.Add(name); }
 	}
 }

@@ -193,7 +193,6 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 	}
 
 	// The window is 1280x720 until SetResolution; the desktop behind it 1920x1080.
@@ -201,7 +200,7 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
-		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
@@ -214,9 +213,7 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int s_Level = 3;
-		public static int GetQualityLevel() { return s_Level; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { s_Level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { }
 	}
 
 	public static class Cursor

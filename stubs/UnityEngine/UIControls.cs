@@ -77,8 +77,6 @@ namespace UnityEngine.UI
 			foreach (Toggle t in m_Toggles.ToArray()) if (t != toggle) t.isOn = false;
 		}
 
-		public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-
 		internal bool AnyOtherOn(Toggle toggle) { return m_Toggles.Exists(t => t != toggle && t.isOn); }
 	}
 
@@ -125,8 +123,6 @@ namespace UnityEngine.UI
 			get { return m_Position; }
 			set { if (m_Position == value) return; m_Position = value; onValueChanged.Invoke(value); }
 		}
-		public float horizontalNormalizedPosition { get { return m_Position.x; } set { normalizedPosition = new Vector2(value, m_Position.y); } }
-		public float verticalNormalizedPosition { get { return m_Position.y; } set { normalizedPosition = new Vector2(m_Position.x, value); } }
 	}
 
 	public abstract class LayoutGroup : UIBehaviour { }

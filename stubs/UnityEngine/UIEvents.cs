@@ -14,21 +14,18 @@ namespace UnityEngine.Events
 		public void RemoveAllListeners() { m_Calls.Clear(); }
 
 		protected void Add(Delegate call) { if (call != null) m_Calls.Add(call); }
-		protected void Remove(Delegate call) { m_Calls.RemoveAll(c => c.Equals(call)); }
 		protected Delegate[] Calls() { return m_Calls.ToArray(); }
 	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { Add(call); }
-		public void RemoveListener(UnityAction call) { Remove(call); }
 		public void Invoke() { foreach (Delegate c in Calls()) ((UnityAction)c)(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 		public void Invoke(T0 arg0) { foreach (Delegate c in Calls()) ((UnityAction<T0>)c)(arg0); }
 	}
 }

@@ -250,11 +250,9 @@ public class HallShopTests
 			PaysUnpaid(Plaza + "Panel" + sName + "/PanelContent/ButtonPay");
 			Engine.Click(Plaza + "Panel" + sName + "/PanelContent/ButtonExit");
 		}
-		// the first-charge pack reaches the order panel, whose choice it leaves unanswered
+		// the first-charge pack
 		Engine.Click(Funcs + "1/ShouChong_2/Button");
-		Assert.True(Shows(Plaza + "PanelShouChong/PanelContent/ButtonPay"), "first charge");
-		Engine.Click(Plaza + "PanelShouChong/PanelContent/ButtonPay");
-		Assert.True(Shows("UIPublicMain/CanvasPublic/PanelOrderPay", "首充礼包"), "first charge's order");
+		PaysUnpaid(Plaza + "PanelShouChong/PanelContent/ButtonPay");
 		Assert.Equal(lGold, GlobalUnits.s_gUserData.lGameGold);
 	}
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -40,12 +39,9 @@ public class LoadingTests
 	[Fact]
 	public void EnteringARoomLoadsTheGameScene()
 	{
-		ToLogin();
-		LoadHall();
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 3, 600));
-		GameScene.s_iLoadingTargetSceneID = 4;
-		SceneManager.LoadSceneAsync(2);
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 2, 60));
+		HallTests.ToHall("loadroom1");
+		Engine.Click("UIPlaza/m_btnQuickStart");	// room logon, then the loading scene with the game as its target
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 2, 600));
 		Engine.Frame();
 		Assert.True(Engine.Find("UILoad/PanelGameLoad").activeSelf);
 		Assert.Contains(Engine.Find("UILoad/PanelGameLoad/TextTip").GetComponent<Text>().text, AssetsLoadCtr.s_liLoadTipText);

@@ -62,9 +62,13 @@ public class LoginTests
 		OpenLogin();
 		Login91Y("alice01", "secret");
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.dwUserID == StandInServers.UserIDOf("alice01")));
+		Assert.Equal("alice01", GlobalUnits.s_gUserData.szAccounts);
 		Assert.Equal(DataStorage.EmLogonType.GARSAZO, DataStorage.LogonType);
 		bool loading = false;
 		Assert.True(GameRun.Until(() => (loading |= Application.loadedLevel == 2) && Application.loadedLevel == 3, 3000));
+		RENLADOR.ArrangeDictionary<ushort, ListServer> rooms = GlobalUnits.Instance().GetSeverListManager().GetGameServer();
+		Assert.Equal(4, rooms.Count);	// the server list, its rooms at the stand-in room server
+		Assert.Equal(GameRun.Servers.RoomPort, rooms.GetValue(0).GetItemInfo().wServerPort);
 	}
 
 	[Fact]
@@ -106,26 +110,6 @@ public class LoginTests
 	static string Input(string path)
 	{
 		return Engine.Find(Panel91Y + path).GetComponent<InputField>().text;
-	}
-
-	[Fact]
-	public void RegisterSendsTheNewAccountToTheUserCentre()
-	{
-		OpenLogin();
-		Engine.Click("UILogin/LoginBtns/Btn91YLogin");
-		Engine.Click(Panel91Y + "PanelBtnList/ButtonRegister");
-		const string reg = "UILogin/Panel91YNormalRegister/Content/Bg/";
-		Engine.Type(reg + "RegAccounts", "new01");
-		Engine.Click(reg + "BtnRegSure");
-		Assert.True(Toast("账号长度应该为6到18个字符！"));
-		Engine.Type(reg + "RegAccounts", "newuser01");
-		Engine.Type(reg + "RegNickName", "新人");
-		Engine.Type(reg + "RegPassword", "pw");
-		Engine.Click(reg + "BtnRegSure");
-		Assert.True(GameRun.Until(() => Text("UIPublicMain/CanvasPublic/PanelKeepOut/Text") == "正在连接服务器..."));
-		//off the phone platforms no login follows: the keep-out overlay gives way after its 10 s
-		Assert.NotNull(Live("UIPublicMain/CanvasPublic/PanelKeepOut"));
-		Assert.True(GameRun.Until(() => Live("UIPublicMain/CanvasPublic/PanelKeepOut") == null, 400));
 	}
 
 	[Fact]

@@ -19,20 +19,6 @@ public class NetworkTests
 		Engine.Frames(10);	// the hall's own first requests go out
 	}
 
-	[Fact]
-	public void UserLoginStoresTheUserAndServerList()
-	{
-		Start();
-		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, "tester1", "secret");
-		Assert.True(GameRun.Until(() => Application.loadedLevel >= 2, 1500));
-		Assert.Equal("tester1", GlobalUnits.s_gUserData.szAccounts);
-		Assert.Equal(StandInServers.UserIDOf("tester1"), GlobalUnits.s_gUserData.dwUserID);
-		Assert.Equal(DataStorage.EmLogonType.Y91, DataStorage.LogonType);
-		RENLADOR.ArrangeDictionary<ushort, ListServer> rooms = GlobalUnits.Instance().GetSeverListManager().GetGameServer();
-		Assert.Equal(4, rooms.Count);
-		Assert.Equal(GameRun.Servers.RoomPort, rooms.GetValue(0).GetItemInfo().wServerPort);
-	}
-
 	// A refused link and a refused logon both end on the login screen with the reason shown.
 	[Fact]
 	public void FailedLoginsShowTheReason()
@@ -75,6 +61,17 @@ public class NetworkTests
 		Assert.True(MsgHallDeal.instance.CanSend);
 		Assert.False(MsgHallDeal.ReconnectState);
 		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void HallLinkDroppedInARoomLogsInAgain()
+	{
+		GameTests.EnterRoom("tester5");
+		TCPSocket before = GlobalUnits.userLogin;
+		GameRun.Servers.Hall.DropAll();
+		Assert.True(GameRun.Until(() => GlobalUnits.userLogin != before && GlobalUnits.userLogin.IsConnected() && !MsgHallDeal.ReconnectState));
+		Assert.True(MsgHallDeal.instance.CanSend);
+		Assert.Equal(4, Application.loadedLevel);
 	}
 
 	[Fact]
