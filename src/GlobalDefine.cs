@@ -238,14 +238,14 @@ public class GlobalDef
         PROP_MISSILE_ZHADAN = 10,                           //炸弹
         PROP_MISSILE_TIANLEI = 11,                          //天雷
         PROP_MISSILE_DENGLONG = 12,                         //灯笼
-        PROP_MISSILE_JINSHA = 13,                           //金鲨
+        PROP_MISSILE_JINSHA = 13,                           //金沙
         PROP_MISSILE_YUMANGZHONG = 15,                      //鱼芒种
     }
     public enum EmPropOrder
     {
-        HengZhangDaPao = (int)CMD_GameScene.EmItemType.FOCUS,//横扫大炮
+        HengZhangDaPao = (int)CMD_GameScene.EmItemType.FOCUS,//聚焦
         RedPacket = (int)CMD_GameScene.EmItemType.HONG_BAO, //红包
-        QianNengSaoDang = (int)CMD_GameScene.EmItemType.JIANG_QUAN,//潜能扫荡
+        QianNengSaoDang = (int)CMD_GameScene.EmItemType.JIANG_QUAN,//奖券
     }
     public enum PROPSTATUS { }
     public enum EnPacketsType { Free = 0 }                  //免费
