@@ -1,12 +1,15 @@
-// The start: runs the engine stand-in from scene 0, then follows the commands on standard input
-// (frames N, click PATH, type PATH TEXT, key NAME, tree [PATH], quit), or runs N frames when given N.
+// The start: runs the engine stand-in from scene 0 with the stand-in servers, then follows the commands on standard
+// input (frames N, click PATH, type PATH TEXT, key NAME, mouse X Y down|up, tree [PATH], quit), or runs N frames when given N.
 using System;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 
 public static class Program
 {
 	public static int Main(string[] args)
 	{
+		UseServers();
 		Start();
 		int frames;
 		if (args.Length > 0 && int.TryParse(args[0], out frames) && Console.IsInputRedirected == false)
@@ -18,6 +21,15 @@ public static class Program
 			Engine.Run(Console.In);
 		}
 		return 0;
+	}
+
+	/// <summary>The stand-in servers on 127.0.0.1: started in this process when their ports are free, else the running ones
+	/// (of another program or the console start), so a second program joins the same servers. Web calls go to their endpoint.</summary>
+	static void UseServers()
+	{
+		try { StandInServers.Start(webPort: StandInServers.c_nWebPort); }
+		catch (SocketException) { Console.WriteLine("stand-in servers already running on 127.0.0.1: using them"); }
+		System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + StandInServers.c_nWebPort);
 	}
 
 	/// <summary>The build flavour that points the game at this machine, then scene 0.</summary>

@@ -10,7 +10,7 @@ static class Program
     static int Main(string[] args)
     {
         int nRoomPort = args.Length > 0 ? int.Parse(args[0]) : 0;
-        int nWebPort = args.Length > 1 ? int.Parse(args[1]) : 0;
+        int nWebPort = args.Length > 1 ? int.Parse(args[1]) : StandInServers.c_nWebPort;
         using (StandInServers servers = StandInServers.Start(Constant.c_uPort, Constant.c_uHelpServerPort, nRoomPort, nWebPort))
         {
             Console.WriteLine("hall " + servers.HallPort + " help " + servers.HelpPort + " room " + servers.RoomPort + " web " + servers.WebPort);

@@ -10,6 +10,8 @@ using System.Threading;
 
 public partial class StandInServers : IDisposable
 {
+    public const int c_nWebPort = 9080;  //the web endpoint of the console and the start's servers: fixed, so a program beside them finds it
+
     public StandInTcpServer Hall, Help, Room;
     public StandInWebServer Web;
 

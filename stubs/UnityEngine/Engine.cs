@@ -1,7 +1,9 @@
 // The driver of the engine stand-in (no Unity counterpart): the start (host/) and tests start it with the scene and
 // prefab tables, run frames, and act as the screen and touch panel through commands: frames N, click PATH,
-// type PATH TEXT, key NAME, tree [PATH], quit.
+// type PATH TEXT, key NAME, mouse X Y down|up, tree [PATH], quit.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine.EventSystems;
@@ -123,10 +125,18 @@ namespace UnityEngine
 					case "click": Click(Token(ref rest)); return "";
 					case "type": string path = Token(ref rest); Type(path, rest); return "";
 					case "key": Key(rest); return "";
+					case "mouse":
+						string[] a = rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+						float x, y;
+						if (a.Length != 3 || !float.TryParse(a[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+							|| (a[2] != "down" && a[2] != "up")) return "error: usage: mouse X Y down|up";
+						Mouse(new Vector3(x, y, 0f), a[2] == "down");
+						Frame();
+						return "";
 					case "tree": return Tree(rest.Length > 0 ? Token(ref rest) : null);
 					case "quit": if (Core.Running) Shutdown(); return "";
 				}
-				return "error: unknown command '" + cmd + "' (frames N, click PATH, type PATH TEXT, key NAME, tree [PATH], quit)";
+				return "error: unknown command '" + cmd + "' (frames N, click PATH, type PATH TEXT, key NAME, mouse X Y down|up, tree [PATH], quit)";
 			}
 			catch (ArgumentException e) { return "error: " + e.Message; }
 		}
@@ -154,22 +164,38 @@ namespace UnityEngine
 			return t;
 		}
 
-		// "Root/Child/...": a root by name, then children by name; active ones first where names repeat. Null if missing.
+		// "Root/Child/...": a root by name, then children by name; NAME[i] is the i-th active object of that name among its
+		// siblings, counted from 1 as tree shows it; a plain NAME is any of them, active ones first. Null if missing.
 		public static GameObject Find(string path)
 		{
-			string p = (path ?? "").Trim('/');
-			if (p.Length == 0) return null;
-			int i = p.IndexOf('/');
-			string rootName = i < 0 ? p : p.Substring(0, i);
+			string[] steps = (path ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+			return steps.Length == 0 ? null : Find(Core.Roots.ToArray(), steps, 0);
+		}
+
+		static GameObject Find(IEnumerable<GameObject> level, string[] steps, int i)
+		{
+			string name = steps[i];
+			int index = 0, open = name.LastIndexOf('[');
+			if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index) && index > 0) name = name.Substring(0, open);
+			else index = 0;
 			GameObject best = null;
-			foreach (GameObject root in Core.Roots)
+			int n = 0;
+			foreach (GameObject go in level)
 			{
-				if (root.name != rootName) continue;
-				GameObject go = i < 0 ? root : Core.FindPath(root, p.Substring(i + 1), false);
-				if (go != null && (best == null || (go.Live && !best.Live))) best = go;
+				if (go.name != name || go.m_Destroyed || (index > 0 && (!Shown(go) || ++n != index))) continue;
+				GameObject found = i + 1 == steps.Length ? go : Find(Children(go), steps, i + 1);
+				if (found != null && (best == null || (found.Live && !best.Live))) best = found;
 			}
 			return best;
 		}
+
+		static IEnumerable<GameObject> Children(GameObject go)
+		{
+			foreach (Transform t in go.m_Transform.m_Children.ToArray()) yield return t.m_GameObject;
+		}
+
+		// What tree shows of a parent's children (or of the roots).
+		static bool Shown(GameObject go) { return go.m_ActiveSelf && !go.m_Destroyed && !go.m_Asset; }
 
 		static GameObject Active(string path)
 		{
@@ -237,27 +263,36 @@ namespace UnityEngine
 			Input.s_MouseNext = buttonDown;
 		}
 
-		// The active objects under PATH (or all roots), indented, with the text of a Text or InputField and a Toggle's state.
+		// The active objects under PATH (or all roots), indented, with the text of a Text or InputField and a Toggle's state;
+		// a name that repeats among shown siblings carries its index ([1], [2] ...), as a PATH may give it.
 		public static string Tree(string path = null)
 		{
 			StringBuilder sb = new StringBuilder();
-			if (string.IsNullOrEmpty(path)) { foreach (GameObject root in Core.Roots.ToArray()) if (root.Live) Write(sb, root, 0); }
-			else Write(sb, Active(path), 0);
+			if (string.IsNullOrEmpty(path)) Write(sb, Core.Roots.ToArray(), 0);
+			else Write(sb, new[] { Active(path) }, 0);
 			return sb.ToString().TrimEnd('\n');
 		}
 
-		static void Write(StringBuilder sb, GameObject go, int depth)
+		static void Write(StringBuilder sb, IEnumerable<GameObject> level, int depth)
 		{
-			sb.Append(' ', depth * 2).Append(go.name);
-			Text text = go.Get(typeof(Text)) as Text;
-			InputField field = go.Get(typeof(InputField)) as InputField;
-			Toggle toggle = go.Get(typeof(Toggle)) as Toggle;
-			if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
-			if (field != null) sb.Append(" [input \"").Append(field.text.Replace("\n", "\\n")).Append("\"]");
-			if (toggle != null) sb.Append(toggle.isOn ? " [x]" : " [ ]");
-			sb.Append('\n');
-			foreach (Transform t in go.m_Transform.m_Children.ToArray())
-				if (t.m_GameObject.m_ActiveSelf && !t.m_GameObject.m_Destroyed) Write(sb, t.m_GameObject, depth + 1);
+			List<GameObject> shown = new List<GameObject>();
+			foreach (GameObject go in level) if (Shown(go)) shown.Add(go);
+			Dictionary<string, int> seen = new Dictionary<string, int>();
+			foreach (GameObject go in shown)
+			{
+				int index;
+				seen[go.name] = index = seen.TryGetValue(go.name, out index) ? index + 1 : 1;
+				sb.Append(' ', depth * 2).Append(go.name);
+				if (shown.FindAll(o => o.name == go.name).Count > 1) sb.Append('[').Append(index).Append(']');
+				Text text = go.Get(typeof(Text)) as Text;
+				InputField field = go.Get(typeof(InputField)) as InputField;
+				Toggle toggle = go.Get(typeof(Toggle)) as Toggle;
+				if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+				if (field != null) sb.Append(" [input \"").Append(field.text.Replace("\n", "\\n")).Append("\"]");
+				if (toggle != null) sb.Append(toggle.isOn ? " [x]" : " [ ]");
+				sb.Append('\n');
+				Write(sb, Children(go), depth + 1);
+			}
 		}
 
 		static string FindResources()

@@ -24,8 +24,8 @@ public static class GameRun
 		{
 			if (s_Servers == null)
 			{
-				s_Servers = StandInServers.Start();
-				// The game's web calls go through the stand-in web server, as with http_proxy on the start.
+				s_Servers = StandInServers.Start(webPort: StandInServers.c_nWebPort);	// on the start's web port, so a program started beside joins them
+				// The game's web calls go through the stand-in web server, as the start sends them.
 				System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:" + s_Servers.WebPort);
 			}
 			return s_Servers;
