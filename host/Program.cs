@@ -1,7 +1,9 @@
-// The start: runs the engine stand-in from scene 0, then follows the commands on standard input
-// (frames N, click PATH, type PATH TEXT, key NAME, button LABEL, tree [PATH], quit), or runs N frames when given N.
-// Given PathCreator or OneScenePath it runs the path tools' scene instead.
+// The start: runs the engine stand-in from scene 0 with the stand-in servers, then follows the commands on standard
+// input (frames N, click PATH, type PATH TEXT, key NAME, mouse X Y down|up, button LABEL, tree [PATH], quit), or runs N
+// frames when given N. Given PathCreator or OneScenePath it runs the path tools' scene instead.
 using System;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 
 public static class Program
@@ -9,7 +11,10 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		if (args.Length == 0 || !StartTool(args[0]))
+		{
+			UseServers();
 			Start();
+		}
 		int frames;
 		if (args.Length > 0 && int.TryParse(args[0], out frames) && Console.IsInputRedirected == false)
 		{
@@ -20,6 +25,15 @@ public static class Program
 			Engine.Run(Console.In);
 		}
 		return 0;
+	}
+
+	/// <summary>The stand-in servers on 127.0.0.1: started in this process when their ports are free, else the running ones
+	/// (of another program or the console start), so a second program joins the same servers. Web calls go to their endpoint.</summary>
+	static void UseServers()
+	{
+		try { StandInServers.Start(webPort: StandInServers.c_nWebPort); }
+		catch (SocketException) { Console.WriteLine("stand-in servers already running on 127.0.0.1: using them"); }
+		System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + StandInServers.c_nWebPort);
 	}
 
 	/// <summary>The build flavour that points the game at this machine, then scene 0.</summary>
