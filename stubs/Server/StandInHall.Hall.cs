@@ -8,21 +8,31 @@ public partial class StandInServers
     static readonly int[] s_nGunValues = { 1, 10, 30, 100, 200, 500, 1000 };
     const int c_nVipLevels = 10;
 
-    //what the hall server keeps of a user between requests
+    //what the hall server keeps of a user between requests: a new account starts new and unpaid
     class HallUser
     {
         public long lGold = c_lGold, lDiamond = c_lDiamond;
-        public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag;
-        //today is the 3rd consecutive sign-in day, 2 days signed before; a guest's first logon registers it
-        public uint dwDayLX = 3, dwDayLJ = 2, dwLJFlag;
-        public bool bLXGot, bMonthGot, bRegistered;
-        public int[] nGuide = { 1, 1, 1, 1 };   //the new-player guide steps, all done
-        public int nVipOrder = 2, nVipExp = 250;  //VIP 2 (the experience list's level 3 needs 400)
-        public long lVipMonthEnd = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();   //a month card of 30 days
+        public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag, nExperience;
+        //day 1 of the consecutive sign-in, nothing signed; the registration date is set at the first logon and kept
+        public uint dwDayLX = 1, dwDayLJ, dwLJFlag, dwRegisterDate;
+        public bool bLXGot, bMonthGot;
+        public int[] nGuide = new int[4];       //the new-player guide steps, none done
+        public int nVipOrder, nVipExp, nVipMonth;   //no VIP, no month card: only a payment (here a test's own call) sets them
+        public long lVipMonthEnd;               //the month card's end (unix seconds)
     }
 
-    //the logon reply's per-user parts: sign-in state, month-card flag, first logon (a guest never seen) and seven-day gift
-    void LogonState(StandInSession session, bool bGuest, ref CMD_Plaza.CMD_GP_PhoneLogonSuccess ok, out CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao qd, ref CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first)
+    //a user's VIP level and experience and a month card of nMonthDays (0: none), as a payment would set them
+    public void SetUserVip(uint dwUserID, int nVipOrder, int nVipExp, int nMonthDays)
+    {
+        HallUser user = HallUserOf(dwUserID);
+        user.nVipOrder = nVipOrder;
+        user.nVipExp = nVipExp;
+        user.nVipMonth = nMonthDays > 0 ? 1 : 0;
+        user.lVipMonthEnd = nMonthDays > 0 ? DateTimeOffset.UtcNow.AddDays(nMonthDays).ToUnixTimeSeconds() : 0;
+    }
+
+    //the logon reply's per-user parts: sign-in state, month-card flag, first logon (an account never logged on) with its registration, seven-day gift
+    void LogonState(StandInSession session, ref CMD_Plaza.CMD_GP_PhoneLogonSuccess ok, out CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao qd, ref CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first)
     {
         HallUser user = HallUserOf(session);
         qd = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao();
@@ -31,10 +41,14 @@ public partial class StandInServers
         qd.nDayLJSum = user.dwDayLJ;
         qd.nDayLJFlag = user.dwLJFlag;
         ok.bGetVipMonthRewardFlag = (byte)(user.bMonthGot ? 0 : 1);
-        first.nFirstLogon = (uint)(bGuest && !user.bRegistered ? 1 : 0);
+        first.nFirstLogon = (uint)(user.dwRegisterDate == 0 ? 1 : 0);
+        if (user.dwRegisterDate == 0)
+            user.dwRegisterDate = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        first.nRegisterDate = user.dwRegisterDate;
         first.nFresherQiRiFlag = (uint)user.nQiRiFlag;
-        user.bRegistered = true;
         ok.lGameGold = user.lGold;
+        ok.dwExperience = (uint)user.nExperience;
+        ok.lRedPackage = (int)ShopUserOf(session.UserID).lVouchers;
     }
 
     //after the logon reply: the first logon's 起航 reward, granted with the registration
@@ -43,9 +57,11 @@ public partial class StandInServers
         HallUser user = HallUserOf(session);
         if (nFirstLogon != 1)
             return;
-        user.lGold += 8888;
-        user.lDiamond += 8;
-        session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("0|8888,1|8", 256) });
+        ShopUser shop = ShopUserOf(session.UserID);     //a laser and a golden torpedo
+        lock (shop)
+            foreach (uint dwPropID in new uint[] { 12, 13 })
+                shop.Props[dwPropID] = shop.Props[dwPropID] + 1;
+        session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("12|1,13|1", 256) });
     }
 
     readonly Dictionary<uint, HallUser> m_HallUsers = new Dictionary<uint, HallUser>();
@@ -73,7 +89,7 @@ public partial class StandInServers
         if (sAction != "getuservip" || !uint.TryParse(form["userid"], out dwUserID))
             return null;
         HallUser user = HallUserOf(dwUserID);
-        UserVipResult ret = new UserVipResult { VipMonth = "1", VipOrder = user.nVipOrder.ToString(), Vip2 = "0", Vip2Experience = user.nVipExp.ToString() };
+        UserVipResult ret = new UserVipResult { VipMonth = user.nVipMonth.ToString(), VipOrder = user.nVipOrder.ToString(), Vip2 = "0", Vip2Experience = user.nVipExp.ToString() };
         ret.VipTime = DateTimeOffset.FromUnixTimeSeconds(user.lVipMonthEnd).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
         return LitJson.JsonMapper.ToJson(ret);
     }
@@ -90,7 +106,7 @@ public partial class StandInServers
             CMD_Plaza.CMD_GP_Vip2_Experience_List list = new CMD_Plaza.CMD_GP_Vip2_Experience_List { nExperience = new int[32] };
             list.nCount = c_nVipLevels;
             for (int i = 0; i < c_nVipLevels; i++)
-                list.nExperience[i] = 100 * i * i;
+                list.nExperience[i] = 100 * (i + 1) * (i + 1);    //to reach VIP i + 1
             session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_LOAD_VIP2_EXPERIENCE_LIST, list);
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_VIP_CONFIG)
@@ -115,7 +131,7 @@ public partial class StandInServers
             CMD_Plaza.CMD_GP_PhoneGetGunlockConfig cfg = new CMD_Plaza.CMD_GP_PhoneGetGunlockConfig { LockInfo = new GlobalDef.tagLockInfo[30] };
             cfg.nCount = s_nGunValues.Length;
             for (int i = 0; i < s_nGunValues.Length; i++)
-                cfg.LockInfo[i] = new GlobalDef.tagLockInfo { lLockLevel = i + 1, lLockCost = 10 * i, lLockAward = 1000 * i, lGunValue = s_nGunValues[i] };
+                cfg.LockInfo[i] = LockInfoOf(i);
             session.SendStruct(LOGON, (ushort)GlobalDef.enSubCmdRet.SUB_GP_PHONE_LOGON_GUNLOCK_CONFIG, cfg);
         }
         else if (nMain == USER && nSub == GlobalDef.SUB_GP_GET_USER_FISH_PARAM)
@@ -184,12 +200,12 @@ public partial class StandInServers
         }
         else if (nMain == GlobalDef.MDM_GF_TOP_INFO && nSub == CMD_Plaza.SUB_GP_TOP_INFO)
         {
-            //the users this server knows, by gold (gold tab), VIP (exp tab) or diamonds (others), a page of up to 20 from the start asked
+            //the users this server knows, by gold (gold tab), game experience (exp tab) or diamonds (others), a page of up to 20 from the start asked
             CMD_Plaza.CMD_GP_GetTopInfoList req = ReadStruct<CMD_Plaza.CMD_GP_GetTopInfoList>(pData);
             List<KeyValuePair<uint, HallUser>> users;
             lock (m_HallUsers)
                 users = new List<KeyValuePair<uint, HallUser>>(m_HallUsers);
-            Func<HallUser, long> score = u => req.wType == (ushort)CMD_Plaza.enTopType.enTop_Gold ? u.lGold : req.wType == (ushort)CMD_Plaza.enTopType.enTop_Exp ? u.nVipExp : u.lDiamond;
+            Func<HallUser, long> score = u => req.wType == (ushort)CMD_Plaza.enTopType.enTop_Gold ? u.lGold : req.wType == (ushort)CMD_Plaza.enTopType.enTop_Exp ? u.nExperience : u.lDiamond;
             users.Sort((a, b) => score(b.Value).CompareTo(score(a.Value)));
             CMD_Plaza.CMD_GP_TopInfoList res = new CMD_Plaza.CMD_GP_TopInfoList { wType = req.wType, wStartIndex = req.wStartIndex, TopInfo = new CMD_Plaza.tagTopInfo[20] };
             for (int i = 0; i < 20; i++)
@@ -230,30 +246,38 @@ public partial class StandInServers
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_YUEKA_LOGON_REWARD)
         {
-            //the month card's daily gold of its reward config, once a day
-            CMD_Plaza.CMD_GP_GetVipMonthRewardResult res = new CMD_Plaza.CMD_GP_GetVipMonthRewardResult { szDescribe = Gbk(user.bMonthGot ? "今日月卡奖励已领取" : "", GlobalDef.DESCRIBE_LEN) };
-            if (user.bMonthGot)
+            //the month card's daily gold of its reward config, once a day, while a card runs
+            string sRefused = user.nVipMonth == 0 || user.lVipMonthEnd < DateTimeOffset.UtcNow.ToUnixTimeSeconds() ? "您还没有月卡" : user.bMonthGot ? "今日月卡奖励已领取" : "";
+            CMD_Plaza.CMD_GP_GetVipMonthRewardResult res = new CMD_Plaza.CMD_GP_GetVipMonthRewardResult { szDescribe = Gbk(sRefused, GlobalDef.DESCRIBE_LEN) };
+            if (sRefused.Length > 0)
             {
                 res.lCode = 1;
-                res.wLength = (ushort)Gbk("今日月卡奖励已领取").Length;
+                res.wLength = (ushort)Gbk(sRefused).Length;
             }
             else
+            {
                 user.lGold += 5000;
-            user.bMonthGot = true;
+                user.bMonthGot = true;
+            }
             session.SendStruct(LOGON, GlobalDef.SUB_GP_VIP_MONTH_REWARD_GET, res);
         }
         else if (nMain == USER && nSub == CMD_Plaza.SUB_GP_PHONE_REQ_QUICK_UNLOCK)
         {
-            //unlock the lowest level whose cannon reaches the room's minimum
+            //unlock the lowest level whose cannon reaches the room's minimum: the lock table's cost and award of the levels passed, as UIPanelQuickUnlock sums them
             CMD_Plaza.CMD_GP_PhoneReqUnlock req = ReadStruct<CMD_Plaza.CMD_GP_PhoneReqUnlock>(pData);
             int nRoom = Math.Max(0, Math.Min(s_nRoomPao.Length - 1, req.wServerID - 1));
             int nLevel = Array.FindIndex(s_nGunValues, v => v >= s_nRoomPao[nRoom]) + 1;
             CMD_Plaza.CMD_GP_PhoneGetReqUnlock res = new CMD_Plaza.CMD_GP_PhoneGetReqUnlock();
-            if (nLevel > user.nLockLevel)
+            long lCost = 0, lAward = 0;
+            for (int i = user.nLockLevel - 1; i < nLevel - 1; i++)
             {
-                res.lLockAward = 1000 * (nLevel - 1) - 1000 * (user.nLockLevel - 1);
-                user.lDiamond -= 10 * (nLevel - 1) - 10 * (user.nLockLevel - 1);
-                user.lGold += res.lLockAward;
+                lCost += LockInfoOf(i).lLockCost;
+                lAward += LockInfoOf(i).lLockAward;
+            }
+            if (nLevel > user.nLockLevel && lCost <= user.lDiamond)
+            {
+                user.lDiamond -= lCost;
+                user.lGold += res.lLockAward = lAward;
                 user.nLockLevel = nLevel;
             }
             res.lLockLevel = user.nLockLevel;
@@ -287,11 +311,18 @@ public partial class StandInServers
             CMD_Plaza.CMD_GP_BankStorageGetResul res = new CMD_Plaza.CMD_GP_BankStorageGetResul { szDescribe = Gbk("", GlobalDef.DESCRIBE_LEN) };
             res.iScore = user.lGold;
             res.lDiamond = user.lDiamond;
+            res.lMoney = ShopUserOf(session.UserID).lVouchers;
             session.SendStruct((ushort)GlobalDef.enMainCmdBank.MDM_GP_BANK, (ushort)GlobalDef.enBankCmdRet.SUB_GP_USER_INSURE_SUCCESS, res);
         }
         else
             return false;
         return true;
+    }
+
+    //the lock table's row of level i + 1: its cannon, and the diamonds and gold of unlocking past it
+    static GlobalDef.tagLockInfo LockInfoOf(int i)
+    {
+        return new GlobalDef.tagLockInfo { lLockLevel = i + 1, lLockCost = 10 * i, lLockAward = 1000 * i, lGunValue = s_nGunValues[i] };
     }
 
     static string SignInReward(uint dwDay)
@@ -313,7 +344,8 @@ public partial class StandInServers
         res.nUpValue = 1000;
         res.nLockLevel = user.nLockLevel;
         res.nBulletValue = s_nGunValues[user.nLockLevel - 1];
-        res.nVipMonth = 1;
+        res.nExperience = user.nExperience;
+        res.nVipMonth = user.nVipMonth;
         res.nVipOrder = user.nVipOrder;
         res.nVip2Experience = user.nVipExp;
         res.nVipOneTimeRewardType = user.nVipRewardFlags;

@@ -29,8 +29,12 @@ public partial class StandInServers
         public long lGold { get { return Hall.lGold; } set { Hall.lGold = value; } }
         public long lDiamond { get { return Hall.lDiamond; } set { Hall.lDiamond = value; } }
         public long lVouchers;
+        public string sPhone, sCodePhone, sPhoneCode, sRealName;     //the bound phone, the phone and code last sent, the verified name
+        public List<JsonData> VoucherRecords = new List<JsonData>();    //prizes taken, as ReadLingQuJiLuInfoResult reads them
         public Dictionary<uint, uint> Props = new Dictionary<uint, uint>();
         public List<GlobalDef.tagMailInfo> Mails = new List<GlobalDef.tagMailInfo>();
+        public List<uint> Friends = new List<uint>();       //user ids
+        public Dictionary<uint, string> Applications = new Dictionary<uint, string>();    //applicant's user id -> his text
     }
     readonly Dictionary<uint, ShopUser> m_ShopUsers = new Dictionary<uint, ShopUser>();
 
@@ -71,23 +75,26 @@ public partial class StandInServers
         }
     }
 
-    //another player by game id: a user who logged on here, else a stand-in player of that id
-    GlobalDef.tagFriendInfo PlayerOf(uint dwGameID)
+    //another player by user id, as the friend records show him: his account, or as the room names him
+    GlobalDef.tagFriendInfo PlayerOf(uint dwUserID)
     {
-        GlobalDef.tagFriendInfo info = new GlobalDef.tagFriendInfo();
-        info.dwGameID = dwGameID;
-        info.dwUserID = 20000000 + dwGameID;
-        string sName = "玩家" + dwGameID;
+        string sName;
         lock (m_Accounts)
-            foreach (KeyValuePair<uint, string> a in m_Accounts)
-                if (GameIDOf(a.Key) == dwGameID)
-                {
-                    info.dwUserID = a.Key;
-                    sName = a.Value;
-                }
-        info.wFaceID = (ushort)(dwGameID % 5);
-        info.szNickname = Gbk(sName, GlobalDef.NAME_LEN);
+            m_Accounts.TryGetValue(dwUserID, out sName);
+        GlobalDef.tagFriendInfo info = new GlobalDef.tagFriendInfo { dwUserID = dwUserID, dwGameID = GameIDOf(dwUserID), wFaceID = (ushort)(dwUserID % 5) };
+        info.wVipLevel = (ushort)HallUserOf(dwUserID).nVipOrder;
+        info.szNickname = Gbk(sName ?? "玩家" + info.dwGameID, GlobalDef.NAME_LEN);
         return info;
+    }
+
+    //the user of a game id among those the server keeps a record of; 0 when none
+    uint UserOfGameID(uint dwGameID)
+    {
+        lock (m_HallUsers)
+            foreach (uint dwUserID in m_HallUsers.Keys)
+                if (GameIDOf(dwUserID) == dwGameID)
+                    return dwUserID;
+        return 0;
     }
 
     static GlobalDef.tagUserPropItem UserPropOf(ShopUser user, uint dwPropID)
@@ -214,10 +221,13 @@ public partial class StandInServers
                 for (int i = 0; i < req.dwBuyTypeCount && nHead + (i + 1) * nItem <= pData.Length; i++)
                 {
                     GlobalDef.tagPropBuySys buy = ReadStruct<GlobalDef.tagPropBuySys>(DataConvert.CutOutByteArray(pData, nHead + i * nItem, nItem));
+                    //the prop table's price (diamonds or gold each) for the count asked
+                    object[] p = PropOf(buy.dwPropID);
                     long lHas = bGold ? user.lGold : user.lDiamond;
-                    if (PropOf(buy.dwPropID) == null || buy.nCostDiamond < 0 || buy.nCostDiamond > lHas)
+                    long lCost = p == null ? 0 : (long)(int)p[bGold ? 2 : 1] * buy.dwBuyCount;
+                    if (p == null || lCost > lHas)
                         continue;
-                    if (bGold) user.lGold -= buy.nCostDiamond; else user.lDiamond -= buy.nCostDiamond;
+                    if (bGold) user.lGold -= lCost; else user.lDiamond -= lCost;
                     uint n;
                     user.Props.TryGetValue(buy.dwPropID, out n);
                     user.Props[buy.dwPropID] = n + buy.dwBuyCount;
@@ -286,48 +296,68 @@ public partial class StandInServers
     bool OnFriendRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
     {
         const ushort MDM = (ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND;
-        uint dwGameID = GameIDOf(session.UserID);
+        ShopUser user = ShopUserOf(session.UserID);
         switch (wSubCmdID)
         {
-            case GlobalDef.SUB_GP_FRIEND_LIST:     //two friends, the game ids after the user's own
+            case GlobalDef.SUB_GP_FRIEND_LIST:     //the user's friends
             {
                 CMD_Plaza.CMD_GP_FriendList res = new CMD_Plaza.CMD_GP_FriendList();
                 res.FriendInfo = new GlobalDef.tagFriendInfo[50];
                 for (int i = 0; i < res.FriendInfo.Length; i++)
                     res.FriendInfo[i].szNickname = new byte[GlobalDef.NAME_LEN];
-                res.dwFriendCount = 2;
-                res.FriendInfo[0] = PlayerOf(dwGameID + 1);
-                res.FriendInfo[1] = PlayerOf(dwGameID + 2);
+                lock (user)
+                    foreach (uint dwFriend in user.Friends)
+                        if (res.dwFriendCount < res.FriendInfo.Length)
+                            res.FriendInfo[res.dwFriendCount++] = PlayerOf(dwFriend);
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_ADD:      //the application is sent
+            case GlobalDef.SUB_GP_FRIEND_ADD:      //an application to the player of that game id, kept with him
             {
+                CMD_Plaza.CMD_GP_FriendAdd req = ReadStruct<CMD_Plaza.CMD_GP_FriendAdd>(pData);
+                uint dwTo = UserOfGameID(req.dwFriendID);
+                if (dwTo == 0 || dwTo == session.UserID)
+                {
+                    SendFriendError(session, "用户不存在");
+                    return true;
+                }
+                ShopUser to = ShopUserOf(dwTo);
+                lock (to)
+                    if (!to.Friends.Contains(session.UserID))
+                        to.Applications[session.UserID] = DataConvert.ByteToString(req.szProvingString);
                 CMD_Plaza.CMD_PS_FriendAddResult res = new CMD_Plaza.CMD_PS_FriendAddResult();
                 res.ProvingInfo.szNickname = new byte[GlobalDef.NAME_LEN];
                 res.ProvingInfo.szProvingString = new byte[GlobalDef.PASS_LEN];
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_SEARCH_RESULT:    //the player of the game id asked for
+            case GlobalDef.SUB_GP_FRIEND_SEARCH_RESULT:    //the player of the game id asked for, if there is one
             {
                 CMD_Plaza.CMD_GP_FriendSearch req = ReadStruct<CMD_Plaza.CMD_GP_FriendSearch>(pData);
-                CMD_Plaza.CMD_GP_FriendSearchResult res = new CMD_Plaza.CMD_GP_FriendSearchResult();
-                res.FriendInfo = PlayerOf(req.dwGameID);
-                session.SendStruct(MDM, wSubCmdID, res);
+                uint dwFound = UserOfGameID(req.dwGameID);
+                if (dwFound == 0)
+                    SendFriendError(session, "用户不存在");
+                else
+                    session.SendStruct(MDM, wSubCmdID, new CMD_Plaza.CMD_GP_FriendSearchResult { FriendInfo = PlayerOf(dwFound) });
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_RAND:     //three recommended players
+            case GlobalDef.SUB_GP_FRIEND_RAND:     //up to ten other players of the server, not yet friends
             {
                 CMD_Plaza.CMD_GP_RandFriendList res = new CMD_Plaza.CMD_GP_RandFriendList();
                 res.FriendInfo = new GlobalDef.tagFriendInfo[10];
                 for (int i = 0; i < res.FriendInfo.Length; i++)
-                    res.FriendInfo[i] = i < 3 ? PlayerOf(dwGameID + 10 + (uint)i) : new GlobalDef.tagFriendInfo { szNickname = new byte[GlobalDef.NAME_LEN] };
-                res.wCount = 3;
+                    res.FriendInfo[i].szNickname = new byte[GlobalDef.NAME_LEN];
+                List<uint> others;
+                lock (m_HallUsers)
+                    others = new List<uint>(m_HallUsers.Keys);
+                foreach (uint dwOther in others)
+                    lock (user)
+                        if (res.wCount < res.FriendInfo.Length && dwOther != session.UserID && !user.Friends.Contains(dwOther))
+                            res.FriendInfo[res.wCount++] = PlayerOf(dwOther);
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_PROVING_LIST:     //one application, from the game id before the user's own
+            case GlobalDef.SUB_GP_FRIEND_PROVING_LIST:     //the applications made to the user
             {
                 CMD_Plaza.CMD_GP_FriendProvingList res = new CMD_Plaza.CMD_GP_FriendProvingList();
                 res.ProvingInfo = new GlobalDef.tagProvingInfo[30];
@@ -336,24 +366,40 @@ public partial class StandInServers
                     res.ProvingInfo[i].szNickname = new byte[GlobalDef.NAME_LEN];
                     res.ProvingInfo[i].szProvingString = new byte[GlobalDef.PASS_LEN];
                 }
-                GlobalDef.tagFriendInfo from = PlayerOf(dwGameID - 1);
-                res.dwCount = 1;
-                res.ProvingInfo[0].dwUserID = from.dwUserID;
-                res.ProvingInfo[0].dwAddUserID = session.UserID;
-                res.ProvingInfo[0].dwGameID = from.dwGameID;
-                res.ProvingInfo[0].szNickname = from.szNickname;
-                res.ProvingInfo[0].szProvingString = Gbk("交个朋友吧", GlobalDef.PASS_LEN);
+                lock (user)
+                    foreach (KeyValuePair<uint, string> a in user.Applications)
+                    {
+                        if (res.dwCount == res.ProvingInfo.Length)
+                            break;
+                        GlobalDef.tagFriendInfo from = PlayerOf(a.Key);
+                        res.ProvingInfo[res.dwCount++] = new GlobalDef.tagProvingInfo { dwUserID = a.Key, dwAddUserID = session.UserID, dwGameID = from.dwGameID, wFaceID = from.wFaceID,
+                            wVipLevel = from.wVipLevel, szNickname = from.szNickname, szProvingString = Gbk(a.Value, GlobalDef.PASS_LEN) };
+                    }
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_PROVING:  //the answer to an application: a new friend when agreed
+            case GlobalDef.SUB_GP_FRIEND_PROVING:  //the answer to one application (or all): friends both ways when agreed (2)
             {
                 CMD_Plaza.CMD_GP_FriendProving req = ReadStruct<CMD_Plaza.CMD_GP_FriendProving>(pData);
-                CMD_Plaza.CMD_PS_FriendProvingResult res = new CMD_Plaza.CMD_PS_FriendProvingResult();
-                res.wType = req.wType;
-                res.FriendInfo = PlayerOf(dwGameID - 1);    //the one application there is
-                if (req.wAllFlag != 0 || req.dwFriendID == res.FriendInfo.dwUserID)
-                    session.SendStruct(MDM, wSubCmdID, res);
+                List<uint> from;
+                lock (user)
+                    from = new List<uint>(user.Applications.Keys);
+                foreach (uint dwFrom in from)
+                {
+                    if (req.wAllFlag == 0 && dwFrom != req.dwFriendID)
+                        continue;
+                    lock (user)
+                    {
+                        user.Applications.Remove(dwFrom);
+                        if (req.wType == 2 && !user.Friends.Contains(dwFrom))
+                            user.Friends.Add(dwFrom);
+                    }
+                    ShopUser other = ShopUserOf(dwFrom);
+                    lock (other)
+                        if (req.wType == 2 && !other.Friends.Contains(session.UserID))
+                            other.Friends.Add(session.UserID);
+                    session.SendStruct(MDM, wSubCmdID, new CMD_Plaza.CMD_PS_FriendProvingResult { wType = req.wType, FriendInfo = PlayerOf(dwFrom) });
+                }
                 return true;
             }
             case GlobalDef.SUB_GP_PROVING_CONTENT: //the application texts
@@ -368,6 +414,13 @@ public partial class StandInServers
             }
         }
         return false;
+    }
+
+    static void SendFriendError(StandInSession session, string sError)
+    {
+        byte[] text = Gbk(sError);
+        CMD_Plaza.CMD_GP_ErrorMSG err = new CMD_Plaza.CMD_GP_ErrorMSG { lLength = text.Length - 1, szDescribe = Gbk(sError, 256) };
+        session.SendStruct((ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND, GlobalDef.SUB_GP_ERROR_MSG, err);
     }
 
     bool OnMailRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
@@ -454,9 +507,20 @@ public partial class StandInServers
     //the shop's gold and diamond packs (getpayitem): id, price in yuan, count
     static readonly int[][] s_PayPacks = { new[] { 6, 60000 }, new[] { 30, 300000 }, new[] { 98, 1000000 } };
     static readonly int[][] s_DiamondPacks = { new[] { 6, 60 }, new[] { 30, 300 }, new[] { 98, 980 } };
-    //the voucher prizes (getsceneconfigjson, scene 6): id, name, voucher price, prop, count
-    static readonly object[][] s_Vouchers = { new object[] { 1, "5万鱼币", 5, 0, 50000 }, new object[] { 2, "锁定x10", 10, 3, 10 } };
-    volatile bool m_bPhoneBound;    //a phone was bound here (the form of these calls is sealed: the server cannot tell whose)
+    //the voucher prizes (getsceneconfigjson, scene 6): id, name, voucher price, prop (0 gold, 1 diamonds, -1 phone credit), count
+    static readonly object[][] s_Vouchers =
+    {
+        new object[] { 1, "5万鱼币", 5, 0, 50000 }, new object[] { 2, "锁定x10", 10, 3, 10 },
+        new object[] { 3, "1元话费", 10, -1, 1 }, new object[] { 4, "5元话费", 50, -1, 5 },
+    };
+
+    //the phone code last sent to a user (as the phone would show it; it is logged too)
+    public string PhoneCodeOf(uint dwUserID)
+    {
+        ShopUser user = ShopUserOf(dwUserID);
+        lock (user)
+            return user.sPhoneCode;
+    }
 
     //the JSON (or XML) answer of a web call of the shop, packs, payment, vouchers, phone binding and real-name check; null when not one of them
     string OnHallShopWeb(string sAction, NameValueCollection form)
@@ -478,15 +542,20 @@ public partial class StandInServers
                 return JsonMapper.ToJson(new RequestPayResult { Result = 0, OrderNum = "", Message = "支付未完成：本服务器不收款" });
             case "isusereverydaypay":
                 return JsonMapper.ToJson(new WebMeiRiLiBaoPayList { Data = new List<WebMeiRiLiBaoPayListItem>() });
-            case "isrealname":          //not verified yet, not forced
-                return JsonMapper.ToJson(new IsRealName { Result = OK, Message = "" });
+            case "isrealname":          //0 verified, 10000 not yet (not forced)
             case "certification":       //实名认证
-                return JsonMapper.ToJson(new ShiMingRenZhengResult { Result = OK, Message = "" });
             case "sendmessage":         //验证码
-                return JsonMapper.ToJson(new GetYZMResult { Result = OK, Message = "验证码已发送", Seconds = 60 });
             case "phonebind":
-                m_bPhoneBound = true;
-                return JsonMapper.ToJson(new BangDingShouJiResult { Result = OK, Message = "" });
+            case "voucherexchange":     //兑换: a bound phone first (100)
+            case "voucherrecordlist":   //领奖记录
+            {
+                uint dwUserID;
+                if (!uint.TryParse(form["userid"], out dwUserID))
+                    return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = 1, Message = "用户不存在" });
+                ShopUser user = ShopUserOf(dwUserID);
+                lock (user)
+                    return OnUserWeb(sAction, form, dwUserID, user);
+            }
             case "getsceneconfigjson":  //话费券奖品
             {
                 JsonData list = new JsonData();
@@ -525,11 +594,82 @@ public partial class StandInServers
                 ret["Result"] = OK; ret["Message"] = ""; ret["Data"] = sAction == "upgradesgiftpack" ? packs[0] : packs;
                 return ret.ToJson();
             }
-            case "voucherexchange":     //兑换: a bound phone first (100)
-                return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = m_bPhoneBound ? OK : 100, Message = m_bPhoneBound ? "兑换成功" : "请先绑定手机" });
-            case "voucherrecordlist":   //领奖记录: none
-                return "{\"Result\":" + OK + ",\"Message\":\"\",\"RecordCount\":0,\"Data\":[]}";
         }
         return null;
+    }
+
+    //the sealed web calls of one user: real name, phone binding, the voucher exchange and its records
+    string OnUserWeb(string sAction, NameValueCollection form, uint dwUserID, ShopUser user)
+    {
+        const int OK = (int)GlobalDef.EnWebReturnValue.WebResultSuccess;
+        string sRefused = null;
+        switch (sAction)
+        {
+            case "isrealname":
+                return JsonMapper.ToJson(new IsRealName { Result = user.sRealName != null ? 0 : OK, Message = "", IsCertification = user.sRealName != null ? 1 : 0 });
+            case "certification":       //a name, and an ID card of 17 digits and a digit or X
+            {
+                string sName = (form["realname"] ?? "").Trim(), sID = (form["idcard"] ?? "").Trim();
+                if (sName.Length == 0 || !System.Text.RegularExpressions.Regex.IsMatch(sID, "^[0-9]{17}[0-9Xx]$"))
+                    sRefused = "请输入正确的姓名和身份证号码";
+                else
+                    user.sRealName = sName;
+                break;
+            }
+            case "sendmessage":         //a new code for the phone, logged as the message would carry it
+                user.sCodePhone = form["phone"];
+                user.sPhoneCode = new Random().Next(100000, 1000000).ToString();
+                Log("web: code " + user.sPhoneCode + " sent to phone " + user.sCodePhone + " of user " + dwUserID);
+                return JsonMapper.ToJson(new GetYZMResult { Result = OK, Message = "验证码已发送", Seconds = 60 });
+            case "phonebind":           //the code last sent to that phone
+                if (user.sPhoneCode == null || form["code"] != user.sPhoneCode || form["phone"] != user.sCodePhone)
+                    sRefused = "验证码错误";
+                else
+                {
+                    user.sPhone = user.sCodePhone;
+                    user.sPhoneCode = null;
+                }
+                break;
+            case "voucherexchange":     //the prize asked for: its vouchers taken, the prize granted and recorded
+            {
+                object[] v = Array.Find(s_Vouchers, x => x[0].ToString() == form["gid"]);
+                if (user.sPhone == null)
+                    return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = 100, Message = "请先绑定手机" });
+                if (v == null)
+                    sRefused = "奖品不存在";
+                else if (user.lVouchers < (int)v[2])
+                    sRefused = "话费券不足";
+                else
+                {
+                    int nPropID = (int)v[3], nCount = (int)v[4];
+                    user.lVouchers -= (int)v[2];
+                    if (nPropID == (int)GlobalDef.enPropId.yu_bi) user.lGold += nCount;
+                    else if (nPropID == (int)GlobalDef.enPropId.yun_zuan) user.lDiamond += nCount;
+                    else if (nPropID > 0) { uint n; user.Props.TryGetValue((uint)nPropID, out n); user.Props[(uint)nPropID] = n + (uint)nCount; }
+                    JsonData record = new JsonData();
+                    record["gid"] = (int)v[0]; record["Name"] = (string)v[1]; record["VoucherPrice"] = (int)v[2];
+                    record["AddTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                    record["State"] = nPropID < 0 ? 3 : 1;      //phone credit: not yet sent (no phone network here)
+                    user.VoucherRecords.Insert(0, record);
+                    Log("web: user " + dwUserID + " took prize " + v[1] + " for " + v[2] + " vouchers, " + user.lVouchers + " left");
+                }
+                break;
+            }
+            case "voucherrecordlist":   //a page of the user's records, newest first
+            {
+                int nPage, nSize;
+                int.TryParse(form["pageindex"], out nPage);
+                if (!int.TryParse(form["pagesize"], out nSize) || nSize <= 0)
+                    nSize = 10;
+                JsonData data = new JsonData();
+                data.SetJsonType(JsonType.Array);
+                for (int i = nPage * nSize; i < Math.Min(user.VoucherRecords.Count, (nPage + 1) * nSize); i++)
+                    data.Add(user.VoucherRecords[i]);
+                JsonData ret = new JsonData();
+                ret["Result"] = OK; ret["Message"] = ""; ret["RecordCount"] = user.VoucherRecords.Count; ret["Data"] = data;
+                return ret.ToJson();
+            }
+        }
+        return JsonMapper.ToJson(new ItemHuaFeiLingQuResult { Result = sRefused == null ? OK : 1, Message = sRefused ?? "" });
     }
 }

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 public partial class StandInServers
 {
     const ushort SUB_GP_PHONE_LOGON_ACCOUNTS = 50;     //GameFrame.SendLogonPacket sends (1, 50)
-    const long c_lGold = 1000000;                       //gold of every user
-    const long c_lDiamond = 100;                        //diamonds of every user
+    const long c_lGold = 1000000;                       //gold of a new account
+    const long c_lDiamond = 100;                        //diamonds of a new account
 
     //the rooms of the server list (one per cannon tier of RoomSearch.EnMinPao), all on the room server
     static readonly string[] s_sRoomNames = { "新手场", "精英场", "富豪场", "土豪场" };
@@ -74,12 +74,11 @@ public partial class StandInServers
         ok.dwChannelId = req.uChannelID;
         CMD_Plaza.CMD_GP_PhoneLogonSuccessAddQianDao qd;
         CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon first = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddFirstLogon();
-        LogonState(session, req.cbLogonType == 1, ref ok, out qd, ref first);
+        LogonState(session, ref ok, out qd, ref first);
         CSendPacketHelper sender = new CSendPacketHelper(DataConvert.StructToBytes(ok), (ushort)GlobalDef.SOCKET_PACKET);
         AddTag(sender, Gbk(sAccount), (ushort)GlobalField.enTagUserData.DTP_GP_ACCOUNTS);
         AddTag(sender, Gbk(sAccount), (ushort)GlobalField.enTagUserData.DTP_GP_NICKNAME);
         AddTag(sender, DataConvert.StructToBytes(qd), (ushort)GlobalDef.enTagDesc1400.DTP_QIANDAO_1400);
-        first.nRegisterDate = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         AddTag(sender, DataConvert.StructToBytes(first), (ushort)GlobalDef.enTagDesc1400.DTP_FIRSTLOGON_1402);
         CMD_Plaza.CMD_GP_PhoneLogonSuccessAddAccountType type = new CMD_Plaza.CMD_GP_PhoneLogonSuccessAddAccountType();
         type.cbAccountType = (byte)(req.cbLogonType == 1 ? 2 : 1);     //quick logon: guest account

@@ -19,8 +19,12 @@ public partial class StandInServers
         Log("web: " + request.Method + " " + request.Url + (request.Body.Length > 0 ? " body " + request.Body : ""));
         int nQuery = request.Url.IndexOf('?');
         NameValueCollection form = HttpUtility.ParseQueryString(nQuery < 0 ? "" : request.Url.Substring(nQuery + 1));
-        if (request.Body.Contains("="))
-            form.Add(HttpUtility.ParseQueryString(request.Body));
+        //a sealed form (userid, phone, code ...) comes as the hex of the protocol's DES under the key the game seals it with
+        string sBody = request.Body.Length > 0 && !request.Body.Contains("=") ? DESHelp.Decipher(request.Body, SDKConstant.DESKEY) : request.Body;
+        if (sBody != request.Body)
+            Log("web: opened " + sBody);
+        if (sBody.Contains("="))
+            form.Add(HttpUtility.ParseQueryString(sBody));
         string sAction = form["action"] ?? "";
         switch (sAction)
         {

@@ -8,7 +8,8 @@ public class HallShopTests
 	const string Plaza = "UIPlaza/", Package = Plaza + "PanelPersonalPackage/", Friend = Plaza + "PanelFriend/", Mail = Plaza + "PanelMail/",
 		Funcs = Plaza + "PanelMain/PanelFuncBtns", Shop = Plaza + "PanelShangCheng/PanelShangCheng/PanelContent/";
 
-	// Login with an account, then into the hall (scene 3) as the game goes there.
+	// Login with an account, then into the hall (scene 3) as the game goes there; a new account takes its
+	// first-logon reward, after which the hall refreshes its gold and diamonds.
 	static void ToHall(string sAccount)
 	{
 		GameRun.Start();
@@ -16,6 +17,9 @@ public class HallShopTests
 		LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall");
 		Engine.Frames(30);
+		if (GlobalUnits.s_gUserData.nFirstLogon == 1)
+			Engine.Click(Plaza + "PanelQiHang/PanelContent/ButtonPay");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lDiamond > 0, 300), "gold and diamonds");
 	}
 
 	static void WaitProps()
@@ -85,6 +89,8 @@ public class HallShopTests
 	[Fact]
 	public void PackageSellsTheMinimumCountAndGivesByGameID()
 	{
+		ToHall("pack2");	// the receiver, known to the server
+		GameRun.Servers.SetUserVip(StandInServers.UserIDOf("pack1"), 1, 100, 0);	// giving is for VIPs: as a payment would
 		ToHall("pack1");
 		WaitProps();
 		Engine.Click(Funcs + "2/Package_4/Button");
@@ -109,32 +115,32 @@ public class HallShopTests
 		Assert.True(UIPanelPackagePropGive.instance.ShowState);
 		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");    // no id typed
 		Assert.True(SmallTipShows("请输入正确的受赠者ID号"), "请输入正确的受赠者ID号");
-		Engine.Type(Package + "PanelPropGive/PanelContent/InputFieldID", "123456");
+		uint uTo = StandInServers.GameIDOf(StandInServers.UserIDOf("pack2"));
+		Engine.Type(Package + "PanelPropGive/PanelContent/InputFieldID", (uTo == 123456 ? 123457 : 123456).ToString());
+		Engine.Frames(60);
+		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");
+		Assert.True(SmallTipShows("用户不存在"), "unknown id");
+		Engine.Type(Package + "PanelPropGive/PanelContent/InputFieldID", uTo.ToString());
 		Engine.Frames(60);
 		Engine.Click(Package + "PanelPropGive/PanelContent/ButtonGive");
 		Assert.True(GameRun.Until(() => UIPanelPackageGiveGiftSureTip.instance.ShowState, 300), "player found");
 		Engine.Click(Package + "PanelPackageSendGiftSureTip/PanelContent/ButtonSure");
 		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(11) == nHas - 1, 300), "given");
 		Assert.True(SmallTipShows("赠送成功"), "赠送成功");
+		ToHall("pack2");
+		WaitProps();
+		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(11) == 11, 300), "received");	// 10 of a new account, and the gift
 	}
 
 	[Fact]
 	public void FriendsListApplicationsAddBySearchAndFreeGold()
 	{
 		ToHall("friend1");
+		ToHall("friend2");		// applies to friend1, found by his game id
 		Engine.Click(Funcs + "2/Friend_3/Button");
 		string sList = Friend + "PanelFriend/PanelContent/PanelFriendList/";
-		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 2 && DataStorage.FriendApplyDty.Count == 1, 300), "friends and applications");
-		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/PanelSend/ButtonSend");
-		Assert.True(SmallTipShows("免费成功给好友赠送了1000鱼币"), "free gold");
-
-		Engine.Click(Friend + "PanelFriend/PanelContent/PanelBtnList/Button_1/ButtonItem");     // the applications
-		Engine.Click(Friend + "PanelFriend/PanelContent/PanelApplyList/ScrollView/Viewport/Content/Item(Clone)/ButtonAgree");
-		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 3 && DataStorage.FriendApplyDty.Count == 0, 300), "application agreed");
-		Engine.Click(Friend + "PanelFriend/PanelContent/PanelBtnList/Button_0/ButtonItem");
-
 		Engine.Click(sList + "ButtonAddFriend");
-		Engine.Type(Friend + "PanelAddFriend/PanelContent/InputFieldID", "654321");
+		Engine.Type(Friend + "PanelAddFriend/PanelContent/InputFieldID", StandInServers.GameIDOf(StandInServers.UserIDOf("friend1")).ToString());
 		Engine.Click(Friend + "PanelAddFriend/PanelContent/ButtonSearch");
 		Assert.True(GameRun.Until(() => UIPanelAddFriendConform.instance.ShowState, 300), "player found");
 		Engine.Click(Friend + "PanelAddConform/PanelContent/ButtonSure");
@@ -146,6 +152,16 @@ public class HallShopTests
 		Engine.Click(sRecommended);
 		Engine.Click(Friend + "PanelAddConform/PanelContent/ButtonSure");
 		Assert.False(goAdd.activeSelf);
+
+		ToHall("friend1");		// no friends yet, friend2's application: agreed, he is a friend
+		Engine.Click(Funcs + "2/Friend_3/Button");
+		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 0 && DataStorage.FriendApplyDty.Count == 1, 300), "friends and applications");
+		Engine.Click(Friend + "PanelFriend/PanelContent/PanelBtnList/Button_1/ButtonItem");     // the applications
+		Engine.Click(Friend + "PanelFriend/PanelContent/PanelApplyList/ScrollView/Viewport/Content/Item(Clone)/ButtonAgree");
+		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 1 && DataStorage.FriendApplyDty.Count == 0, 300), "application agreed");
+		Engine.Click(Friend + "PanelFriend/PanelContent/PanelBtnList/Button_0/ButtonItem");
+		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/PanelSend/ButtonSend");
+		Assert.True(SmallTipShows("免费成功给好友赠送了1000鱼币"), "free gold");
 	}
 
 	[Fact]
@@ -194,21 +210,28 @@ public class HallShopTests
 		Engine.Click(Sure);
 		Assert.True(GameRun.Until(() => UIPanelShouJiBangDing.instance.ShowState, 300), "phone binding first");
 
-		const string Phone = Plaza + "PanelBangDingShouJi/PanelContent/";
+		const string Phone = Plaza + "PanelBangDingShouJi/PanelContent/", Tip = "UIPublicMain/CanvasPublic/PanelTip/PanelContent/";
 		Engine.Type(Phone + "InputFieldShouJiHao", "13800138000");
 		Engine.Click(Phone + "ButtonGetYZM");
-		Engine.Type(Phone + "InputFieldYanZhengMa", "1234");
+		Assert.True(GameRun.Until(() => GameRun.Servers.PhoneCodeOf(StandInServers.UserIDOf("voucher1")) != null, 300), "code sent");
+		string sCode = GameRun.Servers.PhoneCodeOf(StandInServers.UserIDOf("voucher1"));	// as the phone shows it
+		Engine.Type(Phone + "InputFieldYanZhengMa", sCode == "123456" ? "654321" : "123456");
+		Engine.Click(Phone + "ButtonSure");
+		Assert.True(Shows(Tip + "Text", "验证码错误"), "wrong code refused");
+		Engine.Click(Tip + "PanelBtns/ButtonSure");
+		Engine.Type(Phone + "InputFieldYanZhengMa", sCode);
 		Engine.Click(Phone + "ButtonSure");
 		Assert.True(GameRun.Until(() => DataStorage.AlreadyBangDingShouJi, 300), "phone bound");
 
 		Engine.Frames(40);
-		Engine.Click(sRow);
+		long lGold = GlobalUnits.s_gUserData.lGameGold;
+		Engine.Click(sRow);		// the first prize: 50000 gold for 5 vouchers
 		Engine.Click(Sure);
 		Assert.True(SmallTipShows("领奖成功"), "prize");
-		Assert.True(GlobalUnits.s_gUserData.lRedPackage < lVouchers);
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == lGold + 50000 && GlobalUnits.s_gUserData.lRedPackage == lVouchers - 5, 300), "vouchers taken, prize granted");
 
 		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonDuiHuanJiLu");
-		Assert.True(Shows(Ex + "PanelLingJiangJiLu/PanelContent/PanelNoJiLu"), "no records");
+		Assert.True(Shows(Ex + "PanelLingJiangJiLu/PanelContent", "5万鱼币"), "its record");
 		Engine.Click(Ex + "PanelLingJiangJiLu/PanelContent/ButtonExit");
 		Engine.Click(Ex + "PanelHuaFeiDuiHuan/PanelContent/ButtonXiangQing");
 		Assert.True(UIPanelDuiHuanDescribe.instance.ShowState);
@@ -224,6 +247,11 @@ public class HallShopTests
 		Engine.Click(Form + "ButtonSure");
 		Assert.True(SmallTipShows("请输入真实姓名以及身份证号码"), "empty refused");
 		Engine.Type(Form + "InputFieldName", "张三");
+		Engine.Type(Form + "InputFieldIDCard", "11010119900101");
+		Engine.Click(Form + "ButtonSure");
+		Assert.True(Shows("UIPublicMain/CanvasPublic/PanelTip/PanelContent/Text", "身份证"), "malformed ID card refused");
+		Assert.False(DataStorage.AlreadyShiMingRenZheng);
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTip/PanelContent/PanelBtns/ButtonSure");
 		Engine.Type(Form + "InputFieldIDCard", "110101199001011234");
 		Engine.Click(Form + "ButtonSure");
 		Assert.True(GameRun.Until(() => DataStorage.AlreadyShiMingRenZheng, 300), "verified");

@@ -15,7 +15,7 @@ public class HallTests
 			LoginConnectCtr.instance.UserLogin(DataStorage.EmLogonType.Y91, sAccount, "pwd");
 		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 1500), "hall scene");
 		// shown by UIPanelPersonInfo.Start, then (a returning player) by the hall's gold and diamond reply
-		Assert.True(GameRun.Until(() => !string.IsNullOrEmpty(Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum")) && (bGuest || Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum") != "0"), 300), "diamonds");
+		Assert.True(GameRun.Until(() => !string.IsNullOrEmpty(Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum")) && (GlobalUnits.s_gUserData.nFirstLogon == 1 || Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum") != "0"), 300), "diamonds");
 		Engine.Frames(30);
 	}
 
@@ -49,27 +49,27 @@ public class HallTests
 		ToHall("hall1");
 		Assert.Equal("hall1", Text("UIPlaza/PanelMain/PanelPersonInfo/PanelInfo/TextName"));
 		Assert.Equal("1000000", Text("UIPlaza/PanelMain/PanelPersonInfo/PanelGold/TextNum"));
-		Assert.Equal("100", Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum"));
-		// the pop-ups of a returning player, each after the last is closed: sign-in, month-card reward, seven-day gift
-		foreach (string sPanel in new[] { "UIPlaza/PaneAllQianDaoReward", "UIPlaza/PanelYueKaLogonReward", "UIPlaza/PanelQiRiLiBao2" })
-		{
-			Assert.True(GameRun.Until(() => Shown(sPanel), 200), sPanel);
-			Engine.Click(sPanel + "/PanelContent/ButtonExit");
-		}
+		// a new account's first logon (an account logon, as a guest's): the new-player reward, not the sign-in
+		Assert.True(GameRun.Until(() => Shown("UIPlaza/PanelQiHang"), 200), "first-logon reward");
+		Assert.False(Shown("UIPlaza/PaneAllQianDaoReward"));
 	}
 
 	[Fact]
 	public void IslandsShowRequirementsUnlockAndEnterARoom()
 	{
 		ToHall("hall2");
+		Engine.Click("UIPlaza/PanelQiHang/PanelContent/ButtonPay");	// the new player takes the first-logon reward: the hall's gold and diamonds follow
+		Assert.True(GameRun.Until(() => Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum") == "100", 200), "diamonds");
 		TapIsland(2);   // needs a 30 cannon: its requirements
 		Assert.Equal("30倍炮以上", Text("UIPlaza/PanelRoomMsg/PanelItem/TextPao"));
 		Assert.Equal("1万鱼币以上", Text("UIPlaza/PanelRoomMsg/PanelItem/TextGold"));
 		TapIsland(2);   // the cannon is too low: the quick unlock is offered
 		Assert.True(Engine.Find("UIPlaza/PanelQuickUnlock").activeInHierarchy);
+		string sCost = Text("UIPlaza/PanelQuickUnlock/PanelContent/TextDiamond");	// what the panel asks: the lock table's costs of the levels passed
 		Engine.Click("UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
 		Assert.True(GameRun.Until(() => DataStorage.FishParamResult.nBulletValue == 30, 200), "unlocked");
-		Assert.Equal("80", Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum"));
+		Assert.Equal("x10", sCost);
+		Assert.Equal("90", Text("UIPlaza/PanelMain/PanelPersonInfo/PanelDiamond/TextNum"));
 		Engine.Frames(30);
 		TapIsland(1);
 		Assert.Equal("1倍炮以上", Text("UIPlaza/PanelRoomMsg/PanelItem/TextPao"));
@@ -82,8 +82,14 @@ public class HallTests
 	{
 		ToHall("hall3");
 		Engine.Click("UIPlaza/m_btnQuickStart");
-		Assert.True(GameRun.Until(() => Application.loadedLevel == 2 || Application.loadedLevel == 4, 600), "room entered");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 4 && GameLogic.instance != null, 900), "room entered");
 		Assert.Equal(1, DataStorage.RoomInIslandID);
+		// room 1's exit prompt: the vouchers still wanted for the cheapest phone credit, and a way out
+		Engine.Key("Escape");
+		Assert.True(GameRun.Until(() => Shown("UIPublicMain/CanvasPublic/PanelTipExit/PanelContent/ButtonLiKai"), 100), "exit prompt");
+		Assert.Equal("您只差10话费券，即可领取1元话费，不再玩会吗？", Text("UIPublicMain/CanvasPublic/PanelTipExit/PanelContent/Text"));
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTipExit/PanelContent/ButtonLiKai");
+		Assert.True(GameRun.Until(() => Application.loadedLevel == 3 && UIPlaza.instance != null, 600), "back in the hall");
 	}
 
 	static void Gold(string sGold, string sWhat)
@@ -95,21 +101,19 @@ public class HallTests
 	public void SignInAndLoginRewards()
 	{
 		ToHall("hall4");
+		ToHall("hall4");	// the second logon: the pop-ups of a returning player, each after the last is closed
 		const string sQianDao = "UIPlaza/PaneAllQianDaoReward/PanelContent/";
 		Assert.True(GameRun.Until(() => Shown(sQianDao + "ButtonGet"), 200), "sign-in");
-		Engine.Click(sQianDao + "ButtonGet");   // day 3 of the consecutive sign-in, the 3rd day in all
-		Gold("1003000", "day 3 reward");
+		Engine.Click(sQianDao + "ButtonGet");   // day 1 of the consecutive sign-in, the 1st day in all
+		Gold("1001000", "day 1 reward");
 		Assert.True(Shown("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/PanelRewardList/Item(Clone)"), "reward shown");
 		Assert.True(Shown(sQianDao + "ImageGot"));
-		Engine.Click(sQianDao + "PanelLeiJiRewardList/Item(Clone)/ButtonBaoXiang");  // the 3-day chest is now open
-		Gold("1006000", "3-day chest");
 		Engine.Click(sQianDao + "ButtonExit");
-		Assert.True(GameRun.Until(() => Shown("UIPlaza/PanelYueKaLogonReward"), 200), "month card");
-		Engine.Click("UIPlaza/PanelYueKaLogonReward/PanelContent/ButtonGet");
-		Gold("1011000", "month-card reward");
+		// no month card (unpaid): its reward is not offered, the seven-day gift comes next
 		Assert.True(GameRun.Until(() => Shown("UIPlaza/PanelQiRiLiBao2"), 200), "seven-day gift");
+		Assert.False(Shown("UIPlaza/PanelYueKaLogonReward"));
 		Engine.Click("UIPlaza/PanelQiRiLiBao2/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonGet");   // day 1
-		Gold("1013000", "seven-day gift of day 1");
+		Gold("1003000", "seven-day gift of day 1");
 		Assert.False(Shown("UIPlaza/PanelQiRiLiBao2/PanelContent/ScrollView/Viewport/Content/Item(Clone)/ButtonGet"));
 	}
 
@@ -122,9 +126,8 @@ public class HallTests
 		const string sGuide = "UIPublicMain/CanvasPublic/PanelXSYD/";
 		Assert.Equal(1, DataStorage.FresherGuideResult.nFishGuideNew & (int)UIPublicPanelXSYD.EnGuideType1.QiHang);   // the guide's first step
 		Engine.Click(sGuide + "PanelXSYDItemModel1(Clone)/ButtonClick");   // the guide's tap takes the reward
-		Gold("1008888", "first-logon reward");
-		Transform rows = Engine.Find("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/PanelRewardList").transform;
-		Assert.True(GameRun.Until(() => string.Join(",", System.Array.ConvertAll(rows.GetComponentsInChildren<ChildList>(), c => c.GetComponentsInChildren<Image>().Length)) == "4,1", 300), "got: 8888 gold, 8 diamonds");
+		Assert.True(GameRun.Until(() => Engine.Find("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/PanelRewardList").transform.GetComponentsInChildren<UIPublicItemGetItem>().Length == 2, 300), "got: two torpedoes");
+		Assert.Equal(11, DataStorage.GetUserPropCount(12));	// with the 10 of a new account
 		Engine.Click("UIPublicMain/CanvasPublic/PanelGetItem/PanelContent/ButtonBlack");
 		Assert.True(GameRun.Until(() => Shown(sGuide + "PanelXSYDItemModel2(Clone)/ButtonClick"), 200), "island guide");
 		Engine.Click(sGuide + "PanelXSYDItemModel2(Clone)/ButtonClick");   // island 1 chosen
@@ -138,10 +141,15 @@ public class HallTests
 	public void VipRewardAndRankings()
 	{
 		ToHall("hall6");
-		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/Vip_0/Button");
 		const string sVip = "UIPlaza/PanelVip2/PanelContent/";
-		Assert.Equal("VIP 2", Text(sVip + "TextVIP"));      // the player's level, 250 of the 400 to the next
-		Assert.Equal("250/400", Text(sVip + "PanelVipPay/TextProgress"));
+		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/Vip_0/Button");
+		Assert.Equal("0/100", Text(sVip + "PanelVipPay/TextProgress"));	// unpaid: VIP 0, VIP 1's gift out of reach
+		Assert.False(Shown(sVip + "ButtonLingQu"));
+		GameRun.Servers.SetUserVip(StandInServers.UserIDOf("hall6"), 2, 500, 0);	// as a payment would
+		ToHall("hall6");
+		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/Vip_0/Button");
+		Assert.Equal("VIP 2", Text(sVip + "TextVIP"));      // the player's level, 500 of the 900 to the next
+		Assert.Equal("500/900", Text(sVip + "PanelVipPay/TextProgress"));
 		Engine.Click(sVip + "ButtonLingQu");                // VIP 2's one-time gift
 		Gold("1020000", "VIP 2 gift");
 		Assert.False(Shown(sVip + "ButtonLingQu"));
@@ -165,8 +173,8 @@ public class HallTests
 		const string sInfo = "UIPlaza/PanelPersonalInfo/PanelPersonalInfo/PanelContent/";
 		Assert.Equal("hall7", Text(sInfo + "PanelPerson/TextNickName"));
 		Assert.Equal("1000000", Text(sInfo + "PanelGold/TextGoldCount"));
-		Assert.True(GameRun.Until(() => Text(sInfo + "PanelYueKaGuiZu/PanelHaveYueKa/TextLeftDayNum") == "29", 30), "month card's days left");
-		Assert.True(Shown(sInfo + "PanelVIP/PanelHaveVIP"));
+		Assert.True(GameRun.Until(() => Shown(sInfo + "PanelYueKaGuiZu/PanelNoYueKa"), 30), "no month card");
+		Assert.True(Shown(sInfo + "PanelVIP/PanelNoVIP"));
 		Engine.Click(sInfo + "ButtonExit");
 		Engine.Click("UIPlaza/m_goBtnNotice");
 		Assert.True(Shown("UIPlaza/PanelNotice/PanelContent"));
