@@ -25,6 +25,7 @@ public static class Program
 	{
 		Constant.s_enAppVersionType = Constant.EnAppVersionType.LocalTest;
 		Constant.s_nQudaoVersion = 0;	// no channel SDK on this machine: the 91Y and WeChat logins show
+		Time.fixedDeltaTime = 0.065f;	// the project's fixed step: one fish path point, as FishMove and the room server count it
 		Engine.Start(Scenes.Build, Scenes.Prefab);
 	}
 }

@@ -183,21 +183,45 @@ public static class Scenes
 		view.AddComponent<UnityEngine.UI.ScrollRect>();
 		GamePath(view, "Viewport/Content/Item");
 		BuildGamePlay(ui);	// the list panels' template rows of the bet, skin, unlock and raffle jobs; the test builds' auto-play panel
+		BuildHallShop(ui);	// the in-game shop: the same panel as the hall's, with its tabs' row templates
+		// the fish catalogue (UIGamePanelYuZhong): its list's two row templates, a heading and a fish
+		GamePath(ui, "PanelYuZhong/PanelContent/ScrollView/Viewport/Content/ItemTitle");
+		GamePath(ui, "PanelYuZhong/PanelContent/ScrollView/Viewport/Content/Item");
+		ui.AddComponent<UIGamePanelMissionComplete>();
 		ui.AddComponent<UICtr>();
 		GameObject logic = new GameObject("GameLogic");
 		GameObject players = GameNode(logic, "players");
 		for (int i = 0; i < 4; i++)
-			GameNode(players, "Player" + i).AddComponent<PlayerCtr>().ChairId = (KEYS.ChairID)i;
+		{
+			// at the table's cannon point (server pixels 1280×738, y down: chair 0 at (960, 58), the others around the
+			// table, a mirrored pair across it), its chat anchors toward the table's middle
+			GameObject seat = GameNode(players, "Player" + i);
+			float fIn = i < 2 ? -12f : 12f;
+			GamePath(seat, "PanelHasPlayer/PosChatEmoticon").transform.localPosition = new Vector3(-8f, fIn, 0f);
+			GamePath(seat, "PanelHasPlayer/PosChatPhrase").transform.localPosition = new Vector3(8f, fIn, 0f);
+			seat.transform.position = s_v3CannonPoints[i];	// children made first keep their place on it
+			seat.AddComponent<PlayerCtr>().ChairId = (KEYS.ChairID)i;
+		}
 		logic.AddComponent<ViewPointCtr>();
 		logic.AddComponent<GameLogic>();
 	}
 
+	// The seats' cannon points in world units (x/10, (738 - y)/10 of the server's pixels), chairs 0..3.
+	static readonly Vector3[] s_v3CannonPoints = { new Vector3(96f, 68f, 0f), new Vector3(32f, 68f, 0f), new Vector3(32f, 5.8f, 0f), new Vector3(96f, 5.8f, 0f) };
+
 	// The prefabs the game scene loads by name: what their users take from them; blank otherwise.
 	static GameObject PrefabGame(string path)
 	{
-		if (path != "Prefab/Game/Fishs" && path != "Prefab/Game/CoinModels" && path != "PrefabUI/Game/BulletModel" && path != "PrefabUI/Game/NetModel" && !path.StartsWith("PrefabUI/Game/UIWepon"))
+		if (path != "Prefab/Game/Fishs" && path != "Prefab/Game/CoinModels" && path != "PrefabUI/Game/BulletModel" && path != "PrefabUI/Game/NetModel" && !path.StartsWith("PrefabUI/Game/UIWepon") && !path.StartsWith("Prefab/Game/MoraFish"))
 			return null;
 		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		if (path.StartsWith("Prefab/Game/MoraFish"))
+		{
+			// the mora fish (1..5): its body plays the "Mora" punch, to which MoraOneFish adds the event that shows the inning's result
+			AnimationClip mora = new AnimationClip { name = "Mora" };
+			GameNode(go, "FishBody").AddComponent<Animation>().clip = mora;
+			return go;
+		}
 		switch (path)
 		{
 			case "Prefab/Game/Fishs":
@@ -222,7 +246,10 @@ public static class Scenes
 					if (path.EndsWith("BulletModel"))
 						child.AddComponent<UIBullet>().SetNetID(id);
 					else
+					{
+						child.AddComponent<CapsuleCollider>();	// the net's hit area, on for its first 0.3 s
 						child.AddComponent<BulletNetCtr>().m_nNetID = (KEYS.BulletAndNetID)id;
+					}
 				}
 				return go;
 		}
@@ -267,6 +294,7 @@ public static class Scenes
 		{
 			case "SpritePrefab/SpritesGame": sprites = new[] { AssetsLoadCtr.c_sSPSmallGameIcon + CMD_GameScene.SMALL_GAME_TYPE_MORA, AssetsLoadCtr.c_sSPFishType + 1 }; break;
 			case "SpritePrefab/SpritesGameChat": sprites = new[] { AssetsLoadCtr.c_sSPChatEmoticon + 1 }; break;
+			case "SpritePrefab/SpritesGameYuZhong": sprites = new[] { AssetsLoadCtr.c_sSPYuZhongPageIcon + 1, AssetsLoadCtr.c_sSPYuZhongPageIcon + 2, AssetsLoadCtr.c_sSPYuZhongPageIcon + 3, AssetsLoadCtr.c_sSPYuZhongPageIcon + 4 }; break;	// the catalogue's fish icons (key the fish type)
 			default: return null;
 		}
 		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));

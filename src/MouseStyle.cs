@@ -16,6 +16,7 @@ public class MouseStyle : MonoBehaviour
         Transform mouse = transform.FindChild("Mouse");
         rectMouse = mouse.GetComponent<RectTransform>();
         animator = mouse.GetComponent<Animator>();
+        rectCent = mouse.FindChild("Cent").GetComponent<RectTransform>();
         // The system cursor is only kept in the Windows editor; in every other build the custom
         // crosshair replaces it.
         if (Application.platform == RuntimePlatform.WindowsEditor)
@@ -30,7 +31,6 @@ public class MouseStyle : MonoBehaviour
     void Start()
     {
         rectMouse.transform.DOLocalRotate(new Vector3(0, 0, 130), 2.2f, RotateMode.Fast).SetEase(Ease.InOutBack).SetLoops(-1, LoopType.Yoyo);
-        // rectCent is never assigned in the shown Awake.
         rectCent.DOLocalRotate(new Vector3(0, 0, -90), 1.1f, RotateMode.Fast).SetEase(Ease.InOutBack).SetLoops(-1, LoopType.Yoyo);
     }
 

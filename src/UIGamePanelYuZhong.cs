@@ -28,6 +28,37 @@ public class UIGamePanelYuZhong : UIPanelBase
         m_btnExit.onClick.AddListener(OnClickClose);
         m_btnBlack.onClick.AddListener(OnClickClose);
         base.Hide(false);
+        CreateRows(trContent.FindChild("ScrollView/Viewport/Content"));
+    }
+
+    // The catalogue's rows from YuZhongConfig, one a line: a heading, or a fish "icon,rate,name,special" (the icon keyed
+    // by the fish type, special 1 marks it new). The list's rows ItemTitle and Item are the templates.
+    private void CreateRows(Transform trList)
+    {
+        GameObject goTitleModel = trList.FindChild("ItemTitle").gameObject;
+        GameObject goItemModel = trList.FindChild("Item").gameObject;
+        goTitleModel.SetActive(false);
+        goItemModel.SetActive(false);
+        foreach (string sLine in AssetsLoadCtr.s_sYuZhongConfigText.Split('\n'))
+        {
+            string[] sParts = sLine.Trim().Split(',');
+            if (sParts[0].Length == 0)
+            {
+                continue;
+            }
+            GameObject goRow = Instantiate(sParts.Length < 4 ? goTitleModel : goItemModel);
+            goRow.transform.SetParent(trList);
+            goRow.transform.localScale = Vector3.one;
+            goRow.SetActive(true);
+            if (sParts.Length < 4)
+            {
+                Util.AddAnyComponent<UIGameItemYuZhongTitle>(goRow).Set(sParts[0]);
+            }
+            else
+            {
+                Util.AddAnyComponent<UIGameItemYuZhongItem>(goRow).Set(sParts[0], sParts[1], sParts[2], int.Parse(sParts[3]));
+            }
+        }
     }
 
     public override void Show()

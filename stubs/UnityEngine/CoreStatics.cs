@@ -1,4 +1,4 @@
-// Stand-in for Unity's static services: Time (a fixed 1/30 s frame step, FixedUpdate every 0.02 s), Debug (standard output), Application (a Linux
+// Stand-in for Unity's static services: Time (a fixed 1/30 s frame step, FixedUpdate every fixedDeltaTime), Debug (standard output), Application (a Linux
 // player), Input (keys and mouse set by the engine driver), Resources (data files under Resources/, prefabs of the
 // start's table, else blank placeholders) and TextAsset.
 using System;
@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static void Reset() { s_Frame = 0; s_Time = s_Fixed = 0; s_InFixed = false; }
 
 		public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : Step; } }
-		public static float fixedDeltaTime { get { return 0.02f; } }
+		public static float fixedDeltaTime { get; set; } = 0.02f;	// the project's fixed step (the start sets the game's)
 		public static float time { get { return (float)(s_InFixed ? s_Fixed : s_Time); } }
 		// Game time too, so runs are repeatable: frames are not paced to the clock.
 		public static float realtimeSinceStartup { get { return (float)s_Time; } }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's sound and animation components (AudioClip, AudioSource, legacy Animation, Animator): they keep
-// what was asked (clip, mute, the state playing, parameters) and make no sound or motion.
+// what was asked (clip, mute, the state playing, parameters) and make no sound or motion; a played clip's events fire.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -71,8 +71,10 @@ namespace UnityEngine
 		{
 			AnimationState s = this[animation];
 			if (s == null) return false;
+			Stop();
 			s.time = 0f;
 			m_Playing = animation;
+			Events(s.clip, true);
 			return true;
 		}
 
@@ -89,7 +91,29 @@ namespace UnityEngine
 			return PlayQueued(animation, queue, mode);
 		}
 
-		public void Stop() { m_Playing = null; }
+		public void Stop() { if (m_Playing != null) Events(this[m_Playing].clip, false); m_Playing = null; }
+
+		// The default clip (set in the inspector; here by the scene table): a state under the clip's name.
+		public AnimationClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; if (value != null) m_States[value.name] = new AnimationState { clip = value }; }
+		}
+		AnimationClip m_Clip;
+
+		// A playing clip's events call their function on the object's scripts at the event's time (played from the
+		// start, at speed 1); a clip stopped or replaced drops those still due.
+		void Events(AnimationClip played, bool bDue)
+		{
+			foreach (AnimationEvent e in played.events)
+				foreach (Component c in gameObject.m_Components.ToArray())
+				{
+					MonoBehaviour b = c as MonoBehaviour;
+					if (b == null || b.m_Destroyed || Core.FindMethod(b.GetType(), e.functionName, 0) == null) continue;
+					if (bDue) Core.AddInvoke(b, e.functionName, e.time, -1f);
+					else Core.CancelInvoke(b, e.functionName);
+				}
+		}
 	}
 
 	public class Animator : Behaviour

@@ -163,8 +163,6 @@ public class GamePlayTests
 	public void ChatEmoticonAndPhrase()
 	{
 		ToRoom("play6");
-		Engine.Find(Seat + "PosChatEmoticon").transform.position = new Vector3(10f, 20f, 0f);
-		Engine.Find(Seat + "PosChatPhrase").transform.position = new Vector3(10f, 20f, 0f);
 		const string sChat = "UICtr/PanelChat/PanelContent/PanelChatContent/", sShow = "UICtr/PanelChatShow/";
 		Engine.Click(Seat + "PanelPlayerInfoSelf/ButtonChat");
 		Assert.True(UIGamePanelChat.instance.ShowState, "chat");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -116,19 +117,72 @@ public class GameTests
 		Assert.True(bullets.childCount <= nBullets, "no bullet without gold");
 	}
 
+	// A click at a screen point (world units × 10, as the crosshair reads it): one shot fired there
+	static void Shoot(Vector3 v3World)
+	{
+		Vector3 v3Screen = new Vector3(v3World.x * 10f / (Constant.Exe_Width_RealRate * Constant.Exe_Width_RealRate), v3World.y * 10f / (Constant.Exe_Height_RealRate * Constant.Exe_Height_RealRate), 0f);
+		Engine.Mouse(v3Screen, true);
+		Engine.Frame();
+		Engine.Mouse(v3Screen, false);
+		Engine.Frame();
+	}
+
 	[Fact]
-	public void ABulletThatCatchesAFishIsPaidAndTheSeatsGoldFollowsTheServer()
+	public void ABulletAtAFishOnScreenCatchesThatFishAndIsPaidAndTheSeatsGoldFollowsTheServer()
 	{
 		EnterRoom("g10catch");
 		PlayerCtr seat = Seat();
-		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0, 300));
+		// the cannon at chair 0's cannon point (the server's (960, 58), mirrored to the bottom in the reversed view)
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0 && Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0") != null, 300));
+		Assert.Equal(new Vector3(32f, 5.8f, 0f), Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0").transform.position);
+		// a shot where no fish swims (to the right along the bottom, below the fish's path) costs the shot, catches nothing
 		long lLast = seat.goldTotal;
-		Engine.Mouse(new Vector3(640, 378, 0), true);	// aimed at the middle of the screen, where the fish pass
-		bool bPaid = GameRun.Until(() => { bool bUp = seat.goldTotal > lLast; lLast = seat.goldTotal; return bUp; }, 3000);
-		Engine.Mouse(new Vector3(640, 378, 0), false);
-		Assert.True(bPaid);
+		Shoot(new Vector3(120f, 8f, 0f));
+		Assert.True(GameRun.Until(() => seat.goldTotal == lLast - 5, 100), "a miss costs the shot");
+		Engine.Frames(30);
+		Assert.Equal(lLast - 5, seat.goldTotal);
+		// a shot at a fish as it comes on screen: that fish is caught and paid
+		int nSeen = 0, nFish = 0;
+		foreach (int id in GameLogic.s_dtyFishClones.Keys) nSeen = System.Math.Max(nSeen, id);
+		Assert.True(GameRun.Until(() => { foreach (KeyValuePair<int, GameObject> p in GameLogic.s_dtyFishClones) if (p.Key > nSeen && Util.IsInScene(p.Value.transform.position)) nFish = p.Key; return nFish > 0; }, 300), "a new fish");
+		lLast = seat.goldTotal;
+		Shoot(GameLogic.s_dtyFishClones[nFish].transform.position);
+		Assert.True(GameRun.Until(() => seat.goldTotal > lLast, 100), "paid");
+		Assert.False(GameLogic.s_dtyFishClones.ContainsKey(nFish), "that fish caught");
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == seat.goldTotal, 300));
 		Assert.Equal(seat.goldTotal.ToString(), Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+	}
+
+	// The room's own panels, entered without an exception logged: the shop from the get-gold button (its tab's rows), the
+	// menu's fish catalogue (YuZhongConfig's headings and a row per fish kind), a completed mission's reward pop-up
+	[Fact]
+	public void TheShopTheFishCatalogueAndAMissionRewardShowInTheRoom()
+	{
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try { EnterRoom("g10panels"); Seat(); Engine.Frames(30); }
+		finally { System.Console.SetOut(console); }
+		Assert.DoesNotContain("Exception", log.ToString());
+
+		const string sShop = "UICtr/PanelShangCheng/PanelShangCheng/PanelContent/PanelScrollViewList/ScrollView_1/Viewport/Content/";
+		Engine.Click("UICtr/PanelBtns/PanelGetGold/ButtonGetGold");
+		Assert.True(GameRun.Until(() => Engine.Find(sShop + "Item(Clone)") != null, 300), "shop rows");
+		Assert.Equal("6万", Text(sShop + "Item(Clone)/TextName"));
+		Engine.Click("UICtr/PanelShangCheng/PanelShangCheng/PanelContent/ButtonExit");
+
+		const string sList = "UICtr/PanelYuZhong/PanelContent/ScrollView/Viewport/Content/";
+		Engine.Click("UICtr/PanelMenu/ButtonShow");
+		Engine.Click("UICtr/PanelMenu/ImageButtom/PanelList/ButtonFishs");
+		Assert.True(UIGamePanelYuZhong.instance.ShowState);
+		Assert.Equal("普通鱼", Text(sList + "ItemTitle(Clone)/Text"));
+		Assert.Equal("小黄鱼", Text(sList + "Item(Clone)/TextName"));
+		Assert.Equal(8, Engine.Find(sList).transform.childCount);	// the two templates, two headings, fish kinds 1-4
+
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_MISSION, DataConvert.StructToBytes(new CMD_GameScene.CMD_S_Send_Mission { mission_bird_type_ = 1, mission_bird_count_ = 3, mission_time_ = 60, mission_reward_ = 500 }));
+		Engine.Frames(10);
+		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_COMPULETE_MISSION, DataConvert.StructToBytes(new CMD_GameScene.CMD_S_Compulete_Mission { mission_reward_ = 500 }));
+		Assert.True(GameRun.Until(() => UIGamePanelMissionComplete.instance.ShowState, 100), "mission reward shown");
 	}
 
 	[Fact]
