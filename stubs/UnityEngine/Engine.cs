@@ -120,7 +120,13 @@ namespace UnityEngine
 						int n;
 						if (!int.TryParse(rest, out n) || n < 0) return "error: usage: frames N";
 						// Typed frames pass in real time (a frame's time step), so network replies arrive between them.
-						for (int i = 0; i < n && !Core.QuitRequested; i++) { Frame(); System.Threading.Thread.Sleep((int)(Time.Step * 1000)); }
+						System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+						for (int i = 0; i < n && !Core.QuitRequested; i++)
+						{
+							Frame();
+							int wait = (int)((i + 1) * Time.Step * 1000) - (int)clock.ElapsedMilliseconds;
+							if (wait > 0) System.Threading.Thread.Sleep(wait);
+						}
 						return "";
 					case "click": Click(Token(ref rest)); return "";
 					case "type": string path = Token(ref rest); Type(path, rest); return "";

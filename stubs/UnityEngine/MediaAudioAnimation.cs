@@ -47,8 +47,8 @@ namespace UnityEngine
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 
-	// No scene file holds clips, so no state exists: the indexer gives null for any name, as Unity does for a missing
-	// one. Nothing advances in time: the last state asked for is the one playing.
+	// A state exists for each clip given (clip = ...; the scene table gives them); the indexer gives null for any other
+	// name, as Unity does for a missing one. A played clip's events fire at their times; the last state asked for plays.
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
