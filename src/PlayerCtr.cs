@@ -1340,13 +1340,14 @@ public class PlayerCtr : MonoBehaviour
             // SetCannonModel sets the model level first, so the later UpdateCannonLevel with the
             // same level returns early and only plays its sound.
             SetCannonModel(roleInfo.cannon_level_);
-            UpdatePlayerGold(roleInfo.catch_gold_, true);
+            UpdatePlayerGold(roleInfo.catch_gold_, false);
             UpdateCannonTypeUI(roleInfo.cannon_type_);
             UpdateEnergyCannon(roleInfo.energy_connon_);
             ResetFireInterval();
             UpdateVipPlus((ushort)roleInfo.vip_plus_);
             UpdateCannonLevel(roleInfo.cannon_level_);
-            UpdatePlayerDiamond((int)roleInfo.diamond_, true);
+            // Role diamonds are added to the current total, not set.
+            UpdatePlayerDiamond((int)roleInfo.diamond_, false);
             OpenPowerbullet(roleInfo.energy_elapse_);
         }
         else

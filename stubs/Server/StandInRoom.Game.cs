@@ -20,14 +20,19 @@ public partial class StandInServers
         public DateTime Start;
     }
 
-    //what the server keeps of a seated user: the table's fish and the fish timer
+    //what the server keeps of a seated user: the table's fish and the fish timer, the mission, the catches, the lucky period
     public class GameTable
     {
         public ushort CannonType;   //index into the lock levels, as the cannon +/- sends it
         public uint VipPlus = 1;
         internal readonly List<SwimFish> Fish = new List<SwimFish>();
-        internal Timer FishTimer;
+        internal Timer FishTimer, LuckyTimer;
         internal uint NextFishID, NextBulletID;
+        internal ushort MissionLeft, MissionsDone;
+        internal long MissionReward, LuckyGold;
+        internal DateTime MissionEnd;
+        internal int Catches;
+        internal bool Lucky, ReliefOffered;
     }
     readonly Dictionary<StandInSession, GameTable> m_Tables = new Dictionary<StandInSession, GameTable>();
 
@@ -59,7 +64,19 @@ public partial class StandInServers
         switch (Command.wSubCmdID)
         {
             case CMD_GameScene.SUB_C_SIT_DOWN:
-                return true;    //the seat came with the user status of the logon
+                Sit(session);   //the seat itself came with the user status of the logon
+                return true;
+            case CMD_GameScene.SUB_C_TIME_CHECK:
+                {
+                    CMD_GameScene.CMD_S_TimeCheck check = new CMD_GameScene.CMD_S_TimeCheck();
+                    check.client_time_ = (uint)ReadStruct<CMD_GameScene.CMD_C_TimeCheck>(pData).time_;
+                    check.server_time_ = (uint)Environment.TickCount;
+                    SendGame(session, CMD_GameScene.SUB_S_TIME_CHECK, check);
+                    return true;
+                }
+            case CMD_GameScene.SUB_C_USER_INFO:
+            case (ushort)GameLogic.ClientMsgID.CMSG_GET_RELIEFGOLD_CONDITION:
+                return true;    //the player's picture and the relief condition: the game reads no reply
             case CMD_GameScene.SUB_C_FIRE:
                 Fire(session, ReadStruct<CMD_GameScene.CMD_C_Fire>(pData));
                 return true;
@@ -67,11 +84,10 @@ public partial class StandInServers
         return false;
     }
 
-    //the game status, then the scene: the room's cannon range, the lock levels and the seat with the user's gold
+    //the game status, then the scene: the room's cannon range, the lock levels and the seat, then the others' seats
     void SendGameScene(StandInSession session)
     {
         GameTable table = TableOf(session);
-        ShopUser user = ShopUserOf(session.UserID);
         GlobalFrame.CMD_GF_Option option = new GlobalFrame.CMD_GF_Option();
         option.bGameStatus = CMD_GameScene.GS_FREE;
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_GAME_STATUS, option);
@@ -83,8 +99,8 @@ public partial class StandInServers
         for (int i = 0; i < 4; i++)
             free.role_objects[i].chair_id_ = 0xFFFF;
         free.role_objects[0].chair_id_ = 0;    //the logon seats the user at chair 0
-        free.role_objects[0].catch_gold_ = (uint)user.lGold;
-        free.role_objects[0].diamond_ = (uint)user.lDiamond;
+        //catch_gold_ and diamond_: the game adds them to the seat, which its sit (221, just before) set to the user's
+        //totals: the session's figures since, none
         free.role_objects[0].cannon_type_ = table.CannonType;
         free.role_objects[0].unlock_cannon_type_ = (ushort)HallUserOf(session).nLockLevel;    //the user's lock level, as the hall keeps it
         free.role_objects[0].vip_plus_ = table.VipPlus;
@@ -104,6 +120,8 @@ public partial class StandInServers
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_SCENE, free);
         SendRaffleConfig(session);
         session.Send(MDM_GF_GAME, CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT);    //which small games the client plays (223 back)
+        foreach (uint dwOther in OtherUsers())
+            SendOtherSitDown(session, dwOther);
 
         //fish now and then while the link lasts
         lock (table)
@@ -152,7 +170,11 @@ public partial class StandInServers
         bird.type_ = fish.Type;
         bird.time_ = (uint)Environment.TickCount;
         bird.bird_price_ = (uint)BirdPrice(fish.Type);
-        try { session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_PATH_BIRD, bird); }
+        try
+        {
+            session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_PATH_BIRD, bird);
+            OfferRelief(session, table);    //the user's gold looked at now and then, as the fish come
+        }
         catch (Exception) { }
     }
 
@@ -165,36 +187,29 @@ public partial class StandInServers
             user.lGold = lGold;
     }
 
-    //another user of the room sits down at chair 1 of every table the room keeps (user come, its status, 156), or leaves it (free, then gone)
+    //another user of the room sits down at chair 1 of every table the room keeps (user come, its status, 156), or leaves it
+    //(free, then gone); a user who logs on later (or again) finds it there
     public void SeatOtherUser(uint dwUserID, bool bSit)
     {
         const ushort MDM_GR_USER = (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER;
         const ushort SUB_GR_USER_STATUS = (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS;
+        lock (m_OtherUsers)
+            if (bSit) m_OtherUsers.Add(dwUserID); else m_OtherUsers.Remove(dwUserID);
         List<StandInSession> sessions;
         lock (m_Tables)
             sessions = new List<StandInSession>(m_Tables.Keys);
-        ShopUser user = ShopUserOf(dwUserID);
         foreach (StandInSession session in sessions)
         {
             if (session.Closed)
                 continue;
-            CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus();
-            status.dwUserID = dwUserID;
             if (bSit)
             {
-                SendUserCome(session, dwUserID, "玩家" + GameIDOf(dwUserID), HallUserOf(dwUserID).nLockLevel, 3);
-                status.wTableID = session.TableID;
-                status.wChairID = 1;
-                status.cbUserStatus = PACKET_NDESC_4.US_PLAYING;
-                session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
-                CMD_GameScene.CMD_S_Sit_Down sit = new CMD_GameScene.CMD_S_Sit_Down();
-                sit.chair_id_ = status.wChairID;
-                sit.user_gold_ = (uint)user.lGold;
-                sit.diamond_ = (uint)user.lDiamond;
-                sit.vip_plus_ = 1;
-                session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SIT_DOWN, sit);
+                SendOtherUser(session, dwUserID);
+                SendOtherSitDown(session, dwUserID);
                 continue;
             }
+            CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus();
+            status.dwUserID = dwUserID;
             status.wTableID = CMD_Game.INVALID_TABLE;
             status.wChairID = CMD_Game.INVALID_CHAIR;
             status.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
@@ -204,13 +219,43 @@ public partial class StandInServers
         }
     }
 
-    //the bullet as fired (109) and its cost taken; the fish on its line (or the one locked) caught (113)
+    readonly HashSet<uint> m_OtherUsers = new HashSet<uint>();
+
+    List<uint> OtherUsers()
+    {
+        lock (m_OtherUsers)
+            return new List<uint>(m_OtherUsers);
+    }
+
+    //another user at chair 1 of the session's table: its user come and status
+    void SendOtherUser(StandInSession session, uint dwUserID)
+    {
+        SendUserCome(session, dwUserID, "玩家" + GameIDOf(dwUserID), HallUserOf(dwUserID).nLockLevel, 3);
+        CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus { dwUserID = dwUserID, wTableID = session.TableID, wChairID = 1, cbUserStatus = PACKET_NDESC_4.US_PLAYING };
+        session.SendStruct((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS, status);
+    }
+
+    //its seat's figures (156), once the client has seated it
+    void SendOtherSitDown(StandInSession session, uint dwUserID)
+    {
+        ShopUser user = ShopUserOf(dwUserID);
+        CMD_GameScene.CMD_S_Sit_Down sit = new CMD_GameScene.CMD_S_Sit_Down { chair_id_ = 1, user_gold_ = (uint)user.lGold, diamond_ = (uint)user.lDiamond, vip_plus_ = 1 };
+        session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SIT_DOWN, sit);
+    }
+
+    //the bullet as fired (109) and its cost taken, or the fire refused (104) when the record can't pay it; the fish on its
+    //line (or the one locked) caught (113), paid twice in the lucky period
     void Fire(StandInSession session, CMD_GameScene.CMD_C_Fire fire)
     {
         GameTable table = TableOf(session);
         ShopUser user = ShopUserOf(session.UserID);
         int nBet = s_nGunValues[Math.Min((int)table.CannonType, s_nGunValues.Length - 1)];
         long lCost = nBet * VipRate(table.VipPlus);
+        if (user.lGold < lCost)
+        {
+            SendGame(session, CMD_GameScene.SUB_S_FIRE_FAILED, new CMD_GameScene.CMD_S_Fire_Failed { reason_ = 1 });
+            return;
+        }
         CMD_GameScene.CMD_S_Send_Bullet bullet = new CMD_GameScene.CMD_S_Send_Bullet();
         lock (table)
             bullet.id_ = ++table.NextBulletID;
@@ -223,24 +268,25 @@ public partial class StandInServers
         bullet.power_times_ = 1;
         bullet.vip_plus_ = table.VipPlus;
         session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_BULLET, bullet);
-        lock (user)
-            user.lGold -= lCost;
+        Pay(session, -lCost);
 
         SwimFish hit = FishOnLine(table, 96f, 68f, fire.rote_, fire.locking_bird_id_);
         if (hit != null)
         {
+            bool bLucky;
+            lock (table)
+                bLucky = table.Lucky;
             CMD_GameScene.CMD_S_Catch_Bird_Group caught = new CMD_GameScene.CMD_S_Catch_Bird_Group();
             caught.count_ = 1;
             caught.cannon_type_ = (ushort)nBet;
             caught.vip_plus_ = table.VipPlus;
             caught.catch_bird = new CMD_GameScene.Catch_Bird[CMD_GameScene.MAX_BIRD_CATCH];
             caught.catch_bird[0].bird_id_ = hit.Id;
-            caught.catch_bird[0].catch_gold_ = (uint)(BirdPrice(hit.Type) * nBet * VipRate(table.VipPlus));
-            lock (user)
-                user.lGold += caught.catch_bird[0].catch_gold_;
+            caught.catch_bird[0].catch_gold_ = (uint)(BirdPrice(hit.Type) * nBet * VipRate(table.VipPlus) * (bLucky ? 2 : 1));
             session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_CATCH_BIRD_GROUP, caught);
+            Pay(session, caught.catch_bird[0].catch_gold_);
+            Caught(session, table, hit, caught.catch_bird[0].catch_gold_);
         }
-        SendUserScore(session, user);
     }
 
     void SendUserScore(StandInSession session, ShopUser user)

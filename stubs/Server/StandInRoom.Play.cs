@@ -1,19 +1,68 @@
-// Stand-in room server: the requests of bet, gun skin, props, torpedo, missions, mini games and chat, answered as the game's handlers read them.
+// Stand-in room server: the requests of bet, gun skin, props, torpedo, relief, mini games, raffle and chat, answered as the game's handlers read them.
+using System;
 using System.Collections.Generic;
+using System.Threading;
 
 public partial class StandInServers
 {
     const float c_fPropTime = 10f;              //seconds a prop lasts
-    const uint c_uReliefGold = 2000;            //bankruptcy relief
     const uint c_uShareRewardGold = 5000;       //gold of the share reward
-    const uint c_uYuLeiGold = 10000;            //gold of one torpedo
     const uint c_uMoraInnings = 3, c_uMoraInningTime = 10, c_uMoraInningGold = 1000;
-    const uint c_uRaffleProp = 3, c_uRafflePropCount = 2;   //the raffle's prize: 2 locks
+    const int c_nMoraPause = 4000;              //ms from an inning's result to the next inning (the result shows meanwhile)
+    const uint c_uRaffleProp = 3, c_uRafflePropCount = 2;   //the raffle's prize: 2 locks a step
 
     //what the room keeps of a seat between requests: the mora round
     class PlaySeat
     {
         public uint uMoraWins, uMoraInning, uMoraGold;
+        public byte[] FishPunches = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS], PlayerPunches = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS], Results = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+        public Timer MoraTimer;
+    }
+
+    //the prop each prop request uses
+    static readonly Dictionary<ushort, uint> s_PropOfRequest = new Dictionary<ushort, uint>
+    {
+        { CMD_GameScene.SUB_C_LOCKING_FISH, (uint)CMD_GameScene.EmItemType.FOCUS },
+        { CMD_GameScene.SUB_C_FREEZE_FISH, (uint)CMD_GameScene.EmItemType.FREEZE },
+        { CMD_GameScene.SUB_C_POWER_BULLET, (uint)CMD_GameScene.EmItemType.LUCKY },
+        { CMD_GameScene.SUB_C_USE_FAST, (uint)CMD_GameScene.EmItemType.ENERGY },
+    };
+
+    //a prop used: one of the user's own, or its diamond price (the prop table's) when none is left; -1: neither
+    int TakeProp(StandInSession session, uint uPropID, uint uCount = 1)
+    {
+        ShopUser user = ShopUserOf(session.UserID);
+        int nPrice = 0;
+        lock (user)
+        {
+            uint uHas;
+            user.Props.TryGetValue(uPropID, out uHas);
+            if (uHas >= uCount)
+            {
+                user.Props[uPropID] = uHas - uCount;
+                return 0;
+            }
+            nPrice = PropFigure(uPropID, 1) * (int)uCount;
+            if (nPrice == 0 || user.lDiamond < nPrice)
+                return -1;
+        }
+        Pay(session, 0, -nPrice);
+        return nPrice;
+    }
+
+    //a figure of the prop table's row of the prop (1: diamond price, 4: sale price), 0 for a prop not in it
+    static int PropFigure(uint uPropID, int nColumn)
+    {
+        foreach (object[] p in s_Props)
+            if ((uint)p[0] == uPropID)
+                return (int)p[nColumn];
+        return 0;
+    }
+
+    //a prop the user can't pay (133)
+    static void SendPropFailed(StandInSession session, uint uPropID)
+    {
+        SendGame(session, CMD_GameScene.SUB_S_ITEM_FAILED, new CMD_GameScene.CMD_S_Item_FAILED { item_type_ = (byte)uPropID, failed_info_ = Gbk("云钻不足", 128) });
     }
     readonly Dictionary<StandInSession, PlaySeat> m_PlaySeats = new Dictionary<StandInSession, PlaySeat>();
 
@@ -98,44 +147,31 @@ public partial class StandInServers
                     return true;
                 }
             case CMD_GameScene.SUB_C_LOCKING_FISH:
-                {
-                    CMD_GameScene.CMD_S_Locking_Fish rsp = new CMD_GameScene.CMD_S_Locking_Fish();
-                    rsp.chair_id_ = wChair;
-                    rsp.last_time_ = c_fPropTime;
-                    rsp.locking_sucess_ = 1;
-                    SendGame(session, CMD_GameScene.SUB_S_LCOKING_BIRD, rsp);
-                    return true;
-                }
             case CMD_GameScene.SUB_C_FREEZE_FISH:
-                {
-                    CMD_GameScene.CMD_S_Freeze_Fish rsp = new CMD_GameScene.CMD_S_Freeze_Fish();
-                    rsp.chair_id_ = wChair;
-                    rsp.last_time_ = c_fPropTime;
-                    rsp.time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_;
-                    SendGame(session, CMD_GameScene.SUB_S_FREEZE_FISH, rsp);
-                    return true;
-                }
             case CMD_GameScene.SUB_C_POWER_BULLET:
-                {
-                    CMD_GameScene.CMD_S_Power_Bullet rsp = new CMD_GameScene.CMD_S_Power_Bullet();
-                    rsp.chair_id_ = wChair;
-                    rsp.power_level_ = 1;
-                    rsp.power_times_ = 2f;
-                    rsp.last_time_ = c_fPropTime;
-                    SendGame(session, CMD_GameScene.SUB_S_POWER_BULLET, rsp);
-                    return true;
-                }
             case CMD_GameScene.SUB_C_USE_FAST:
                 {
-                    CMD_GameScene.CMD_S_Fast rsp = new CMD_GameScene.CMD_S_Fast();
-                    rsp.chair_id_ = wChair;
-                    rsp.last_time_ = c_fPropTime;
-                    SendGame(session, CMD_GameScene.SUB_S_FAST, rsp);
+                    uint uPropID = s_PropOfRequest[Command.wSubCmdID];
+                    int nCost = TakeProp(session, uPropID);
+                    if (nCost < 0)
+                        SendPropFailed(session, uPropID);
+                    else
+                        SendPropUsed(session, Command.wSubCmdID, (ushort)nCost, pData);
                     return true;
                 }
             case CMD_GameScene.SUB_C_YULEI_APPLY:
                 {
+                    //the torpedoes asked for: the user's own, or their diamonds, to hand (151), else refused (144)
                     CMD_GameScene.CMD_C_Yu_Lei_Apply req = ReadStruct<CMD_GameScene.CMD_C_Yu_Lei_Apply>(pData);
+                    ShopUser user = ShopUserOf(session.UserID);
+                    uint uHas;
+                    lock (user)
+                        user.Props.TryGetValue(req.yulei_type_, out uHas);
+                    if (uHas < req.yulei_count_ && user.lDiamond < PropFigure(req.yulei_type_, 1) * req.yulei_count_)
+                    {
+                        SendGame(session, CMD_GameScene.SUB_S_YULEI_FAILED, new CMD_GameScene.CMD_S_YuLei_Failed { failed_info_ = Gbk("云钻不足", 128) });
+                        return true;
+                    }
                     CMD_GameScene.CMD_S_YuLei_Succes rsp = new CMD_GameScene.CMD_S_YuLei_Succes();
                     rsp.chair_id_ = wChair;
                     rsp.yulei_type_ = (ushort)req.yulei_type_;
@@ -145,10 +181,18 @@ public partial class StandInServers
                 }
             case CMD_GameScene.SUB_C_YULEI:
                 {
-                    //the torpedo flies to the point asked; its blast takes the swimming fish nearest that point and pays its count's gold
+                    //the torpedoes taken (or their diamonds) and flown to the point asked; the blast takes the swimming fish
+                    //nearest that point and pays each torpedo's gold by its type (the prop table's sale price)
                     CMD_GameScene.CMD_C_Use_Yu_Lei req = ReadStruct<CMD_GameScene.CMD_C_Use_Yu_Lei>(pData);
+                    int nCost = TakeProp(session, req.yulei_type_, req.yulei_count_);
+                    if (nCost < 0)
+                    {
+                        SendGame(session, CMD_GameScene.SUB_S_YULEI_FAILED, new CMD_GameScene.CMD_S_YuLei_Failed { failed_info_ = Gbk("云钻不足", 128) });
+                        return true;
+                    }
                     CMD_GameScene.CMD_S_Use_Yu_Lei use = new CMD_GameScene.CMD_S_Use_Yu_Lei();
                     use.chair_id_ = wChair;
+                    use.cost_daimond_ = (ushort)nCost;
                     use.yulei_type_ = req.yulei_type_;
                     use.yulei_count_ = req.yulei_count_;
                     use.hit_pt_ = req.hit_pt_;
@@ -156,7 +200,7 @@ public partial class StandInServers
                     SendGame(session, CMD_GameScene.SUB_S_USE_YULEI, use);
                     CMD_GameScene.CMD_S_Yu_Lei_Result result = new CMD_GameScene.CMD_S_Yu_Lei_Result();
                     result.chair_id_ = wChair;
-                    result.catch_gold_ = c_uYuLeiGold * req.yulei_count_;
+                    result.catch_gold_ = (uint)PropFigure(req.yulei_type_, 4) * req.yulei_count_;
                     result.yulei_type_ = req.yulei_type_;
                     result.yulei_count_ = req.yulei_count_;
                     result.bird_id_ = new uint[CMD_GameScene.MAX_BIRD_CATCH];
@@ -166,21 +210,13 @@ public partial class StandInServers
                         result.remove_bird_count_ = 1;
                         result.bird_id_[0] = hit.Id;
                     }
-                    ShopUser user = ShopUserOf(session.UserID);
-                    lock (user)
-                        user.lGold += result.catch_gold_;
                     SendGame(session, CMD_GameScene.SUB_S_USE_YULEI_RESULT, result);
-                    SendUserScore(session, user);
+                    Pay(session, result.catch_gold_);
                     return true;
                 }
             case CMD_GameScene.SUB_C_APPLY_RELIEFGOLD:
-                {
-                    CMD_GameScene.CMD_S_Add_Relief_Gold rsp = new CMD_GameScene.CMD_S_Add_Relief_Gold();
-                    rsp.chair_id_ = wChair;
-                    rsp.relief_gold_ = c_uReliefGold;
-                    SendGame(session, CMD_GameScene.SUB_S_ADD_RELIEF_GOLD, rsp);
-                    return true;
-                }
+                ApplyRelief(session, TableOf(session));
+                return true;
             case CMD_GameScene.SUB_C_GETSHAREREWARD:
                 {
                     CMD_GameScene.CMD_S_ShareRewardResult rsp = new CMD_GameScene.CMD_S_ShareRewardResult();
@@ -220,49 +256,93 @@ public partial class StandInServers
                     for (int i = 0; i < c_uMoraInnings; i++)
                         start.reward_gold_[i] = c_uMoraInningGold * (uint)(i + 1);
                     SendGame(session, CMD_GameScene.SUB_S_MORA_START, start);
-                    seat.uMoraWins = seat.uMoraGold = 0;
-                    SendMoraInning(session, seat, 1);
+                    lock (seat)
+                    {
+                        seat.uMoraWins = seat.uMoraGold = 0;
+                        seat.FishPunches = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+                        seat.PlayerPunches = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+                        seat.Results = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+                        SendMoraInning(session, seat, 1);
+                    }
                     return true;
                 }
             case CMD_GameScene.SUB_C_MORA_INNING:
                 {
-                    //the fish plays the punch after the player's in the order scissors, rock, paper: the player wins odd innings, ties even ones
+                    //the fish's punch is the server's own pick; by the rules (MORA_JIANDAO 0, MORA_SHITOU 1, MORA_BU 2: each
+                    //beats the one before it, scissors beats paper) the player wins the inning's reward, ties or loses; the
+                    //next inning (or the end) comes after a pause, while the result shows
                     CMD_GameScene.CMD_C_Mora_Inning req = ReadStruct<CMD_GameScene.CMD_C_Mora_Inning>(pData);
-                    if (req.inning_id_ != seat.uMoraInning)
-                        return true;
                     CMD_GameScene.CMD_S_Mora_Inning_Result rsp = new CMD_GameScene.CMD_S_Mora_Inning_Result();
-                    rsp.chair_id_ = wChair;
-                    rsp.inning_id_ = req.inning_id_;
-                    rsp.player_punch_ = req.player_punch_;
-                    bool bWin = req.inning_id_ % 2 == 1;
-                    // MORA_JIANDAO 0 < MORA_SHITOU 1 < MORA_BU 2 < MORA_JIANDAO: each beats the one before it
-                    rsp.fish_punch_ = bWin ? (byte)((req.player_punch_ + 2) % 3) : req.player_punch_;
-                    rsp.win_ = bWin ? CMD_GameScene.MORA_RESULT_WIN : CMD_GameScene.MORA_RESULT_TIE;
-                    if (bWin)
+                    lock (seat)
                     {
-                        seat.uMoraWins++;
-                        rsp.win_gold_ = c_uMoraInningGold * req.inning_id_;
-                        seat.uMoraGold += rsp.win_gold_;
+                        if (req.inning_id_ == 0 || req.inning_id_ != seat.uMoraInning)
+                            return true;
+                        seat.uMoraInning = 0;    //answered: a second punch of the inning is not
+                        rsp.chair_id_ = wChair;
+                        rsp.inning_id_ = req.inning_id_;
+                        rsp.player_punch_ = req.player_punch_;
+                        rsp.fish_punch_ = (byte)Random.Shared.Next(3);
+                        int nBeats = (req.player_punch_ - rsp.fish_punch_ + 3) % 3;    //1: the player's punch beats the fish's, 2: the other way
+                        rsp.win_ = nBeats == 0 ? CMD_GameScene.MORA_RESULT_TIE : nBeats == 1 ? CMD_GameScene.MORA_RESULT_WIN : CMD_GameScene.MORA_RESULT_LOSE;
+                        if (nBeats == 1)
+                        {
+                            seat.uMoraWins++;
+                            rsp.win_gold_ = c_uMoraInningGold * req.inning_id_;
+                            seat.uMoraGold += rsp.win_gold_;
+                        }
+                        rsp.win_gold_total_ = seat.uMoraGold;
+                        seat.FishPunches[req.inning_id_ - 1] = rsp.fish_punch_;
+                        seat.PlayerPunches[req.inning_id_ - 1] = rsp.player_punch_;
+                        seat.Results[req.inning_id_ - 1] = rsp.win_;
+                        SendGame(session, CMD_GameScene.SUB_S_MORA_INNING_RESULT, rsp);
+                        uint uNext = req.inning_id_ + 1;
+                        seat.MoraTimer = new Timer(_ =>
+                        {
+                            lock (seat)
+                            {
+                                if (session.Closed) return;
+                                if (uNext <= c_uMoraInnings) SendMoraInning(session, seat, uNext);
+                                else SendMoraEnd(session, seat, uNext - 1, false);
+                            }
+                        }, null, c_nMoraPause, Timeout.Infinite);
                     }
-                    rsp.win_gold_total_ = seat.uMoraGold;
-                    SendGame(session, CMD_GameScene.SUB_S_MORA_INNING_RESULT, rsp);
-                    if (req.inning_id_ < c_uMoraInnings)
-                        SendMoraInning(session, seat, req.inning_id_ + 1);
-                    else
-                        SendMoraEnd(session, seat, false);
                     return true;
                 }
             case CMD_GameScene.SUB_C_MORA_GIVE_UP:
-                SendMoraEnd(session, seat, true);
+                lock (seat)
+                {
+                    if (seat.MoraTimer != null) seat.MoraTimer.Dispose();
+                    SendMoraEnd(session, seat, seat.uMoraInning, true);
+                }
                 return true;
             case CMD_GameScene.SUB_C_GOLDEN_P00L_RAFFLE:
                 {
+                    //the step drawn: its prize fish and pool spent, its prize into the user's props; a step not reached fails
                     CMD_GameScene.CMD_S_Golden_Raffle_Result rsp = new CMD_GameScene.CMD_S_Golden_Raffle_Result();
                     rsp.chair_id_ = wChair;
                     rsp.step_type_ = ReadStruct<CMD_GameScene.CMD_C_Golden_Raffle>(pData).step_type_;
-                    rsp.prop_id_ = c_uRaffleProp;
-                    rsp.prop_count_ = c_uRafflePropCount;
                     rsp.faile_info_ = new byte[128];
+                    CMD_GameScene.CMD_S_Golden_Raffle_Step step = RaffleStep(Math.Clamp(rsp.step_type_, 1, c_uRaffleSteps));
+                    RoomUser ru = RoomUserOf(session.UserID);
+                    lock (ru)
+                    {
+                        if (ru.uPoolFish >= step.fish_count_ && ru.uPool >= step.golden_pool_)
+                        {
+                            ru.uPoolFish -= step.fish_count_;
+                            ru.uPool -= step.golden_pool_;
+                            rsp.prop_id_ = step.prop_item_[0].dwPropID;
+                            rsp.prop_count_ = step.prop_item_[0].dwCount;
+                        }
+                        else
+                        {
+                            rsp.result_ = 1;
+                            rsp.faile_info_ = Gbk("奖池未满，继续捕鱼吧", 128);
+                        }
+                        rsp.fish_num_ = ru.uPoolFish;
+                        rsp.golden_pool_ = ru.uPool;
+                    }
+                    if (rsp.result_ == 0)
+                        AddProp(session, rsp.prop_id_, (int)rsp.prop_count_);
                     SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_RAFFLE_RESULT, rsp);
                     return true;
                 }
@@ -280,20 +360,46 @@ public partial class StandInServers
         return false;
     }
 
-    //on entering: the seat's golden-pool count and the raffle steps (the raffle button and the exit prompt read them)
-    static void SendRaffleConfig(StandInSession session)
+    //the prop's answer: its time, the diamonds it cost (0: one of the user's own) and the request's figures
+    static void SendPropUsed(StandInSession session, ushort wSubCmdID, ushort wCost, byte[] pData)
     {
-        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param());
-        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
-        string[] names = { "青铜", "白银" };
-        for (uint i = 1; i <= names.Length; i++)
+        switch (wSubCmdID)
         {
-            CMD_GameScene.CMD_S_Golden_Raffle_Step step = new CMD_GameScene.CMD_S_Golden_Raffle_Step { name_ = Gbk(names[i - 1], 32), step_type_ = i, fish_count_ = 50 * i, golden_pool_ = 10000 * i, reward_count_ = 1 };
-            step.prop_item_ = new GlobalDef.tagPropItemInfo[9];
-            step.prop_item_[0].dwPropID = c_uRaffleProp;
-            step.prop_item_[0].dwCount = c_uRafflePropCount * i;
-            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, step);
+            case CMD_GameScene.SUB_C_LOCKING_FISH:
+                SendGame(session, CMD_GameScene.SUB_S_LCOKING_BIRD, new CMD_GameScene.CMD_S_Locking_Fish { cost_daimond_ = wCost, last_time_ = c_fPropTime, locking_sucess_ = 1 });
+                break;
+            case CMD_GameScene.SUB_C_FREEZE_FISH:
+                SendGame(session, CMD_GameScene.SUB_S_FREEZE_FISH, new CMD_GameScene.CMD_S_Freeze_Fish { cost_daimond_ = wCost, last_time_ = c_fPropTime, time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_ });
+                break;
+            case CMD_GameScene.SUB_C_POWER_BULLET:
+                SendGame(session, CMD_GameScene.SUB_S_POWER_BULLET, new CMD_GameScene.CMD_S_Power_Bullet { cost_daimond_ = wCost, power_level_ = 1, power_times_ = 2f, last_time_ = c_fPropTime });
+                break;
+            default:
+                SendGame(session, CMD_GameScene.SUB_S_FAST, new CMD_GameScene.CMD_S_Fast { cost_daimond_ = wCost, last_time_ = c_fPropTime });
+                break;
         }
+    }
+
+    //raffle step i (1, 2): 3·i² prize fish and 100·i² gold in the pool draw 2·i locks
+    const uint c_uRaffleSteps = 2;
+    static CMD_GameScene.CMD_S_Golden_Raffle_Step RaffleStep(uint i)
+    {
+        CMD_GameScene.CMD_S_Golden_Raffle_Step step = new CMD_GameScene.CMD_S_Golden_Raffle_Step { name_ = Gbk(i == 1 ? "青铜" : "白银", 32), step_type_ = i, fish_count_ = 3 * i * i, golden_pool_ = 100 * i * i, reward_count_ = 1 };
+        step.prop_item_ = new GlobalDef.tagPropItemInfo[9];
+        step.prop_item_[0].dwPropID = c_uRaffleProp;
+        step.prop_item_[0].dwCount = c_uRafflePropCount * i;
+        return step;
+    }
+
+    //on entering: the user's golden pool and the raffle steps (the raffle button and the exit prompt read them)
+    void SendRaffleConfig(StandInSession session)
+    {
+        RoomUser ru = RoomUserOf(session.UserID);
+        lock (ru)
+            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param { fish_count_ = ru.uPoolFish, golden_pool_ = ru.uPool });
+        SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
+        for (uint i = 1; i <= c_uRaffleSteps; i++)
+            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, RaffleStep(i));
         SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END);
     }
 
@@ -306,18 +412,22 @@ public partial class StandInServers
         SendGame(session, CMD_GameScene.SUB_S_MORA_INNING, rsp);
     }
 
-    static void SendMoraEnd(StandInSession session, PlaySeat seat, bool bGiveUp)
+    //the round's end: its innings, and the gold won into the user's record
+    void SendMoraEnd(StandInSession session, PlaySeat seat, uint uPlayed, bool bGiveUp)
     {
         CMD_GameScene.CMD_S_Mora_End rsp = new CMD_GameScene.CMD_S_Mora_End();
         rsp.force_end_ = (byte)(bGiveUp ? 1 : 0);
-        rsp.play_inning_count_ = seat.uMoraInning;
+        rsp.play_inning_count_ = uPlayed;
         rsp.win_inning_count_ = seat.uMoraWins;
         rsp.win_gold_ = seat.uMoraGold;
         rsp.win_reward_ = new uint[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
-        rsp.fish_punches_ = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
-        rsp.player_punches_ = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
-        rsp.result_ = new byte[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+        for (int i = 0; i < c_uMoraInnings; i++)
+            rsp.win_reward_[i] = c_uMoraInningGold * (uint)(i + 1);
+        rsp.fish_punches_ = seat.FishPunches;
+        rsp.player_punches_ = seat.PlayerPunches;
+        rsp.result_ = seat.Results;
         seat.uMoraInning = 0;
+        Pay(session, seat.uMoraGold);
         SendGame(session, CMD_GameScene.SUB_S_MORA_END, rsp);
     }
 }

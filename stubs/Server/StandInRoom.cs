@@ -42,7 +42,8 @@ public partial class StandInServers
         }
 
         CMD_Game.CMD_GR_LogonSuccess ok = new CMD_Game.CMD_GR_LogonSuccess();
-        ok.lMaxGetReliefGoldTimes = 3;
+        ok.lMaxGetReliefGoldTimes = c_nMaxRelief;
+        ok.lGetReliefGoldTimes = RoomUserOf(req.dwUserID).nReliefTimes;
         session.SendStruct(MDM_GR_LOGON, (ushort)GlobalFrame.enLogonRet.SUB_GR_LOGON_SUCCESS, ok);
 
         SendUserCome(session, req.dwUserID, sNickName, HallUserOf(session).nLockLevel, ok.lMaxGetReliefGoldTimes);
@@ -54,6 +55,8 @@ public partial class StandInServers
         status.wChairID = 0;
         status.cbUserStatus = PACKET_NDESC_4.US_PLAYING;
         session.SendStruct(MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS, status);
+        foreach (uint dwOther in OtherUsers())     //the others at the table, at a first logon as after a reconnect
+            SendOtherUser(session, dwOther);
 
         session.Send(MDM_GR_LOGON, (ushort)GlobalFrame.enLogonRet.SUB_GR_LOGON_FINISH);
     }
@@ -72,9 +75,9 @@ public partial class StandInServers
         head.lGameLevel = 1;
         head.lGunLockLevel = nLockLevel;
         head.lMaxGetReliefGoldTimes = nMaxReliefTimes;
-        head.UserScoreInfo.lGameGold = c_lGold;
-        head.UserScoreInfo.lScore = c_lGold;
-        head.UserScoreInfo.nDiamond = c_lDiamond;
+        ShopUser user = ShopUserOf(dwUserID);
+        head.UserScoreInfo.lGameGold = head.UserScoreInfo.lScore = user.lGold;
+        head.UserScoreInfo.nDiamond = user.lDiamond;
         CSendPacketHelper sender = new CSendPacketHelper(DataConvert.StructToBytes(head), (ushort)GlobalDef.SOCKET_PACKET);
         AddTag(sender, Gbk(sNickName), (ushort)GlobalField.enTagUserData.DTP_GR_NICK_NAME);
         session.Send((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_COME, sender.GetDataBuffer());

@@ -121,6 +121,13 @@ public class StandInTcpServer : IDisposable
                 session.Close();
     }
 
+    //the open connection a user logged on with last (the hall's link of a user seated in a room)
+    public StandInSession SessionOf(uint dwUserID)
+    {
+        lock (m_Sessions)
+            return m_Sessions.FindLast(s => s.UserID == dwUserID && !s.Closed);
+    }
+
     //a packet pushed by the server to every open connection (system messages, floods)
     public void SendAll(ushort wMainCmdID, ushort wSubCmdID, byte[] pData = null)
     {

@@ -17,12 +17,6 @@ public class GamePlayTests
 		return GameLogic.s_dtyPlayers[GameLogic.s_iSelfChairID];
 	}
 
-	// A message the room server pushes (its own rules decide when), to every client
-	static void Push(ushort wSubCmdID, object data)
-	{
-		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, wSubCmdID, DataConvert.StructToBytes(data));
-	}
-
 	// A click on a row of a list whose rows share one name (a path cannot tell them apart)
 	static void Press(Transform row, string sButton)
 	{
@@ -81,7 +75,8 @@ public class GamePlayTests
 	}
 
 	// J16-J19: the prop panel's buttons for the props of the hall's table (3-6), each used: lock (209, 129 back), freeze
-	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the prop
+	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the user's 10; the lock used on
+	// until none is left, then paid with its diamond price (2 of the 100)
 	[Fact]
 	public void Props()
 	{
@@ -92,6 +87,12 @@ public class GamePlayTests
 			Press(list.GetChild(i), "ButtonItem");
 		Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == 9 && DataStorage.GetUserPropCount(4) == 9 && DataStorage.GetUserPropCount(5) == 9 && DataStorage.GetUserPropCount(6) == 9, 100), "used");
 		Assert.True(me.IsPowerBullet(), "power bullet");
+		for (int n = 8; n >= -1; n--)
+		{
+			Engine.Frames(310);	// the lock lasts 10 s
+			Press(list.GetChild(1), "ButtonItem");
+			Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == Math.Max(n, 0) && me.m_lDiamond == (n < 0 ? 98 : 100), 100), "lock " + n);
+		}
 	}
 
 	// J20: the torpedo list (each type in the hall's table), a type picked (218, 151 back), aimed and fired (216; 145 and
@@ -110,6 +111,13 @@ public class GamePlayTests
 		Engine.Click("UICtr/PanelYuLeiUse/ItemYuLeiUse(Clone)/PanelSelf/ButtonFire");
 		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 10000 && DataStorage.GetUserPropCount(9) == 9, 300), "paid");
 		Assert.True(UIGamePanelShowGetGold.instance.ShowState, "the gold shown");
+		Engine.Frames(200);
+		Engine.Click("UICtr/PanelYuLei/ButtonShowYuLeiList");	// a mini torpedo (15) pays its own type's gold
+		Press(Engine.Find("UICtr/PanelYuLei/PanelYuLeiList").transform.GetChild(3), "ButtonItem");
+		Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelYuLeiUse/ItemYuLeiUse(Clone)/PanelSelf") != null, 100), "aiming 15");
+		Engine.Click("UICtr/PanelYuLeiUse/ItemYuLeiUse(Clone)/PanelSelf/ButtonFire");
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 15000 && DataStorage.GetUserPropCount(15) == 9, 300), "paid 15");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 100), "the room's score on the seat");
 	}
 
 	// The test builds' auto-play panel: with "stop fire above a level" on, auto fire (220, 108 back) is switched off again
@@ -126,35 +134,53 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !me.m_bAutoFire, 300), "auto fire stopped");
 	}
 
-	// J12-J15: a mission shown (its fish, count and time), its reward (the item gone), the level-up reward, the crit period,
-	// bankruptcy relief claimed (215, 143 back)
+	// J10-J14, J22: fire held at the fish from the sit: the mission given at the sit (134: 2 of fish 1) and done (135, the
+	// next mission given: 3 of them), a level up (137), the lucky period (169; 170 at its end), a diamond and a torpedo dropped (139,
+	// 146), prize fish filling the golden pool (175) until the raffle draws (230; 176: step 1's prize, 2 locks); the room's
+	// score and the seat's gold agree
 	[Fact]
-	public void MissionLevelUpCritAndRelief()
+	public void MissionLevelUpCritDropsAndRaffle()
 	{
 		PlayerCtr me = ToRoom("play4");
-		long lGold = me.GetGoldTotal();
-		Push(CMD_GameScene.SUB_S_SEND_MISSION, new CMD_GameScene.CMD_S_Send_Mission { mission_bird_type_ = 1, mission_bird_count_ = 3, mission_time_ = 60, mission_reward_ = 500 });
 		Transform missions = Engine.Find("UICtr/PanelMission").transform;
 		Assert.True(GameRun.Until(() => missions.childCount == 1, 100), "mission");
-		Transform item = missions.GetChild(0);
-		Assert.Equal("x3", item.Find("TextCount").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal("60s", item.Find("TextTime").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.Equal(AssetsLoadCtr.c_sSPFishType + 1, item.Find("ImageFish").GetComponent<UnityEngine.UI.Image>().sprite.name);
-		Push(CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { mission_reward_ = 500 });
-		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 500 && !item.gameObject.activeInHierarchy, 100), "mission reward");
+		Assert.Equal("x2", missions.GetChild(0).Find("TextCount").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(AssetsLoadCtr.c_sSPFishType + 1, missions.GetChild(0).Find("ImageFish").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		long lDiamond = me.m_lDiamond;
+		int nYuLei = DataStorage.GetUserPropCount(15);
+		bool bLevelUp = false, bCrit = false, bMission = false;
+		Engine.Mouse(new Vector3(640, 378, 0), true);
+		Assert.True(GameRun.Until(() =>
+		{
+			bLevelUp |= UIGamePanelLevelUp.instance.ShowState;
+			bCrit |= UIGamePanelBaoJi.instance.ShowState;
+			bMission |= missions.childCount > 0 && missions.GetChild(0).Find("TextCount").GetComponent<UnityEngine.UI.Text>().text == "x3";	// the next mission
+			int nLevel = DataStorage.FishParamResult.nGameLevel;	// level n gave n diamonds
+			return bLevelUp && bCrit && bMission && me.m_lDiamond > lDiamond + (nLevel * (nLevel + 1) / 2 - 1) && DataStorage.GetUserPropCount(15) > nYuLei && GameLogic.s_bCanChouJiang;
+		}, 20000), "played: level " + bLevelUp + ", crit " + bCrit + ", mission " + bMission);
+		Engine.Mouse(new Vector3(640, 378, 0), false);
+		Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelBaoJiEnd").activeSelf, 3000), "crit end");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
 
-		Push(CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { level_ = 2, focus_count_ = 1, daimond_count_ = 5, user_level_ = 2 });
-		Assert.True(GameRun.Until(() => UIGamePanelLevelUp.instance.ShowState, 100), "level up");
-		Assert.Equal(2, DataStorage.FishParamResult.nGameLevel);
+		int nLocks = DataStorage.GetUserPropCount(3);
+		Engine.Click("UICtr/PanelChouJiangBtn/ButtonChouJiang");
+		Engine.Click("UICtr/PanelChoujiang/PanelContent/ButtonChouJiang");
+		Engine.Click("UIPublicMain/CanvasPublic/PanelTipMore/PanelContent/PanelBtns/ButtonSure");
+		Assert.True(UIGamePanelChouJiangShow.instance.ShowState, "cards");
+		Engine.Frames(100);
+		Engine.Click("UICtr/PanelChoujiangShow/PanelContent/PanelKaPaiList/PanelKaPai(Clone)/Button");
+		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GetUserPropCount(3) == nLocks + 2, 100), "step 1's prize, its fish spent");
+	}
 
-		Push(CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { hold_time_ = 5 });
-		Assert.True(GameRun.Until(() => UIGamePanelBaoJi.instance.ShowState, 100), "crit");
-		Push(CMD_GameScene.SUB_S_LUCKY_POOL_END, new CMD_GameScene.CMD_S_Lucky_Pool_End { total_gold_ = 800 });
-		Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelBaoJiEnd/TextGold").GetComponent<UnityEngine.UI.Text>().text == "800" && Engine.Find("UICtr/PanelBaoJiEnd").activeSelf, 100), "crit end");
-
-		Push(CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { relief_gold_ = 2000, last_time_ = 1 });
-		Assert.True(GameRun.Until(() => UIGamePanelReliefGold.instance.ShowState && me.GetGoldTotal() == 0, 100), "bankrupt");
-		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000, 300), "relief");
+	// J15: a user whose gold has run out: the relief offered at the sit (142: the seat bankrupt, the panel counting down),
+	// then claimed (215; 143 back: the VIP table's 2000 for VIP 2, in the record and on the seat)
+	[Fact]
+	public void Relief()
+	{
+		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("play10"), 0);
+		PlayerCtr me = ToRoom("play10");
+		Assert.True(GameRun.Until(() => UIGamePanelReliefGold.instance.ShowState && me.GetGoldTotal() == 0, 300), "bankrupt");
+		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000 && GlobalUnits.s_gUserData.lGameGold == 2000, 900), "relief");
 	}
 
 	// J23: chat opened from the seat, an emoticon sent (600, 500 back: shown at the seat), then a phrase; the seat's
@@ -179,27 +205,9 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => Engine.Find(sShow + "PanelChatEmoticon(Clone)") == null, 10), "the seat's emoticon replaced");
 	}
 
-	// J22: the raffle: the pool and its steps pushed, the button, the draw confirmed, a card picked (230, 176 back: the prize)
-	[Fact]
-	public void Raffle()
-	{
-		ToRoom("play5");
-		Push(CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param { fish_count_ = 100, golden_pool_ = 5000 });
-		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
-		Push(CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, new CMD_GameScene.CMD_S_Golden_Raffle_Step { name_ = new byte[32], step_type_ = 1, fish_count_ = 50, golden_pool_ = 1000, reward_count_ = 3, prop_item_ = new GlobalDef.tagPropItemInfo[9] });
-		GameRun.Servers.Room.SendAll(GlobalFrame.MDM_GF_GAME, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END);
-		Assert.True(GameRun.Until(() => GameLogic.s_bCanChouJiang, 100), "raffle ready");
-		Engine.Click("UICtr/PanelChouJiangBtn/ButtonChouJiang");
-		Engine.Click("UICtr/PanelChoujiang/PanelContent/ButtonChouJiang");
-		Engine.Click("UIPublicMain/CanvasPublic/PanelTipMore/PanelContent/PanelBtns/ButtonSure");
-		Assert.True(UIGamePanelChouJiangShow.instance.ShowState, "cards");
-		Engine.Frames(100);
-		Engine.Click("UICtr/PanelChoujiangShow/PanelContent/PanelKaPaiList/PanelKaPai(Clone)/Button");
-		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GoldenParam.golden_pool_ == 0, 100), "prize, the pool spent");
-	}
-
 	// J21: the mora game, offered on entering (223 → 161: the small-game button), opened (224; 162, 163, 164 back), a punch
-	// each inning (225; 165, then 164 or at the last 166 back), its gold paid at the end
+	// each inning (225; 165, the fish's own punch and the result by the rules, then after a pause 164, or at the last 166);
+	// what was won paid at the end, the room's score and the seat's gold alike
 	[Fact]
 	public void Mora()
 	{
@@ -208,13 +216,30 @@ public class GamePlayTests
 		long lGold = me.GetGoldTotal();
 		Engine.Click("UICtr/PanelBtns/PanelSmallGame/ButtonSmallGame");
 		Assert.True(GameRun.Until(() => UIGamePanelMora.instance.ShowState && !UIGamePanelBtns.instance.BtnSmallGameShowState, 100), "mora");
-		for (int i = 0; i < 3; i++)
+		for (int i = 1; i <= 3; i++)
 		{
-			Engine.Frames(300);
+			Assert.True(GameRun.Until(() => Engine.Find("UICtr/PanelMora/PanelContent/PanelPunchBtns").activeSelf, 1000), "inning " + i);
 			Engine.Click("UICtr/PanelMora/PanelContent/PanelPunchBtns/ButtonQuan");
+			Assert.True(GameRun.Until(() => !Engine.Find("UICtr/PanelMora/PanelContent/PanelPunchBtns").activeSelf, 100), "punched " + i);
 		}
-		Assert.True(GameRun.Until(() => me.GetGoldTotal() == lGold + 4000, 1000), "mora gold");	// innings 1 and 3 won
-		Assert.True(GameRun.Until(() => !UIGamePanelMora.instance.ShowState, 300), "mora closed");
+		Assert.True(GameRun.Until(() => !UIGamePanelMora.instance.ShowState, 1000), "mora closed");
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
+		Assert.Contains(me.GetGoldTotal() - lGold, new long[] { 0, 1000, 2000, 3000, 4000, 5000, 6000 });	// innings won of 1000, 2000, 3000
+	}
+
+	// J3 with J1's other players: another user at the table, the room link dropped: after the reconnect the table's
+	// others are seated again, its gold on its seat
+	[Fact]
+	public void ReconnectSeatsTheOthersAgain()
+	{
+		ToRoom("play11");
+		GameRun.Servers.SeatOtherUser(9002, true);
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyPlayers.ContainsKey(1), 300), "other seated");
+		GameRun.Servers.Room.DropAll();
+		Assert.True(GameRun.Until(() => MsgGameDeal.instance.ReConnectState, 300), "reconnecting");
+		Assert.True(GameRun.Until(() => !MsgGameDeal.instance.ReConnectState && GameLogic.s_dtyPlayers.ContainsKey(1) && GameLogic.s_dtyPlayers[1].GetGoldTotal() == 1000000, 600), "other seated again");
+		GameRun.Servers.SeatOtherUser(9002, false);
+		Assert.True(GameRun.Until(() => !GameLogic.s_dtyPlayers.ContainsKey(1), 300), "other left");
 	}
 
 	// J25: the menu's items: the fish catalogue, the online reward, the settings (leaving is the table's job)
