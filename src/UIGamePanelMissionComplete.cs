@@ -44,11 +44,11 @@ public class UIGamePanelMissionComplete : UIPanelBase {
     private void DelayShow()
     {
         m_CLGold.gameObject.SetActive(true);
-        // The burst only plays if the local seat has a player entry; the gold value is cast to int
-        // for it.
+        // The burst only plays if the local seat has a player entry; the reward is on the seat already
+        // (GameLogic.Sub_CompuleteMission), so the burst adds none.
         if(GameLogic.s_dtyPlayers.ContainsKey(GameLogic.s_iSelfChairID))
         {
-            GameLogic.s_dtyPlayers[GameLogic.s_iSelfChairID].BoomJumpCoin((int)m_lGold, m_trCoinPos.position);
+            GameLogic.s_dtyPlayers[GameLogic.s_iSelfChairID].BoomJumpCoin(0, m_trCoinPos.position);
         }
     }
     private void DelayHide() {

@@ -71,6 +71,12 @@ public partial class StandInServers
         return HallUserOf(session.UserID);
     }
 
+    //the relief of a VIP level, as the VIP table gives it (no VIP: 2000)
+    static uint ReliefGoldOf(int nVipLevel)
+    {
+        return (uint)(2000 + 1000 * nVipLevel);
+    }
+
     HallUser HallUserOf(uint dwUserID)
     {
         lock (m_HallUsers)
@@ -117,7 +123,7 @@ public partial class StandInServers
                 GlobalDef.tagVIPDescribeInfo vip = new GlobalDef.tagVIPDescribeInfo();
                 vip.nVipLevel = i;
                 vip.nVipPlus = i == 0 ? 1 : 5 * i;
-                vip.nReliefGold = 1000 * i;
+                vip.nReliefGold = ReliefGoldOf((int)i);
                 vip.nAwardOneTimeGold = 10000 * i;
                 vip.nAwardOneTimeDiamond = 10 * i;
                 vip.nTeQuanCount = 1;

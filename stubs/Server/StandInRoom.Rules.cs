@@ -184,10 +184,10 @@ public partial class StandInServers
             SendGame(session, CMD_GameScene.SUB_S_LUCKY_POOL_END, end);
     }
 
-    //the relief of the user's VIP level (the hall's VIP table: 1000 a level)
+    //the relief of the user's VIP level, from the hall's VIP table
     uint ReliefGold(StandInSession session)
     {
-        return (uint)(1000 * HallUserOf(session).nVipOrder);
+        return ReliefGoldOf(HallUserOf(session).nVipOrder);
     }
 
     //the record's gold below the lowest bet: the relief offered (142), while the user has relief left (at the sit, then as the fish come)

@@ -118,9 +118,15 @@ public class GameTests
 	}
 
 	// A click at a screen point (world units × 10, as the crosshair reads it): one shot fired there
+	// The screen point of a world point of the fish layer
+	public static Vector3 ScreenOf(Vector3 v3World)
+	{
+		return new Vector3(v3World.x * 10f / (Constant.Exe_Width_RealRate * Constant.Exe_Width_RealRate), v3World.y * 10f / (Constant.Exe_Height_RealRate * Constant.Exe_Height_RealRate), 0f);
+	}
+
 	static void Shoot(Vector3 v3World)
 	{
-		Vector3 v3Screen = new Vector3(v3World.x * 10f / (Constant.Exe_Width_RealRate * Constant.Exe_Width_RealRate), v3World.y * 10f / (Constant.Exe_Height_RealRate * Constant.Exe_Height_RealRate), 0f);
+		Vector3 v3Screen = ScreenOf(v3World);
 		Engine.Mouse(v3Screen, true);
 		Engine.Frame();
 		Engine.Mouse(v3Screen, false);
