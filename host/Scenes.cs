@@ -293,7 +293,7 @@ public static class Scenes
 		string[] sprites;
 		switch (path)
 		{
-			case "SpritePrefab/SpritesGame": sprites = new[] { AssetsLoadCtr.c_sSPSmallGameIcon + CMD_GameScene.SMALL_GAME_TYPE_MORA, AssetsLoadCtr.c_sSPFishType + 1 }; break;
+			case "SpritePrefab/SpritesGame": sprites = new[] { AssetsLoadCtr.c_sSPSmallGameIcon + CMD_GameScene.SMALL_GAME_TYPE_MORA, AssetsLoadCtr.c_sSPFishType + 1, AssetsLoadCtr.c_sSPFishType + 2, AssetsLoadCtr.c_sSPFishType + 3, AssetsLoadCtr.c_sSPFishType + 4 }; break;	// the mission bar's fish (key the fish type)
 			case "SpritePrefab/SpritesGameChat": sprites = new[] { AssetsLoadCtr.c_sSPChatEmoticon + 1 }; break;
 			case "SpritePrefab/SpritesGameYuZhong": sprites = new[] { AssetsLoadCtr.c_sSPYuZhongPageIcon + 1, AssetsLoadCtr.c_sSPYuZhongPageIcon + 2, AssetsLoadCtr.c_sSPYuZhongPageIcon + 3, AssetsLoadCtr.c_sSPYuZhongPageIcon + 4 }; break;	// the catalogue's fish icons (key the fish type)
 			default: return null;

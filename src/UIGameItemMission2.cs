@@ -40,6 +40,7 @@ public class UIGameItemMission2 : MonoBehaviour
         m_fLeftTime = SendMission.mission_time_ - fMsgDelayTime;
         m_nLastShowTime = -1;
         m_bRunning = true;
+        gameObject.SetActive(true);     // the pool hands the item out inactive
 
         Util.MatchingSpriteFromDty(m_imgFish, m_nFishType.ToString(), AssetsLoadCtr.s_dtyFishTypeSp);
         m_CLGold.SetList(SendMission.mission_reward_.ToString(), AssetsLoadCtr.s_dtyMissionGoldNumSp);
