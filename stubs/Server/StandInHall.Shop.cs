@@ -34,6 +34,7 @@ public partial class StandInServers
         public Dictionary<uint, uint> Props = new Dictionary<uint, uint>();
         public List<GlobalDef.tagMailInfo> Mails = new List<GlobalDef.tagMailInfo>();
         public List<uint> Friends = new List<uint>();       //user ids
+        public Dictionary<uint, DateTime> GoldSent = new Dictionary<uint, DateTime>();   //friend's user id -> the day free gold was last sent him
         public Dictionary<uint, string> Applications = new Dictionary<uint, string>();    //applicant's user id -> his text
     }
     readonly Dictionary<uint, ShopUser> m_ShopUsers = new Dictionary<uint, ShopUser>();
@@ -85,6 +86,22 @@ public partial class StandInServers
         info.wVipLevel = (ushort)HallUserOf(dwUserID).nVipOrder;
         info.szNickname = Gbk(sName ?? "玩家" + info.dwGameID, GlobalDef.NAME_LEN);
         return info;
+    }
+
+    //an application from one player to another, as the application list and its push show it
+    GlobalDef.tagProvingInfo ProvingOf(uint dwFrom, uint dwTo, string sText)
+    {
+        GlobalDef.tagFriendInfo from = PlayerOf(dwFrom);
+        return new GlobalDef.tagProvingInfo { dwUserID = dwFrom, dwAddUserID = dwTo, dwGameID = from.dwGameID, wFaceID = from.wFaceID,
+            wVipLevel = from.wVipLevel, szNickname = from.szNickname, szProvingString = Gbk(sText, GlobalDef.PASS_LEN) };
+    }
+
+    //a packet to another user's hall link, when he is on line
+    void PushTo(uint dwUserID, ushort wMainCmdID, ushort wSubCmdID, object data)
+    {
+        StandInSession other = Hall.SessionOf(dwUserID);
+        if (other != null)
+            other.SendStruct(wMainCmdID, wSubCmdID, data);
     }
 
     //the user of a game id among those the server keeps a record of; 0 when none
@@ -308,11 +325,15 @@ public partial class StandInServers
                 lock (user)
                     foreach (uint dwFriend in user.Friends)
                         if (res.dwFriendCount < res.FriendInfo.Length)
-                            res.FriendInfo[res.dwFriendCount++] = PlayerOf(dwFriend);
+                        {
+                            DateTime day;
+                            res.FriendInfo[res.dwFriendCount] = PlayerOf(dwFriend);
+                            res.FriendInfo[res.dwFriendCount++].dwSendCount = user.GoldSent.TryGetValue(dwFriend, out day) && day == DateTime.Today ? 1u : 0u;
+                        }
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
-            case GlobalDef.SUB_GP_FRIEND_ADD:      //an application to the player of that game id, kept with him
+            case GlobalDef.SUB_GP_FRIEND_ADD:      //an application to the player of that game id, kept with him and, new, pushed to him on line
             {
                 CMD_Plaza.CMD_GP_FriendAdd req = ReadStruct<CMD_Plaza.CMD_GP_FriendAdd>(pData);
                 uint dwTo = UserOfGameID(req.dwFriendID);
@@ -322,13 +343,38 @@ public partial class StandInServers
                     return true;
                 }
                 ShopUser to = ShopUserOf(dwTo);
+                string sText = DataConvert.ByteToString(req.szProvingString);
+                bool bNew;
                 lock (to)
+                {
+                    bNew = !to.Friends.Contains(session.UserID) && !to.Applications.ContainsKey(session.UserID);
                     if (!to.Friends.Contains(session.UserID))
-                        to.Applications[session.UserID] = DataConvert.ByteToString(req.szProvingString);
+                        to.Applications[session.UserID] = sText;
+                }
+                if (bNew)
+                    PushTo(dwTo, MDM, wSubCmdID, new CMD_Plaza.CMD_PS_FriendAddResult { ProvingInfo = ProvingOf(session.UserID, dwTo, sText) });
                 CMD_Plaza.CMD_PS_FriendAddResult res = new CMD_Plaza.CMD_PS_FriendAddResult();
                 res.ProvingInfo.szNickname = new byte[GlobalDef.NAME_LEN];
                 res.ProvingInfo.szProvingString = new byte[GlobalDef.PASS_LEN];
                 session.SendStruct(MDM, wSubCmdID, res);
+                return true;
+            }
+            case GlobalDef.SUB_GP_FRIEND_DELETE:   //the friend of that game id off both lists; each is told by the game id his list keys
+            {
+                CMD_Plaza.CMD_GP_FriendDelete req = ReadStruct<CMD_Plaza.CMD_GP_FriendDelete>(pData);
+                uint dwFriend = UserOfGameID(req.dwFriendID);
+                if (dwFriend != 0)
+                {
+                    lock (user)
+                        user.Friends.Remove(dwFriend);
+                    ShopUser other = ShopUserOf(dwFriend);
+                    bool bWas;
+                    lock (other)
+                        bWas = other.Friends.Remove(session.UserID);
+                    if (bWas)
+                        PushTo(dwFriend, MDM, wSubCmdID, new CMD_Plaza.CMD_GP_FriendDelete { dwFriendID = GameIDOf(session.UserID) });
+                }
+                session.SendStruct(MDM, wSubCmdID, req);
                 return true;
             }
             case GlobalDef.SUB_GP_FRIEND_SEARCH_RESULT:    //the player of the game id asked for, if there is one
@@ -368,13 +414,8 @@ public partial class StandInServers
                 }
                 lock (user)
                     foreach (KeyValuePair<uint, string> a in user.Applications)
-                    {
-                        if (res.dwCount == res.ProvingInfo.Length)
-                            break;
-                        GlobalDef.tagFriendInfo from = PlayerOf(a.Key);
-                        res.ProvingInfo[res.dwCount++] = new GlobalDef.tagProvingInfo { dwUserID = a.Key, dwAddUserID = session.UserID, dwGameID = from.dwGameID, wFaceID = from.wFaceID,
-                            wVipLevel = from.wVipLevel, szNickname = from.szNickname, szProvingString = Gbk(a.Value, GlobalDef.PASS_LEN) };
-                    }
+                        if (res.dwCount < res.ProvingInfo.Length)
+                            res.ProvingInfo[res.dwCount++] = ProvingOf(a.Key, session.UserID, a.Value);
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
@@ -416,17 +457,22 @@ public partial class StandInServers
         return false;
     }
 
-    static void SendFriendError(StandInSession session, string sError)
+    static void SendFriendError(StandInSession session, string sError, ushort wMainCmdID = (ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND, ushort wSubCmdID = GlobalDef.SUB_GP_ERROR_MSG)
     {
         byte[] text = Gbk(sError);
         CMD_Plaza.CMD_GP_ErrorMSG err = new CMD_Plaza.CMD_GP_ErrorMSG { lLength = text.Length - 1, szDescribe = Gbk(sError, 256) };
-        session.SendStruct((ushort)GlobalDef.enMainCmdFriend.MDM_GP_FRIEND, GlobalDef.SUB_GP_ERROR_MSG, err);
+        session.SendStruct(wMainCmdID, wSubCmdID, err);
     }
 
     bool OnMailRequest(StandInSession session, ushort wSubCmdID, byte[] pData)
     {
         const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_MAIL;
         ShopUser user = ShopUserOf(session.UserID);
+        if (wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_SEND_RESULT)
+        {
+            SendGiftMail(session, user, ReadStruct<CMD_Plaza.CMD_GP_UserMailSend>(pData));
+            return true;
+        }
         lock (user)
         switch (wSubCmdID)
         {
@@ -438,26 +484,6 @@ public partial class StandInServers
                     res.MailInfo[i] = i < user.Mails.Count ? user.Mails[i]
                         : new GlobalDef.tagMailInfo { PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT], szMailTitleContant = new byte[GlobalDef.MAIL_TITLE_LEN + GlobalDef.MAIL_CONTANT_LEN] };
                 res.dwMailCount = (uint)Math.Min(user.Mails.Count, 10);
-                session.SendStruct(MDM, wSubCmdID, res);
-                return true;
-            }
-            case GlobalDef.SUB_GP_USER_MAIL_SEND_RESULT:   //a gift mail: the sender's answer
-            {
-                CMD_Plaza.CMD_GP_UserMailSend req = ReadStruct<CMD_Plaza.CMD_GP_UserMailSend>(pData);
-                CMD_Plaza.CMD_GP_SendUserMailSendResult res = new CMD_Plaza.CMD_GP_SendUserMailSendResult();
-                res.dwRecvUserID = req.dwRecvUserID;
-                res.wType = req.wType;
-                res.PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT];
-                for (int i = 0; i < req.wItemCount && i < GlobalDef.MAIL_PROP_COUNT; i++)
-                {
-                    GlobalDef.tagPropItemInfo item = req.PropItem[i];
-                    uint n;
-                    if (req.wType == (ushort)CMD_Plaza.enMailType.mt_torpedo && (!user.Props.TryGetValue(item.dwPropID, out n) || n < item.dwCount))
-                        continue;
-                    if (req.wType == (ushort)CMD_Plaza.enMailType.mt_torpedo)
-                        user.Props[item.dwPropID] -= item.dwCount;
-                    res.PropItem[res.wItemCount++] = item;
-                }
                 session.SendStruct(MDM, wSubCmdID, res);
                 return true;
             }
@@ -502,6 +528,55 @@ public partial class StandInServers
             }
         }
         return false;
+    }
+
+    //a gift mail to a friend: torpedoes from the sender's count, or his free gold (nothing taken), once a day to each friend;
+    //the sender's answer lists what went, and it reaches the friend as a mail to take, pushed to him when on line
+    void SendGiftMail(StandInSession session, ShopUser user, CMD_Plaza.CMD_GP_UserMailSend req)
+    {
+        const ushort MDM = (ushort)GlobalDef.enSubCmdFish.MDM_GP_MAIL;
+        bool bTorpedo = req.wType == (ushort)CMD_Plaza.enMailType.mt_torpedo;
+        CMD_Plaza.CMD_GP_SendUserMailSendResult res = new CMD_Plaza.CMD_GP_SendUserMailSendResult();
+        res.dwRecvUserID = req.dwRecvUserID;
+        res.wType = req.wType;
+        res.PropItem = new GlobalDef.tagPropItemInfo[GlobalDef.MAIL_PROP_COUNT];
+        lock (user)
+        {
+            DateTime day;
+            if (!user.Friends.Contains(req.dwRecvUserID) || !bTorpedo && user.GoldSent.TryGetValue(req.dwRecvUserID, out day) && day == DateTime.Today)
+            {
+                SendFriendError(session, user.Friends.Contains(req.dwRecvUserID) ? "今日已给该好友赠送过鱼币！" : "对方不是您的好友", MDM, GlobalDef.SUB_GP_USER_MAIL_ERROR_MSG_RESULT);
+                return;
+            }
+            for (int i = 0; i < req.wItemCount && i < GlobalDef.MAIL_PROP_COUNT; i++)
+            {
+                GlobalDef.tagPropItemInfo item = req.PropItem[i];
+                uint n;
+                if (bTorpedo ? !user.Props.TryGetValue(item.dwPropID, out n) || n < item.dwCount : item.dwPropID != (uint)GlobalDef.enPropId.yu_bi)
+                    continue;
+                if (bTorpedo)
+                    user.Props[item.dwPropID] -= item.dwCount;
+                res.PropItem[res.wItemCount++] = item;
+            }
+            if (!bTorpedo && res.wItemCount > 0)
+                user.GoldSent[req.dwRecvUserID] = DateTime.Today;
+        }
+        session.SendStruct(MDM, GlobalDef.SUB_GP_USER_MAIL_SEND_RESULT, res);
+        if (res.wItemCount == 0)
+            return;
+        GlobalDef.tagMailInfo mail = new GlobalDef.tagMailInfo { wType = req.wType, iSendTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), wItemCount = res.wItemCount, PropItem = res.PropItem };
+        string sTitle = DataConvert.ByteToString(req.szMailTitle), sText = DataConvert.ByteToString(req.szMailContant);
+        mail.szMailTitleContant = Join(Gbk(sTitle.Length > 0 ? sTitle : "好友赠送", GlobalDef.MAIL_TITLE_LEN),
+            Gbk(sText.Length > 0 ? sText : DataConvert.ByteToString(PlayerOf(session.UserID).szNickname) + "送给您的礼物", GlobalDef.MAIL_CONTANT_LEN));
+        ShopUser to = ShopUserOf(req.dwRecvUserID);
+        lock (to)
+        {
+            foreach (GlobalDef.tagMailInfo m in to.Mails)
+                mail.dwID = Math.Max(mail.dwID, m.dwID);
+            mail.dwID++;
+            to.Mails.Add(mail);
+        }
+        PushTo(req.dwRecvUserID, MDM, GlobalDef.SUB_GP_USER_MAIL_RECEIVE_RESULT, mail);
     }
 
     //the shop's gold and diamond packs (getpayitem): id, price in yuan, count

@@ -162,6 +162,14 @@ public class HallShopTests
 		Engine.Click(Friend + "PanelFriend/PanelContent/PanelBtnList/Button_0/ButtonItem");
 		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/PanelSend/ButtonSend");
 		Assert.True(SmallTipShows("免费成功给好友赠送了1000鱼币"), "free gold");
+
+		ToHall("friend2");		// the gold came as a mail, beside a new account's two; he deletes friend1
+		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 1 && DataStorage.MailListDty.Count == 3, 300), "friend and the gold's mail");
+		Engine.Click(Funcs + "2/Friend_3/Button");
+		Engine.Click(sList + "ButtonDelete");
+		Engine.Click(sList + "ScrollView/Viewport/Content/Item(Clone)/ButtonChoose");
+		Engine.Click(sList + "ButtonSureDelete");
+		Assert.True(GameRun.Until(() => DataStorage.FriendListDty.Count == 0, 300) && Shows(sList + "TextCount", "好友：0"), "friend deleted");
 	}
 
 	[Fact]
