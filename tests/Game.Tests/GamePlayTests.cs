@@ -158,11 +158,10 @@ public class GamePlayTests
 			bCritEnd |= Engine.Find("UICtr/PanelBaoJiEnd").activeSelf;
 			bMission |= missions.childCount > 0 && missions.GetChild(0).Find("TextCount").GetComponent<UnityEngine.UI.Text>().text == "x3";	// the next mission
 			int nLevel = DataStorage.FishParamResult.nGameLevel;	// level n gave n diamonds
-			return bLevelUp && bCrit && bMission && me.m_lDiamond > lDiamond + (nLevel * (nLevel + 1) / 2 - 1) && DataStorage.GetUserPropCount(15) > nYuLei && GameLogic.s_bCanChouJiang;
-		}, 20000), "played: level " + bLevelUp + ", crit " + bCrit + ", mission " + bMission);
+			return bLevelUp && bCrit && bCritEnd && bMission && me.m_lDiamond > lDiamond + (nLevel * (nLevel + 1) / 2 - 1) && DataStorage.GetUserPropCount(15) > nYuLei && GameLogic.s_bCanChouJiang;
+		}, 20000), "played: level " + bLevelUp + ", crit " + bCrit + ", crit end " + bCritEnd + ", mission " + bMission);
 		Engine.Mouse(new Vector3(640, 378, 0), false);
-		Assert.True(GameRun.Until(() => bCritEnd || Engine.Find("UICtr/PanelBaoJiEnd").activeSelf, 3000), "crit end");
-		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat " + GlobalUnits.s_gUserData.lGameGold + " " + me.GetGoldTotal());
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
 
 		int nLocks = DataStorage.GetUserPropCount(3);
 		Engine.Click("UICtr/PanelChouJiangBtn/ButtonChouJiang");
@@ -223,7 +222,7 @@ public class GamePlayTests
 			Assert.True(GameRun.Until(() => !Engine.Find("UICtr/PanelMora/PanelContent/PanelPunchBtns").activeSelf, 100), "punched " + i);
 		}
 		Assert.True(GameRun.Until(() => !UIGamePanelMora.instance.ShowState, 1000), "mora closed");
-		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat " + GlobalUnits.s_gUserData.lGameGold + " " + me.GetGoldTotal());
+		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
 		Assert.Contains(me.GetGoldTotal() - lGold, new long[] { 0, 1000, 2000, 3000, 4000, 5000, 6000 });	// innings won of 1000, 2000, 3000
 	}
 
