@@ -20,14 +20,12 @@ public partial class StandInServers
         public DateTime Start;
     }
 
-    //what the server keeps of a seated user: the table's fish and the fish timer, the mission, the catches, the lucky period
+    //what the server keeps of a seated user: its bet, the mission, the catches, the lucky period (the fish are its table's)
     public class GameTable
     {
         public ushort CannonType;   //index into the lock levels, as the cannon +/- sends it
         public uint VipPlus = 1;
-        internal readonly List<SwimFish> Fish = new List<SwimFish>();
-        internal Timer FishTimer, LuckyTimer;
-        internal uint NextFishID, NextBulletID;
+        internal Timer LuckyTimer;
         internal ushort MissionLeft, MissionsDone;
         internal long MissionReward, LuckyGold;
         internal DateTime MissionEnd;
@@ -71,6 +69,7 @@ public partial class StandInServers
                     CMD_GameScene.CMD_S_TimeCheck check = new CMD_GameScene.CMD_S_TimeCheck();
                     check.client_time_ = (uint)ReadStruct<CMD_GameScene.CMD_C_TimeCheck>(pData).time_;
                     check.server_time_ = (uint)Environment.TickCount;
+                    check.chair_id_ = session.ChairID;
                     SendGame(session, CMD_GameScene.SUB_S_TIME_CHECK, check);
                     return true;
                 }
@@ -84,10 +83,13 @@ public partial class StandInServers
         return false;
     }
 
-    //the game status, then the scene: the room's cannon range, the lock levels and the seat, then the others' seats
+    //the game status, then the scene: the room's cannon range, the lock levels and the seats of the table, then the others' seats
     void SendGameScene(StandInSession session)
     {
-        GameTable table = TableOf(session);
+        RoomTable room = RoomTableOf(session);
+        if (room == null)
+            return;
+        SortedDictionary<ushort, uint> users = UsersAt(room);
         GlobalFrame.CMD_GF_Option option = new GlobalFrame.CMD_GF_Option();
         option.bGameStatus = CMD_GameScene.GS_FREE;
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_GAME_STATUS, option);
@@ -96,14 +98,18 @@ public partial class StandInServers
         free.fire_interval_ = 300;
         free.fast_fire_interval_ = 150;
         free.role_objects = new CMD_GameScene.Role_Net_Object[4];
-        for (int i = 0; i < 4; i++)
-            free.role_objects[i].chair_id_ = 0xFFFF;
-        free.role_objects[0].chair_id_ = 0;    //the logon seats the user at chair 0
-        //catch_gold_ and diamond_: the game adds them to the seat, which its sit (221, just before) set to the user's
-        //totals: the session's figures since, none
-        free.role_objects[0].cannon_type_ = table.CannonType;
-        free.role_objects[0].unlock_cannon_type_ = (ushort)HallUserOf(session).nLockLevel;    //the user's lock level, as the hall keeps it
-        free.role_objects[0].vip_plus_ = table.VipPlus;
+        for (ushort i = 0; i < 4; i++)
+        {
+            free.role_objects[i].chair_id_ = users.ContainsKey(i) ? i : (ushort)0xFFFF;
+            if (!users.ContainsKey(i))
+                continue;
+            //catch_gold_ and diamond_: the game adds them to the seat, which its sit (221, just before) set to the user's
+            //totals (another's seat: its 156 after the scene): the session's figures since, none
+            GameTable seat = SeatOf(room, i);
+            free.role_objects[i].cannon_type_ = seat.CannonType;
+            free.role_objects[i].unlock_cannon_type_ = (ushort)HallUserOf(users[i]).nLockLevel;    //the user's lock level, as the hall keeps it
+            free.role_objects[i].vip_plus_ = seat.VipPlus;
+        }
         free.scene_name = new byte[32];
         free.scene_bigbird = new byte[128];
         free.scene_hugebird = new byte[128];
@@ -120,29 +126,36 @@ public partial class StandInServers
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_SCENE, free);
         SendRaffleConfig(session);
         session.Send(MDM_GF_GAME, CMD_GameScene.SUB_S_SMALL_GAME_SUPPORT);    //which small games the client plays (223 back)
-        foreach (uint dwOther in OtherUsers())
-            SendOtherSitDown(session, dwOther);
+        foreach (KeyValuePair<ushort, uint> other in users)
+            if (other.Key != session.ChairID)
+                SendGame(session, CMD_GameScene.SUB_S_SIT_DOWN, SitDownOf(room, other.Key, other.Value));
 
-        //fish now and then while the link lasts
-        lock (table)
+        //fish now and then while a link of the table lasts
+        lock (room)
         {
-            if (table.FishTimer == null)
-                table.FishTimer = new Timer(_ => SendFish(session), null, 200, 1500);
+            if (room.FishTimer == null)
+                room.FishTimer = new Timer(_ => SendFish(room), null, 200, 1500);
         }
     }
 
-    void SendFish(StandInSession session)
+    //the state of the user on a chair of the table (a stand-in user, who has no link: a new one)
+    GameTable SeatOf(RoomTable room, ushort wChair)
     {
-        GameTable table = TableOf(session);
-        if (session.Closed)
+        StandInSession link = room.Links[wChair];
+        return link != null ? TableOf(link) : new GameTable();
+    }
+
+    //a fish into the water of the table, for all at it
+    void SendFish(RoomTable table)
+    {
+        List<StandInSession> links = LinksAt(table);
+        if (links.Count == 0)
         {
             lock (table)
             {
                 if (table.FishTimer != null) table.FishTimer.Dispose();
                 table.FishTimer = null;
             }
-            lock (m_Tables)
-                m_Tables.Remove(session);
             return;
         }
         List<KeyValuePair<string, List<PathPointItem>>> paths = Paths();
@@ -170,12 +183,15 @@ public partial class StandInServers
         bird.type_ = fish.Type;
         bird.time_ = (uint)Environment.TickCount;
         bird.bird_price_ = (uint)BirdPrice(fish.Type);
-        try
+        foreach (StandInSession session in links)
         {
-            session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_PATH_BIRD, bird);
-            OfferRelief(session, table);    //the user's gold looked at now and then, as the fish come
+            try
+            {
+                session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_PATH_BIRD, bird);
+                OfferRelief(session, TableOf(session));    //the user's gold looked at now and then, as the fish come
+            }
+            catch (Exception) { }
         }
-        catch (Exception) { }
     }
 
     //a user's gold as the servers keep it (the hall's record and the room's), for a user whose gold has run low
@@ -187,103 +203,90 @@ public partial class StandInServers
             user.lGold = lGold;
     }
 
-    //another user of the room sits down at chair 1 of every table the room keeps (user come, its status, 156), or leaves it
-    //(free, then gone); a user who logs on later (or again) finds it there
+    //a stand-in user (one without a link) sits down on a free chair as a user who logs on (its user come, its status and
+    //its seat's figures, 156, to those at the table), or leaves it (free, then gone); a user who logs on later finds it there
     public void SeatOtherUser(uint dwUserID, bool bSit)
     {
-        const ushort MDM_GR_USER = (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER;
-        const ushort SUB_GR_USER_STATUS = (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS;
-        lock (m_OtherUsers)
-            if (bSit) m_OtherUsers.Add(dwUserID); else m_OtherUsers.Remove(dwUserID);
-        List<StandInSession> sessions;
-        lock (m_Tables)
-            sessions = new List<StandInSession>(m_Tables.Keys);
-        foreach (StandInSession session in sessions)
+        if (bSit)
         {
-            if (session.Closed)
-                continue;
-            if (bSit)
+            ushort wChair;
+            RoomTable table = TakeChair(dwUserID, null, out wChair);
+            foreach (StandInSession session in LinksAt(table))
             {
-                SendOtherUser(session, dwUserID);
-                SendOtherSitDown(session, dwUserID);
-                continue;
+                SendSeated(session, table.ID, wChair, dwUserID);
+                SendGame(session, CMD_GameScene.SUB_S_SIT_DOWN, SitDownOf(table, wChair, dwUserID));
             }
-            CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus();
-            status.dwUserID = dwUserID;
-            status.wTableID = CMD_Game.INVALID_TABLE;
-            status.wChairID = CMD_Game.INVALID_CHAIR;
-            status.cbUserStatus = (byte)GlobalDef.enUserStatus.US_FREE;
-            session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
-            status.cbUserStatus = (byte)GlobalDef.enUserStatus.US_NULL;
-            session.SendStruct(MDM_GR_USER, SUB_GR_USER_STATUS, status);
+            return;
         }
+        List<StandInSession> links = new List<StandInSession>();
+        lock (m_RoomTables)
+            foreach (RoomTable table in m_RoomTables)
+                for (int i = 0; i < c_nChairs; i++)
+                    if (table.Users[i] == dwUserID && table.Links[i] == null)
+                    {
+                        table.Users[i] = 0;
+                        links.AddRange(LinksAt(table));
+                    }
+        foreach (StandInSession session in links)
+            SendLeft(session, dwUserID);
     }
 
-    readonly HashSet<uint> m_OtherUsers = new HashSet<uint>();
-
-    List<uint> OtherUsers()
-    {
-        lock (m_OtherUsers)
-            return new List<uint>(m_OtherUsers);
-    }
-
-    //another user at chair 1 of the session's table: its user come and status
-    void SendOtherUser(StandInSession session, uint dwUserID)
-    {
-        SendUserCome(session, dwUserID, "玩家" + GameIDOf(dwUserID), HallUserOf(dwUserID).nLockLevel, 3);
-        CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus { dwUserID = dwUserID, wTableID = session.TableID, wChairID = 1, cbUserStatus = PACKET_NDESC_4.US_PLAYING };
-        session.SendStruct((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_STATUS, status);
-    }
-
-    //its seat's figures (156), once the client has seated it
-    void SendOtherSitDown(StandInSession session, uint dwUserID)
+    //the seat's figures of a user on a chair (156): its record's gold and diamonds, its bet
+    CMD_GameScene.CMD_S_Sit_Down SitDownOf(RoomTable table, ushort wChair, uint dwUserID)
     {
         ShopUser user = ShopUserOf(dwUserID);
-        CMD_GameScene.CMD_S_Sit_Down sit = new CMD_GameScene.CMD_S_Sit_Down { chair_id_ = 1, user_gold_ = (uint)user.lGold, diamond_ = (uint)user.lDiamond, vip_plus_ = 1 };
-        session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SIT_DOWN, sit);
+        GameTable seat = SeatOf(table, wChair);
+        return new CMD_GameScene.CMD_S_Sit_Down { chair_id_ = wChair, user_gold_ = (uint)user.lGold, diamond_ = (uint)user.lDiamond, cannon_type_ = seat.CannonType, vip_plus_ = seat.VipPlus };
     }
 
-    //the bullet as fired (109) and its cost taken, or the fire refused (104) when the record can't pay it; the fish on its
-    //line (or the one locked) caught (113), paid twice in the lucky period
+    //the bullet as fired (109, to all at the table) and its cost taken, or the fire refused (104) when the record can't pay
+    //it; the fish on its line from the seat's cannon (or the one locked) caught (113, to all at the table), paid twice in
+    //the lucky period
     void Fire(StandInSession session, CMD_GameScene.CMD_C_Fire fire)
     {
         GameTable table = TableOf(session);
+        RoomTable room = RoomTableOf(session);
+        ushort wChair = session.ChairID;
+        if (room == null)
+            return;
         ShopUser user = ShopUserOf(session.UserID);
         int nBet = s_nGunValues[Math.Min((int)table.CannonType, s_nGunValues.Length - 1)];
         long lCost = nBet * VipRate(table.VipPlus);
         if (user.lGold < lCost)
         {
-            SendGame(session, CMD_GameScene.SUB_S_FIRE_FAILED, new CMD_GameScene.CMD_S_Fire_Failed { reason_ = 1 });
+            SendGame(session, CMD_GameScene.SUB_S_FIRE_FAILED, new CMD_GameScene.CMD_S_Fire_Failed { chair_id_ = wChair, reason_ = 1 });
             return;
         }
         CMD_GameScene.CMD_S_Send_Bullet bullet = new CMD_GameScene.CMD_S_Send_Bullet();
-        lock (table)
-            bullet.id_ = ++table.NextBulletID;
-        bullet.chair_id_ = 0;
+        lock (room)
+            bullet.id_ = ++room.NextBulletID;   //one count of the table: the game keeps all its bullets by id
+        bullet.chair_id_ = wChair;
         bullet.rotation_ = fire.rote_;
-        bullet.position_ = new CMD_GameScene.Point { x = 960f, y = 58f };  //chair 0's cannon, server pixels
+        bullet.position_ = new CMD_GameScene.Point { x = s_fCannonPoints[wChair, 0], y = s_fCannonPoints[wChair, 1] };  //the chair's cannon, server pixels
         bullet.cannon_type_ = (ushort)nBet;
         bullet.time_ = fire.time_;
         bullet.locking_bird_id_ = fire.locking_bird_id_;
         bullet.power_times_ = 1;
         bullet.vip_plus_ = table.VipPlus;
-        session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_SEND_BULLET, bullet);
+        SendTable(room, CMD_GameScene.SUB_S_SEND_BULLET, bullet);
         Pay(session, -lCost);
 
-        SwimFish hit = FishOnLine(table, 96f, 68f, fire.rote_, fire.locking_bird_id_);
+        //the cannon point in the fish paths' units (PathPointItem: x / 10, 72 - y / 10)
+        SwimFish hit = FishOnLine(room, bullet.position_.x / 10f, 72f - bullet.position_.y / 10f, fire.rote_, fire.locking_bird_id_);
         if (hit != null)
         {
             bool bLucky;
             lock (table)
                 bLucky = table.Lucky;
             CMD_GameScene.CMD_S_Catch_Bird_Group caught = new CMD_GameScene.CMD_S_Catch_Bird_Group();
+            caught.chair_id_ = (byte)wChair;
             caught.count_ = 1;
             caught.cannon_type_ = (ushort)nBet;
             caught.vip_plus_ = table.VipPlus;
             caught.catch_bird = new CMD_GameScene.Catch_Bird[CMD_GameScene.MAX_BIRD_CATCH];
             caught.catch_bird[0].bird_id_ = hit.Id;
             caught.catch_bird[0].catch_gold_ = (uint)(BirdPrice(hit.Type) * nBet * VipRate(table.VipPlus) * (bLucky ? 2 : 1));
-            session.SendStruct(MDM_GF_GAME, CMD_GameScene.SUB_S_CATCH_BIRD_GROUP, caught);
+            SendTable(room, CMD_GameScene.SUB_S_CATCH_BIRD_GROUP, caught);
             Pay(session, caught.catch_bird[0].catch_gold_);
             Caught(session, table, hit, caught.catch_bird[0].catch_gold_);
         }
@@ -299,7 +302,7 @@ public partial class StandInServers
     }
 
     //the fish locked, or the nearest swimming fish along the shot from (x, y) at angle rote (radians, 0 = up, clockwise)
-    SwimFish FishOnLine(GameTable table, float x, float y, float rote, int nLockID)
+    SwimFish FishOnLine(RoomTable table, float x, float y, float rote, int nLockID)
     {
         float dx = (float)Math.Sin(rote), dy = (float)Math.Cos(rote);
         SwimFish best = null;
@@ -332,7 +335,7 @@ public partial class StandInServers
     }
 
     //the swimming fish nearest (x, y), taken out of the water
-    SwimFish FishNear(GameTable table, float x, float y)
+    SwimFish FishNear(RoomTable table, float x, float y)
     {
         SwimFish best = null;
         float fBest = float.MaxValue;

@@ -87,7 +87,7 @@ public partial class StandInServers
     {
         if (Command.wMainCmdID != GlobalFrame.MDM_GF_GAME)
             return false;
-        const ushort wChair = 0;    //every user sits at chair 0 of its table (RoomLogon)
+        ushort wChair = session.ChairID;    //the chair of the logon (RoomLogon): each reply carries it
         PlaySeat seat = PlaySeatOf(session);
         switch (Command.wSubCmdID)
         {
@@ -156,7 +156,7 @@ public partial class StandInServers
                     if (nCost < 0)
                         SendPropFailed(session, uPropID);
                     else
-                        SendPropUsed(session, Command.wSubCmdID, (ushort)nCost, pData);
+                        SendPropUsed(session, Command.wSubCmdID, (ushort)nCost, pData, wChair);
                     return true;
                 }
             case CMD_GameScene.SUB_C_YULEI_APPLY:
@@ -204,7 +204,7 @@ public partial class StandInServers
                     result.yulei_type_ = req.yulei_type_;
                     result.yulei_count_ = req.yulei_count_;
                     result.bird_id_ = new uint[CMD_GameScene.MAX_BIRD_CATCH];
-                    SwimFish hit = FishNear(TableOf(session), req.hit_pt_.x / 10f, req.hit_pt_.y / 10f);    //screen pixels (1280×738) to the fish paths' units
+                    SwimFish hit = FishNear(RoomTableOf(session), req.hit_pt_.x / 10f, req.hit_pt_.y / 10f);    //screen pixels (1280×738) to the fish paths' units
                     if (hit != null)
                     {
                         result.remove_bird_count_ = 1;
@@ -353,7 +353,7 @@ public partial class StandInServers
                     rsp.chair_id_ = wChair;
                     rsp.emoticon_id_ = req.emoticon_id_;
                     rsp.phrases_id_ = req.phrases_id_;
-                    SendGame(session, CMD_GameScene.SUB_S_CHAT, rsp);
+                    SendTable(RoomTableOf(session), CMD_GameScene.SUB_S_CHAT, rsp);    //said to the table
                     return true;
                 }
         }
@@ -361,21 +361,21 @@ public partial class StandInServers
     }
 
     //the prop's answer: its time, the diamonds it cost (0: one of the user's own) and the request's figures
-    static void SendPropUsed(StandInSession session, ushort wSubCmdID, ushort wCost, byte[] pData)
+    static void SendPropUsed(StandInSession session, ushort wSubCmdID, ushort wCost, byte[] pData, ushort wChair)
     {
         switch (wSubCmdID)
         {
             case CMD_GameScene.SUB_C_LOCKING_FISH:
-                SendGame(session, CMD_GameScene.SUB_S_LCOKING_BIRD, new CMD_GameScene.CMD_S_Locking_Fish { cost_daimond_ = wCost, last_time_ = c_fPropTime, locking_sucess_ = 1 });
+                SendGame(session, CMD_GameScene.SUB_S_LCOKING_BIRD, new CMD_GameScene.CMD_S_Locking_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, locking_sucess_ = 1 });
                 break;
             case CMD_GameScene.SUB_C_FREEZE_FISH:
-                SendGame(session, CMD_GameScene.SUB_S_FREEZE_FISH, new CMD_GameScene.CMD_S_Freeze_Fish { cost_daimond_ = wCost, last_time_ = c_fPropTime, time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_ });
+                SendGame(session, CMD_GameScene.SUB_S_FREEZE_FISH, new CMD_GameScene.CMD_S_Freeze_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_ });
                 break;
             case CMD_GameScene.SUB_C_POWER_BULLET:
-                SendGame(session, CMD_GameScene.SUB_S_POWER_BULLET, new CMD_GameScene.CMD_S_Power_Bullet { cost_daimond_ = wCost, power_level_ = 1, power_times_ = 2f, last_time_ = c_fPropTime });
+                SendGame(session, CMD_GameScene.SUB_S_POWER_BULLET, new CMD_GameScene.CMD_S_Power_Bullet { chair_id_ = wChair, cost_daimond_ = wCost, power_level_ = 1, power_times_ = 2f, last_time_ = c_fPropTime });
                 break;
             default:
-                SendGame(session, CMD_GameScene.SUB_S_FAST, new CMD_GameScene.CMD_S_Fast { cost_daimond_ = wCost, last_time_ = c_fPropTime });
+                SendGame(session, CMD_GameScene.SUB_S_FAST, new CMD_GameScene.CMD_S_Fast { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime });
                 break;
         }
     }
@@ -396,7 +396,7 @@ public partial class StandInServers
     {
         RoomUser ru = RoomUserOf(session.UserID);
         lock (ru)
-            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param { fish_count_ = ru.uPoolFish, golden_pool_ = ru.uPool });
+            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_PARAM, new CMD_GameScene.CMD_S_Golden_Param { chair_id_ = session.ChairID, fish_count_ = ru.uPoolFish, golden_pool_ = ru.uPool });
         SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_START);
         for (uint i = 1; i <= c_uRaffleSteps; i++)
             SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_LIST, RaffleStep(i));
@@ -407,6 +407,7 @@ public partial class StandInServers
     {
         seat.uMoraInning = uInning;
         CMD_GameScene.CMD_S_Mora_Inning rsp = new CMD_GameScene.CMD_S_Mora_Inning();
+        rsp.chair_id_ = session.ChairID;
         rsp.inning_id_ = uInning;
         rsp.inning_id_count_ = 1;
         SendGame(session, CMD_GameScene.SUB_S_MORA_INNING, rsp);
@@ -416,6 +417,7 @@ public partial class StandInServers
     void SendMoraEnd(StandInSession session, PlaySeat seat, uint uPlayed, bool bGiveUp)
     {
         CMD_GameScene.CMD_S_Mora_End rsp = new CMD_GameScene.CMD_S_Mora_End();
+        rsp.chair_id_ = session.ChairID;
         rsp.force_end_ = (byte)(bGiveUp ? 1 : 0);
         rsp.play_inning_count_ = uPlayed;
         rsp.win_inning_count_ = seat.uMoraWins;

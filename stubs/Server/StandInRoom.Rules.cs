@@ -65,12 +65,17 @@ public partial class StandInServers
 
     //the sit (221): the seat starts from 0, so the hall's link tells the client the user's gold and diamonds (the hall's
     //update of the user's gold, which the game also reads in the room: the seat's totals); then the first mission, and
-    //the relief for a user who sits down with too little gold
+    //the relief for a user who sits down with too little gold; the others at the table get its seat's figures (156)
     void Sit(StandInSession session)
     {
         StandInSession hall = Hall.SessionOf(session.UserID);
         if (hall != null)
             OnHallRequest(hall, new GlobalDef.CMD_Command { wMainCmdID = GlobalDef.MDM_GP_IPSERVER, wSubCmdID = CMD_Plaza.SUB_GP_SERVER_UPDATE_USER_GOLD }, new byte[0]);
+        RoomTable room = RoomTableOf(session);
+        if (room != null)
+            foreach (StandInSession other in LinksAt(room))
+                if (other != session)
+                    SendGame(other, CMD_GameScene.SUB_S_SIT_DOWN, SitDownOf(room, session.ChairID, session.UserID));
         SendMission(session, TableOf(session));
         OfferRelief(session, TableOf(session));
     }
@@ -112,7 +117,7 @@ public partial class StandInServers
         if (bDone)
         {
             Pay(session, table.MissionReward);
-            SendGame(session, CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { mission_reward_ = table.MissionReward });
+            SendGame(session, CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { chair_id_ = session.ChairID, mission_reward_ = table.MissionReward });
         }
         if (bDone || bExpired)
             SendMission(session, table);
@@ -133,13 +138,13 @@ public partial class StandInServers
         {
             AddProp(session, (uint)CMD_GameScene.EmItemType.FOCUS, 1);
             Pay(session, 0, nLevel);
-            SendGame(session, CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { level_ = (ushort)nLevel, user_level_ = (uint)nLevel, daimond_count_ = (uint)nLevel, focus_count_ = 1 });
+            SendGame(session, CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { chair_id_ = session.ChairID, level_ = (ushort)nLevel, user_level_ = (uint)nLevel, daimond_count_ = (uint)nLevel, focus_count_ = 1 });
         }
 
         //the lucky period: started by the catch count, ended by its timer with the gold caught in it
         if (bLucky)
         {
-            SendGame(session, CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { hold_time_ = c_uLuckyTime });
+            SendGame(session, CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { chair_id_ = session.ChairID, hold_time_ = c_uLuckyTime });
             lock (table)
                 table.LuckyTimer = new Timer(_ => EndLucky(session, table), null, c_uLuckyTime * 1000, Timeout.Infinite);
         }
@@ -148,20 +153,20 @@ public partial class StandInServers
         if (nPrice >= c_nDiamondPrice)
         {
             Pay(session, 0, 1);
-            SendGame(session, CMD_GameScene.SUB_S_DROP_DIAMOND_ITEM, new CMD_GameScene.CMD_S_Drop_Diamond_Item { bird_id_ = fish.Id, drop_diamond_count_ = 1, drop_item_ = new ushort[CMD_GameScene.MAX_DROP_ITEM_TYPE * 2] });
+            SendGame(session, CMD_GameScene.SUB_S_DROP_DIAMOND_ITEM, new CMD_GameScene.CMD_S_Drop_Diamond_Item { chair_id_ = session.ChairID, bird_id_ = fish.Id, drop_diamond_count_ = 1, drop_item_ = new ushort[CMD_GameScene.MAX_DROP_ITEM_TYPE * 2] });
         }
         if (nCatches % c_nYuLeiCatches == 0)
         {
             AddProp(session, c_uMiniYuLei, 1);
             CMD_GameScene.CMD_S_Drop_YuLei drop = new CMD_GameScene.CMD_S_Drop_YuLei { drop_yulei_count_ = new ushort[CMD_GameScene.MAX_YU_LEI_TYPE * 4 + 4], drop_gold_ = new uint[4], bird_id_ = fish.Id };
-            drop.drop_yulei_count_[Util.YuLeiList.IndexOf((int)c_uMiniYuLei)] = 1;    //chair 0's six counts come first
+            drop.drop_yulei_count_[session.ChairID * 6 + Util.YuLeiList.IndexOf((int)c_uMiniYuLei)] = 1;    //six counts a chair
             SendGame(session, CMD_GameScene.SUB_S_DROP_YULEI, drop);
         }
 
         //the golden pool: a prize fish counted and its gold put in
         if (nPrice >= c_nPrizePrice)
         {
-            CMD_GameScene.CMD_S_Golden_Pool_Add add = new CMD_GameScene.CMD_S_Golden_Pool_Add { add_pool_ = (uint)lGold };
+            CMD_GameScene.CMD_S_Golden_Pool_Add add = new CMD_GameScene.CMD_S_Golden_Pool_Add { chair_id_ = session.ChairID, add_pool_ = (uint)lGold };
             lock (ru)
             {
                 add.fish_num_ = ++ru.uPoolFish;
@@ -173,7 +178,7 @@ public partial class StandInServers
 
     void EndLucky(StandInSession session, GameTable table)
     {
-        CMD_GameScene.CMD_S_Lucky_Pool_End end = new CMD_GameScene.CMD_S_Lucky_Pool_End();
+        CMD_GameScene.CMD_S_Lucky_Pool_End end = new CMD_GameScene.CMD_S_Lucky_Pool_End { chair_id_ = session.ChairID };
         lock (table)
         {
             table.Lucky = false;
@@ -201,7 +206,7 @@ public partial class StandInServers
                 return;
             table.ReliefOffered = true;
         }
-        SendGame(session, CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { relief_gold_ = ReliefGold(session), last_time_ = c_fReliefWait });
+        SendGame(session, CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = ReliefGold(session), last_time_ = c_fReliefWait });
     }
 
     //the claim (215) of the relief offered: paid into the record (143)
@@ -216,6 +221,6 @@ public partial class StandInServers
         RoomUserOf(session.UserID).nReliefTimes++;
         uint uGold = ReliefGold(session);
         Pay(session, uGold);
-        SendGame(session, CMD_GameScene.SUB_S_ADD_RELIEF_GOLD, new CMD_GameScene.CMD_S_Add_Relief_Gold { relief_gold_ = uGold });
+        SendGame(session, CMD_GameScene.SUB_S_ADD_RELIEF_GOLD, new CMD_GameScene.CMD_S_Add_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = uGold });
     }
 }

@@ -198,7 +198,7 @@ public class StandInSession
     public readonly TcpClient Client;
     public readonly NetworkStream Stream;
     public uint UserID;
-    public ushort TableID = CMD_Game.INVALID_TABLE;
+    public ushort TableID = CMD_Game.INVALID_TABLE, ChairID = CMD_Game.INVALID_CHAIR;
     public volatile bool Closed;
 
     public StandInSession(string sServer, TcpClient client)

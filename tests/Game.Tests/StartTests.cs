@@ -8,23 +8,57 @@ public class StartTests
 {
 	const string Login = "UILogin/Panel91YLogin/PanelContent/";
 
-	[Fact]
-	public void ASecondProgramJoinsTheRunningServersAndReachesTheHall()
+	// A second program beside this one: logs in the account, then the commands; its output once it has ended (frames
+	// run here meanwhile, so this program's links answer, each followed by onFrame)
+	static string SecondProgram(string sAccount, string sCommands, System.Action onFrame = null)
 	{
-		Assert.NotNull(GameRun.Servers);	// the servers of this process are the running ones
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
 		using (Process host = Process.Start(start))
 		{
 			System.Threading.Tasks.Task<string> output = host.StandardOutput.ReadToEndAsync();
-			host.StandardInput.Write("frames 300\nclick UILogin/LoginBtns/Btn91YLogin\nframes 10\ntype " + Login + "PanelAccount/Account start1\ntype "
-				+ Login + "PanelPassword/Password pwd\nclick " + Login + "PanelBtnList/ButtonSure\nframes 600\ntree UIPlaza/PanelMain/PanelPersonInfo/PanelInfo\nquit\n");
+			host.StandardInput.Write("frames 300\nclick UILogin/LoginBtns/Btn91YLogin\nframes 10\ntype " + Login + "PanelAccount/Account " + sAccount + "\ntype "
+				+ Login + "PanelPassword/Password pwd\nclick " + Login + "PanelBtnList/ButtonSure\nframes 600\n" + sCommands + "quit\n");
 			host.StandardInput.Close();
-			bool bEnded = host.WaitForExit(120000);
+			for (int i = 0; i < 4000 && !host.HasExited; i++)	// frames in about real time, for at most some 2 minutes
+			{
+				Engine.Frame();
+				if (onFrame != null) onFrame();
+				System.Threading.Thread.Sleep(30);
+			}
+			bool bEnded = host.HasExited;
 			if (!bEnded) host.Kill();
 			Assert.True(bEnded, "ended");
-			Assert.Contains("stand-in servers already running", output.Result);
-			Assert.Contains("TextName \"start1\"", output.Result);
+			return output.Result;
 		}
+	}
+
+	[Fact]
+	public void ASecondProgramJoinsTheRunningServersAndReachesTheHall()
+	{
+		Assert.NotNull(GameRun.Servers);	// the servers of this process are the running ones
+		string sOutput = SecondProgram("start1", "tree UIPlaza/PanelMain/PanelPersonInfo/PanelInfo\n");
+		Assert.Contains("stand-in servers already running", sOutput);
+		Assert.Contains("TextName \"start1\"", sOutput);
+	}
+
+	// this program at a table of the room, a second one quick-starts with another account: it sits at the same table on
+	// the next chair, and each sees both seats with their names
+	[Fact]
+	public void ASecondProgramQuickStartsAtTheSameTableAndBothSeeEachOther()
+	{
+		GameTests.EnterRoom("start4");
+		Assert.True(GameRun.Until(() => GameLogic.s_dtyPlayers.ContainsKey(0), 300));
+		const string sOther = "GameLogic/players/Player1/PanelHasPlayer";
+		string sSeen = null;
+		string sOutput = SecondProgram("start5", "click UIPlaza/m_btnQuickStart\nframes 600\ntree GameLogic/players\n", () =>
+		{
+			if (Engine.Find(sOther).activeSelf) sSeen = Engine.Find(sOther + "/PanelPlayerInfoOther/TextName").GetComponent<Text>().text;
+		});
+		Assert.Contains("TextName \"start4\"", sOutput);
+		Assert.Contains("TextName \"start5\"", sOutput);
+		Assert.Equal("start5", sSeen);
+		// the second program gone: its seat is left
+		Assert.True(GameRun.Until(() => !Engine.Find(sOther).activeSelf, 300), "left");
 	}
 
 	[Fact]
