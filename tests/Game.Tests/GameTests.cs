@@ -39,10 +39,10 @@ public class GameTests
 	public void SittingAtATableShowsTheOwnSeatWithGoldAndDiamonds()
 	{
 		EnterRoom("g10sit");
-		// the scene's seat record (the hall's gold refresh may set the gold before it): the cannon, gold and diamonds
+		// the scene's seat record, then the hall's gold refresh that sets the seat's totals: the cannon, gold and diamonds
 		Assert.True(GameRun.Until(() => Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon") != null, 300));
 		Assert.True(Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0/Cannon").activeInHierarchy);
-		Assert.Equal("1000000", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
+		Assert.True(GameRun.Until(() => Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold") == "1000000", 300), "gold");
 		Assert.Equal("100", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextDiamond"));
 		Assert.Equal("g10sit", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextName"));
 		Assert.Equal(KEYS.ChairID.Chair0, Seat().ChairId);
