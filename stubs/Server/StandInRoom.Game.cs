@@ -301,6 +301,15 @@ public partial class StandInServers
         session.SendStruct((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_SCORE, score);
     }
 
+    //where a fish swims now (its path point by the time since it started); false once it is at its path's end
+    static bool WhereNow(SwimFish fish, out UnityEngine.Vector3 p)
+    {
+        int nIndex = (int)((DateTime.UtcNow - fish.Start).TotalSeconds / c_fPointTime);
+        bool bSwimming = nIndex < fish.Points.Count - 2;
+        p = bSwimming ? fish.Points[nIndex].v3Point : UnityEngine.Vector3.zero;
+        return bSwimming;
+    }
+
     //the fish locked, or the nearest swimming fish along the shot from (x, y) at angle rote (radians, 0 = up, clockwise)
     SwimFish FishOnLine(RoomTable table, float x, float y, float rote, int nLockID)
     {
@@ -311,15 +320,14 @@ public partial class StandInServers
         {
             foreach (SwimFish fish in table.Fish)
             {
-                int nIndex = (int)((DateTime.UtcNow - fish.Start).TotalSeconds / c_fPointTime);
-                if (nIndex >= fish.Points.Count - 2)
+                UnityEngine.Vector3 p;
+                if (!WhereNow(fish, out p))
                     continue;
                 if (nLockID >= 0)
                 {
                     if (fish.Id == (uint)nLockID) { best = fish; break; }
                     continue;
                 }
-                UnityEngine.Vector3 p = fish.Points[nIndex].v3Point;
                 float fAlong = (p.x - x) * dx + (p.y - y) * dy;
                 float fAside = Math.Abs((p.x - x) * dy - (p.y - y) * dx);
                 if (fAlong > 0 && fAside < c_fHitRange && fAlong < fBest)
@@ -343,10 +351,9 @@ public partial class StandInServers
         {
             foreach (SwimFish fish in table.Fish)
             {
-                int nIndex = (int)((DateTime.UtcNow - fish.Start).TotalSeconds / c_fPointTime);
-                if (nIndex >= fish.Points.Count - 2)
+                UnityEngine.Vector3 p;
+                if (!WhereNow(fish, out p))
                     continue;
-                UnityEngine.Vector3 p = fish.Points[nIndex].v3Point;
                 float fDist = (p.x - x) * (p.x - x) + (p.y - y) * (p.y - y);
                 if (fDist < fBest)
                 {
