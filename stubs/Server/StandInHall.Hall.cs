@@ -79,13 +79,7 @@ public partial class StandInServers
 
     HallUser HallUserOf(uint dwUserID)
     {
-        lock (m_HallUsers)
-        {
-            HallUser user;
-            if (!m_HallUsers.TryGetValue(dwUserID, out user))
-                m_HallUsers[dwUserID] = user = new HallUser();
-            return user;
-        }
+        return RecordOf(m_HallUsers, dwUserID);
     }
 
     //the web calls of these jobs: the user's VIP and month card, as the fish parameters carry them

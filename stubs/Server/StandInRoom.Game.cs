@@ -314,36 +314,24 @@ public partial class StandInServers
     SwimFish FishOnLine(RoomTable table, float x, float y, float rote, int nLockID)
     {
         float dx = (float)Math.Sin(rote), dy = (float)Math.Cos(rote);
-        SwimFish best = null;
-        float fBest = float.MaxValue;
-        lock (table)
+        return TakeFish(table, (fish, p) =>
         {
-            foreach (SwimFish fish in table.Fish)
-            {
-                UnityEngine.Vector3 p;
-                if (!WhereNow(fish, out p))
-                    continue;
-                if (nLockID >= 0)
-                {
-                    if (fish.Id == (uint)nLockID) { best = fish; break; }
-                    continue;
-                }
-                float fAlong = (p.x - x) * dx + (p.y - y) * dy;
-                float fAside = Math.Abs((p.x - x) * dy - (p.y - y) * dx);
-                if (fAlong > 0 && fAside < c_fHitRange && fAlong < fBest)
-                {
-                    best = fish;
-                    fBest = fAlong;
-                }
-            }
-            if (best != null)
-                table.Fish.Remove(best);
-        }
-        return best;
+            if (nLockID >= 0)
+                return fish.Id == (uint)nLockID ? 0f : float.MaxValue;
+            float fAlong = (p.x - x) * dx + (p.y - y) * dy;
+            float fAside = Math.Abs((p.x - x) * dy - (p.y - y) * dx);
+            return fAlong > 0 && fAside < c_fHitRange ? fAlong : float.MaxValue;
+        });
     }
 
     //the swimming fish nearest (x, y), taken out of the water
     SwimFish FishNear(RoomTable table, float x, float y)
+    {
+        return TakeFish(table, (fish, p) => (p.x - x) * (p.x - x) + (p.y - y) * (p.y - y));
+    }
+
+    //the swimming fish of the lowest score (float.MaxValue: not this one), taken out of the water
+    static SwimFish TakeFish(RoomTable table, Func<SwimFish, UnityEngine.Vector3, float> score)
     {
         SwimFish best = null;
         float fBest = float.MaxValue;
@@ -354,11 +342,11 @@ public partial class StandInServers
                 UnityEngine.Vector3 p;
                 if (!WhereNow(fish, out p))
                     continue;
-                float fDist = (p.x - x) * (p.x - x) + (p.y - y) * (p.y - y);
-                if (fDist < fBest)
+                float fScore = score(fish, p);
+                if (fScore < fBest)
                 {
                     best = fish;
-                    fBest = fDist;
+                    fBest = fScore;
                 }
             }
             if (best != null)

@@ -68,13 +68,7 @@ public partial class StandInServers
 
     PlaySeat PlaySeatOf(StandInSession session)
     {
-        lock (m_PlaySeats)
-        {
-            PlaySeat seat;
-            if (!m_PlaySeats.TryGetValue(session, out seat))
-                m_PlaySeats[session] = seat = new PlaySeat();
-            return seat;
-        }
+        return RecordOf(m_PlaySeats, session);
     }
 
     static void SendGame(StandInSession session, ushort wSubCmdID, object data = null)

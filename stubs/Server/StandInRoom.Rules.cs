@@ -31,13 +31,7 @@ public partial class StandInServers
 
     RoomUser RoomUserOf(uint dwUserID)
     {
-        lock (m_RoomUsers)
-        {
-            RoomUser user;
-            if (!m_RoomUsers.TryGetValue(dwUserID, out user))
-                m_RoomUsers[dwUserID] = user = new RoomUser();
-            return user;
-        }
+        return RecordOf(m_RoomUsers, dwUserID);
     }
 
     //gold and diamonds won or spent at the table, into the user's one record, and the room's score of it

@@ -66,6 +66,18 @@ public partial class StandInServers : IDisposable
         return DataConvert.GetFixLengByteGroup(data, nLength > 0 ? nLength : data.Length + 1);
     }
 
+    //the record kept under key, a new one the first time
+    static T RecordOf<K, T>(Dictionary<K, T> records, K key) where T : new()
+    {
+        lock (records)
+        {
+            T record;
+            if (!records.TryGetValue(key, out record))
+                records[key] = record = new T();
+            return record;
+        }
+    }
+
     //a request struct; a short body reads as zeros past its end
     static T ReadStruct<T>(byte[] pData)
     {
