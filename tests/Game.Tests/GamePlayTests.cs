@@ -159,7 +159,7 @@ public class GamePlayTests
 			bMission |= missions.childCount > 0 && missions.GetChild(0).Find("TextCount").GetComponent<UnityEngine.UI.Text>().text == "x3";	// the next mission
 			int nLevel = DataStorage.FishParamResult.nGameLevel;	// level n gave n diamonds
 			return bLevelUp && bCrit && bCritEnd && bMission && me.m_lDiamond > lDiamond + (nLevel * (nLevel + 1) / 2 - 1) && DataStorage.GetUserPropCount(15) > nYuLei && GameLogic.s_bCanChouJiang;
-		}, 20000), "played: level " + bLevelUp + ", crit " + bCrit + ", crit end " + bCritEnd + ", mission " + bMission);
+		}, 20000, true), "played: level " + bLevelUp + ", crit " + bCrit + ", crit end " + bCritEnd + ", mission " + bMission);
 		Engine.Mouse(new Vector3(640, 378, 0), false);
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
 

@@ -58,8 +58,9 @@ public static class GameRun
 		Program.Start();
 	}
 
-	/// <summary>Runs frames (letting the network threads work between them) until the condition holds.</summary>
-	public static bool Until(Func<bool> condition, int maxFrames = 900)
+	/// <summary>Runs frames (letting the network threads work between them) until the condition holds; bRealTime paces
+	/// them to the clock, as the start's typed frames, where the game's time must keep with the servers' (fish swimming).</summary>
+	public static bool Until(Func<bool> condition, int maxFrames = 900, bool bRealTime = false)
 	{
 		// At least maxFrames frames, and (for replies on a loaded machine) at least maxFrames × 10 ms.
 		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
@@ -68,7 +69,7 @@ public static class GameRun
 			if (condition())
 				return true;
 			Engine.Frame();
-			Thread.Sleep(2);
+			Thread.Sleep(bRealTime ? Math.Max(1, (int)((i + 1) * 1000L / 30 - watch.ElapsedMilliseconds)) : 2);
 		}
 		return condition();
 	}

@@ -150,7 +150,7 @@ public class GameTests
 		// a shot at a fish as it comes on screen: that fish is caught and paid
 		int nSeen = 0, nFish = 0;
 		foreach (int id in GameLogic.s_dtyFishClones.Keys) nSeen = System.Math.Max(nSeen, id);
-		Assert.True(GameRun.Until(() => { foreach (KeyValuePair<int, GameObject> p in GameLogic.s_dtyFishClones) if (p.Key > nSeen && Util.IsInScene(p.Value.transform.position)) nFish = p.Key; return nFish > 0; }, 300), "a new fish");
+		Assert.True(GameRun.Until(() => { foreach (KeyValuePair<int, GameObject> p in GameLogic.s_dtyFishClones) if (p.Key > nSeen && Util.IsInScene(p.Value.transform.position)) nFish = p.Key; return nFish > 0; }, 300, true), "a new fish");
 		lLast = seat.goldTotal;
 		Shoot(GameLogic.s_dtyFishClones[nFish].transform.position);
 		Assert.True(GameRun.Until(() => seat.goldTotal > lLast, 100), "paid");
