@@ -60,7 +60,7 @@ public partial class StandInServers
         ShopUser shop = ShopUserOf(session.UserID);     //a laser and a golden torpedo
         lock (shop)
             foreach (uint dwPropID in new uint[] { 12, 13 })
-                shop.Props[dwPropID] = shop.Props[dwPropID] + 1;
+                shop.Grant(dwPropID, 1);
         session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("12|1,13|1", 256) });
     }
 

@@ -36,6 +36,15 @@ public partial class StandInServers
         public List<uint> Friends = new List<uint>();       //user ids
         public Dictionary<uint, DateTime> GoldSent = new Dictionary<uint, DateTime>();   //friend's user id -> the day free gold was last sent him
         public Dictionary<uint, string> Applications = new Dictionary<uint, string>();    //applicant's user id -> his text
+
+        //a prize into the record: gold, vouchers, diamonds, or that many more of a prop
+        public void Grant(uint dwPropID, long lCount)
+        {
+            if (dwPropID == (uint)GlobalDef.enPropId.yu_bi) lGold += lCount;
+            else if (dwPropID == (uint)GlobalDef.EmPropOrder.QianNengSaoDang) lVouchers += lCount;
+            else if (dwPropID == (uint)GlobalDef.enPropId.yun_zuan) lDiamond += lCount;
+            else { uint n; Props.TryGetValue(dwPropID, out n); Props[dwPropID] = (uint)(n + lCount); }
+        }
     }
     readonly Dictionary<uint, ShopUser> m_ShopUsers = new Dictionary<uint, ShopUser>();
 
@@ -245,9 +254,7 @@ public partial class StandInServers
                     if (p == null || lCost > lHas)
                         continue;
                     if (bGold) user.lGold -= lCost; else user.lDiamond -= lCost;
-                    uint n;
-                    user.Props.TryGetValue(buy.dwPropID, out n);
-                    user.Props[buy.dwPropID] = n + buy.dwBuyCount;
+                    user.Grant(buy.dwPropID, buy.dwBuyCount);
                     GlobalDef.tagPropBuySysGet one = new GlobalDef.tagPropBuySysGet();
                     one.dwBuyCount = buy.dwBuyCount;
                     one.UserPropItem = UserPropOf(user, buy.dwPropID);
@@ -497,13 +504,7 @@ public partial class StandInServers
                 GlobalDef.tagMailInfo mail = user.Mails[i];
                 if (wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_GET_PROP_RESULT && (mail.wReadGetFlag & 0x02) == 0)
                     for (int j = 0; j < mail.wItemCount; j++)
-                    {
-                        GlobalDef.tagPropItemInfo item = mail.PropItem[j];
-                        if (item.dwPropID == (uint)GlobalDef.enPropId.yu_bi) user.lGold += item.dwCount;
-                        else if (item.dwPropID == (uint)GlobalDef.EmPropOrder.QianNengSaoDang) user.lVouchers += item.dwCount;
-                        else if (item.dwPropID == (uint)GlobalDef.enPropId.yun_zuan) user.lDiamond += item.dwCount;
-                        else { uint n; user.Props.TryGetValue(item.dwPropID, out n); user.Props[item.dwPropID] = n + item.dwCount; }
-                    }
+                        user.Grant(mail.PropItem[j].dwPropID, mail.PropItem[j].dwCount);
                 mail.wReadGetFlag |= (ushort)(wSubCmdID == GlobalDef.SUB_GP_USER_MAIL_READ_RESULT ? 0x01 : 0x03);
                 user.Mails[i] = mail;
                 session.SendStruct(MDM, wSubCmdID, new CMD_Plaza.CMD_GP_UserMailReadResult { dwID = mail.dwID, wReadGetFlag = mail.wReadGetFlag });
@@ -718,9 +719,8 @@ public partial class StandInServers
                 {
                     int nPropID = (int)v[3], nCount = (int)v[4];
                     user.lVouchers -= (int)v[2];
-                    if (nPropID == (int)GlobalDef.enPropId.yu_bi) user.lGold += nCount;
-                    else if (nPropID == (int)GlobalDef.enPropId.yun_zuan) user.lDiamond += nCount;
-                    else if (nPropID > 0) { uint n; user.Props.TryGetValue((uint)nPropID, out n); user.Props[(uint)nPropID] = n + (uint)nCount; }
+                    if (nPropID >= 0)
+                        user.Grant((uint)nPropID, nCount);
                     JsonData record = new JsonData();
                     record["gid"] = (int)v[0]; record["Name"] = (string)v[1]; record["VoucherPrice"] = (int)v[2];
                     record["AddTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");

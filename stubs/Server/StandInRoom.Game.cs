@@ -40,13 +40,7 @@ public partial class StandInServers
 
     public GameTable TableOf(StandInSession session)
     {
-        lock (m_Tables)
-        {
-            GameTable table;
-            if (!m_Tables.TryGetValue(session, out table))
-                m_Tables[session] = table = new GameTable();
-            return table;
-        }
+        return RecordOf(m_Tables, session);
     }
 
     //true when the request was answered here
@@ -120,7 +114,7 @@ public partial class StandInServers
         free.pBuffer = new byte[2048];
         List<byte> locks = new List<byte>();
         for (int i = 0; i < s_nGunValues.Length; i++)
-            locks.AddRange(DataConvert.StructToBytes(new GlobalDef.tagLockInfo { lLockLevel = i + 1, lLockCost = 10 * i, lLockAward = 1000 * i, lGunValue = s_nGunValues[i] }));
+            locks.AddRange(DataConvert.StructToBytes(LockInfoOf(i)));
         free.info_size_ = s_nGunValues.Length;
         locks.CopyTo(free.pBuffer);
         session.SendStruct(MDM_GF_FRAME, (ushort)GlobalFrame.enSubCmdGF.SUB_GF_SCENE, free);

@@ -120,8 +120,8 @@ public partial class StandInServers
                         return true;
                     CMD_GameScene.CMD_S_Unlock_Cannon rsp = new CMD_GameScene.CMD_S_Unlock_Cannon();
                     rsp.chair_id_ = wChair;
-                    rsp.diamond_cost_ = (uint)(10 * (hall.nLockLevel - 1));
-                    rsp.reward_gold_ = (uint)(1000 * (hall.nLockLevel - 1));
+                    rsp.diamond_cost_ = (uint)LockInfoOf(hall.nLockLevel - 1).lLockCost;
+                    rsp.reward_gold_ = (uint)LockInfoOf(hall.nLockLevel - 1).lLockAward;
                     rsp.cannon_type_ = (ushort)hall.nLockLevel++;
                     TableOf(session).CannonType = rsp.cannon_type_;    //the client bets the level unlocked
                     lock (user)
@@ -246,9 +246,7 @@ public partial class StandInServers
                     start.chair_id_ = wChair;
                     start.innings_count_ = c_uMoraInnings;
                     start.innings_time_ = c_uMoraInningTime;
-                    start.reward_gold_ = new uint[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
-                    for (int i = 0; i < c_uMoraInnings; i++)
-                        start.reward_gold_[i] = c_uMoraInningGold * (uint)(i + 1);
+                    start.reward_gold_ = MoraRewards();
                     SendGame(session, CMD_GameScene.SUB_S_MORA_START, start);
                     lock (seat)
                     {
@@ -397,6 +395,15 @@ public partial class StandInServers
         SendGame(session, CMD_GameScene.SUB_S_GOLDEN_RAFFLE_CONFIG_END);
     }
 
+    //each inning's reward: inning i wins i × the first's
+    static uint[] MoraRewards()
+    {
+        uint[] rewards = new uint[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
+        for (int i = 0; i < c_uMoraInnings; i++)
+            rewards[i] = c_uMoraInningGold * (uint)(i + 1);
+        return rewards;
+    }
+
     static void SendMoraInning(StandInSession session, PlaySeat seat, uint uInning)
     {
         seat.uMoraInning = uInning;
@@ -416,9 +423,7 @@ public partial class StandInServers
         rsp.play_inning_count_ = uPlayed;
         rsp.win_inning_count_ = seat.uMoraWins;
         rsp.win_gold_ = seat.uMoraGold;
-        rsp.win_reward_ = new uint[CMD_GameScene.SMALL_GAME_MORA_INNINGS];
-        for (int i = 0; i < c_uMoraInnings; i++)
-            rsp.win_reward_[i] = c_uMoraInningGold * (uint)(i + 1);
+        rsp.win_reward_ = MoraRewards();
         rsp.fish_punches_ = seat.FishPunches;
         rsp.player_punches_ = seat.PlayerPunches;
         rsp.result_ = seat.Results;

@@ -50,11 +50,7 @@ public partial class StandInServers
     {
         ShopUser user = ShopUserOf(session.UserID);
         lock (user)
-        {
-            uint uHas;
-            user.Props.TryGetValue(uPropID, out uHas);
-            user.Props[uPropID] = (uint)(uHas + nCount);
-        }
+            user.Grant(uPropID, nCount);
     }
 
     //the sit (221): the seat starts from 0, so the hall's link tells the client the user's gold and diamonds (the hall's

@@ -68,8 +68,13 @@ public static class GameRun
 		{
 			if (condition())
 				return true;
-			Engine.Frame();
-			Thread.Sleep(bRealTime ? Math.Max(1, (int)((i + 1) * 1000L / 30 - watch.ElapsedMilliseconds)) : 2);
+			if (bRealTime)
+				Engine.Command("frames 1");
+			else
+			{
+				Engine.Frame();
+				Thread.Sleep(2);
+			}
 		}
 		return condition();
 	}
