@@ -75,8 +75,9 @@ public class GamePlayTests
 	}
 
 	// J16-J19: the prop panel's buttons for the props of the hall's table (3-6), each used: lock (209, 129 back), freeze
-	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the user's 10; the lock used on
-	// until none is left, then paid with its diamond price (2 of the 100)
+	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the user's 10; the freeze used on
+	// until none is left, then paid with its diamond price (2 diamonds; not the lock, whose locked fire catches fish, and a
+	// level up gives a lock and diamonds)
 	[Fact]
 	public void Props()
 	{
@@ -89,9 +90,10 @@ public class GamePlayTests
 		Assert.True(me.IsPowerBullet(), "power bullet");
 		for (int n = 8; n >= -1; n--)
 		{
-			Engine.Frames(310);	// the lock lasts 10 s
-			Press(list.GetChild(1), "ButtonItem");
-			Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(3) == Math.Max(n, 0) && me.m_lDiamond == (n < 0 ? 98 : 100), 100), "lock " + n);
+			Engine.Frames(310);	// the freeze lasts 10 s
+			long lDiamond = me.m_lDiamond;
+			Press(list.GetChild(2), "ButtonItem");
+			Assert.True(GameRun.Until(() => DataStorage.GetUserPropCount(4) == Math.Max(n, 0) && me.m_lDiamond == lDiamond - (n < 0 ? 2 : 0), 100), "freeze " + n);
 		}
 	}
 
