@@ -12,7 +12,8 @@ public partial class StandInServers
     class HallUser
     {
         public long lGold = c_lGold, lDiamond = c_lDiamond;
-        public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag, nExperience;
+        public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag;
+        public int nGameLevel = 1, nExperience;     //game level and experience, as the room's catches raise them
         //day 1 of the consecutive sign-in, nothing signed; the registration date is set at the first logon and kept
         public uint dwDayLX = 1, dwDayLJ, dwLJFlag, dwRegisterDate;
         public bool bLXGot, bMonthGot;
@@ -217,7 +218,7 @@ public partial class StandInServers
                 string sName;
                 lock (m_Accounts)
                     m_Accounts.TryGetValue(u.Key, out sName);
-                res.TopInfo[i] = new CMD_Plaza.tagTopInfo { wFaceID = (ushort)(u.Key % 5), wVipOrder = (ushort)u.Value.nVipOrder, nGameLevel = 1, nScore = score(u.Value), szNickname = Gbk(sName ?? "", GlobalDef.NAME_LEN) };
+                res.TopInfo[i] = new CMD_Plaza.tagTopInfo { wFaceID = (ushort)(u.Key % 5), wVipOrder = (ushort)u.Value.nVipOrder, nGameLevel = u.Value.nGameLevel, nScore = score(u.Value), szNickname = Gbk(sName ?? "", GlobalDef.NAME_LEN) };
                 res.wCount++;
             }
             session.SendStruct(USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_TOP_GET_RESULT, res);
@@ -340,7 +341,7 @@ public partial class StandInServers
     {
         CMD_Plaza.CMD_GP_Fish_Param_Result res = new CMD_Plaza.CMD_GP_Fish_Param_Result();
         res.dwUserID = session.UserID;
-        res.nGameLevel = 1;
+        res.nGameLevel = user.nGameLevel;
         res.nUpValue = 1000;
         res.nLockLevel = user.nLockLevel;
         res.nBulletValue = s_nGunValues[user.nLockLevel - 1];

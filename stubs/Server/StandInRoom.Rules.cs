@@ -23,7 +23,7 @@ public partial class StandInServers
     //what the room keeps of a user between sits, beside the hall's one record of its gold and diamonds
     class RoomUser
     {
-        public int nLevel = 1, nExp;        //game level, experience toward the next
+        public int nExp;                    //experience toward the next game level (the level is the hall's record's)
         public int nReliefTimes;
         public uint uPoolFish, uPool;       //the golden pool: prize fish caught, gold put in
     }
@@ -114,14 +114,16 @@ public partial class StandInServers
 
         //the level: the fish's price in experience; the level table's figure reached, the next level, its diamonds and a lock
         int nLevel = 0;
+        HallUser hall = HallUserOf(session);
         lock (ru)
         {
             ru.nExp += nPrice;
-            int nNeed = s_nLevelExp[Math.Min(ru.nLevel, s_nLevelExp.Length) - 1];
+            hall.nExperience += nPrice;
+            int nNeed = s_nLevelExp[Math.Min(hall.nGameLevel, s_nLevelExp.Length) - 1];
             if (ru.nExp >= nNeed)
             {
                 ru.nExp -= nNeed;
-                nLevel = ++ru.nLevel;
+                nLevel = ++hall.nGameLevel;
             }
         }
         if (nLevel > 0)
