@@ -109,7 +109,6 @@ public partial class StandInServers
     void RoomLogon(StandInSession session, byte[] pData)
     {
         const ushort MDM_GR_LOGON = (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_LOGON;
-        const ushort MDM_GR_USER = (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER;
         CMD_GR_LogonByUserID req = ReadStruct<CMD_GR_LogonByUserID>(pData);
         Log("room: logon user " + req.dwUserID + " (" + NickNameOf(req.dwUserID) + ")");
         session.UserID = req.dwUserID;
