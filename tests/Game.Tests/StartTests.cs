@@ -19,11 +19,10 @@ public class StartTests
 			host.StandardInput.Write("frames 300\nclick UILogin/LoginBtns/Btn91YLogin\nframes 10\ntype " + Login + "PanelAccount/Account " + sAccount + "\ntype "
 				+ Login + "PanelPassword/Password pwd\nclick " + Login + "PanelBtnList/ButtonSure\nframes 600\n" + sCommands + "quit\n");
 			host.StandardInput.Close();
-			for (int i = 0; i < 4000 && !host.HasExited; i++)	// frames in about real time, for at most some 2 minutes
+			for (int i = 0; i < 4000 && !host.HasExited; i++)	// typed frames (real time), for at most some 2 minutes
 			{
-				Engine.Frame();
+				Engine.Command("frames 1");
 				if (onFrame != null) onFrame();
-				System.Threading.Thread.Sleep(30);
 			}
 			bool bEnded = host.HasExited;
 			if (!bEnded) host.Kill();
