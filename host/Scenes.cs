@@ -34,6 +34,7 @@ public static class Scenes
 		new GameObject("EventSystem").AddComponent<EventSystem>();
 		GameObject publicMain = new GameObject("UIPublicMain");
 		publicMain.transform.Find("CanvasPublic/PanelGetItem/PanelContent/PanelRewardList/Item");	// the reward pop-up's row template
+		publicMain.transform.Find("CanvasPublic/PanelGetItem").gameObject.SetActive(false);	// hidden until used
 		publicMain.AddComponent<UIPublicMain>();
 		GameObject login = new GameObject("UILogin");
 		login.AddComponent<UILoginPanel91YLogin>();
@@ -139,6 +140,7 @@ public static class Scenes
 		for (int i = 0; i <= (int)CMD_Plaza.enTopType.enTop_Max; i++)
 			plaza.transform.Find("PanelRankingList/PanelContent/PanelScrollViewList/ScrollView_" + i + "/Viewport/Content/Item");
 		plaza.transform.Find("PanelShareReward/PanelContent/PanelRewardList/Item");	// the share reward's row template
+		plaza.transform.Find("PanelShareReward").gameObject.SetActive(false);	// hidden until used
 		BuildHallShop(plaza);
 		plaza.AddComponent<UIPlaza>();
 	}
@@ -183,6 +185,8 @@ public static class Scenes
 		GameObject view = GamePath(ui, "PanelTuichuTrue/PanelContent/PanelScrollViewList/ScrollView");
 		view.AddComponent<UnityEngine.UI.ScrollRect>();
 		GamePath(view, "Viewport/Content/Item");
+		// the torpedo's aim at rest: its focus circle at the screen's centre (world units: the 1280×720 screen's pixels / 10)
+		GamePath(ui, "PanelYuLeiUse/ItemYuLeiUse/PanelSelf/PanelReady/PanelFocus/ImageCircle3").transform.position = new Vector3(64f, 36f, 0f);
 		BuildGamePlay(ui);	// the list panels' template rows of the bet, skin, unlock and raffle jobs; the test builds' auto-play panel
 		BuildHallShop(ui);	// the in-game shop: the same panel as the hall's, with its tabs' row templates
 		// the fish catalogue (UIGamePanelYuZhong): its list's two row templates, a heading and a fish
