@@ -1,6 +1,7 @@
 // Stand-in hall server: the requests of the hall's rooms, sign-in, VIP, ranking, profile, notices and activities, answered as the game's handlers read them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class StandInServers
 {
@@ -13,7 +14,7 @@ public partial class StandInServers
     {
         public long lGold = c_lGold, lDiamond = c_lDiamond;
         public int nLockLevel = 1, nVipRewardFlags, nQiRiFlag;
-        public int nGameLevel = 1, nExperience;     //game level and experience, as the room's catches raise them
+        public int nGameLevel = 1, nExperience;     //game level and the experience within it, as the room's catches raise them
         //day 1 of the consecutive sign-in, nothing signed; the registration date is set at the first logon and kept
         public uint dwDayLX = 1, dwDayLJ, dwLJFlag, dwRegisterDate;
         public bool bLXGot, bMonthGot;
@@ -63,6 +64,21 @@ public partial class StandInServers
             foreach (uint dwPropID in new uint[] { 12, 13 })
                 shop.Grant(dwPropID, 1);
         session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_GET_QIHANG_RESULT, new CMD_Plaza.CMD_GP_GetQiHang_Result { szReward = Gbk("12|1,13|1", 256) });
+    }
+
+    //after the logon reply: the level table (the room levels by it) and the share reward (the room's share gold)
+    static void SendLogonTables(StandInSession session)
+    {
+        CMD_Plaza.CMD_GP_FishGameLevelList levels = new CMD_Plaza.CMD_GP_FishGameLevelList { wLevel = new ushort[c_nGameLevels], iUpExp = new int[c_nGameLevels] };
+        for (int i = 0; i < c_nGameLevels; i++)
+        {
+            levels.wLevel[i] = (ushort)(i + 1);
+            levels.iUpExp[i] = LevelExp(i + 1);
+        }
+        session.SendStruct(GlobalDef.MDM_GP_USER, (ushort)GlobalDef.enMainCmdUserRet.SUB_GP_LOAD_FISH_GAME_LEVEL_RESULT, levels);
+        CMD_Plaza.CMD_GP_ShareRewardConfig share = new CMD_Plaza.CMD_GP_ShareRewardConfig { wCount = 1, PropItem = new GlobalDef.tagPropItemInfo[8] };
+        share.PropItem[0] = new GlobalDef.tagPropItemInfo { dwPropID = (uint)GlobalDef.enPropId.yu_bi, dwCount = c_uShareRewardGold };
+        session.SendStruct((ushort)GlobalFrame.enMainCmdLogon.MDM_GP_LOGON, GlobalDef.SUB_GP_SHARE_REWARD_CONFIG, share);
     }
 
     readonly Dictionary<uint, HallUser> m_HallUsers = new Dictionary<uint, HallUser>();
@@ -206,8 +222,11 @@ public partial class StandInServers
             List<KeyValuePair<uint, HallUser>> users;
             lock (m_HallUsers)
                 users = new List<KeyValuePair<uint, HallUser>>(m_HallUsers);
-            Func<HallUser, long> score = u => req.wType == (ushort)CMD_Plaza.enTopType.enTop_Gold ? u.lGold : req.wType == (ushort)CMD_Plaza.enTopType.enTop_Exp ? u.nExperience : u.lDiamond;
-            users.Sort((a, b) => score(b.Value).CompareTo(score(a.Value)));
+            //the exp tab's score is the experience within the level, ordered by the total (the game adds the level table's figures up to the level)
+            bool bExp = req.wType == (ushort)CMD_Plaza.enTopType.enTop_Exp;
+            Func<HallUser, long> score = u => req.wType == (ushort)CMD_Plaza.enTopType.enTop_Gold ? u.lGold : bExp ? u.nExperience : u.lDiamond;
+            Func<HallUser, long> order = u => bExp ? Enumerable.Range(1, u.nGameLevel).Sum(LevelExp) + u.nExperience : score(u);
+            users.Sort((a, b) => order(b.Value).CompareTo(order(a.Value)));
             CMD_Plaza.CMD_GP_TopInfoList res = new CMD_Plaza.CMD_GP_TopInfoList { wType = req.wType, wStartIndex = req.wStartIndex, TopInfo = new CMD_Plaza.tagTopInfo[20] };
             for (int i = 0; i < 20; i++)
             {
@@ -342,7 +361,7 @@ public partial class StandInServers
         CMD_Plaza.CMD_GP_Fish_Param_Result res = new CMD_Plaza.CMD_GP_Fish_Param_Result();
         res.dwUserID = session.UserID;
         res.nGameLevel = user.nGameLevel;
-        res.nUpValue = 1000;
+        res.nUpValue = LevelExp(user.nGameLevel);
         res.nLockLevel = user.nLockLevel;
         res.nBulletValue = s_nGunValues[user.nLockLevel - 1];
         res.nExperience = user.nExperience;

@@ -87,6 +87,7 @@ public partial class StandInServers
         session.Send(MDM_GP_LOGON, (ushort)GlobalDef.enMainCmdRet.SUB_GP_PHONE_LOGON_SUCCESS, sender.GetDataBuffer());
 
         SendQiHang(session, first.nFirstLogon);
+        SendLogonTables(session);
         SendServerList(session, wKindID);
         session.Send(MDM_GP_LOGON, (ushort)GlobalDef.enMainCmdRet.SUB_GP_PHONE_LOGON_FINISH);
     }

@@ -24,7 +24,7 @@ public partial class StandInServers
     public class GameTable
     {
         public ushort CannonType;   //index into the lock levels, as the cannon +/- sends it
-        public uint VipPlus = 1;
+        public uint VipPlus;        //the VIP plus level (0: rate 1), at most the user's VIP level (RoomLogon)
         internal Timer LuckyTimer;
         internal ushort MissionLeft, MissionsDone;
         internal long MissionReward, LuckyGold;
@@ -292,7 +292,7 @@ public partial class StandInServers
         score.dwUserID = session.UserID;
         score.UserScore.lGameGold = score.UserScore.lScore = user.lGold;
         score.UserScore.nDiamond = user.lDiamond;
-        session.SendStruct((ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER, (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_SCORE, score);
+        SendTable(RoomTableOf(session), (ushort)GlobalFrame.enRecvUserState.SUB_GR_USER_SCORE, score, (ushort)GlobalFrame.enMainCmdRoom.MDM_GR_USER);
     }
 
     //where a fish swims now (its path point by the time since it started); false once it is at its path's end

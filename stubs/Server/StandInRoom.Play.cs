@@ -91,7 +91,7 @@ public partial class StandInServers
                     rsp.chair_id_ = wChair;
                     rsp.cannon_type_ = ReadStruct<CMD_GameScene.CMD_C_Change_Cannon>(pData).cannon_type_;
                     TableOf(session).CannonType = rsp.cannon_type_;
-                    SendGame(session, CMD_GameScene.SUB_S_CHANGE_CANNON, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_CHANGE_CANNON, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_CANNON_LEVEL:
@@ -99,16 +99,17 @@ public partial class StandInServers
                     CMD_GameScene.CMD_S_Cannon_Level rsp = new CMD_GameScene.CMD_S_Cannon_Level();
                     rsp.chair_id_ = wChair;
                     rsp.level_ = ReadStruct<CMD_GameScene.CMD_C_Cannon_Level>(pData).level_;
-                    SendGame(session, CMD_GameScene.SUB_S_CANNON_LEVEL, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_CANNON_LEVEL, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_CHANGE_VIP_PLUS:
                 {
-                    CMD_GameScene.CMD_S_Vip_Plus rsp = new CMD_GameScene.CMD_S_Vip_Plus();
-                    rsp.chair_id_ = wChair;
-                    rsp.level_ = (ushort)ReadStruct<CMD_GameScene.CMD_C_Cannon_Vip_Plus>(pData).level_;
-                    TableOf(session).VipPlus = rsp.level_;
-                    SendGame(session, CMD_GameScene.SUB_S_CHANGE_VIP_PLUS, rsp);
+                    //a level above the user's VIP level is not applied: the reply gives the seat's level kept
+                    GameTable table = TableOf(session);
+                    uint uLevel = ReadStruct<CMD_GameScene.CMD_C_Cannon_Vip_Plus>(pData).level_;
+                    if (uLevel <= HallUserOf(session).nVipOrder)
+                        table.VipPlus = uLevel;
+                    SendSeat(session, CMD_GameScene.SUB_S_CHANGE_VIP_PLUS, new CMD_GameScene.CMD_S_Vip_Plus { chair_id_ = wChair, level_ = (ushort)table.VipPlus });
                     return true;
                 }
             case CMD_GameScene.SUB_C_UNLOCK_CANNON:
@@ -129,7 +130,7 @@ public partial class StandInServers
                         user.lDiamond -= rsp.diamond_cost_;
                         user.lGold += rsp.reward_gold_;
                     }
-                    SendGame(session, CMD_GameScene.SUB_S_UNLOCK_CANNON, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_UNLOCK_CANNON, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_AUTO_FIRE:
@@ -170,7 +171,7 @@ public partial class StandInServers
                     rsp.chair_id_ = wChair;
                     rsp.yulei_type_ = (ushort)req.yulei_type_;
                     rsp.yulei_count_ = req.yulei_count_;
-                    SendGame(session, CMD_GameScene.SUB_S_YULEI_SUCCES, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_YULEI_SUCCES, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_YULEI:
@@ -191,7 +192,7 @@ public partial class StandInServers
                     use.yulei_count_ = req.yulei_count_;
                     use.hit_pt_ = req.hit_pt_;
                     use.time_ = req.time_;
-                    SendGame(session, CMD_GameScene.SUB_S_USE_YULEI, use);
+                    SendSeat(session, CMD_GameScene.SUB_S_USE_YULEI, use);
                     CMD_GameScene.CMD_S_Yu_Lei_Result result = new CMD_GameScene.CMD_S_Yu_Lei_Result();
                     result.chair_id_ = wChair;
                     result.catch_gold_ = (uint)PropFigure(req.yulei_type_, 4) * req.yulei_count_;
@@ -204,7 +205,7 @@ public partial class StandInServers
                         result.remove_bird_count_ = 1;
                         result.bird_id_[0] = hit.Id;
                     }
-                    SendGame(session, CMD_GameScene.SUB_S_USE_YULEI_RESULT, result);
+                    SendSeat(session, CMD_GameScene.SUB_S_USE_YULEI_RESULT, result);
                     Pay(session, result.catch_gold_);
                     return true;
                 }
@@ -230,7 +231,7 @@ public partial class StandInServers
                     rsp.chair_id_ = wChair;
                     rsp.type_ = CMD_GameScene.SMALL_GAME_TYPE_MORA;
                     rsp.over_time_ = 60;
-                    SendGame(session, CMD_GameScene.SUB_S_SMALL_GAME, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_SMALL_GAME, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_SMALL_GAME_OPEN:
@@ -239,7 +240,7 @@ public partial class StandInServers
                     open.chair_id_ = wChair;
                     open.type_ = ReadStruct<CMD_GameScene.CMD_C_Small_Game_Open>(pData).type_;
                     open.failed_info_ = new byte[128];
-                    SendGame(session, CMD_GameScene.SUB_S_SMALL_GAME_OPEN_RESULT, open);
+                    SendSeat(session, CMD_GameScene.SUB_S_SMALL_GAME_OPEN_RESULT, open);
                     if (open.type_ != CMD_GameScene.SMALL_GAME_TYPE_MORA)
                         return true;
                     CMD_GameScene.CMD_S_Mora_Start start = new CMD_GameScene.CMD_S_Mora_Start();
@@ -247,7 +248,7 @@ public partial class StandInServers
                     start.innings_count_ = c_uMoraInnings;
                     start.innings_time_ = c_uMoraInningTime;
                     start.reward_gold_ = MoraRewards();
-                    SendGame(session, CMD_GameScene.SUB_S_MORA_START, start);
+                    SendSeat(session, CMD_GameScene.SUB_S_MORA_START, start);
                     lock (seat)
                     {
                         seat.uMoraWins = seat.uMoraGold = 0;
@@ -286,7 +287,7 @@ public partial class StandInServers
                         seat.FishPunches[req.inning_id_ - 1] = rsp.fish_punch_;
                         seat.PlayerPunches[req.inning_id_ - 1] = rsp.player_punch_;
                         seat.Results[req.inning_id_ - 1] = rsp.win_;
-                        SendGame(session, CMD_GameScene.SUB_S_MORA_INNING_RESULT, rsp);
+                        SendSeat(session, CMD_GameScene.SUB_S_MORA_INNING_RESULT, rsp);
                         uint uNext = req.inning_id_ + 1;
                         seat.MoraTimer = new Timer(_ =>
                         {
@@ -335,7 +336,7 @@ public partial class StandInServers
                     }
                     if (rsp.result_ == 0)
                         AddProp(session, rsp.prop_id_, (int)rsp.prop_count_);
-                    SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_RAFFLE_RESULT, rsp);
+                    SendSeat(session, CMD_GameScene.SUB_S_GOLDEN_POOL_RAFFLE_RESULT, rsp);
                     return true;
                 }
             case CMD_GameScene.SUB_C_CHAT:
@@ -352,22 +353,22 @@ public partial class StandInServers
         return false;
     }
 
-    //the prop's answer: its time, the diamonds it cost (0: one of the user's own) and the request's figures
-    static void SendPropUsed(StandInSession session, ushort wSubCmdID, ushort wCost, byte[] pData, ushort wChair)
+    //the prop's answer, to the table: its time, the diamonds it cost (0: one of the user's own) and the request's figures
+    void SendPropUsed(StandInSession session, ushort wSubCmdID, ushort wCost, byte[] pData, ushort wChair)
     {
         switch (wSubCmdID)
         {
             case CMD_GameScene.SUB_C_LOCKING_FISH:
-                SendGame(session, CMD_GameScene.SUB_S_LCOKING_BIRD, new CMD_GameScene.CMD_S_Locking_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, locking_sucess_ = 1 });
+                SendSeat(session, CMD_GameScene.SUB_S_LCOKING_BIRD, new CMD_GameScene.CMD_S_Locking_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, locking_sucess_ = 1 });
                 break;
             case CMD_GameScene.SUB_C_FREEZE_FISH:
-                SendGame(session, CMD_GameScene.SUB_S_FREEZE_FISH, new CMD_GameScene.CMD_S_Freeze_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_ });
+                SendSeat(session, CMD_GameScene.SUB_S_FREEZE_FISH, new CMD_GameScene.CMD_S_Freeze_Fish { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime, time_ = ReadStruct<CMD_GameScene.CMD_C_Freeze_Fish>(pData).time_ });
                 break;
             case CMD_GameScene.SUB_C_POWER_BULLET:
-                SendGame(session, CMD_GameScene.SUB_S_POWER_BULLET, new CMD_GameScene.CMD_S_Power_Bullet { chair_id_ = wChair, cost_daimond_ = wCost, power_level_ = 1, power_times_ = 2f, last_time_ = c_fPropTime });
+                SendSeat(session, CMD_GameScene.SUB_S_POWER_BULLET, new CMD_GameScene.CMD_S_Power_Bullet { chair_id_ = wChair, cost_daimond_ = wCost, power_level_ = 1, power_times_ = 2f, last_time_ = c_fPropTime });
                 break;
             default:
-                SendGame(session, CMD_GameScene.SUB_S_FAST, new CMD_GameScene.CMD_S_Fast { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime });
+                SendSeat(session, CMD_GameScene.SUB_S_FAST, new CMD_GameScene.CMD_S_Fast { chair_id_ = wChair, cost_daimond_ = wCost, last_time_ = c_fPropTime });
                 break;
         }
     }
@@ -404,14 +405,14 @@ public partial class StandInServers
         return rewards;
     }
 
-    static void SendMoraInning(StandInSession session, PlaySeat seat, uint uInning)
+    void SendMoraInning(StandInSession session, PlaySeat seat, uint uInning)
     {
         seat.uMoraInning = uInning;
         CMD_GameScene.CMD_S_Mora_Inning rsp = new CMD_GameScene.CMD_S_Mora_Inning();
         rsp.chair_id_ = session.ChairID;
         rsp.inning_id_ = uInning;
         rsp.inning_id_count_ = 1;
-        SendGame(session, CMD_GameScene.SUB_S_MORA_INNING, rsp);
+        SendSeat(session, CMD_GameScene.SUB_S_MORA_INNING, rsp);
     }
 
     //the round's end: its innings, and the gold won into the user's record
@@ -429,6 +430,6 @@ public partial class StandInServers
         rsp.result_ = seat.Results;
         seat.uMoraInning = 0;
         Pay(session, seat.uMoraGold);
-        SendGame(session, CMD_GameScene.SUB_S_MORA_END, rsp);
+        SendSeat(session, CMD_GameScene.SUB_S_MORA_END, rsp);
     }
 }

@@ -7,6 +7,7 @@ using System.Threading;
 public partial class StandInServers
 {
     static readonly int[] s_nLevelExp = { 20, 60, 150, 300, 600, 1200, 2400 };    //experience from level n to n+1 (index n-1); a catch gives its fish's price
+    const int c_nGameLevels = 25;           //the level table the hall sends: levels past the 7th need the 7th's experience
     const byte c_byMissionFish = 1;         //a mission: fish of the smallest kind (the one the game has a picture of) ...
     const ushort c_uMissionCount = 2;       //... 2 at first, a fish more each mission done ...
     const ushort c_uMissionTime = 120;      //... in 120 s ...
@@ -20,10 +21,15 @@ public partial class StandInServers
     const float c_fReliefWait = 15f;        //seconds the relief panel counts down before it claims
     const int c_nMaxRelief = 3;             //relief a user may take
 
-    //what the room keeps of a user between sits, beside the hall's one record of its gold and diamonds
+    //the experience from game level nLevel to the next, as the level table gives it
+    static int LevelExp(int nLevel)
+    {
+        return s_nLevelExp[Math.Min(nLevel, s_nLevelExp.Length) - 1];
+    }
+
+    //what the room keeps of a user between sits, beside the hall's one record of its gold, diamonds, level and experience
     class RoomUser
     {
-        public int nExp;                    //experience toward the next game level (the level is the hall's record's)
         public int nReliefTimes;
         public uint uPoolFish, uPool;       //the golden pool: prize fish caught, gold put in
     }
@@ -107,36 +113,38 @@ public partial class StandInServers
         if (bDone)
         {
             Pay(session, table.MissionReward);
-            SendGame(session, CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { chair_id_ = session.ChairID, mission_reward_ = table.MissionReward });
+            SendSeat(session, CMD_GameScene.SUB_S_COMPULETE_MISSION, new CMD_GameScene.CMD_S_Compulete_Mission { chair_id_ = session.ChairID, mission_reward_ = table.MissionReward });
         }
         if (bDone || bExpired)
             SendMission(session, table);
 
-        //the level: the fish's price in experience; the level table's figure reached, the next level, its diamonds and a lock
+        //the level: the fish's price in experience within the level; the level table's figure reached, the next level (its
+        //experience from 0, as the game sets it), its diamonds and a lock
         int nLevel = 0;
         HallUser hall = HallUserOf(session);
-        lock (ru)
+        lock (hall)
         {
-            ru.nExp += nPrice;
             hall.nExperience += nPrice;
-            int nNeed = s_nLevelExp[Math.Min(hall.nGameLevel, s_nLevelExp.Length) - 1];
-            if (ru.nExp >= nNeed)
+            if (hall.nExperience >= LevelExp(hall.nGameLevel))
             {
-                ru.nExp -= nNeed;
+                hall.nExperience = 0;
                 nLevel = ++hall.nGameLevel;
             }
         }
+        StandInSession hallLink = Hall.SessionOf(session.UserID);
+        if (hallLink != null)
+            SendFishParam(hallLink, hall);     //the hall's fish parameters (level, experience, the level's need) follow the record
         if (nLevel > 0)
         {
             AddProp(session, (uint)CMD_GameScene.EmItemType.FOCUS, 1);
             Pay(session, 0, nLevel);
-            SendGame(session, CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { chair_id_ = session.ChairID, level_ = (ushort)nLevel, user_level_ = (uint)nLevel, daimond_count_ = (uint)nLevel, focus_count_ = 1 });
+            SendSeat(session, CMD_GameScene.SUB_S_LEVEL_UP_SCORE, new CMD_GameScene.CMD_S_Level_Up_Score { chair_id_ = session.ChairID, level_ = (ushort)nLevel, user_level_ = (uint)nLevel, daimond_count_ = (uint)nLevel, focus_count_ = 1 });
         }
 
         //the lucky period: started by the catch count, ended by its timer with the gold caught in it
         if (bLucky)
         {
-            SendGame(session, CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { chair_id_ = session.ChairID, hold_time_ = c_uLuckyTime });
+            SendSeat(session, CMD_GameScene.SUB_S_LUCKY_POOL_START, new CMD_GameScene.CMD_S_Lucky_Pool_Start { chair_id_ = session.ChairID, hold_time_ = c_uLuckyTime });
             lock (table)
                 table.LuckyTimer = new Timer(_ => EndLucky(session, table), null, c_uLuckyTime * 1000, Timeout.Infinite);
         }
@@ -145,14 +153,14 @@ public partial class StandInServers
         if (nPrice >= c_nDiamondPrice)
         {
             Pay(session, 0, 1);
-            SendGame(session, CMD_GameScene.SUB_S_DROP_DIAMOND_ITEM, new CMD_GameScene.CMD_S_Drop_Diamond_Item { chair_id_ = session.ChairID, bird_id_ = fish.Id, drop_diamond_count_ = 1, drop_item_ = new ushort[CMD_GameScene.MAX_DROP_ITEM_TYPE * 2] });
+            SendSeat(session, CMD_GameScene.SUB_S_DROP_DIAMOND_ITEM, new CMD_GameScene.CMD_S_Drop_Diamond_Item { chair_id_ = session.ChairID, bird_id_ = fish.Id, drop_diamond_count_ = 1, drop_item_ = new ushort[CMD_GameScene.MAX_DROP_ITEM_TYPE * 2] });
         }
         if (nCatches % c_nYuLeiCatches == 0)
         {
             AddProp(session, c_uMiniYuLei, 1);
             CMD_GameScene.CMD_S_Drop_YuLei drop = new CMD_GameScene.CMD_S_Drop_YuLei { drop_yulei_count_ = new ushort[CMD_GameScene.MAX_YU_LEI_TYPE * 4 + 4], drop_gold_ = new uint[4], bird_id_ = fish.Id };
             drop.drop_yulei_count_[session.ChairID * 6 + Util.YuLeiList.IndexOf((int)c_uMiniYuLei)] = 1;    //six counts a chair
-            SendGame(session, CMD_GameScene.SUB_S_DROP_YULEI, drop);
+            SendSeat(session, CMD_GameScene.SUB_S_DROP_YULEI, drop);
         }
 
         //the golden pool: a prize fish counted and its gold put in
@@ -164,7 +172,7 @@ public partial class StandInServers
                 add.fish_num_ = ++ru.uPoolFish;
                 add.total_pool_ = ru.uPool += add.add_pool_;
             }
-            SendGame(session, CMD_GameScene.SUB_S_GOLDEN_POOL_ADD, add);
+            SendSeat(session, CMD_GameScene.SUB_S_GOLDEN_POOL_ADD, add);
         }
     }
 
@@ -178,7 +186,7 @@ public partial class StandInServers
             table.LuckyGold = 0;
         }
         if (!session.Closed)
-            SendGame(session, CMD_GameScene.SUB_S_LUCKY_POOL_END, end);
+            SendSeat(session, CMD_GameScene.SUB_S_LUCKY_POOL_END, end);
     }
 
     //the relief of the user's VIP level, from the hall's VIP table
@@ -198,7 +206,7 @@ public partial class StandInServers
                 return;
             table.ReliefOffered = true;
         }
-        SendGame(session, CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = ReliefGold(session), last_time_ = c_fReliefWait });
+        SendSeat(session, CMD_GameScene.SUB_S_RELIEF_GOLD, new CMD_GameScene.CMD_S_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = ReliefGold(session), last_time_ = c_fReliefWait });
     }
 
     //the claim (215) of the relief offered: paid into the record (143)
@@ -213,6 +221,6 @@ public partial class StandInServers
         RoomUserOf(session.UserID).nReliefTimes++;
         uint uGold = ReliefGold(session);
         Pay(session, uGold);
-        SendGame(session, CMD_GameScene.SUB_S_ADD_RELIEF_GOLD, new CMD_GameScene.CMD_S_Add_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = uGold });
+        SendSeat(session, CMD_GameScene.SUB_S_ADD_RELIEF_GOLD, new CMD_GameScene.CMD_S_Add_Relief_Gold { chair_id_ = session.ChairID, relief_gold_ = uGold });
     }
 }

@@ -96,14 +96,20 @@ public partial class StandInServers
         return links;
     }
 
-    //a game message to every open link at the table (a bullet, a catch, a sit)
-    void SendTable(RoomTable table, ushort wSubCmdID, object data)
+    //a message (a game message unless told) to every open link at the table (a bullet, a catch, a sit, a seat's score)
+    void SendTable(RoomTable table, ushort wSubCmdID, object data, ushort wMainCmdID = MDM_GF_GAME)
     {
         foreach (StandInSession link in LinksAt(table))
         {
-            try { SendGame(link, wSubCmdID, data); }
+            try { link.SendStruct(wMainCmdID, wSubCmdID, data); }
             catch (System.Exception) { }
         }
+    }
+
+    //a reply that carries the sender's chair, to all at its table: each client shows it on that chair's seat
+    void SendSeat(StandInSession session, ushort wSubCmdID, object data)
+    {
+        SendTable(RoomTableOf(session), wSubCmdID, data);
     }
 
     void RoomLogon(StandInSession session, byte[] pData)
@@ -112,6 +118,7 @@ public partial class StandInServers
         CMD_GR_LogonByUserID req = ReadStruct<CMD_GR_LogonByUserID>(pData);
         Log("room: logon user " + req.dwUserID + " (" + NickNameOf(req.dwUserID) + ")");
         session.UserID = req.dwUserID;
+        TableOf(session).VipPlus = (uint)System.Math.Min(HallUserOf(req.dwUserID).nVipOrder, c_nVipLevels);    //the plus the VIP table gives the user's VIP
         ushort wChair;
         RoomTable table = TakeChair(req.dwUserID, session, out wChair);
         session.TableID = table.ID;

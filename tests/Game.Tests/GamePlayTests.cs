@@ -28,7 +28,8 @@ public class GamePlayTests
 
 	static string Seat { get { return "GameLogic/players/Player" + GameLogic.s_iSelfChairID + "/PanelHasPlayer/"; } }
 
-	// J6-J9: the next cannon level unlocked from the tab (213, 136 back: diamonds paid, the level's bet taken), the bet down
+	// J6-J9: the seat at VIP 0's VIP-plus level (0, rate 1), a higher one asked (222) and refused; the next cannon level
+	// unlocked from the tab (213, 136 back: diamonds paid, the level's bet taken), the bet down
 	// and up (202, 106 back), the gun skin (205, 123 back), the VIP-plus list opened from the seat; unlocking on until the
 	// diamonds are too few, then the unlock list offers the shop
 	[Fact]
@@ -38,8 +39,11 @@ public class GamePlayTests
 		const string sTab = "UICtr/PanelUnlockParent/popupParent/HideParent/";
 		Assert.Equal(0, me.m_nNowUnlockCannonType);	// the hall's lock level 1
 		Assert.True(Engine.Find("UICtr/PanelUnlockParent").activeSelf, "unlock tab");
+		GameLogic.instance.ClientChangeVipPlusLevel(1);	// VIP 0: a VIP-plus level above it is not applied (the unlock's reply follows)
 		Engine.Click(sTab + "PanelPresent/ButtonUnlockAlready");
 		Assert.True(GameRun.Until(() => me.m_nNowUnlockCannonType == 1 && me.GetCannonType() == 1, 100), "unlocked");
+		Assert.Equal(0, me.GetCannonLevel());
+		Assert.Equal("x1", Engine.Find(Seat + "PanelPlayerInfoSelf/TextVipPlus").GetComponent<UnityEngine.UI.Text>().text);
 		Engine.Click(Seat + "PanelLevel/ButtonDown");
 		Assert.True(GameRun.Until(() => me.GetCannonType() == 0, 100), "bet down");
 		Engine.Frames(40);
@@ -164,6 +168,10 @@ public class GamePlayTests
 		}, 20000, true), "played: level " + bLevelUp + ", crit " + bCrit + ", crit end " + bCritEnd + ", mission " + bMission);
 		Engine.Mouse(new Vector3(640, 378, 0), false);
 		Assert.True(GameRun.Until(() => GlobalUnits.s_gUserData.lGameGold == me.GetGoldTotal(), 300), "the room's score on the seat");
+		// the hall's fish parameters follow the catches: the level reached, its need from the level table, the experience within it
+		CMD_Plaza.CMD_GP_Fish_Param_Result param = DataStorage.FishParamResult;
+		Assert.True(GameRun.Until(() => (param = DataStorage.FishParamResult).nUpValue == DataStorage.FishGameLevelDty[param.nGameLevel], 300), "level " + param.nGameLevel + ": " + param.nExperience + "/" + param.nUpValue);
+		Assert.True(param.nGameLevel > 1 && param.nExperience < param.nUpValue);
 
 		int nLocks = DataStorage.GetUserPropCount(3);
 		Engine.Click("UICtr/PanelChouJiangBtn/ButtonChouJiang");

@@ -86,7 +86,8 @@ public class GameTests
 	[Fact]
 	public void AimingAndFiringShootsABulletAndTheFireReplyTakesItsCostUntilTheGoldIsSpent()
 	{
-		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("g10fire"), 7);	// a user with little gold left
+		GameRun.Servers.SetUserGold(StandInServers.UserIDOf("g10fire"), 7);	// a user with little gold left, of VIP 1 (as a payment would set)
+		GameRun.Servers.SetUserVip(StandInServers.UserIDOf("g10fire"), 1, 100, 0);
 		EnterRoom("g10fire");
 		PlayerCtr seat = Seat();
 		Assert.True(GameRun.Until(() => seat.goldTotal == 7 && FishGameCfg.LockInfoDty.Count > 0, 300));
@@ -99,7 +100,7 @@ public class GameTests
 		Vector3 from = bullets.GetChild(0).position;
 		Engine.Frames(2);
 		Assert.NotEqual(from, bullets.GetChild(0).position);
-		// the reply 109: gun value 1 × VIP plus rate 5 (VIP plus level 1)
+		// the reply 109: gun value 1 × VIP plus rate 5 (the seat starts at VIP 1's plus level 1)
 		Assert.True(GameRun.Until(() => seat.goldTotal != 7, 300));
 		Assert.Equal(2, seat.goldTotal);
 		Assert.Equal("2", Text(c_sSeat + "PanelHasPlayer/PanelPlayerInfoSelf/TextGold"));
@@ -141,12 +142,12 @@ public class GameTests
 		// the cannon at chair 0's cannon point (the server's (960, 58), mirrored to the bottom in the reversed view)
 		Assert.True(GameRun.Until(() => GameLogic.s_dtyFishClones.Count > 0 && Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0") != null, 300));
 		Assert.Equal(new Vector3(32f, 5.8f, 0f), Engine.Find(c_sSeat + "PanelHasPlayer/PanelWeponFather/UIWepon0").transform.position);
-		// a shot where no fish swims (to the right along the bottom, below the fish's path) costs the shot, catches nothing
+		// a shot where no fish swims (to the right along the bottom, below the fish's path) costs the shot (VIP 0: rate 1), catches nothing
 		long lLast = seat.goldTotal;
 		Shoot(new Vector3(120f, 8f, 0f));
-		Assert.True(GameRun.Until(() => seat.goldTotal == lLast - 5, 100), "a miss costs the shot");
+		Assert.True(GameRun.Until(() => seat.goldTotal == lLast - 1, 100), "a miss costs the shot");
 		Engine.Frames(30);
-		Assert.Equal(lLast - 5, seat.goldTotal);
+		Assert.Equal(lLast - 1, seat.goldTotal);
 		// a shot at a fish as it comes on screen: that fish is caught and paid
 		int nSeen = 0, nFish = 0;
 		foreach (int id in GameLogic.s_dtyFishClones.Keys) nSeen = System.Math.Max(nSeen, id);

@@ -163,6 +163,16 @@ public class HallTests
 		Engine.Click("UIPlaza/PanelRankingList/PanelContent/PanelBtnList/Button_2/ButtonItem");   // the torpedo tab
 		Assert.True(GameRun.Until(() => Shown(sList + "2/Viewport/Content/Item(Clone)"), 200), "torpedo ranking");
 		Assert.False(Shown(sList + "0"));
+		// the experience tab: each row's experience within its level, shown on the level table's figures up to it, in order
+		Engine.Click("UIPlaza/PanelRankingList/PanelContent/PanelBtnList/Button_1/ButtonItem");
+		Assert.True(GameRun.Until(() => Shown(sList + "1/Viewport/Content/Item(Clone)"), 200), "experience ranking");
+		Assert.Equal(25, DataStorage.FishGameLevelDty.Count);
+		long lLast = long.MaxValue;
+		foreach (CMD_Plaza.tagTopInfo top in DataStorage.TotalRankingList[CMD_Plaza.enTopType.enTop_Exp])
+		{
+			Assert.True(DataStorage.GetTotalExp(top.nGameLevel) + top.nScore <= lLast, "in order");
+			lLast = DataStorage.GetTotalExp(top.nGameLevel) + top.nScore;
+		}
 	}
 
 	[Fact]
@@ -173,6 +183,7 @@ public class HallTests
 		const string sInfo = "UIPlaza/PanelPersonalInfo/PanelPersonalInfo/PanelContent/";
 		Assert.Equal("hall7", Text(sInfo + "PanelPerson/TextNickName"));
 		Assert.Equal("1000000", Text(sInfo + "PanelGold/TextGoldCount"));
+		Assert.Equal("0/20", Text(sInfo + "PanelGameLevel/TextExp"));	// level 1: none yet of the level table's 20 to level 2
 		Assert.True(GameRun.Until(() => Shown(sInfo + "PanelYueKaGuiZu/PanelNoYueKa"), 30), "no month card");
 		Assert.True(Shown(sInfo + "PanelVIP/PanelNoVIP"));
 		Engine.Click(sInfo + "ButtonExit");
@@ -187,6 +198,8 @@ public class HallTests
 		Engine.Click("UIPublicMain/CanvasPublic/PanelTip/PanelContent/PanelBtns/ButtonSure");
 		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns2/Activity_0/Button");
 		Assert.True(Shown("UIPlaza/PanelActivity/PanelContent"));
+		Engine.Click("UIPlaza/PanelMain/PanelFuncBtns1/Share_6/Button");	// the share reward the hall sent at logon
+		Assert.Equal("X5000", Text("UIPlaza/PanelShareReward/PanelContent/PanelRewardList/Item(Clone)/TextCount"));
 	}
 
 	[Fact]

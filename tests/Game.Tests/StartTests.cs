@@ -41,7 +41,8 @@ public class StartTests
 	}
 
 	// this program at a table of the room, a second one quick-starts with another account: it sits at the same table on
-	// the next chair, and each sees both seats with their names
+	// the next chair, and each sees both seats with their names; the second one unlocks its next cannon level, and this
+	// one sees that chair's bet follow (a reply that carries a chair goes to the table)
 	[Fact]
 	public void ASecondProgramQuickStartsAtTheSameTableAndBothSeeEachOther()
 	{
@@ -49,13 +50,18 @@ public class StartTests
 		Assert.True(GameRun.Until(() => GameLogic.s_dtyPlayers.ContainsKey(0), 300));
 		const string sOther = "GameLogic/players/Player1/PanelHasPlayer";
 		string sSeen = null;
-		string sOutput = SecondProgram("start5", "click UIPlaza/m_btnQuickStart\nframes 600\ntree GameLogic/players\n", () =>
+		int nBet = -1;
+		string sOutput = SecondProgram("start5", "click UIPlaza/m_btnQuickStart\nframes 600\ntree GameLogic/players\nclick UICtr/PanelUnlockParent/popupParent/HideParent/PanelPresent/ButtonUnlockAlready\nframes 60\n", () =>
 		{
-			if (Engine.Find(sOther).activeSelf) sSeen = Engine.Find(sOther + "/PanelPlayerInfoOther/TextName").GetComponent<Text>().text;
+			if (!Engine.Find(sOther).activeSelf) return;
+			sSeen = Engine.Find(sOther + "/PanelPlayerInfoOther/TextName").GetComponent<Text>().text;
+			PlayerCtr other;
+			if (GameLogic.s_dtyPlayers.TryGetValue(1, out other)) nBet = other.GetCannonType();
 		});
 		Assert.Contains("TextName \"start4\"", sOutput);
 		Assert.Contains("TextName \"start5\"", sOutput);
 		Assert.Equal("start5", sSeen);
+		Assert.Equal(1, nBet);
 		// the second program gone: its seat is left
 		Assert.True(GameRun.Until(() => !Engine.Find(sOther).activeSelf, 300), "left");
 	}
