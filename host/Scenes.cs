@@ -185,6 +185,7 @@ public static class Scenes
 		GameObject view = GamePath(ui, "PanelTuichuTrue/PanelContent/PanelScrollViewList/ScrollView");
 		view.AddComponent<UnityEngine.UI.ScrollRect>();
 		GamePath(view, "Viewport/Content/Item");
+		GamePath(ui, "PanelTuichuTrue").SetActive(false);	// hidden until used
 		// the torpedo's aim at rest: its focus circle at the screen's centre (world units: the 1280×720 screen's pixels / 10)
 		GamePath(ui, "PanelYuLeiUse/ItemYuLeiUse/PanelSelf/PanelReady/PanelFocus/ImageCircle3").transform.position = new Vector3(64f, 36f, 0f);
 		BuildGamePlay(ui);	// the list panels' template rows of the bet, skin, unlock and raffle jobs; the test builds' auto-play panel
@@ -286,6 +287,7 @@ public static class Scenes
 		foreach (string path in new[] { "PanelCannonModel/PanelContent/ScrollViewCannonModel/Viewport/Content/Item", "PanelUnlockInfo/PanelContent/ScrollViewUnlockInfo/Viewport/Content/Item",
 			"PanelVipPlus/PanelContent/PanelVipPlusList/Item", "PanelChoujiang/PanelContent/PanelScrollViewList/ScrollView/Viewport/Content/Item" })
 			ui.transform.Find(path);	// made as the scene holds it (blank, UI)
+		ui.transform.Find("PanelChoujiang").gameObject.SetActive(false);	// the raffle panel, hidden until used
 		new GameObject("GameAutoTest").AddComponent<GameAutoTest>();
 	}
 
