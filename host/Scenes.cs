@@ -139,6 +139,7 @@ public static class Scenes
 			plaza.transform.Find("PanelMain/PanelFuncBtns2/" + e + "_" + (int)e + "/Button");
 		for (int i = 0; i <= (int)CMD_Plaza.enTopType.enTop_Max; i++)
 			plaza.transform.Find("PanelRankingList/PanelContent/PanelScrollViewList/ScrollView_" + i + "/Viewport/Content/Item");
+		plaza.transform.Find("PanelRankingList").gameObject.SetActive(false);	// hidden until used
 		plaza.transform.Find("PanelShareReward/PanelContent/PanelRewardList/Item");	// the share reward's row template
 		plaza.transform.Find("PanelShareReward").gameObject.SetActive(false);	// hidden until used
 		BuildHallShop(plaza);
