@@ -170,8 +170,9 @@ public class HallTests
 		long lLast = long.MaxValue;
 		foreach (CMD_Plaza.tagTopInfo top in DataStorage.TotalRankingList[CMD_Plaza.enTopType.enTop_Exp])
 		{
-			Assert.True(DataStorage.GetTotalExp(top.nGameLevel) + top.nScore <= lLast, "in order");
-			lLast = DataStorage.GetTotalExp(top.nGameLevel) + top.nScore;
+			long lTotal = DataStorage.GetTotalExp(top.nGameLevel) + top.nScore;
+			Assert.True(lTotal <= lLast, "in order");
+			lLast = lTotal;
 		}
 	}
 
