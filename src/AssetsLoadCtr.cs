@@ -454,6 +454,7 @@ public class AssetsLoadCtr : MonoBehaviour
         s_liSpRes.Add(new SpResItem(c_sSPMailReadState, s_dtyMailReadStateSp, "s_dtyMailReadStateSp"));
         s_liSpRes.Add(new SpResItem(c_sSPFriendVip, s_dtyFriendVipSp, "s_dtyFriendVipSp"));
         s_liSpRes.Add(new SpResItem(c_sSPGameVipPlus, s_dtyVipPlusSp, "s_dtyVipPlusSp"));
+        s_liSpRes.Add(new SpResItem(c_sSPTeHuiNum, s_dtyTeHuiNumSp, "s_dtyTeHuiNumSp"));
 
         s_liSpRes.Add(new SpResItem(c_sSPRedPacket, s_dtyRedPacketSp, "s_dtyRedPacketSp"));
 
