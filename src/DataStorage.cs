@@ -879,6 +879,7 @@ public class DataStorage
         ShouChongRewardList.Clear();
 
         //商城月卡 v3.1.3
+        HasGotYueKaData = false;
         YueKaPriceList.Clear();
 
         //大厅排行榜
