@@ -62,6 +62,7 @@ public class FocusScrollViewHelp : EventTrigger
 		if (m_bScrollState) {
 			m_bScrollState = false;
 			
+			m_ScrollRect.StopMovement ();
 			m_v3CurPos = m_rtrContent.anchoredPosition;
 			m_twCurMove = m_rtrContent.DOAnchorPos (m_v3TarPos, 0.5f).SetEase(Ease.OutBack).OnComplete(OnTweenDone);
 		}	

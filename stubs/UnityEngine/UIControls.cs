@@ -123,6 +123,9 @@ namespace UnityEngine.UI
 			get { return m_Position; }
 			set { if (m_Position == value) return; m_Position = value; onValueChanged.Invoke(value); }
 		}
+
+		// The stand-in's content has no inertia, so there is no velocity to stop.
+		public void StopMovement() { }
 	}
 
 	public abstract class LayoutGroup : UIBehaviour { }
