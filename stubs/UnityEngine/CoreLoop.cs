@@ -250,6 +250,7 @@ namespace UnityEngine
 				try { BuildScene(op.m_Scene); }
 				catch (Exception e) { Debug.LogException(e); }
 			}
+			SceneManagement.SceneManager.RaiseLoaded(op.m_Scene);
 		}
 
 		// ---- find ----
