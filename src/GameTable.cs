@@ -4,8 +4,7 @@
   public class GameTable
   {
     /// <summary>
-    /// Seats are indexed by chair ID; the list must hold at least m_nChairCount entries before any
-    /// lookup, or indexing throws.
+    /// Seats are indexed by chair ID; the constructor fills one empty seat per chair.
     /// </summary>
     protected List<UserItem> m_pUserItem; //玩家列表
 
@@ -14,6 +13,8 @@
     public GameTable(int nCount)
     {
       m_pUserItem = new List<UserItem>();
+      for (int i = 0; i < nCount; i++)
+        m_pUserItem.Add(null);
       m_nChairCount = nCount;
     }
 
