@@ -36,6 +36,13 @@ public class MoraGoldFly : MonoBehaviour
         { 
             StartCoroutine(IEDelayMove(fDelay, v3TargetPos, fTime, ease, bAutoDestroy));
         }
+        else if (transform.position != v3TargetPos)
+        {
+            m_twMove = transform.DOMove(v3TargetPos, fTime).SetEase(ease).OnComplete(() =>
+            {
+                MoveDone(bAutoDestroy);
+            });
+        }
         else
         {
             MoveDone(bAutoDestroy);
