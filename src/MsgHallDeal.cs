@@ -233,7 +233,7 @@ public class MsgHallDeal : MonoBehaviour
             if (ReconnectState)
             {
                 ReconnectState = false;
-                UIPlaza.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
+                UICtr.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
             }
             else
             {
