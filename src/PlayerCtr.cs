@@ -856,7 +856,7 @@ public class PlayerCtr : MonoBehaviour
         // copy is made.
         if (bullet.Scened == 0 && FishGameCfg.LockInfoDty.ContainsKey(m_nCannonType + 1) && DataStorage.VIPDescribeInfoDty.ContainsKey(bullet.VipPlus))
         {
-            m_iVipPlusRate = (int)DataStorage.VIPDescribeInfoDty[m_iVipPlusLv].nVipPlus;
+            m_iVipPlusRate = (int)DataStorage.VIPDescribeInfoDty[bullet.VipPlus].nVipPlus;
             // The cost uses the CannonType, the VIP-plus rate and the power time sent with the
             // bullet. Example: type 10, rate 2 and power time 1 take 20 coins.
             m_iCost = bullet.CannonType * m_iVipPlusRate * (int)bullet.m_uPowerTime;
