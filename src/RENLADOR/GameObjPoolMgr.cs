@@ -119,7 +119,7 @@ namespace RENLADOR
 
             GameObjPool objPoolScri = goManager.AddComponent<GameObjPool>();
             objPoolScri.InitObjPool(goPrefab, s_dtyObjInPool, iInitNum, iMaxNum);
-            s_dtyPoolManager.Add(goPrefab.GetInstanceID(), objPoolScri);
+            s_dtyPoolManager[goPrefab.GetInstanceID()] = objPoolScri;
             return objPoolScri;
         }
 
