@@ -546,8 +546,8 @@ public class ReadJson : MonoBehaviour {
 			huaFeiDuiHuanItemResult.Result = ReadInt(jsonData, "Result");
 			huaFeiDuiHuanItemResult.Message = ReadString(jsonData, "Message");
 			huaFeiDuiHuanItemResult.RedPackage = ReadInt(jsonData, "RedPackage");
-			huaFeiDuiHuanItemResult.RedSurplus = ReadInt(jsonData, "AllSurplus");
-			huaFeiDuiHuanItemResult.AllSurplus = ReadInt(jsonData, "RedPackage");
+			huaFeiDuiHuanItemResult.RedSurplus = ReadInt(jsonData, "RedSurplus");
+			huaFeiDuiHuanItemResult.AllSurplus = ReadInt(jsonData, "AllSurplus");
 			huaFeiDuiHuanItemResult.RedList = ReadString(jsonData, "RedList",true);
 			
 			JsonData jsonDataValue = JsonMapper.ToObject(huaFeiDuiHuanItemResult.RedList);
@@ -588,8 +588,8 @@ public class ReadJson : MonoBehaviour {
 			itemHuaFeiDuiHuanResult.Result = ReadInt(jsonData, "Result");
 			itemHuaFeiDuiHuanResult.Message = ReadString(jsonData, "Message");
 			itemHuaFeiDuiHuanResult.RedPackage = ReadInt(jsonData, "RedPackage");
-			itemHuaFeiDuiHuanResult.RedSurplus = ReadInt(jsonData, "AllSurplus");
-			itemHuaFeiDuiHuanResult.AllSurplus = ReadInt(jsonData, "RedPackage");
+			itemHuaFeiDuiHuanResult.RedSurplus = ReadInt(jsonData, "RedSurplus");
+			itemHuaFeiDuiHuanResult.AllSurplus = ReadInt(jsonData, "AllSurplus");
 			itemHuaFeiDuiHuanResult.RedList = ReadString(jsonData, "RedList", true);
 			itemHuaFeiDuiHuanResult.RedCode = ReadString(jsonData, "RedCode");
             itemHuaFeiDuiHuanResult.UnBindPhone = ReadInt(jsonData, "UnBindPhone");
