@@ -396,9 +396,8 @@ public class RoomView : CMD_Game, ITCPSocketSink
     public static GlobalDef.TagUserData GetUserData(ushort wChairID)
     {
         GlobalDef.TagUserData userData = new GlobalDef.TagUserData();
-        // m_pTableUser is never null here, so an empty slot throws instead of reaching the else
-        // branch.
-        if (m_pTableUser != null)
+        // An empty slot reaches the else branch and returns default data.
+        if (m_pTableUser != null && m_pTableUser[wChairID] != null)
         {
             userData = m_pTableUser[wChairID].m_UserData;
         }
@@ -416,11 +415,11 @@ public class RoomView : CMD_Game, ITCPSocketSink
     public static GlobalDef.TagUserData GetTagUserData(uint dwUserID)
     {
         GlobalDef.TagUserData userData = new GlobalDef.TagUserData();
-        if (m_pTableUser != null)
+        var pSearchUser = m_UserManager.SearchUserByUserID(dwUserID);
+        if (pSearchUser != null)
         {
-            // Throws if the user ID is not known to the user manager, since the lookup returns
-            // null.
-            userData = m_UserManager.SearchUserByUserID(dwUserID).m_UserData;
+            // A user ID not known to the user manager reaches the else branch instead.
+            userData = pSearchUser.m_UserData;
         }
         else
         {
