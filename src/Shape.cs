@@ -20,7 +20,7 @@ public class Shape
 
         // First line is the scene duration; each later non-empty line is one ShapePoint, and blank
         // lines such as a trailing newline are skipped.
-        this.fSceneDuration = float.Parse(sArray[0]);
+        this.fSceneDuration = float.Parse(sArray[0], System.Globalization.CultureInfo.InvariantCulture);
 
         List<ShapePoint> liSP = new List<ShapePoint>();
         for (int i = 1; i < sArray.Length; i++)
