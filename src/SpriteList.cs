@@ -136,7 +136,7 @@ public class SpriteList : MonoBehaviour
             Init();
         }
 
-        int iLength = iNum.ToString().Length;
+        int iLength = iNum.ToString().TrimStart('-').Length;
         int iLengthEx = iLength + 1;
 
         if (iLengthEx > m_iTotalCount)
@@ -169,7 +169,7 @@ public class SpriteList : MonoBehaviour
         // Digits fill right to left, from slot iLengthEx - 1 down to slot 1.
         for (int i = 1; i < iLengthEx; i++)
         {
-            int nNum = iNum % 10;
+            int nNum = Mathf.Abs(iNum % 10);
             string sNum = nNum.ToString();
 
 
@@ -353,6 +353,10 @@ public class SpriteList : MonoBehaviour
         string sNumStr = nLuckyNum.ToString();
 
         SetNum(nLuckyNum, AssetsLoadCtr.s_dtyBaojiNumSp, 50);
+        if (sNumStr.Length > m_iEffectNum)
+        {
+            sNumStr = new string('9', m_iEffectNum);
+        }
 
         for (int i = 0; i < sNumStr.Length; i++)
         {
@@ -362,7 +366,7 @@ public class SpriteList : MonoBehaviour
 
             m_liItemShowGetGold[i].gameObject.SetActive(true);
 
-            m_liItemShowGetGold[i].SetLuckyNum(int.Parse(nLuckyNum.ToString().Substring(i, 1)),
+            m_liItemShowGetGold[i].SetLuckyNum(int.Parse(sNumStr.Substring(i, 1)),
                 1.5f, m_fDelayChangeAddPerTime * (sNumStr.Length - i), true);
         }
 
