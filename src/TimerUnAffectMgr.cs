@@ -98,9 +98,8 @@ class TimerUnAffectItem : MonoBehaviour
 
     IEnumerator EnumeratorAction()
     {
-        // WaitForSeconds follows Time.timeScale, so only the total is real time. A slowed or
-        // paused game stretches each interval.
-        yield return new WaitForSeconds(delayTime);
+        // WaitForSecondsRealtime ignores Time.timeScale, so intervals and total are real time.
+        yield return new WaitForSecondsRealtime(delayTime);
         float curTotalTime = Time.realtimeSinceStartup - startTime;
         if (curTotalTime < totalTime)
         {

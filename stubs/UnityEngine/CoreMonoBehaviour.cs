@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour with its coroutines (IEnumerator, WaitForSeconds, WaitForEndOfFrame, AsyncOperation,
+// Stand-in for Unity's MonoBehaviour with its coroutines (IEnumerator, WaitForSeconds(Realtime), WaitForEndOfFrame, AsyncOperation,
 // nested IEnumerator, Coroutine) and Invoke timers, and for the script attributes the game uses.
 using System;
 using System.Collections;
@@ -33,10 +33,17 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public class TimedYield : YieldInstruction { internal float m_Seconds; }
+
+	public sealed class WaitForSeconds : TimedYield
 	{
-		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+
+	// The stand-in's time has no scale, so real time and game time run alike.
+	public sealed class WaitForSecondsRealtime : TimedYield
+	{
+		public WaitForSecondsRealtime(float time) { m_Seconds = time; }
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
@@ -124,7 +131,7 @@ namespace UnityEngine
 				co.m_Wait = y;
 				co.m_WaitFrame = Time.s_Frame;
 				co.m_WaitEnd = EndSerial;
-				if (y is WaitForSeconds) co.m_WaitUntil = Time.s_Time + ((WaitForSeconds)y).m_Seconds;
+				if (y is TimedYield) co.m_WaitUntil = Time.s_Time + ((TimedYield)y).m_Seconds;
 				return;
 			}
 		}
@@ -136,7 +143,7 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (w is Coroutine) return ((Coroutine)w).m_Done;
 			if (Time.s_Frame <= co.m_WaitFrame) return false;
-			if (w is WaitForSeconds) return Time.s_Time >= co.m_WaitUntil - 1e-5;
+			if (w is TimedYield) return Time.s_Time >= co.m_WaitUntil - 1e-5;
 			if (w is AsyncOperation) return ((AsyncOperation)w).m_Done;
 			return true;
 		}
