@@ -42,14 +42,14 @@ public class TweenAni : MonoBehaviour
 
     public void CreateTween1()
     {
-        Vector2 v2CurScale = new Vector3(0.3f, 0.3f);
-        Vector2 v2MovedScale = new Vector2(1, 1);
+        Vector3 v3CurScale = new Vector3(0.3f, 0.3f, 1f);
+        Vector3 v3MovedScale = new Vector3(1, 1, 1);
 
-        transform.localScale = v2CurScale;
+        transform.localScale = v3CurScale;
 
         float fAniTime = 0.3f;
 
-        m_twShow1 = transform.DOScale(v2MovedScale, fAniTime).SetEase(Ease.OutBack);
+        m_twShow1 = transform.DOScale(v3MovedScale, fAniTime).SetEase(Ease.OutBack);
         // Autokill is off so the finished tween survives for OnEnable to restart. OnDestroy kills
         // it.
         m_twShow1.SetAutoKill(false);
