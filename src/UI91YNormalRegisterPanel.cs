@@ -231,18 +231,12 @@ public class UI91YNormalRegisterPanel : UIPanelBase
                         {
                             UIPublicPanelKeepOut.instance.Show("正在连接服务器...", true);
 
-                            // The automatic login after registering runs only on iPhone and in the
-                            // Windows editor. On other platforms a successful registration leaves
-                            // the "connecting" overlay up with no login started here.
-                            if (Application.platform == RuntimePlatform.IPhonePlayer
-                                || Application.platform == RuntimePlatform.WindowsEditor)
-                            {
-                                // The fields are read again inside the callback, so an edit made
-                                // while the request was in flight changes which credentials are
-                                // saved and logged in. Login type 4 is passed, but UserLogin logs
-                                // in as Y91 whatever it receives.
-                                UserLogin(inputRegAccounts.text.Trim(), inputRegPassword.text.Trim(), 4);
-                            }
+                            // The automatic login after registering runs on every platform.
+                            // The fields are read again inside the callback, so an edit made
+                            // while the request was in flight changes which credentials are
+                            // saved and logged in. Login type 4 is passed, but UserLogin logs
+                            // in as Y91 whatever it receives.
+                            UserLogin(inputRegAccounts.text.Trim(), inputRegPassword.text.Trim(), 4);
                         }
                         else
                         {
