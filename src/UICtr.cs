@@ -363,10 +363,15 @@ public class UICtr : MonoBehaviour
         WebInterface.instance.GetAllItemLingQuInfo((string strLingQuIteminfo) =>
         {
             GetHuaFeiLingQuAllItemInfoResult huaFeiLingQuAllItemEntity = new GetHuaFeiLingQuAllItemInfoResult();
-            // The prompt opens only if parsing succeeds and leaves at least one item in the cache.
+            // The prize prompt opens only if parsing succeeds and leaves at least one item in the
+            // cache; otherwise the plain exit prompt opens.
             if (ReadJson.ReadLingQuAllItemInfoResult(strLingQuIteminfo, ref huaFeiLingQuAllItemEntity) && DataStorage.ListLingQuItemInfo.Count > 0)
             {
                 CreatAndShowDetail();
+            }
+            else
+            {
+                UIPublicPanelTipExit.instance.Show(ExitGame, null, true, false);
             }
         },
         (string sFailResult)=>
@@ -388,6 +393,10 @@ public class UICtr : MonoBehaviour
                 {
                     allHuaFeiNumItem.Add(DataStorage.ListLingQuItemInfo[i]);
                 }
+            }
+            if (allHuaFeiNumItem.Count == 0)
+            {
+                UIPublicPanelTipExit.instance.Show(ExitGame, null, true, false);
             }
 
             for (int i = 0; i < allHuaFeiNumItem.Count; i++)
