@@ -257,6 +257,7 @@ public class UIGameItemRedPacket : MonoBehaviour
     /// <summary> 设置为空状态 </summary>
     public void SetStateEmpty()
     {
+        StopTimeDone();
         m_emState = EmState.Empty;
 
         m_goImgEmpty.gameObject.SetActive(true);
