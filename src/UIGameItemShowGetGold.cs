@@ -113,9 +113,9 @@ public class UIGameItemShowGetGold : MonoBehaviour
 
     private void ChangeNum()
     {
-        // Adding the delay pushes the next change later; it is added on every change, not only the
-        // first.
+        // Adding the delay pushes the next change later; it is added on the first change only.
         m_fLastChangeTime = Time.time + m_fDelayTime;
+        m_fDelayTime = 0f;
         // After the last digit the cycle wraps to the start, reshuffled when random mode is on.
         if (m_nCurNumID >= m_liNum.Count)
         {
