@@ -205,8 +205,8 @@ public class UIGamePanelChouJiangNew : UIPanelBase {
     /// 设置当前步骤的奖励列表
     /// </summary>
     public void SetRewardList( int nStep ) {
-        // Out-of-range tiers are ignored; negative values are not checked here.
-        if ( nStep >= DataStorage.GoldenRaffleStepList.Count )
+        // Out-of-range tiers, including -1 when no tier is reached yet, are ignored.
+        if ( nStep < 0 || nStep >= DataStorage.GoldenRaffleStepList.Count )
             return;
 
         for ( int i = 0; i < DataStorage.GoldenRaffleStepList[nStep].reward_count_; i++ ) {
