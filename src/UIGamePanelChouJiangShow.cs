@@ -112,8 +112,8 @@ public class UIGamePanelChouJiangShow : UIPanelBase {
                 m_liKaPai.Add( goNew );
             }
         }
-        for ( int i = nConut; i < m_liKaPai.Count; i++ ) {
-            m_liKaPai[i].SetActive( false );
+        for ( int i = 0; i < m_liKaPai.Count; i++ ) {
+            m_liKaPai[i].SetActive( i < nConut );
         }
         //先隐藏所有卡牌
         for ( int i = 0; i < m_liKaPai.Count; i++ ) {
