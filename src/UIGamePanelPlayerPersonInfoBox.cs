@@ -112,6 +112,10 @@ public class UIGamePanelPlayerPersonInfoBox : MonoBehaviour {
         // Restarting the timer on every Show gives each new display its full 5 seconds instead of
         // closing early from an older call.
         CancelInvoke("Hide");
+        if (m_twHide != null) {
+            m_twHide.Kill();
+            m_twHide = null;
+        }
         Invoke("Hide", 5.0f);
         transform.position = m_v3ShowStartPos;
         m_twShow = transform.DOMove(m_v3ShowEndPos, m_fShowTime).SetEase(Ease.OutBack);
