@@ -271,6 +271,10 @@ public class UIGamePanelShareGame : UIPanelBase
                 {
                     SDKFunction.instance.AN_WX_Share_Image(m_byScreenShot, nSharePlat);
                 }
+                else
+                {
+                    UIPublicPanelKeepOut.instance.Hide(true);
+                }
             }
             else
             {
