@@ -199,10 +199,10 @@ public class UIGamePanelTuichuTrue : UIPanelBase
 					else
 					{
 						// Meeting both targets on a lower tier points at the next tier up and
-						// shows the money bar for it.
+						// shows the bar for whichever of its targets is still short.
 						this.m_type = i + 1;
-						this.m_bFish = false;
-						this.m_bMoney = true;
+						this.m_bFish = DataStorage.GoldenParam.fish_count_ < (long)((ulong)DataStorage.GoldenRaffleStepList[i + 1].fish_count_);
+						this.m_bMoney = !this.m_bFish;
 					}
 					break;
 				}
