@@ -122,6 +122,7 @@ public class UIGamePanelUnlockGun : MonoBehaviour
 		{
 			this.m_goHideParent.SetActive(true);
 			this.m_goPopupParent.SetActive(true);
+			this.m_goPopupParent.GetComponent<RectTransform>().DOKill(false);
 			this.m_goPopupParent.GetComponent<RectTransform>().DOAnchorPos(this.m_v3MoveShowPos, 0.25f, false).OnComplete(delegate
 			{
 				this.OnMoveDone(bShow);
