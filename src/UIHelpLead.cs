@@ -51,9 +51,10 @@ public class UIHelpLead : MonoBehaviour
             Hide();
             if (AcClickCallBack != null)
             {
-                AcClickCallBack();
-                // The callback is cleared after use so it fires at most once per Show.
+                Action acCallBack = AcClickCallBack;
+                // The callback is cleared before use so it fires at most once per Show.
                 AcClickCallBack = null;
+                acCallBack();
             }
         }
     }
