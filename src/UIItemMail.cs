@@ -205,7 +205,7 @@ public class UIItemMail : MonoBehaviour
     public void OpenChooseState(bool bOpen)
     {
         // Choose mode swaps the open-mail button for the checkbox and always clears the tick.
-        m_btnItem.gameObject.SetActive(!bOpen);
+        m_btnItem.gameObject.SetActive(!bOpen && !this.OpenState);
         m_btnChoose.gameObject.SetActive(bOpen);
         this.ChangeChooseState(false);
 
