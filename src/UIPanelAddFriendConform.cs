@@ -50,8 +50,8 @@ public class UIPanelAddFriendConform : UIPanelBase
             base.Hide();
             if (AcClickCallBack != null)
                 AcClickCallBack(true);
-            if (m_uFriendId > 0 && m_nCurIndex >= 0 && m_nCurIndex < DataStorage.AddFriendTipOriList.Count)
-                MsgHallDeal.instance.SendFriendAdd(m_uFriendId, DataStorage.AddFriendTipOriList[m_nCurIndex]);
+            if (m_uFriendId > 0)
+                MsgHallDeal.instance.SendFriendAdd(m_uFriendId, (m_nCurIndex >= 0 && m_nCurIndex < DataStorage.AddFriendTipOriList.Count) ? DataStorage.AddFriendTipOriList[m_nCurIndex] : DataConvert.StringToByte(m_txApply.text));
         }
         else if (btn == m_btnChange)
         {
