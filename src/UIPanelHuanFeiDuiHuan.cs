@@ -79,7 +79,7 @@ public class UIPanelHuanFeiDuiHuan : UIPanelBase {
     public void ShowOriginal()
     {
         // The request is asynchronous. CreatAndSetOriginal below runs immediately on whatever
-        // DataStorage already holds, not on this response.
+        // DataStorage already holds, and again once this response is parsed.
         WebInterface.instance.GetAllItemDuiHuaninfo(
             (string strDuiHuanIteminfo) =>
             {
@@ -88,6 +88,7 @@ public class UIPanelHuanFeiDuiHuan : UIPanelBase {
                 if (ReadJson.ReadDuiHuanAllItemInfoResult(strDuiHuanIteminfo, ref JsonDuiHuanAllItemInfo))
                 {
                     UnityEngine.Debug.Log("DataStorage.ListDuiHuanItemInfo.Count::" + DataStorage.ListDuiHuanItemInfo.Count);
+                    CreatAndSetOriginal();
                 }
             },
             (string sFailResult) =>
@@ -134,6 +135,7 @@ public class UIPanelHuanFeiDuiHuan : UIPanelBase {
             return;
         }
         m_liItemHuaFeiDuiHuan.Clear();
+        ClearItemList();
         for (int i = 0; i < DataStorage.ListDuiHuanItemInfo.Count; i++)
         {
             GameObject goNew = (GameObject)GameObject.Instantiate(m_goDuiHuanModel);
