@@ -125,6 +125,10 @@ public class UIPanelMeiRiLogonReward : UIPanelBase
             DataeyeStatistic.Record("大厅-每日登录-显示");
             CMD_GP_PhoneGetQianDaoConfig phoneGetQianDaoConfig = DataStorage.PhoneGetQianDaoConfig;
             uint nDayFlag = GlobalUnits.s_gUserData.nDayFlag;
+            foreach (UIItemMeiRiLogonReward item in m_ItemMeiRiLogonReward)
+            {
+                UnityEngine.Object.Destroy(item.gameObject);
+            }
             m_ItemMeiRiLogonReward.Clear();
             for (int i = 0; i < phoneGetQianDaoConfig.nCount; i++)
             {
