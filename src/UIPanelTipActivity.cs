@@ -213,12 +213,14 @@ public class UIPanelTipActivity : UIPanelBase
     public override void Show()
     {
         base.Show();
+        CancelInvoke("AutoShow");
         // Every Show starts from the first event, whatever was on screen before.
         ShowByID(0);
     }
 
     public override void Hide(bool bHasAni = true)
     {
+        CancelInvoke("AutoShow");
         base.Hide(bHasAni);
     }
 
