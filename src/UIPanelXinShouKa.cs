@@ -23,6 +23,8 @@ public class UIPanelXinShouKa : UIPanelBase
     float m_fCheckTimeUnit = 2f;
     float m_fStartTime;
     float m_fWaitCount;
+    string m_sKaHao;
+    string m_sMiMa;
 
     void Awake()
     {
@@ -68,6 +70,9 @@ public class UIPanelXinShouKa : UIPanelBase
 
                 m_fStartTime = Time.time;
                 m_fWaitCount = 0;
+                m_sKaHao = m_inputKaHao.text;
+                m_sMiMa = m_inputMiMa.text;
+                CancelInvoke("ExchangeXsk");
                 Invoke("ExchangeXsk", 0f);
             }
         }
@@ -85,7 +90,8 @@ public class UIPanelXinShouKa : UIPanelBase
         }
         else
         {
-            WebInterface.instance.ExchangeXsk(m_inputKaHao.text, m_inputMiMa.text, GlobalUnits.s_gUserData.dwUserID.ToString(),
+            float fStartTime = m_fStartTime;
+            WebInterface.instance.ExchangeXsk(m_sKaHao, m_sMiMa, GlobalUnits.s_gUserData.dwUserID.ToString(),
                 (sSucData) =>
                 {
                     UIPublicPanelKeepOut.instance.Hide(true);
@@ -123,8 +129,11 @@ public class UIPanelXinShouKa : UIPanelBase
                         {
                             // Result 120 schedules another try after m_fCheckTimeUnit seconds;
                             // m_fWaitCount only feeds the log.
-                            m_fWaitCount++;
-                            Invoke("ExchangeXsk", m_fCheckTimeUnit);
+                            if (fStartTime == m_fStartTime)
+                            {
+                                m_fWaitCount++;
+                                Invoke("ExchangeXsk", m_fCheckTimeUnit);
+                            }
                         }
                         else
                         {
