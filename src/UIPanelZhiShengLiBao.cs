@@ -128,6 +128,7 @@ public class UIPanelZhiShengLiBao : UIPanelBase {
         if ((btn == m_btnExit) || (btn == m_btnBlack))
         {
             Hide(true);
+            HideCallBack();
         }
         else if (btn == m_btnPay)
         {
