@@ -128,17 +128,19 @@ public class UIPublicPanelTip : UIPanelBase
 
             if (AcCallBack != null)
             {
-                AcCallBack();
-                // Cleared after the call; a callback that shows the panel again and sets a new
-                // callback has it cleared here too.
+                // Cleared before the call, so a callback that shows the panel again and sets a new
+                // callback keeps it.
+                Action acCallBack = AcCallBack;
                 AcCallBack = null;
+                acCallBack();
                 return;
             }
 
             if (AcBoolCallBack != null)
             {
-                AcBoolCallBack(true);
+                Action<bool> acBoolCallBack = AcBoolCallBack;
                 AcBoolCallBack = null;
+                acBoolCallBack(true);
             }
         }
         else if (btn == m_btnCancel)
