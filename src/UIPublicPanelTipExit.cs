@@ -141,13 +141,14 @@ public class UIPublicPanelTipExit : UIPanelBase
         if (btn == m_btnSure || btn == m_btnLiKai)
         {
             // Only confirming honours bHasHideAni; cancel and background use the base Hide
-            // default. Callbacks run after hiding and are cleared afterwards, so each fires once.
+            // default. Callbacks run after hiding and are cleared, so each fires once.
             Hide(m_bHasHideAni);
 
             if (AcSureCallBack != null)
             {
-                AcSureCallBack();
+                Action acSure = AcSureCallBack;
                 AcSureCallBack = null;
+                acSure();
             }
         }
         else if (btn == m_btnCancel || btn == m_btnLiuXia)
