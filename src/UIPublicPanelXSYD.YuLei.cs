@@ -177,11 +177,11 @@ public partial class UIPublicPanelXSYD : UIPanelBase
 
     public void HideGuideType2_DropPropYuLei_3()
     {
-        // Hides the model but leaves GuideState set, so other guides stay blocked until something
-        // clears it.
+        // Hides the model and clears GuideState, so other guides can show again.
         if (m_goModel2 && GuideState)
         {
             m_goModel2.SetActive(false);
+            GuideState = false;
         }
     }
 }
