@@ -172,6 +172,10 @@ public class UIPublicRollMsgRedPacket : MonoBehaviour
                     // Without a VIP tag, text before the user name becomes the head.
                     sHead = sMsg.Substring(0, sUser.nStartIndex);
                 }
+                else
+                {
+                    sbBodyText.Append(sMsg.Substring(0, sUser.nStartIndex));
+                }
                 sbBodyText.Append(StringHelper.CombineColor(sUser.sColor, sUser.sAffect));
                 sMsg = sMsg.Substring(sUser.nEndIndex + 1, sMsg.Length - sUser.nEndIndex - 1);
             }
@@ -271,6 +275,10 @@ public class UIPublicRollMsgRedPacket : MonoBehaviour
                 Destroy(m_liItemObj[i]);
         }
         m_liItemObj.Clear();
+        m_bShowed = false;
+        m_bCanFollow = true;
+        if (m_trSelfPanel != null)
+            m_trSelfPanel.gameObject.SetActive(false);
     }
 
     void OnDestroy()
