@@ -91,7 +91,7 @@ using UnityEngine.UI;
 					sTemp = sNewStr.Substring (0, m_nColorIndexStart) + sColorTextStart + sNewStr.Substring (m_nColorIndexStart, m_nColorIndexEnd - m_nColorIndexStart) + sColorTextEnd + sNewStr.Substring (m_nColorIndexEnd, i - m_nColorIndexEnd);
 				}
 
-				if (!sTemp.EndsWith ("\\") && !sTemp.EndsWith ("n")) {
+				if ((!sTemp.EndsWith ("\\") && !sTemp.EndsWith ("\\n")) || i == sNewStr.Length) {
 					m_txAni.text = sTemp;
 					yield return new WaitForSeconds (0.05F);
 				}
