@@ -84,7 +84,7 @@ public class UtilAndoird
             AndroidJavaClass jClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jActivity = jClass.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject manager = jActivity.Call<AndroidJavaObject>("getPackageManager");
-            int PERMISSION_GRANTED = manager.Get<int>("PERMISSION_GRANTED");
+            int PERMISSION_GRANTED = new AndroidJavaClass("android.content.pm.PackageManager").GetStatic<int>("PERMISSION_GRANTED");
             // The permission is checked against this app's own package name.
             int hasPerm = manager.Call<int>("checkPermission", sPermission, Application.bundleIdentifier);
             // A denied permission and a failed lookup both return false, so callers cannot tell
