@@ -1180,7 +1180,7 @@ public class AssetsLoadCtr : MonoBehaviour
                     fileMsg.sName = sOneMsg[0];
                     // float.Parse throws on a size field that is not a number. That aborts the
                     // whole version check.
-                    fileMsg.fSize = float.Parse(sOneMsg[1]);
+                    fileMsg.fSize = float.Parse(sOneMsg[1], System.Globalization.CultureInfo.InvariantCulture);
                     fileMsg.sMD5 = sOneMsg[2];
                     // Dictionary.Add throws if the same file name appears twice in the list.
                     dtyFile.Add(sOneMsg[0], fileMsg);

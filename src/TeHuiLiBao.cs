@@ -924,13 +924,13 @@ public class PathPointItem
         sValue = sValue.Trim();
         string[] arValue = sValue.Split(',');
 
-        v3Point = new UnityEngine.Vector3(float.Parse(arValue[0]) * 0.1f, v3Size.y - float.Parse(arValue[1]) * 0.1f, float.Parse(arValue[2]) * 0.1f);
+        v3Point = new UnityEngine.Vector3(float.Parse(arValue[0], System.Globalization.CultureInfo.InvariantCulture) * 0.1f, v3Size.y - float.Parse(arValue[1], System.Globalization.CultureInfo.InvariantCulture) * 0.1f, float.Parse(arValue[2], System.Globalization.CultureInfo.InvariantCulture) * 0.1f);
 
         if (arValue.Length >= 4)
         {
             // The fourth field may be written as a float, so it is parsed as float then truncated
             // to int.
-            iLastPointID = (int)float.Parse(arValue[3]);
+            iLastPointID = (int)float.Parse(arValue[3], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
     public override string ToString()
@@ -1051,18 +1051,19 @@ public class ShapePoint
 
     /// <summary>
     /// Expects at least six comma-separated fields: x, y, z, type, path id, delay; the seventh,
-    /// when present, overrides the default layer 1. Fields are parsed with the current culture.
+    /// when present, overrides the default layer 1. Numbers are read with a dot as decimal mark,
+    /// whatever the device's culture.
     /// </summary>
     public ShapePoint(string sValue)
     {
         string[] arValue = sValue.Split(',');
 
-        v3PosPix.x = float.Parse(arValue[0]);
-        v3PosPix.y = float.Parse(arValue[1]);
-        v3PosPix.z = float.Parse(arValue[2]);
+        v3PosPix.x = float.Parse(arValue[0], System.Globalization.CultureInfo.InvariantCulture);
+        v3PosPix.y = float.Parse(arValue[1], System.Globalization.CultureInfo.InvariantCulture);
+        v3PosPix.z = float.Parse(arValue[2], System.Globalization.CultureInfo.InvariantCulture);
         iType = int.Parse(arValue[3]);
         iPathID = int.Parse(arValue[4]);
-        fDelay = float.Parse(arValue[5]);
+        fDelay = float.Parse(arValue[5], System.Globalization.CultureInfo.InvariantCulture);
         if (arValue.Length >= 7)
         {
             iLayer = int.Parse(arValue[6]);
