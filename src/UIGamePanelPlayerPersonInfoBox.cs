@@ -60,11 +60,11 @@ public class UIGamePanelPlayerPersonInfoBox : MonoBehaviour {
         else if (btn == m_btnAddFriend && m_btnAddFriend.interactable) {
             m_btnAddFriend.interactable = false;
             DataeyeStatistic.Record("游戏-主界面-加好友");
-            // A zero game ID or an empty tip list sends nothing, yet the button still stays
-            // disabled.
-            if (m_uGameID > 0 && DataStorage.AddFriendTipOriList.Count > 0) {
+            // A zero game ID sends nothing, yet the button still stays disabled. An empty tip list
+            // sends the add-friend panel's default greeting.
+            if (m_uGameID > 0) {
                 int nIndex = UnityEngine.Random.Range(0, DataStorage.AddFriendTipOriList.Count);
-                MsgHallDeal.instance.SendFriendAdd(m_uGameID, DataStorage.AddFriendTipOriList[nIndex]);
+                MsgHallDeal.instance.SendFriendAdd(m_uGameID, DataStorage.AddFriendTipOriList.Count > 0 ? DataStorage.AddFriendTipOriList[nIndex] : DataConvert.StringToByte("很高兴认识你！"));
             }
         }
         
