@@ -28,7 +28,7 @@ public class GamePlayTests
 
 	static string Seat { get { return "GameLogic/players/Player" + GameLogic.s_iSelfChairID + "/PanelHasPlayer/"; } }
 
-	// J6-J9: the seat at VIP 0's VIP-plus level (0, rate 1), a higher one asked (222) and refused; the next cannon level
+	// The seat at VIP 0's VIP-plus level (0, rate 1), a higher one asked (222) and refused; the next cannon level
 	// unlocked from the tab (213, 136 back: diamonds paid, the level's bet taken), the bet down
 	// and up (202, 106 back), the gun skin (205, 123 back), the VIP-plus list opened from the seat; unlocking on until the
 	// diamonds are too few, then the unlock list offers the shop
@@ -78,7 +78,7 @@ public class GamePlayTests
 		Assert.Equal(0, me.m_lDiamond);
 	}
 
-	// J16-J19: the prop panel's buttons for the props of the hall's table (3-6), each used: lock (209, 129 back), freeze
+	// The prop panel's buttons for the props of the hall's table (3-6), each used: lock (209, 129 back), freeze
 	// (208, 128), power bullet (210, 131), speed-up (219, 155); each reply takes one of the user's 10; the freeze used on
 	// until none is left, then paid with its diamond price (2 diamonds; not the lock, whose locked fire catches fish, and a
 	// level up gives a lock and diamonds)
@@ -101,7 +101,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J20: the torpedo list (each type in the hall's table), a type picked (218, 151 back), aimed and fired (216; 145 and
+	// The torpedo list (each type in the hall's table), a type picked (218, 151 back), aimed and fired (216; 145 and
 	// 147 back): the fish nearest the blast taken, the torpedo's gold paid, one torpedo used
 	[Fact]
 	public void Torpedo()
@@ -140,7 +140,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !me.m_bAutoFire, 300), "auto fire stopped");
 	}
 
-	// J10-J14, J22: fire held at the fish from the sit: the mission given at the sit (134: 2 of fish 1) and done (135, the
+	// Fire held at the fish from the sit: the mission given at the sit (134: 2 of fish 1) and done (135, the
 	// next mission given: 3 of them), a level up (137), the lucky period (169; 170 at its end), a diamond and a torpedo dropped (139,
 	// 146), prize fish filling the golden pool (175) until the raffle draws (230; 176: step 1's prize, 2 locks); the room's
 	// score and the seat's gold agree
@@ -183,7 +183,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !GameLogic.s_bCanChouJiang && DataStorage.GetUserPropCount(3) == nLocks + 2, 100), "step 1's prize, its fish spent");
 	}
 
-	// J15: a user whose gold has run out: the relief offered at the sit (142: the seat bankrupt, the panel counting down),
+	// A user whose gold has run out: the relief offered at the sit (142: the seat bankrupt, the panel counting down),
 	// then claimed (215; 143 back: the VIP table's 2000 for VIP 2, in the record and on the seat)
 	[Fact]
 	public void Relief()
@@ -194,7 +194,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => me.GetGoldTotal() == 2000 && GlobalUnits.s_gUserData.lGameGold == 2000, 900), "relief");
 	}
 
-	// J23: chat opened from the seat, an emoticon sent (600, 500 back: shown at the seat), then a phrase; the seat's
+	// Chat opened from the seat, an emoticon sent (600, 500 back: shown at the seat), then a phrase; the seat's
 	// anchors placed as the scene has them beside the seat (the code shows nothing at an anchor left at zero)
 	[Fact]
 	public void ChatEmoticonAndPhrase()
@@ -214,7 +214,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => Engine.Find(sShow + "PanelChatEmoticon(Clone)") == null, 10), "the seat's emoticon replaced");
 	}
 
-	// J21: the mora game, offered on entering (223 → 161: the small-game button), opened (224; 162, 163, 164 back), a punch
+	// The mora game, offered on entering (223 → 161: the small-game button), opened (224; 162, 163, 164 back), a punch
 	// each inning (225; 165, the fish's own punch and the result by the rules, then after a pause 164, or at the last 166);
 	// what was won paid at the end, the room's score and the seat's gold alike
 	[Fact]
@@ -236,7 +236,7 @@ public class GamePlayTests
 		Assert.Contains(me.GetGoldTotal() - lGold, new long[] { 0, 1000, 2000, 3000, 4000, 5000, 6000 });	// innings won of 1000, 2000, 3000
 	}
 
-	// J3 with J1's other players: another user at the table, the room link dropped: after the reconnect the table's
+	// Another user at the table, the room link dropped: after the reconnect the table's
 	// others are seated again, its gold on its seat
 	[Fact]
 	public void ReconnectSeatsTheOthersAgain()
@@ -251,7 +251,7 @@ public class GamePlayTests
 		Assert.True(GameRun.Until(() => !GameLogic.s_dtyPlayers.ContainsKey(1), 300), "other left");
 	}
 
-	// J25: the menu's items: the fish catalogue, the online reward, the settings (leaving is the table's job)
+	// The menu's items: the fish catalogue, the online reward, the settings (leaving is the table's job)
 	[Fact]
 	public void MenuItems()
 	{
