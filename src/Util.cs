@@ -125,13 +125,12 @@ public static class Util
 	}
 
 	//得到渔类SelfID对应的服务器的ItemID
-	public static int GetYuLeiItemID(int nYuLeiSelfTypeID)
+	public static int GetYuLeiItemID(int nItemIndex)
 	{
 		List<int> liTmp = YuLeiList;
 
 		// The argument is used as a 0-based index: 0 gives 9, 5 gives 15, and anything outside 0
 		// to 5 gives -1.
-		int nItemIndex = nYuLeiSelfTypeID;
 		if(nItemIndex >= 0 && nItemIndex < liTmp.Count)
 			return liTmp[nItemIndex];
 
