@@ -36,16 +36,9 @@ public class MoraGoldFly : MonoBehaviour
         { 
             StartCoroutine(IEDelayMove(fDelay, v3TargetPos, fTime, ease, bAutoDestroy));
         }
-        else if (transform.position != v3TargetPos)
-        {
-            m_twMove = transform.DOMove(v3TargetPos, fTime).SetEase(ease).OnComplete(() =>
-            {
-                MoveDone(bAutoDestroy);
-            });
-        }
         else
         {
-            MoveDone(bAutoDestroy);
+            Move(v3TargetPos, fTime, ease, bAutoDestroy);
         }
     }
 
@@ -53,6 +46,11 @@ public class MoraGoldFly : MonoBehaviour
     {
         yield return new WaitForSeconds(fDelay);
 
+        Move(v3TargetPos, fTime, ease, bAutoDestroy);
+    }
+
+    private void Move(Vector3 v3TargetPos, float fTime, Ease ease, bool bAutoDestroy)
+    {
         if (transform.position != v3TargetPos)
         {
             m_twMove = transform.DOMove(v3TargetPos, fTime).SetEase(ease).OnComplete(() =>
