@@ -64,7 +64,7 @@ public class UIGamePanelPlayerPersonInfoBox : MonoBehaviour {
             // sends the add-friend panel's default greeting.
             if (m_uGameID > 0) {
                 int nIndex = UnityEngine.Random.Range(0, DataStorage.AddFriendTipOriList.Count);
-                MsgHallDeal.instance.SendFriendAdd(m_uGameID, DataStorage.AddFriendTipOriList.Count > 0 ? DataStorage.AddFriendTipOriList[nIndex] : DataConvert.StringToByte("很高兴认识你！"));
+                MsgHallDeal.instance.SendFriendAdd(m_uGameID, DataStorage.AddFriendTipOriList.Count > 0 ? DataStorage.AddFriendTipOriList[nIndex] : DataConvert.StringToByte(UIPanelAddFriendConform.c_sDefaultApplyText));
             }
         }
         

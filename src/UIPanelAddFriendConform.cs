@@ -15,6 +15,8 @@ public class UIPanelAddFriendConform : UIPanelBase
 
     private uint m_uFriendId;
     private int m_nCurIndex = -1;
+    // Shown, and sent with the request, when the server gave no tips.
+    public const string c_sDefaultApplyText = "很高兴认识你！";
     private Action<bool> AcClickCallBack;
 
 
@@ -74,7 +76,7 @@ public class UIPanelAddFriendConform : UIPanelBase
         int iCount = DataStorage.AddFriendTipList.Count;
         if (iCount == 0)
         {
-            m_txApply.text = "很高兴认识你！";
+            m_txApply.text = c_sDefaultApplyText;
             return;
         }
         m_nCurIndex++;
